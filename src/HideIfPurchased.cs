@@ -1,0 +1,9 @@
+using PRIBEVAN;
+using PRIBEVAN.GuiEvents;
+
+/// <summary>
+/// Has no behaviour of its own beyond what ManagedBehaviour provides.
+/// </summary>
+public class HideIfPurchased : ManagedBehaviour
+{
+}

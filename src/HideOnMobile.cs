@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class HideOnMobile : MonoBehaviour {
+    /// <summary>
+    /// Destroys the whole GameObject and its children on wake, with no condition.
+    /// </summary>
+    void Awake() {
+        Destroy(gameObject);
+    }
+}

@@ -1,0 +1,14 @@
+using PRIBEVAN;
+using UnityEngine.EventSystems;
+using PRIBEVAN.Custom;
+
+namespace Lantaro
+{
+    /// <summary>
+    /// The string type argument matches the single parameter that ChangedDay takes.
+    /// </summary>
+    public interface IChangedDay : ICustomMessage<string>
+    {
+        void ChangedDay(string dayRuleName);
+    }
+}

@@ -1,0 +1,11 @@
+namespace Lantaro.MyChild
+{
+    public enum DiaryFlipMode
+    {
+        /// <summary>
+        /// Forwards is zero, so a default DiaryFlipMode flips forwards.
+        /// </summary>
+        Forwards,
+        Backwards
+    }
+}

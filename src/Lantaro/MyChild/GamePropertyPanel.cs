@@ -1,0 +1,34 @@
+using PRIBEVAN;
+using PRIBEVAN.Managed;
+using UnityEngine;
+
+namespace Lantaro.MyChild
+{
+	/// <summary>
+	/// Follows a bool global property; no initial evaluation, so the state changes only on the
+	/// first update.
+	/// </summary>
+	public class GamePropertyPanel : AbstractNamedPanel
+	{
+		[GlobalProperty(typeof(bool))] 
+		[SerializeField] string _gameProperty;
+
+		protected override void OnGameLoaded()
+		{
+			base.OnGameLoaded();
+			GlobalProperties.Register(_gameProperty, OnPropertyUpdated);
+		}
+
+		private void OnPropertyUpdated(GameProperty arg0)
+		{
+			if (arg0.Get<bool>())
+			{
+				Enable();
+			}
+			else
+			{
+				Disable();
+			}
+		}
+	}
+}

@@ -1,0 +1,32 @@
+using Newtonsoft.Json;
+using PRIBEVAN.Custom;
+using PRIBEVAN.GameTime;
+using PRIBEVAN.Storage;
+using Model;
+using PRIBEVAN.Events;
+using PRIBEVAN.StoryFlagUtility;
+
+namespace Lantaro.MyChild
+{
+    [DataModel]
+    public interface IMajorTimePeriod : IStorage, INamed, IProcess
+    {
+        /// <summary>
+        /// NumMinorPeriods gives how many minor steps this major period holds.
+        /// </summary>
+        [JsonProperty]
+        int NumMinorPeriods { get; }
+
+        [JsonProperty]
+        TimeOfDayPeriod MajorPeriod { get; }
+
+        /// <summary>
+        /// NextTimePeriod names the major period that follows this one.
+        /// </summary>
+        [JsonProperty]
+        TimeOfDayPeriod NextTimePeriod { get; }
+
+        [JsonProperty]
+        bool AutomaticRun { get; }
+    }
+}

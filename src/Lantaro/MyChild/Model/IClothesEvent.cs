@@ -1,0 +1,20 @@
+using PRIBEVAN;
+using PRIBEVAN.Audio;
+using PRIBEVAN.Common;
+using PRIBEVAN.Custom;
+using PRIBEVAN.Effects;
+using PRIBEVAN.Events;
+using PRIBEVAN.GameTime;
+using Lantaro.MyChild.Model;
+using UnityEngine;
+
+namespace Lantaro.MyChild.Model
+{
+    public interface IClothesEvent : IGameEvent
+    {
+        /// <summary>
+        /// This has a setter, so the clothes name can be changed after the event is made.
+        /// </summary>
+        string ClothesToEquip { get; set; }
+    }
+}

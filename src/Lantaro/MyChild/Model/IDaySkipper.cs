@@ -1,0 +1,34 @@
+using PRIBEVAN;
+using Model;
+using PRIBEVAN.Storage;
+using Newtonsoft.Json;
+using UnityEngine;
+using PRIBEVAN.Events;
+using PRIBEVAN.GameTime;
+using PRIBEVAN.Custom;
+using PRIBEVAN.Common;
+using Lantaro.MyChild;
+using PRIBEVAN.Dialogues;
+using PRIBEVAN.Collectible;
+using PRIBEVAN.StoryFlagUtility;
+
+namespace Lantaro.MyChild.Model
+{
+    [DataModel]
+    public interface IDaySkipper : IStorage
+    {
+        /// <summary>
+        /// IsValid is declared beside DaySkipFrom and DaySkipTo.
+        /// </summary>
+        bool IsValid();
+
+        /// <summary>
+        /// Both bounds are plain ints with no ordering enforced by the type.
+        /// </summary>
+        [JsonProperty]
+        int DaySkipFrom { get; }
+
+        [JsonProperty]
+        int DaySkipTo { get; }
+    }
+}

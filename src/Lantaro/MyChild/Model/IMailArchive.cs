@@ -1,0 +1,55 @@
+using PRIBEVAN;
+using PRIBEVAN.Custom;
+using PRIBEVAN.Dialogues;
+using PRIBEVAN.GameTime;
+using PRIBEVAN.Serialization;
+using PRIBEVAN.StoryFlagUtility;
+using PRIBEVAN.Simulation;
+using PRIBEVAN.Debugger;
+using PRIBEVAN.Storage;
+using Partner;
+using Lantaro.MyChild.Model;
+using Skritter;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+using Newtonsoft.Json;
+using Lantaro.MyChild.Inventory;
+using Rewired;
+using DentedPixel;
+using DG.Tweening;
+using DG;
+using PRIBEVAN.Common;
+using Rewired.Integration.UnityUI;
+using Rewired.UI.ControlMapper;
+
+namespace Lantaro.MyChild.Model
+{
+    /// <summary>
+    /// Unlike the other storage types here, this carries no DataModel attribute and does not extend
+    /// IStorage.
+    /// </summary>
+    public interface IMailArchive
+    {
+        [JsonProperty]
+        bool CanBeArchived { get; }
+
+        [JsonProperty]
+        bool IsArchived { get; }
+
+        [JsonProperty]
+        bool CanRespondTo { get; }
+
+        /// <summary>
+        /// HaveRespond sits beside CanRespondTo, so both flags are serialized and read separately.
+        /// </summary>
+        [JsonProperty]
+        bool HaveRespond { get; }
+
+        [JsonProperty]
+        string Title { get; }
+
+        [JsonProperty]
+        string Body { get; }
+    }
+}

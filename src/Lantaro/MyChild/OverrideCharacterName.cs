@@ -1,0 +1,20 @@
+using Partner;
+using PRIBEVAN.Effects;
+using PRIBEVAN.Storage;
+using Newtonsoft.Json;
+using PRIBEVAN.Costumes;
+using PRIBEVAN.StoryFlagUtility;
+using PRIBEVAN;
+
+namespace Lantaro.MyChild
+{
+    public enum OverrideCharacterName
+    {
+        /// <summary>
+        /// DontOverride is zero, so by default the name is not replaced.
+        /// </summary>
+        DontOverride,
+        Klaus,
+        Karin,
+    }
+}

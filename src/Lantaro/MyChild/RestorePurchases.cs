@@ -1,0 +1,10 @@
+using PRIBEVAN;
+
+namespace Lantaro.MyChild
+{
+	public class RestorePurchases : ManagedBehaviour
+	{
+		public void TryRestorePurchase() {
+		}
+	}
+}

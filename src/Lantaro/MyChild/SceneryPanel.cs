@@ -1,0 +1,16 @@
+using PRIBEVAN;
+using PRIBEVAN.Actors.Async;
+using PRIBEVAN.Storage;
+using PRIBEVAN.Utils;
+using UnityEngine;
+
+namespace Lantaro.MyChild
+{
+	/// <summary>
+	/// Scenery panel type with no behaviour beyond AbstractNamedPanel.
+	/// </summary>
+	public class SceneryPanel : AbstractNamedPanel
+	{
+		
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Overlay canvas type for the school menu shown in-game.
+/// </summary>
+public class OverlaySchoolCanvas : AbstractOverlayCanvas<OverlaySchoolCanvas>
+{
+}
