@@ -1,0 +1,56 @@
+// Stand-ins for UnityEngine.Color and Color32.
+using System;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct Color : IEquatable<Color>
+    {
+        public float r, g, b, a;
+        public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
+
+        public static Color red => new(1f, 0f, 0f);
+        public static Color green => new(0f, 1f, 0f);
+        public static Color blue => new(0f, 0f, 1f);
+        public static Color white => new(1f, 1f, 1f);
+        public static Color black => new(0f, 0f, 0f);
+        public static Color yellow => new(1f, 0.92156863f, 0.015686275f);
+        public static Color cyan => new(0f, 1f, 1f);
+        public static Color magenta => new(1f, 0f, 1f);
+        public static Color gray => new(0.5f, 0.5f, 0.5f);
+        public static Color grey => gray;
+        public static Color clear => new(0f, 0f, 0f, 0f);
+
+        public static Color Lerp(Color x, Color y, float t)
+        {
+            t = Mathf.Clamp01(t);
+            return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
+        }
+
+        public static Color operator +(Color x, Color y) => new(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
+        public static Color operator -(Color x, Color y) => new(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a);
+        public static Color operator *(Color x, Color y) => new(x.r * y.r, x.g * y.g, x.b * y.b, x.a * y.a);
+        public static Color operator *(Color x, float f) => new(x.r * f, x.g * f, x.b * f, x.a * f);
+        public static Color operator /(Color x, float f) => new(x.r / f, x.g / f, x.b / f, x.a / f);
+        public static bool operator ==(Color x, Color y) => x.Equals(y);
+        public static bool operator !=(Color x, Color y) => !x.Equals(y);
+        public static implicit operator Vector4(Color c) => new(c.r, c.g, c.b, c.a);
+        public static implicit operator Color(Vector4 v) => new(v.x, v.y, v.z, v.w);
+
+        public bool Equals(Color o) => r == o.r && g == o.g && b == o.b && a == o.a;
+        public override bool Equals(object o) => o is Color c && Equals(c);
+        public override int GetHashCode() => HashCode.Combine(r, g, b, a);
+        public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
+    }
+
+    [Serializable]
+    public struct Color32
+    {
+        public byte r, g, b, a;
+        public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+        public static implicit operator Color(Color32 c) => new(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
+        public static implicit operator Color32(Color c) => new(B(c.r), B(c.g), B(c.b), B(c.a));
+        static byte B(float f) => (byte)Mathf.RoundToInt(Mathf.Clamp01(f) * 255f);
+        public override string ToString() => $"RGBA({r}, {g}, {b}, {a})";
+    }
+}
