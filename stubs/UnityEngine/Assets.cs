@@ -1,4 +1,6 @@
 // Stand-ins for the UnityEngine asset types (textures, sprites, materials, shaders, audio clips): they hold their values, nothing is drawn or played.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public class Texture : Object
@@ -26,18 +28,45 @@ namespace UnityEngine
         public static Shader Find(string name) => new() { name = name };
     }
 
+    /// <summary>Keeps its properties by name.</summary>
     public class Material : Object
     {
+        readonly Dictionary<string, object> _props = new();
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; }
+        public Material(Material source) { shader = source.shader; _props = new Dictionary<string, object>(source._props); name = source.name; }
         Material() { }
         public Shader shader { get; set; }
-        public Color color { get; set; } = Color.white;
-        public Texture mainTexture { get; set; }
+        public int renderQueue { get; set; } = -1;
+        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
+        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
+        public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
+        public Vector2 mainTextureScale { get => Get("_MainTex_ST", Vector2.one); set => _props["_MainTex_ST"] = value; }
+
+        T Get<T>(string name, T fallback) => _props.TryGetValue(name, out var v) && v is T t ? t : fallback;
+        public bool HasProperty(string name) => _props.ContainsKey(name);
+        public void SetColor(string name, Color value) => _props[name] = value;
+        public Color GetColor(string name) => Get(name, Color.white);
+        public void SetFloat(string name, float value) => _props[name] = value;
+        public float GetFloat(string name) => Get(name, 0f);
+        public void SetInt(string name, int value) => _props[name] = (float)value;
+        public int GetInt(string name) => (int)Get(name, 0f);
+        public void SetVector(string name, Vector4 value) => _props[name] = value;
+        public Vector4 GetVector(string name) => Get(name, Vector4.zero);
+        public void SetTexture(string name, Texture value) => _props[name] = value;
+        public Texture GetTexture(string name) => Get<Texture>(name, null);
+        public void SetTextureOffset(string name, Vector2 value) => _props[name + "_Offset"] = value;
+        public Vector2 GetTextureOffset(string name) => Get(name + "_Offset", Vector2.zero);
+        public void EnableKeyword(string keyword) => _props["kw:" + keyword] = true;
+        public void DisableKeyword(string keyword) => _props.Remove("kw:" + keyword);
+        public bool IsKeywordEnabled(string keyword) => _props.ContainsKey("kw:" + keyword);
+        public bool SetPass(int pass) => true;
     }
 
     public sealed class AudioClip : Object
     {
         public float length { get; internal set; }
+        public int samples { get; internal set; }
+        public int frequency { get; internal set; } = 44100;
+        public int channels { get; internal set; } = 2;
     }
 }

@@ -45,6 +45,7 @@ namespace UnityEngine
             foreach (var d in _destroys.ToArray())
                 if (d.due <= Time.time) { _destroys.Remove(d); Object.DestroyNow(d.obj); }
             SceneManager.ProcessPending();
+            Input.EndFrame();
         }
 
         public static void RunFrames(int n, float deltaTime = 1f / 30f)
@@ -83,6 +84,9 @@ namespace UnityEngine
             Time.Reset();
             SceneManager.Reset();
             Resources.Reset();
+            Input.Reset();
+            Analytics.Analytics.Reset();
+            RemoteSettings.Reset();
             Application._quitting = false;
         }
 

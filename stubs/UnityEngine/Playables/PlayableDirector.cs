@@ -1,0 +1,21 @@
+// Stand-in for UnityEngine.Playables.PlayableDirector: play state and time, no timeline runs.
+using System;
+
+namespace UnityEngine.Playables
+{
+    public enum PlayState { Paused, Playing }
+
+    public class PlayableAsset : ScriptableObject { }
+
+    public class PlayableDirector : Behaviour
+    {
+        public PlayableAsset playableAsset { get; set; }
+        public PlayState state { get; private set; }
+        public double time { get; set; }
+        public double duration => 0d;
+        public event Action<PlayableDirector> played, paused, stopped;
+        public void Play() { state = PlayState.Playing; played?.Invoke(this); }
+        public void Pause() { state = PlayState.Paused; paused?.Invoke(this); }
+        public void Stop() { state = PlayState.Paused; time = 0d; stopped?.Invoke(this); }
+    }
+}
