@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using PRIBEVAN;
-using Rewired.Demos;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Events;
 using Lantaro.MyChild.Model;

@@ -8,13 +8,11 @@ using _jalbeRen.TACoreUtils.Utilities;
 using PRIBEVAN.Localization;
 using Rewired;
 using PRIBEVAN;
-using Unity.Mathematics;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
 using _jalbeRen.TACoreUtils.Achievements;
 using static _jalbeRen.TACoreUtils.Achievements.TAStatsManagerBase;
-using JASL;
 using UnityEngine.UI;
 using CanvasGroup = UnityEngine.CanvasGroup;
 

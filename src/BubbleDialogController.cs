@@ -1,6 +1,5 @@
 using PRIBEVAN;
 using Rewired;
-using Rewired.ComponentControls;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using PRIBEVAN;
 using Rewired;
-using Rewired.ComponentControls;
 using UnityEngine;
 using UnityEngine.UI;
 

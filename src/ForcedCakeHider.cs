@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using DialogueModel;
-using Live2DUnity;
 using UnityEngine.UI;
 
 

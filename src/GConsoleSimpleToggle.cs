@@ -1,9 +1,6 @@
 using System;
 using UnityEngine.UI;
 using SRDebugger;
-using SRDebugger.UI.Other;
-using SRDebugger.UI.Controls;
-using SRDebugger.UI;
 using SRDebugger.Services.Implementation;
 using UnityEngine;
 

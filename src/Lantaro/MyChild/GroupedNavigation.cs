@@ -4,9 +4,7 @@ using PRIBEVAN.Command;
 using PRIBEVAN.Scenes;
 using PRIBEVAN.Storage;
 using Newtonsoft.Json;
-using QuickUnityTools.Variable;
 using Lantaro.Shared.Debugging.Console;
-using SRDebugUtil;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Playables;
 using PRIBEVAN;
-using Live2DPlugin;
 
 namespace Lantaro.MyChild
 {

@@ -4,10 +4,7 @@ using PRIBEVAN;
 using Lantaro.MyChild.Model;
 using Partner;
 using Lantaro.Shared.Commands.InteractableFittings;
-using SRDebugUtil;
-using StompyRobot.SRDebugger.Services;
 using UnityEngine;
-using Window = SRDebugUtil.Window;
 
 namespace Lantaro.MyChild
 {

@@ -1,5 +1,4 @@
 using PRIBEVAN;
-using Live2DUnity;
 using Partner;
 using Lantaro.MyChild.Model;
 using Lantaro.MyChild.Rewired;

@@ -9,7 +9,6 @@ using UnityEngine.EventSystems;
 using Partner;
 using Lantaro.MyChild.Model;
 using PRIBEVAN.Common;
-using Eccentric.Video;
 using PRIBEVAN.Dialogues;
 using PRIBEVAN.StoryFlagUtility;
 using Model;

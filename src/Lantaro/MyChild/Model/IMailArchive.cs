@@ -9,19 +9,16 @@ using PRIBEVAN.Debugger;
 using PRIBEVAN.Storage;
 using Partner;
 using Lantaro.MyChild.Model;
-using Skritter;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using Newtonsoft.Json;
 using Lantaro.MyChild.Inventory;
 using Rewired;
-using DentedPixel;
 using DG.Tweening;
 using DG;
 using PRIBEVAN.Common;
 using Rewired.Integration.UnityUI;
-using Rewired.UI.ControlMapper;
 
 namespace Lantaro.MyChild.Model
 {
