@@ -1,20 +1,14 @@
 using System.Collections;
-using _jalbeRen.FonctionArbritraire;
-using _jalbeRen.TACoreUtils.BackboneScripts;
 using _jalbeRen.TACoreUtils.Core;
 using _jalbeRen.TACoreUtils.FileUtils;
-using _jalbeRen.TACoreUtils.Log;
-using _jalbeRen.TACoreUtils.Utilities;
 using PRIBEVAN.Localization;
 using Rewired;
 using PRIBEVAN;
-using Unity.Mathematics;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
 using _jalbeRen.TACoreUtils.Achievements;
 using static _jalbeRen.TACoreUtils.Achievements.TAStatsManagerBase;
-using JASL;
 using UnityEngine.UI;
 using CanvasGroup = UnityEngine.CanvasGroup;
 

@@ -1,6 +1,5 @@
 using _jalbeRen.TACoreUtils.Achievements;
 using _jalbeRen.TACoreUtils.Core;
-using BackboneScripts;
 using PRIBEVAN;
 using Rewired;
 using Lantaro.MyChild;

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using _jalbeRen.Core;
 using PRIBEVAN;
 using PRIBEVAN.Commands;
 using Lantaro.MyChild;

@@ -1,7 +1,6 @@
 using DialogueModel;
 using DG.Tweening;
 using PRIBEVAN;
-using PRIBEVAN.Audio;
 using PRIBEVAN.Commands;
 using PRIBEVAN.Dialogue;
 using PRIBEVAN.Localization;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PRIBEVAN.Audio;
 using UnityEngine.Serialization;
 
 namespace Lantaro.MyChild

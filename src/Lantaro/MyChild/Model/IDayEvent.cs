@@ -1,5 +1,4 @@
 using PRIBEVAN;
-using PRIBEVAN.Audio;
 using PRIBEVAN.Custom;
 using PRIBEVAN.Effects;
 using PRIBEVAN.Events;

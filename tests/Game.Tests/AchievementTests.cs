@@ -1,0 +1,119 @@
+using System;
+using System.IO;
+using System.Linq;
+using _jalbeRen.TACoreUtils.Achievements;
+using _jalbeRen.TACoreUtils.FileUtils;
+using Steamworks;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Achievement stats, the trackers that feed them and the file that keeps their progress.</summary>
+    [Collection("Engine")]
+    public class AchievementTests : IDisposable
+    {
+        readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+        readonly string _dataDir = Path.Combine(Path.GetTempPath(), "tacore-" + Guid.NewGuid().ToString("N"));
+
+        public AchievementTests()
+        {
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
+            EngineLoop.Reset();
+            SteamUserStats.ResetAllStats(true);
+        }
+
+        public void Dispose()
+        {
+            EngineLoop.Reset();
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
+            if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
+        }
+
+        static int Unlocks(Achievements achievement) => SteamUserStats.AchievementsSet.Count(a => a == achievement.ToString());
+
+        [Fact]
+        public void SplashLoadsTheSaveSeedsTheChapterAndGoesToBootup()
+        {
+            new GameObject("Splash").AddComponent<TASplashSceneController>();
+            Assert.True(EngineLoop.RunUntilIdle());
+
+            Assert.True(TAFileUtils.Instance.IsLoaded());
+            Assert.Equal("Bootup", SceneManager.GetActiveScene().name);
+            Assert.Contains("TAChapterAchievement", File.ReadAllText(Path.Combine(_dataDir, "TAFileUtils.json")));
+        }
+
+        [Fact]
+        public void AStatUnlocksItsAchievementOnceWhenItReachesItsTarget()
+        {
+            var stats = TAStatsManagerBase.Instance;
+            stats.UpdateStat(Achievements.TAACH_12);
+            Assert.Equal(0, Unlocks(Achievements.TAACH_12));
+            stats.UpdateStat(Achievements.TAACH_12);
+            stats.UpdateStat(Achievements.TAACH_12, 3);
+            Assert.Equal(1, Unlocks(Achievements.TAACH_12));
+            Assert.Contains("TAACH_12: 2/2", stats.GetStatsProgress().Split('\n'));
+        }
+
+        [Fact]
+        public void ProgressKeptByThePlatformIsTakenOverAtInitialise()
+        {
+            SteamUserStats.SetStat("TAACH_12", 1);
+            TAStatsManagerBase.Instance.OnInitialize();
+            TAStatsManagerBase.Instance.UpdateStat(Achievements.TAACH_12);
+            Assert.Equal(1, Unlocks(Achievements.TAACH_12));
+        }
+
+        [Fact]
+        public void SavedValuesAreFoundAfterANewLoadAndUnsavedOnesAreNot()
+        {
+            var file = TAFileUtils.Instance;
+            file.Load();
+            file.SetInt("TAChapterAchievement", 3);
+            file.SetBool("TABadDiet", true);
+            file.SetString("TARecipeList", "[\"Cake\"]");
+            file.Save();
+            file.SetInt("TAFishingAchievement", 4);
+
+            EngineLoop.Reset();
+            file = TAFileUtils.Instance;
+            Assert.False(file.IsLoaded());
+            file.Load();
+            Assert.Equal(3, file.GetInt("TAChapterAchievement", -1));
+            Assert.True(file.GetBool("TABadDiet"));
+            Assert.Equal("[\"Cake\"]", file.GetString("TARecipeList", ""));
+            Assert.False(file.HasKey("TAFishingAchievement"));
+            Assert.Equal(-1, file.GetInt("TAFishingAchievement", -1));
+        }
+
+        [Fact]
+        public void TwoDistinctActivitiesReachTheActivitiesStatCountingSavedOnes()
+        {
+            TAFileUtils.Instance.Load();
+            TAFileUtils.Instance.SetString("TAActivityList", "[\"Swing\"]");
+            var tracker = new GameObject("Trackers").AddComponent<TAStatsActivitiesAchievementManager>();
+            EngineLoop.RunUntilIdle();
+
+            tracker.AddActivity("Swing");
+            Assert.Equal(0, Unlocks(Achievements.TAACH_16));
+            tracker.AddActivity("Fish");
+            tracker.AddActivity("Fish");
+            Assert.Equal(1, Unlocks(Achievements.TAACH_16));
+            Assert.Equal("[\"Swing\",\"Fish\"]", TAFileUtils.Instance.GetString("TAActivityList", ""));
+        }
+
+        [Fact]
+        public void ARecipeReachesTheRecipeBookStat()
+        {
+            TAFileUtils.Instance.Load();
+            var tracker = new GameObject("Trackers").AddComponent<TAStatsRecipeBookAchievement>();
+            EngineLoop.RunUntilIdle();
+
+            tracker.AddRecipe(null);
+            Assert.Equal(0, Unlocks(Achievements.TAACH_19));
+            tracker.AddRecipe("Cake");
+            Assert.Equal(1, Unlocks(Achievements.TAACH_19));
+        }
+    }
+}
