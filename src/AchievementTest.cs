@@ -1,10 +1,6 @@
 using System.Collections;
-using _jalbeRen.FonctionArbritraire;
-using _jalbeRen.TACoreUtils.BackboneScripts;
 using _jalbeRen.TACoreUtils.Core;
 using _jalbeRen.TACoreUtils.FileUtils;
-using _jalbeRen.TACoreUtils.Log;
-using _jalbeRen.TACoreUtils.Utilities;
 using PRIBEVAN.Localization;
 using Rewired;
 using PRIBEVAN;
