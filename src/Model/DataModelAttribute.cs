@@ -1,0 +1,40 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// How a data model type takes part in saving: Auto reads and writes it, WriteOnly only
+    /// writes it out.
+    /// </summary>
+    public enum DataModelMode
+    {
+        Auto,
+        WriteOnly
+    }
+
+    /// <summary>
+    /// Marks a type as part of the game's saved data model, with the version it was written at
+    /// and the other model types it holds.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.Struct)]
+    public class DataModelAttribute : Attribute
+    {
+        public DataModelAttribute(params Type[] dependencies)
+            : this(0, DataModelMode.Auto, string.Empty, dependencies)
+        {
+        }
+
+        public DataModelAttribute(int version, DataModelMode mode, string path, params Type[] dependencies)
+        {
+            Version = version;
+            Mode = mode;
+            Path = path;
+            Dependencies = dependencies;
+        }
+
+        public int Version { get; }
+        public DataModelMode Mode { get; }
+        public string Path { get; }
+        public Type[] Dependencies { get; }
+    }
+}
