@@ -1,0 +1,48 @@
+using System.Collections;
+using PRIBEVAN.Events;
+using UnityEngine;
+
+namespace PRIBEVAN
+{
+    /// <summary>
+    /// Holds the session's load state: IsLoaded once the game-loaded pulse has gone out,
+    /// FinishedPulse once the loader has pulsed every property after it. Closing a session runs
+    /// the reset hooks around the unloading of the session's scenes.
+    /// </summary>
+    public class ServiceManager : Singleton<ServiceManager>
+    {
+        /// <summary>
+        /// Set by the loader once the loaded game has pulsed all its properties; a set pulse
+        /// blocks further loads until the session closes.
+        /// </summary>
+        public bool FinishedPulse { get; set; }
+
+        /// <summary>
+        /// True from the game-loaded pulse until the session closes.
+        /// </summary>
+        public new bool IsLoaded { get; internal set; }
+
+        /// <summary>
+        /// PreGameReset on every managed behaviour (active or not), then the session's scenes are
+        /// unloaded, then PostGameReset on every managed behaviour left, a frame later.
+        /// </summary>
+        internal IEnumerator CloseSession()
+        {
+            foreach (var behaviour in FindObjectsOfType<ManagedBehaviour>(true))
+            {
+                behaviour.GameReset(false);
+            }
+
+            FinishedPulse = false;
+            IsLoaded = false;
+
+            yield return SceneService.UnloadSessionScenes();
+            yield return null;
+
+            foreach (var behaviour in FindObjectsOfType<ManagedBehaviour>(true))
+            {
+                behaviour.GameReset(true);
+            }
+        }
+    }
+}
