@@ -11,10 +11,7 @@ public class CrisisCondition : AbstractRule {
     private int _timesEntered { get; set; }
     [JsonProperty("_repeatDayCalculation")]
     private bool _repeatDayCalculation { get; set; }
-    /// <summary>
-    /// It has no JsonProperty, so Newtonsoft.Json skips this private property and it reads 0 after
-    /// loading.
-    /// </summary>
+    [JsonProperty("_repeatDays")]
     private int _repeatDays { get; set; }
     [JsonProperty("_value")]
     private int _value { get; set; }
@@ -129,7 +126,7 @@ public class CrisisCondition : AbstractRule {
 
     protected override void OnPostProcess() {
         base.OnPostProcess();
-        GlobalProperties.Set(IsActiveAndEnabledPropertyName, "Crisis/" + IsActiveAndEnabledPropertyName, false);
+        GlobalProperties.Set(IsActiveAndEnabledPropertyName, "Crisis/" + IsActiveAndEnabledPropertyName, false, notify: false);
 
         if (_conditions != null) {
             foreach (var condition in _conditions) {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BP.Calendar;
 using PRIBEVAN;
 using PRIBEVAN.Storage;
 using Model;

@@ -4,7 +4,6 @@ using PRIBEVAN;
 using PRIBEVAN.Commands;
 using PRIBEVAN.Dialogue;
 using PRIBEVAN.Localization;
-using PRIBEVAN.Serialization;
 using Newtonsoft.Json;
 using Rewired;
 using RTLTMPro;

@@ -56,7 +56,7 @@ namespace Lantaro.MyChild
 			base.Exited();
 			gameObject.SetActive(false);
 			// On exit the property is set with an extra path argument, unlike the call in Entered.
-			GlobalProperties.Set(PropertyName, $"CharacterState/{PropertyName}", false);
+			GlobalProperties.Set(PropertyName, $"CharacterState/{PropertyName}", false, notify: false);
 		}
 	}
 }

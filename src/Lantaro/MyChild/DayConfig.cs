@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using PRIBEVAN.GameTime;
-using PRIBEVAN.Impl;
 using PRIBEVAN.Storage;
 using UnityEngine;
 using Model;
-using PRIBEVAN.StoryFlagUtility;
 
 namespace Lantaro.MyChild
 {

@@ -13,7 +13,6 @@ using PRIBEVAN.Devkit;
 using System;
 using UnityEngine.Events;
 using UnityEngine.Playables;
-using PRIBEVAN.Serialization;
 using Lantaro.MyChild;
 using PRIBEVAN.Events;
 

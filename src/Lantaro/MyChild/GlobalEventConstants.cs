@@ -2,7 +2,6 @@ using DG.Tweening;
 using PRIBEVAN;
 using PRIBEVAN.Commands;
 using PRIBEVAN.Dialogue;
-using PRIBEVAN.Serialization;
 using RTLTMPro;
 using Lantaro.MyChild.Model;
 using Lantaro.MyChild.Panels.InGameApp;

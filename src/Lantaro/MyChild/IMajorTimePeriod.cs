@@ -4,7 +4,6 @@ using PRIBEVAN.GameTime;
 using PRIBEVAN.Storage;
 using Model;
 using PRIBEVAN.Events;
-using PRIBEVAN.StoryFlagUtility;
 
 namespace Lantaro.MyChild
 {

@@ -1,10 +1,8 @@
 using Newtonsoft.Json;
 using PRIBEVAN.GameTime;
-using PRIBEVAN.Impl;
 using PRIBEVAN.Storage;
 using UnityEngine;
 using Model;
-using PRIBEVAN.StoryFlagUtility;
 
 namespace Lantaro.MyChild
 {

@@ -5,7 +5,6 @@ using PRIBEVAN.GameTime;
 using PRIBEVAN.Storage;
 using Model;
 using PRIBEVAN.Events;
-using PRIBEVAN.StoryFlagUtility;
 using DG.Tweening;
 
 namespace Lantaro.MyChild

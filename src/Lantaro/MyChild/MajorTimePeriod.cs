@@ -1,4 +1,3 @@
-using BP.Calendar;
 using PRIBEVAN;
 using PRIBEVAN.GameTime;
 using PRIBEVAN.Storage;

@@ -3,7 +3,6 @@ using PRIBEVAN.Effects;
 using PRIBEVAN.Storage;
 using Newtonsoft.Json;
 using PRIBEVAN.Costumes;
-using PRIBEVAN.StoryFlagUtility;
 using PRIBEVAN;
 
 namespace Lantaro.MyChild

@@ -9,7 +9,6 @@ using Partner;
 using Lantaro.MyChild.Model;
 using PRIBEVAN.Common;
 using PRIBEVAN.Dialogues;
-using PRIBEVAN.StoryFlagUtility;
 using Model;
 using PRIBEVAN.Storage;
 using Newtonsoft.Json;

@@ -10,7 +10,6 @@ using PRIBEVAN.Common;
 using Lantaro.MyChild;
 using PRIBEVAN.Dialogues;
 using PRIBEVAN.Collectible;
-using PRIBEVAN.StoryFlagUtility;
 
 namespace Lantaro.MyChild.Model
 {

@@ -2,8 +2,6 @@ using PRIBEVAN;
 using PRIBEVAN.Custom;
 using PRIBEVAN.Dialogues;
 using PRIBEVAN.GameTime;
-using PRIBEVAN.Serialization;
-using PRIBEVAN.StoryFlagUtility;
 using PRIBEVAN.Simulation;
 using PRIBEVAN.Debugger;
 using PRIBEVAN.Storage;

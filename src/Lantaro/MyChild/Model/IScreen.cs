@@ -4,9 +4,7 @@ using UnityEngine;
 using PRIBEVAN.Custom;
 using Model;
 using PRIBEVAN.Storage;
-using PRIBEVAN.Serialization;
 using PRIBEVAN.Dialogues;
-using PRIBEVAN.StoryFlagUtility;
 using DG.Tweening;
 
 namespace Lantaro.MyChild.Model
