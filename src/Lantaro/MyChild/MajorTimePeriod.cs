@@ -1,7 +1,6 @@
 using PRIBEVAN;
 using PRIBEVAN.GameTime;
 using PRIBEVAN.Storage;
-using PRIBEVAN.Utilities;
 using UnityEngine;
 
 

@@ -1,4 +1,3 @@
-using PRIBEVAN.Dev;
 using PRIBEVAN.Events;
 using PRIBEVAN.Storage;
 using PRIBEVAN.GameTime;

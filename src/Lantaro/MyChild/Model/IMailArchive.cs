@@ -1,9 +1,5 @@
 using PRIBEVAN;
-using PRIBEVAN.Custom;
-using PRIBEVAN.Dialogues;
 using PRIBEVAN.GameTime;
-using PRIBEVAN.Simulation;
-using PRIBEVAN.Debugger;
 using PRIBEVAN.Storage;
 using Partner;
 using Lantaro.MyChild.Model;
@@ -15,7 +11,6 @@ using Lantaro.MyChild.Inventory;
 using Rewired;
 using DG.Tweening;
 using DG;
-using PRIBEVAN.Common;
 using Rewired.Integration.UnityUI;
 
 namespace Lantaro.MyChild.Model

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using UnityEngine;
-using PRIBEVAN.Custom;
 using Model;
 using PRIBEVAN.Storage;
-using PRIBEVAN.Dialogues;
 using DG.Tweening;
 
 namespace Lantaro.MyChild.Model
