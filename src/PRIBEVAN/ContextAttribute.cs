@@ -3,13 +3,11 @@ using System;
 namespace PRIBEVAN
 {
     /// <summary>
-    /// Ties a field to a context: it is shown only in ShowInContext, and must be set in
-    /// RequiredInContext.
+    /// Ties a plain field to a context (ShowInContext, RequiredInContext) with no other choice to
+    /// make.
     /// </summary>
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
-    public class ContextAttribute : Attribute
+    public class ContextAttribute : BaseAttribute
     {
-        public string ShowInContext { get; set; }
-        public string RequiredInContext { get; set; }
     }
 }
