@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using PRIBEVAN;
 using Lantaro.MyChild;
-using Lantaro.MyChild.Events;
 using Lantaro.MyChild.Model;
 using Lantaro.MyChild.Restrictions;
 using TMPro;

@@ -1,5 +1,4 @@
 using PRIBEVAN;
-using PRIBEVAN.Scenes;
 using PRIBEVAN.Utils;
 using UnityEngine;
 using UnityEngine.SceneManagement;

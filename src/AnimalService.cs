@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using PRIBEVAN;
-using PRIBEVAN.Model;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
 using UnityEngine;

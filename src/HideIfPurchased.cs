@@ -1,5 +1,4 @@
 using PRIBEVAN;
-using PRIBEVAN.GuiEvents;
 
 /// <summary>
 /// Has no behaviour of its own beyond what ManagedBehaviour provides.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using PRIBEVAN.UtilityScripts;
 using System.Linq;
 using System;
 using PRIBEVAN;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using PRIBEVAN;
-using PRIBEVAN.UI;
 using UnityEngine;
 
 public class OrientationSpecificArtUpdater : ManagedBehaviour

@@ -28,7 +28,7 @@ public class OutOfDateVersionChecker : BootSequencePart, ILocalisedUI
 	
 	string _remoteVersionNumber;
 	
-	[Utils.Label("Localisation Warning Key")]
+	[PRIBEVAN.Utils.Label("Localisation Warning Key")]
 	[SerializeField]
 	string _localisationKey;
 	public string LocalisationKey => _localisationKey;

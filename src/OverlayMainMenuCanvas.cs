@@ -1,6 +1,6 @@
 /// <summary>
 /// Overlay canvas type for the main menu shown over the game.
 /// </summary>
-public class OverlayMainMenuCanvas : PRIBEVAN.AbstractOverlayCanvas<OverlayMainMenuCanvas>
+public class OverlayMainMenuCanvas : AbstractOverlayCanvas<OverlayMainMenuCanvas>
 {
 }

@@ -1,6 +1,5 @@
 using PRIBEVAN;
 using RTLTMPro;
-using Lantaro.MyChild.Analytics;
 using Lantaro.MyChild.School;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Lantaro.MyChild;
-using Lantaro.MyChild.Localization;
 using Lantaro.MyChild.Model;
 using PRIBEVAN.GameTime;
 using UnityEngine;

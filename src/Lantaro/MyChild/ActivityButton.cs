@@ -9,7 +9,6 @@ using Newtonsoft.Json;
 using Rewired;
 using RTLTMPro;
 using Lantaro.MyChild;
-using Lantaro.MyChild.Panels.StartDay;
 using System;
 using System.Collections;
 using System.Collections.Generic;

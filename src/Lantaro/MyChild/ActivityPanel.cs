@@ -1,6 +1,4 @@
 using PRIBEVAN;
-using PRIBEVAN.ActivitySystem;
-using PRIBEVAN.Services;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,7 +1,5 @@
 using PRIBEVAN;
 using PRIBEVAN.Managed;
-using PRIBEVAN.Panels;
-using PRIBEVAN.SRDebugMenu;
 using PRIBEVAN.Utils;
 using System;
 using System.Collections;

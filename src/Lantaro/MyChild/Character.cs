@@ -5,7 +5,6 @@ using System.Text;
 using Fabric;
 using PRIBEVAN;
 using Partner;
-using Partner.Live2D;
 using Lantaro.MyChild.Model;
 using SRDebugger.Services;
 using UnityEngine;

@@ -2,7 +2,6 @@ using PRIBEVAN;
 using PRIBEVAN.Storage;
 using Partner;
 using Lantaro.MyChild.Model;
-using Lantaro.MyChild.Sensor;
 using UnityEngine;
 using UnityEngine.Events;
 using SRDebugger.Services;

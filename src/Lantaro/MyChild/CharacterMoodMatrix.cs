@@ -4,8 +4,6 @@ using System.Linq;
 using PRIBEVAN;
 using PRIBEVAN.Storage;
 using UnityEngine;
-using static Lantaro.MyChild.SETTINGS;
-using static Lantaro.MyChild.C_CHARACTER;
 using UnityEngine.Events;
 using Partner;
 

@@ -2,7 +2,6 @@ using PRIBEVAN.Dialogue;
 using PRIBEVAN.Localization;
 using RTLTMPro;
 using Lantaro.MyChild;
-using Lantaro.ScreenAdapt;
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,6 +1,5 @@
 using Lantaro.MyChild.Model;
 using PRIBEVAN;
-using PRIBEVAN.Actors;
 using System.Collections;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using PRIBEVAN.GameTime;
-using PRIBEVAN.Impl;
 using PRIBEVAN.Storage;
 using UnityEngine;
 using Model;

@@ -9,7 +9,6 @@ using PRIBEVAN.Localization;
 using PRIBEVAN.Commands;
 using System.Linq;
 using Lantaro.MyChild.Model;
-using PRIBEVAN.Devkit;
 using System;
 using UnityEngine.Events;
 using UnityEngine.Playables;

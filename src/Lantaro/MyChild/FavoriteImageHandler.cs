@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using PRIBEVAN;
-using Lantaro.MyChild.Serializables;
 using PRIBEVAN.Dialogue;
-using PRIBEVAN.Utility;
 using Lantaro.MyChild.Model;
 
 namespace Lantaro.MyChild

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using PRIBEVAN;
-using PRIBEVAN.Research;
 using Lantaro.MyChild.Model;
 
 namespace Lantaro.MyChild

@@ -2,7 +2,6 @@ using PRIBEVAN;
 using PRIBEVAN.Commands;
 using PRIBEVAN.Dialogue;
 using PRIBEVAN.Events;
-using PRIBEVAN.Observables;
 using System.Collections.Generic;
 using UnityEngine;
 

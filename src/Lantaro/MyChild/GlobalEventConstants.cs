@@ -5,8 +5,6 @@ using PRIBEVAN.Dialogue;
 using PRIBEVAN.Serialization;
 using RTLTMPro;
 using Lantaro.MyChild.Model;
-using Lantaro.MyChild.Panels.InGameApp;
-using Lantaro.MyChild.Panels.InGameApp.Postcards;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;

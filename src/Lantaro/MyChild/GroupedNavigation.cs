@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using PRIBEVAN;
-using PRIBEVAN.Command;
-using PRIBEVAN.Scenes;
 using PRIBEVAN.Storage;
 using Newtonsoft.Json;
-using Lantaro.Shared.Debugging.Console;
 using UnityEngine;
 using UnityEngine.Events;
 

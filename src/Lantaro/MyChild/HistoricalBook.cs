@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using _jalbeRen.TACoreUtils.Achievements;
 using _jalbeRen.TACoreUtils.Core;
 using PRIBEVAN;
-using PRIBEVAN.Research;
 using UnityEngine;
 
 namespace Lantaro.MyChild

@@ -1,7 +1,6 @@
 using Partner;
 using PRIBEVAN;
 using UnityEngine.EventSystems;
-using PRIBEVAN.Custom;
 
 namespace Lantaro.MyChild
 {

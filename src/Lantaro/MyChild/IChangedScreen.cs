@@ -1,6 +1,5 @@
 using PRIBEVAN;
 using UnityEngine.EventSystems;
-using PRIBEVAN.Custom;
 
 namespace Lantaro.MyChild
 {

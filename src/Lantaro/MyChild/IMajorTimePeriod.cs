@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using PRIBEVAN.Custom;
 using PRIBEVAN.GameTime;
 using PRIBEVAN.Storage;
 using Model;

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using PRIBEVAN.GameTime;
-using PRIBEVAN.Impl;
 using PRIBEVAN.Storage;
 using UnityEngine;
 using Model;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using PRIBEVAN.Custom;
 using PRIBEVAN.GameTime;
 using PRIBEVAN.Storage;
 using Model;

@@ -2,7 +2,6 @@ using Model;
 using PRIBEVAN.Storage;
 using Newtonsoft.Json;
 using PRIBEVAN.Events;
-using PRIBEVAN.Custom;
 using Partner;
 using Lantaro.MyChild.Model;
 using PRIBEVAN.GameTime;

@@ -1,6 +1,5 @@
 using PRIBEVAN;
 using System.Collections.Generic;
-using PRIBEVAN.Controller;
 using PRIBEVAN.Localisation;
 using UnityEngine;
 using UnityEngine.UI;

@@ -29,7 +29,7 @@ namespace Lantaro.MyChild
         /// <summary>
         /// The scene is picked as a .unity file under Scenes.
         /// </summary>
-        [SerializeField, Utils.Path("Scenes", "unity", PathType.File)]
+        [SerializeField, PRIBEVAN.Utils.Path("Scenes", "unity", PathType.File)]
         private string _sceneName = null;
 
         /// <summary>

@@ -2,7 +2,6 @@ using BP.Calendar;
 using PRIBEVAN;
 using PRIBEVAN.GameTime;
 using PRIBEVAN.Storage;
-using PRIBEVAN.Utilities;
 using UnityEngine;
 
 

@@ -1,5 +1,4 @@
 using PRIBEVAN;
-using PRIBEVAN.Editors;
 using Partner;
 using Lantaro.MyChild.Model;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using PRIBEVAN;
-using PRIBEVAN.Actors;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -3,7 +3,6 @@ using DialogueModel.TextFiles;
 using PRIBEVAN;
 using Lantaro.MyChild.Model;
 using Partner;
-using Lantaro.Shared.Commands.InteractableFittings;
 using UnityEngine;
 
 namespace Lantaro.MyChild

@@ -1,11 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
 using PRIBEVAN;
-using PRIBEVAN.Scenes;
 using PRIBEVAN.Storage;
 using Newtonsoft.Json;
 using Lantaro.MyChild.Model;
-using Lantaro.Shared.Debugging.Console;
 using UnityEngine;
 using UnityEngine.Events;
 using Event = System.Object;

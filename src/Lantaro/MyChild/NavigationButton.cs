@@ -18,7 +18,7 @@ namespace Lantaro.MyChild
         /// <summary>
         /// FormerlySerializedAs keeps scene values saved under the old field name _navigateToScene.
         /// </summary>
-        [Utils.Scene, FormerlySerializedAs("_navigateToScene"), SerializeField]
+        [PRIBEVAN.Utils.Scene, FormerlySerializedAs("_navigateToScene"), SerializeField]
         private string _scene = null;
         [Activity(typeof(NavigationActivity)), SerializeField]
         private string activityRule = null;

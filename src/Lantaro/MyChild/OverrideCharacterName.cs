@@ -1,8 +1,6 @@
 using Partner;
-using PRIBEVAN.Effects;
 using PRIBEVAN.Storage;
 using Newtonsoft.Json;
-using PRIBEVAN.Costumes;
 using PRIBEVAN.StoryFlagUtility;
 using PRIBEVAN;
 

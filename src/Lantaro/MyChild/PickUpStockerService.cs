@@ -1,10 +1,6 @@
 using CharacterModel;
 using DialogueModel.TextFiles;
 using PRIBEVAN;
-using PRIBEVAN.ActivitySystem;
-using PRIBEVAN.Services;
-using Lantaro.Design;
-using Lantaro.Localisation;
 using Lantaro.MyChild.Model;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using PRIBEVAN.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using UnityEngine;

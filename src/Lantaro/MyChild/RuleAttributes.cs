@@ -1,7 +1,6 @@
 using PRIBEVAN;
 using Partner;
 using Lantaro.MyChild.Model;
-using Lantaro.MyChild.Rewired;
 using UnityEngine;
 
 namespace Lantaro.MyChild

@@ -1,5 +1,4 @@
 using PRIBEVAN;
-using PRIBEVAN.Actors.Async;
 using PRIBEVAN.Storage;
 using PRIBEVAN.Utils;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using CharacterModel;
 using PRIBEVAN;
-using PRIBEVAN.Rules;
-using PRIBEVAN.Utility;
 using Lantaro.MyChild.Model;
 using System.Collections;
 using UnityEngine;

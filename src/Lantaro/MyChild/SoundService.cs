@@ -8,8 +8,6 @@ using UnityEngine;
 using Audio;
 using UnityEngine.Audio;
 using PRIBEVAN;
-using PRIBEVAN.Constants;
-using Partner.Extensions;
 using UnityEngine.Assertions;
 using Component = Fabric.Component;
 using Debug = UnityEngine.Debug;

@@ -7,10 +7,7 @@ namespace Lantaro.MyChild
     using UnityEngine;
     using PRIBEVAN.Diagnostics;
     using PRIBEVAN;
-    using PRIBEVAN.Types;
     using PRIBEVAN.GameTime;
-    using Partner.Extensions;
-    using Partner.Utility;
     using Lantaro.MyChild;
     using Lantaro.MyChild.Model;
 

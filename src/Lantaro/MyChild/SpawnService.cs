@@ -1,7 +1,5 @@
 using CharacterModel;
 using PRIBEVAN;
-using PRIBEVAN.ActivitySystem;
-using PRIBEVAN.Services;
 using Lantaro.MyChild.Model;
 using System;
 using System.Collections.Generic;

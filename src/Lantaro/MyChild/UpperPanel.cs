@@ -1,6 +1,5 @@
 using DG.Tweening;
 using PRIBEVAN;
-using PRIBEVAN.Collections;
 using UnityEngine;
 using UnityEngine.Assertions;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using DG.Tweening;
 using DialogueModel.DataModel.Screen;
 using PRIBEVAN;
 using PRIBEVAN.Commands;
-using PRIBEVAN.Pane;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;

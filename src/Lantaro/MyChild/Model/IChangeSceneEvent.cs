@@ -1,7 +1,6 @@
 using UnityEngine.EventSystems;
 using PRIBEVAN;
 using PRIBEVAN.Events;
-using PRIBEVAN.Custom;
 using PRIBEVAN.GameTime;
 
 namespace Lantaro.MyChild.Model

@@ -1,7 +1,4 @@
 using PRIBEVAN;
-using PRIBEVAN.Common;
-using PRIBEVAN.Custom;
-using PRIBEVAN.Effects;
 using PRIBEVAN.Events;
 using PRIBEVAN.GameTime;
 using Lantaro.MyChild.Model;

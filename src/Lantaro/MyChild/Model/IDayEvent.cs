@@ -1,13 +1,10 @@
 using PRIBEVAN;
-using PRIBEVAN.Custom;
-using PRIBEVAN.Effects;
 using PRIBEVAN.Events;
 using PRIBEVAN.GameTime;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Partner;
 using Lantaro.MyChild.Model;
-using PRIBEVAN.Common;
 using PRIBEVAN.Dialogues;
 using PRIBEVAN.StoryFlagUtility;
 using Model;

@@ -5,11 +5,8 @@ using Newtonsoft.Json;
 using UnityEngine;
 using PRIBEVAN.Events;
 using PRIBEVAN.GameTime;
-using PRIBEVAN.Custom;
-using PRIBEVAN.Common;
 using Lantaro.MyChild;
 using PRIBEVAN.Dialogues;
-using PRIBEVAN.Collectible;
 using PRIBEVAN.StoryFlagUtility;
 
 namespace Lantaro.MyChild.Model

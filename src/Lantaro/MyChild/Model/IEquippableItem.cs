@@ -1,7 +1,6 @@
 using Partner;
 using Lantaro.MyChild.Model;
 using PRIBEVAN;
-using PRIBEVAN.Custom;
 using PRIBEVAN.Storage;
 
 namespace Lantaro.MyChild.Model

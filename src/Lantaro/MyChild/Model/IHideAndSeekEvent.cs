@@ -1,5 +1,4 @@
 using PRIBEVAN;
-using PRIBEVAN.Custom;
 using UnityEngine.EventSystems;
 using PRIBEVAN.Events;
 using Newtonsoft.Json;

@@ -1,11 +1,8 @@
 using PRIBEVAN;
-using PRIBEVAN.Custom;
 using PRIBEVAN.Dialogues;
 using PRIBEVAN.GameTime;
 using PRIBEVAN.Serialization;
 using PRIBEVAN.StoryFlagUtility;
-using PRIBEVAN.Simulation;
-using PRIBEVAN.Debugger;
 using PRIBEVAN.Storage;
 using Partner;
 using Lantaro.MyChild.Model;
@@ -17,7 +14,6 @@ using Lantaro.MyChild.Inventory;
 using Rewired;
 using DG.Tweening;
 using DG;
-using PRIBEVAN.Common;
 using Rewired.Integration.UnityUI;
 
 namespace Lantaro.MyChild.Model

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Lantaro.MyChild.Analytic.Portal;
 using DialogueModel;
 using PRIBEVAN;
 using PRIBEVAN.Notifications;

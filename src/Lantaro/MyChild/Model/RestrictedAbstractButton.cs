@@ -1,5 +1,4 @@
 using PRIBEVAN.Commands;
-using PRIBEVAN.Restrictions;
 using UnityEngine;
 
 namespace Lantaro.MyChild.Model

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using DialogueModel.DataModel.Screen;
 using PRIBEVAN.Storage;
-using Lantaro.MyChild.Data;
 
 namespace Lantaro.MyChild.Model
 {

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Lantaro.MyChild.Data;
 
 namespace Lantaro.MyChild.Model
 {

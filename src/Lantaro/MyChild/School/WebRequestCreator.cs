@@ -1,5 +1,4 @@
 using System.Text;
-using PRIBEVAN.LitJson;
 using Newtonsoft.Json;
 using UnityEngine.Networking;
 
