@@ -1,12 +1,21 @@
-// Stand-in for UnityEngine.Debug: messages go to the console (errors and warnings to standard error) and to Application.logMessageReceived.
+// Stand-in for UnityEngine.Debug: messages go to standard error (the console's standard output is the game's own) and to Application.logMessageReceived.
 using System;
 
 namespace UnityEngine
 {
     public enum LogType { Error, Assert, Warning, Log, Exception }
 
+    /// <summary>The switch and filter of Debug's output (Debug.unityLogger).</summary>
+    public sealed class Logger
+    {
+        public bool logEnabled { get; set; } = true;
+        public LogType filterLogType { get; set; } = LogType.Log;
+        internal bool Allows(LogType type) => logEnabled && (type == LogType.Exception || type <= filterLogType);
+    }
+
     public static class Debug
     {
+        public static Logger unityLogger { get; } = new();
         public static bool isDebugBuild => true;
 
         public static void Log(object message) => Write(LogType.Log, message);
@@ -27,9 +36,9 @@ namespace UnityEngine
 
         static void Write(LogType type, object message, string stackTrace = "")
         {
+            if (!unityLogger.Allows(type)) return;
             var text = message?.ToString() ?? "Null";
-            if (type == LogType.Log) Console.Out.WriteLine(text);
-            else Console.Error.WriteLine(type + ": " + text);
+            Console.Error.WriteLine(type == LogType.Log ? text : type + ": " + text);
             Application.RaiseLog(text, stackTrace ?? "", type);
         }
     }

@@ -66,11 +66,10 @@ namespace UnityEngine
         internal void RefreshTree()
         {
             if (_destroyed || SceneManager.Building) return;
-            bool active = activeInHierarchy;
             foreach (var c in ComponentList.ToArray())
             {
                 if (_destroyed) return;
-                if (c is Behaviour b) b.Refresh(active);
+                if (c is Behaviour b) b.Refresh(activeInHierarchy);
             }
             foreach (var child in transform.Children.ToArray()) child.gameObject.RefreshTree();
         }

@@ -18,6 +18,7 @@ namespace UnityEngine
                 _awoken = true;
                 EngineLoop.Register(this);
                 EngineLoop.Send(this, "Awake");
+                active = gameObject.activeInHierarchy;
             }
             base.Refresh(active);
             if (!active) EngineLoop.StopCoroutines(this, null);

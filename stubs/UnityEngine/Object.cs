@@ -12,7 +12,7 @@ namespace UnityEngine
     public class Object
     {
         static int _nextId;
-        readonly int _id = ++_nextId;
+        int _id = ++_nextId;
         string _name;
         internal bool _destroyed;
 
@@ -57,7 +57,12 @@ namespace UnityEngine
             if (go) go.transform.root.gameObject.MoveToScene(SceneManagement.SceneManager.DontDestroyScene);
         }
 
-        internal virtual Object CloneObject() => (Object)MemberwiseClone();
+        internal Object CloneObject()
+        {
+            var copy = (Object)MemberwiseClone();
+            copy._id = ++_nextId;
+            return copy;
+        }
 
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent, false);

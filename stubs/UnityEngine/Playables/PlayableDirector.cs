@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Playables.PlayableDirector: play state and time, no timeline runs.
-using System;
-
 namespace UnityEngine.Playables
 {
     public enum PlayState { Paused, Playing }
@@ -13,9 +11,8 @@ namespace UnityEngine.Playables
         public PlayState state { get; private set; }
         public double time { get; set; }
         public double duration => 0d;
-        public event Action<PlayableDirector> played, paused, stopped;
-        public void Play() { state = PlayState.Playing; played?.Invoke(this); }
-        public void Pause() { state = PlayState.Paused; paused?.Invoke(this); }
-        public void Stop() { state = PlayState.Paused; time = 0d; stopped?.Invoke(this); }
+        public void Play() => state = PlayState.Playing;
+        public void Pause() => state = PlayState.Paused;
+        public void Stop() { state = PlayState.Paused; time = 0d; }
     }
 }
