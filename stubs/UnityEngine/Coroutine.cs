@@ -73,7 +73,8 @@ namespace UnityEngine
         internal System.Threading.Tasks.Task _task;
         internal Action _onTaskDone;
         public bool isDone => _isDone;
-        public float progress => _isDone ? 1f : 0f;
+        internal float _progress;
+        public float progress => _isDone ? 1f : _progress;
         public bool allowSceneActivation { get; set; } = true;
         public int priority { get; set; }
         public event Action<AsyncOperation> completed
@@ -88,7 +89,8 @@ namespace UnityEngine
             if (_isDone) return;
             _isDone = true;
             var c = _completed; _completed = null;
-            c?.Invoke(this);
+            try { c?.Invoke(this); }
+            catch (Exception ex) { Debug.LogException(ex); }
         }
     }
 }

@@ -77,14 +77,14 @@ namespace UnityEngine.SceneManagement
         public static Scene GetSceneByName(string name) => new(_scenes.FirstOrDefault(p => p.Value.Loaded && p.Value.Name == name).Key);
         public static Scene GetSceneByBuildIndex(int buildIndex) => new(_scenes.FirstOrDefault(p => p.Value.Loaded && p.Value.BuildIndex == buildIndex).Key);
 
-        /// <summary>Loads at the end of the current frame (EngineLoop.Step).</summary>
+        /// <summary>Loads at the end of the current frame (EngineLoop.Step); an async load waits there while allowSceneActivation is false (progress 0.9).</summary>
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => LoadSceneAsync(sceneName, mode);
         public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) => LoadSceneAsync(sceneBuildIndex, mode);
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) =>
             LoadSceneAsync(sceneBuildIndex >= 0 && sceneBuildIndex < _builders.Count ? _builders[sceneBuildIndex].name : "#" + sceneBuildIndex, mode);
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
-            var p = new Pending { Name = sceneName, Mode = mode, Op = new AsyncOperation() };
+            var p = new Pending { Name = sceneName, Mode = mode, Op = new AsyncOperation { _progress = 0.9f } };
             _pending.Add(p);
             return p.Op;
         }
@@ -108,6 +108,7 @@ namespace UnityEngine.SceneManagement
         {
             foreach (var p in _pending.ToArray())
             {
+                if (!p.Op.allowSceneActivation) continue;
                 _pending.Remove(p);
                 if (p.Name == null) Unload(p.Unload);
                 else Load(p.Name, p.Mode);
@@ -132,7 +133,8 @@ namespace UnityEngine.SceneManagement
                 finally { _building = 0; }
             }
             foreach (var go in GameObject.All.Where(g => g.transform.parent == null).ToArray()) go.RefreshTree();
-            sceneLoaded?.Invoke(scene, mode);
+            try { sceneLoaded?.Invoke(scene, mode); }
+            catch (Exception ex) { Debug.LogException(ex); }
         }
 
         static void Unload(Scene scene)
@@ -141,7 +143,8 @@ namespace UnityEngine.SceneManagement
             Get(scene._handle).Loaded = false;
             if (_active == scene._handle)
                 _active = _scenes.FirstOrDefault(p => p.Value.Loaded && p.Key != DontDestroyScene._handle).Key;
-            sceneUnloaded?.Invoke(scene);
+            try { sceneUnloaded?.Invoke(scene); }
+            catch (Exception ex) { Debug.LogException(ex); }
         }
 
         static Scene Add(string name, int buildIndex)
