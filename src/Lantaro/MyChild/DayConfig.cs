@@ -4,7 +4,6 @@ using PRIBEVAN.GameTime;
 using PRIBEVAN.Storage;
 using UnityEngine;
 using Model;
-using PRIBEVAN.StoryFlagUtility;
 
 namespace Lantaro.MyChild
 {

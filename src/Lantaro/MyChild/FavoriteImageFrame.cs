@@ -12,7 +12,6 @@ using Lantaro.MyChild.Model;
 using System;
 using UnityEngine.Events;
 using UnityEngine.Playables;
-using PRIBEVAN.Serialization;
 using Lantaro.MyChild;
 using PRIBEVAN.Events;
 

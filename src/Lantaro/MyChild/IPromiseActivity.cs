@@ -3,7 +3,6 @@ using PRIBEVAN.GameTime;
 using PRIBEVAN.Storage;
 using UnityEngine;
 using Model;
-using PRIBEVAN.StoryFlagUtility;
 
 namespace Lantaro.MyChild
 {

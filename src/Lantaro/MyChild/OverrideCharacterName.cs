@@ -1,7 +1,6 @@
 using Partner;
 using PRIBEVAN.Storage;
 using Newtonsoft.Json;
-using PRIBEVAN.StoryFlagUtility;
 using PRIBEVAN;
 
 namespace Lantaro.MyChild

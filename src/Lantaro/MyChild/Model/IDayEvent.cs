@@ -6,7 +6,6 @@ using UnityEngine.EventSystems;
 using Partner;
 using Lantaro.MyChild.Model;
 using PRIBEVAN.Dialogues;
-using PRIBEVAN.StoryFlagUtility;
 using Model;
 using PRIBEVAN.Storage;
 using Newtonsoft.Json;

@@ -7,7 +7,6 @@ using PRIBEVAN.Events;
 using PRIBEVAN.GameTime;
 using Lantaro.MyChild;
 using PRIBEVAN.Dialogues;
-using PRIBEVAN.StoryFlagUtility;
 
 namespace Lantaro.MyChild.Model
 {

@@ -1,8 +1,6 @@
 using PRIBEVAN;
 using PRIBEVAN.Dialogues;
 using PRIBEVAN.GameTime;
-using PRIBEVAN.Serialization;
-using PRIBEVAN.StoryFlagUtility;
 using PRIBEVAN.Storage;
 using Partner;
 using Lantaro.MyChild.Model;

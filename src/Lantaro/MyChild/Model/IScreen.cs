@@ -3,9 +3,7 @@ using Newtonsoft.Json;
 using UnityEngine;
 using Model;
 using PRIBEVAN.Storage;
-using PRIBEVAN.Serialization;
 using PRIBEVAN.Dialogues;
-using PRIBEVAN.StoryFlagUtility;
 using DG.Tweening;
 
 namespace Lantaro.MyChild.Model
