@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using PRIBEVAN;
 using PRIBEVAN.Dialogue;
-using PRIBEVAN.Utility;
 using Lantaro.MyChild.Model;
 
 namespace Lantaro.MyChild

@@ -4,8 +4,6 @@ using PRIBEVAN.Commands;
 using PRIBEVAN.Dialogue;
 using RTLTMPro;
 using Lantaro.MyChild.Model;
-using Lantaro.MyChild.Panels.InGameApp;
-using Lantaro.MyChild.Panels.InGameApp.Postcards;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
