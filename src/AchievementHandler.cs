@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using PRIBEVAN;
 using Lantaro.MyChild;
-using Lantaro.MyChild.Events;
 using Lantaro.MyChild.Model;
-using Lantaro.MyChild.Restrictions;
+using static Lantaro.MyChild.Restrictions;
 using TMPro;
 using UnityEngine;
 using Activity = Lantaro.MyChild.Model.Activity;
