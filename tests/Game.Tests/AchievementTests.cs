@@ -4,6 +4,7 @@ using System.Linq;
 using _jalbeRen.TACoreUtils.Achievements;
 using _jalbeRen.TACoreUtils.FileUtils;
 using Steamworks;
+using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -114,6 +115,26 @@ namespace Game.Tests
             Assert.Equal(0, Unlocks(Achievements.TAACH_19));
             tracker.AddRecipe("Cake");
             Assert.Equal(1, Unlocks(Achievements.TAACH_19));
+        }
+
+        [Fact]
+        public void TheStatsOverlayShowsTheProgressAsItOpens()
+        {
+            var go = new GameObject("AchievementTracker");
+            go.SetActive(false);
+            var tracker = go.AddComponent<AchievementTracker>();
+            tracker.statView = new GameObject("StatView");
+            tracker.statText = tracker.statView.AddComponent<TextMeshProUGUI>();
+            tracker.tAStatsManagerBase = TAStatsManagerBase.Instance;
+            go.SetActive(true);
+            Assert.False(tracker.statView.activeSelf);
+
+            TAStatsManagerBase.Instance.UpdateStat(Achievements.TAACH_12);
+            tracker.ShowStats();
+            Assert.True(tracker.statView.activeSelf);
+            Assert.Contains("TAACH_12: 1/2", tracker.statText.text);
+            tracker.ShowStats();
+            Assert.False(tracker.statView.activeSelf);
         }
     }
 }
