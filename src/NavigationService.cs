@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using PRIBEVAN;
 using PRIBEVAN.Storage;
+using Lantaro.MyChild;
 using UnityEngine;
 using UnityEngine.Events;
 using Log = PRIBEVAN.Log;

@@ -24,7 +24,7 @@ namespace Model
         {
         }
 
-        public DataModelAttribute(int version, DataModelMode mode, string path, params Type[] dependencies)
+        public DataModelAttribute(int version, DataModelMode mode, string path = "", params Type[] dependencies)
         {
             Version = version;
             Mode = mode;
