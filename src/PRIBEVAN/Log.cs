@@ -47,8 +47,8 @@ namespace PRIBEVAN
 
         public static void Error(string message) => Debug.LogError(message);
         public static void Error(string message, Object context) => Debug.LogError(message, context);
-        public static void Error(string category, string message) => Debug.LogError(Format(category, message));
-        public static void Error(string category, string message, Object context) => Debug.LogError(Format(category, message), context);
+        public static void Error(string category, object message) => Debug.LogError(Format(category, message));
+        public static void Error(string category, object message, Object context) => Debug.LogError(Format(category, message), context);
 
         public static void ErrorIf(string category, bool condition, string message, Object context = null)
         {
@@ -111,9 +111,9 @@ namespace PRIBEVAN
             }
         }
 
-        private static string Format(string category, string message)
+        private static string Format(string category, object message)
         {
-            return string.IsNullOrEmpty(category) ? message : "[" + category + "] " + message;
+            return string.IsNullOrEmpty(category) ? message + "" : "[" + category + "] " + message;
         }
     }
 }

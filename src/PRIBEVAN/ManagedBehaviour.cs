@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
+using UnityEngine.Events;
 
 namespace PRIBEVAN
 {
@@ -12,6 +13,25 @@ namespace PRIBEVAN
     /// </summary>
     public abstract class ManagedBehaviour : MonoBehaviour
     {
+        /// <summary>
+        /// The global game properties, as behaviours use them.
+        /// </summary>
+        public static class Properties
+        {
+            public static V Get<V>(string name, V defaultValue) => GlobalProperties.Get(name, defaultValue);
+            public static void Set<V>(string name, V value, bool notify = false) => GlobalProperties.Set(name, value, notify);
+            public static void Add<V>(string name, V amount) => GlobalProperties.Add(name, amount);
+            public static void Register(string name, UnityAction<GameProperty> listener) => GlobalProperties.Register(name, listener);
+        }
+
+        /// <summary>
+        /// The rules of every loaded rule collection, as behaviours use them.
+        /// </summary>
+        public static class Rules
+        {
+            public static R Get<R>(string name) => GameRules.Get<R>(name);
+        }
+
         private bool _hasStarted;
 
         /// <summary>

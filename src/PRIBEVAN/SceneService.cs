@@ -31,7 +31,8 @@ namespace PRIBEVAN
 
         public static bool IsSceneLoaded(string sceneName)
         {
-            return _loaded.Contains(ToName(sceneName));
+            string name = ToName(sceneName);
+            return _loaded.Contains(name) && SceneManager.GetSceneByName(name).isLoaded;
         }
 
         /// <summary>

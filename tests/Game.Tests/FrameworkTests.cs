@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using Battlehub.Dispatcher;
+using Partner;
+using PRIBEVAN;
+using PRIBEVAN.Commands;
+using PRIBEVAN.Events;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests
+{
+    /// <summary>The framework core: the managed lifecycle and session close, commands, the dispatcher, saves.</summary>
+    [Collection("Engine")]
+    public class FrameworkTests : IDisposable
+    {
+        static readonly List<string> Calls = new();
+        readonly string _dataDir = Path.Combine(Path.GetTempPath(), "framework-tests-" + Guid.NewGuid().ToString("N"));
+
+        class Probe : ManagedBehaviour
+        {
+            void Add(string hook) => Calls.Add(name + ":" + hook);
+            protected override void OnRegister() => Add("OnRegister");
+            protected override void OnAwake() => Add("OnAwake");
+            protected override void OnStart() => Add("OnStart");
+            protected override void OnGameLoaded() => Add("OnGameLoaded " + ServiceManager.Instance.IsLoaded);
+            public override void PreGameReset() => Add("PreGameReset");
+            public override void PostGameReset() => Add("PostGameReset");
+        }
+
+        class TestSave : SaveFile
+        {
+            public string Text;
+            public override bool Save(string saveName, string subdirectory = null)
+            {
+                Text = saveName + " in " + subdirectory;
+                return true;
+            }
+            public override bool Load(MonoBehaviour behaviour, Action callback)
+            {
+                callback();
+                return true;
+            }
+        }
+
+        public FrameworkTests()
+        {
+            EngineLoop.Reset();
+            Calls.Clear();
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+            if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
+        }
+
+        static void Set(object target, string field, object value)
+        {
+            for (var type = target.GetType(); type != null; type = type.BaseType)
+            {
+                var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (info != null) { info.SetValue(target, value); return; }
+            }
+            throw new MissingFieldException(target.GetType().Name, field);
+        }
+
+        [Fact]
+        public void ManagedBehavioursFollowTheSessionFromLoadToClose()
+        {
+            SceneManager.RegisterSceneBuilder("Main", scene => new GameObject("game", typeof(Probe)));
+            var services = new GameObject("services", typeof(ServiceManager), typeof(PRIBEVAN.Game), typeof(SceneService), typeof(Probe));
+            var hidden = new GameObject("hidden", typeof(Probe));
+            EngineLoop.Step();
+            hidden.SetActive(false);
+            Assert.Equal(new[] { "services:OnRegister", "services:OnAwake", "hidden:OnRegister", "hidden:OnAwake", "services:OnStart", "hidden:OnStart" }, Calls);
+
+            Calls.Clear();
+            services.GetComponent<SceneService>().StartCoroutine(SceneService.LoadScene("Main", null, LoadSceneMode.Additive));
+            Assert.True(EngineLoop.RunUntilIdle());
+            Assert.True(SceneService.IsSceneLoaded("Main"));
+            services.Broadcast<GameLoaded>();
+            // The inactive behaviour misses the pulse; the services are loaded before anyone hears it.
+            Assert.Equal(new[] { "game:OnRegister", "game:OnAwake", "game:OnStart", "services:OnGameLoaded True", "game:OnGameLoaded True" }, Calls);
+            Assert.True(PRIBEVAN.Game.IsReady());
+
+            Calls.Clear();
+            ServiceManager.Instance.FinishedPulse = true;
+            PRIBEVAN.Game.Instance.CloseGameSession();
+            // PreGameReset reaches every behaviour at once; PostGameReset comes only after the session's scenes are gone.
+            Assert.Equal(new[] { "services:PreGameReset", "hidden:PreGameReset", "game:PreGameReset" }, Calls);
+            Assert.False(ServiceManager.Instance.FinishedPulse);
+            Assert.True(EngineLoop.RunUntilIdle());
+            Assert.Equal(new[] { "services:PostGameReset", "hidden:PostGameReset" }, Calls.GetRange(3, Calls.Count - 3));
+            Assert.False(SceneService.IsSceneLoaded("Main"));
+            Assert.False(ServiceManager.Instance.IsLoaded);
+        }
+
+        [Fact]
+        public void AHandlerRunsItsChosenCommandThenItsOwnCommands()
+        {
+            var target = new GameObject("target");
+            var handler = new GameObject("handler").AddComponent<GameObjectCommand>();
+            var inner = new GameObject("inner").AddComponent<GameObjectCommand>();
+            Set(handler, "_gameObject", target);
+            Set(handler, "_runCommand", "GameObject/Disable");
+            Set(inner, "_gameObject", target);
+            Set(inner, "_runCommand", "GameObject/Toggle");
+            Set(handler, "Command", new List<CommandBehaviour> { inner });
+
+            handler.Run();
+            Assert.True(target.activeSelf);
+
+            // An unknown command is skipped with an error; the handler's own commands still run.
+            Set(handler, "_runCommand", "GameObject/Unknown");
+            handler.Run();
+            Assert.False(target.activeSelf);
+            Assert.False(handler.IsCommandValid("GameObject/Unknown", false));
+        }
+
+        [Fact]
+        public void TheDispatcherRunsWorkFromOtherThreadsOnTheNextFrame()
+        {
+            new GameObject("dispatcher", typeof(Dispatcher));
+            var ran = new List<int>();
+            var worker = new Thread(() => Dispatcher.Current.BeginInvoke(() =>
+            {
+                ran.Add(Thread.CurrentThread.ManagedThreadId);
+                Dispatcher.Current.BeginInvoke(() => ran.Add(0));
+            }));
+            worker.Start();
+            worker.Join();
+            Assert.Empty(ran);
+
+            EngineLoop.Step();
+            Assert.Equal(new[] { Environment.CurrentManagedThreadId }, ran);
+            // Work queued while the queue runs waits for the following frame.
+            EngineLoop.Step();
+            Assert.Equal(2, ran.Count);
+        }
+
+        [Fact]
+        public void RegisteredObjectsAreFoundByTypeAndNameUntilDestroyed()
+        {
+            var panel = new GameObject("Savescreen", typeof(CanvasGroup)).AddComponent<Lantaro.MyChild.BasicPanel>();
+            Assert.Same(panel, PRIBEVAN.Game.Find<AbstractNamedPanel>("Savescreen"));
+            Assert.Same(panel, PRIBEVAN.Game.Find<AbstractPanel>());
+            Assert.Null(PRIBEVAN.Game.Find<AbstractNamedPanel>("Other"));
+
+            Object.DestroyImmediate(panel.gameObject);
+            Assert.Null(PRIBEVAN.Game.Find<AbstractNamedPanel>("Savescreen"));
+            Assert.Empty(PRIBEVAN.Game.FindAll<AbstractPanel>());
+        }
+
+        [Fact]
+        public void SavesAreWrittenReadAndPrunedByType()
+        {
+            var owner = new GameObject("owner").AddComponent<Probe>();
+            Assert.False(SaveManifest.HasSave("AutoSave", SaveEntryType.Autosave));
+            Assert.False(SaveManager.TryLoad("AutoSave", SaveEntryType.Autosave, owner, out TestSave missing, () => { }));
+
+            Assert.True(SaveManager.TrySave<TestSave>("AutoSave", SaveEntryType.AUTOSAVE));
+            Assert.True(SaveManager.TrySave<TestSave>("FirstChapter", SaveEntryType.Chapter));
+            bool loaded = false;
+            Assert.True(SaveManager.TryLoad("AutoSave", SaveEntryType.Autosave, owner, out TestSave save, () => loaded = true));
+            Assert.True(loaded);
+            Assert.Equal(PRIBEVAN.Game.DataModelVersion, save.DataModelVersion);
+            Assert.Equal("AutoSave in " + Path.Combine("Saves", "Autosave_AutoSave"), save.Text);
+
+            SaveManifest.PruneAutoSaves();
+            Assert.False(SaveManifest.HasSave("AutoSave", SaveEntryType.Autosave));
+            Assert.True(SaveManifest.HasSave("FirstChapter", SaveEntryType.CHAPTER));
+        }
+    }
+}
