@@ -6,7 +6,6 @@ using UnityEngine;
 using PRIBEVAN.Events;
 using PRIBEVAN.GameTime;
 using Lantaro.MyChild;
-using PRIBEVAN.Dialogues;
 
 namespace Lantaro.MyChild.Model
 {

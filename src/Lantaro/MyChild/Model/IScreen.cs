@@ -3,7 +3,6 @@ using Newtonsoft.Json;
 using UnityEngine;
 using Model;
 using PRIBEVAN.Storage;
-using PRIBEVAN.Dialogues;
 using DG.Tweening;
 
 namespace Lantaro.MyChild.Model
