@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using UnityEngine;
-using PRIBEVAN.Custom;
 using Model;
 using PRIBEVAN.Storage;
-using PRIBEVAN.Serialization;
 using PRIBEVAN.Dialogues;
-using PRIBEVAN.StoryFlagUtility;
 using DG.Tweening;
 
 namespace Lantaro.MyChild.Model
