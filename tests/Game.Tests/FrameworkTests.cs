@@ -8,6 +8,7 @@ using Partner;
 using PRIBEVAN;
 using PRIBEVAN.Commands;
 using PRIBEVAN.Events;
+using PRIBEVAN.Storage;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -31,6 +32,19 @@ namespace Game.Tests
             protected override void OnGameLoaded() => Add("OnGameLoaded " + ServiceManager.Instance.IsLoaded);
             public override void PreGameReset() => Add("PreGameReset");
             public override void PostGameReset() => Add("PostGameReset");
+        }
+
+        class EventProbe : MonoBehaviour, IEventFired
+        {
+            public void EventFired(string message) => Calls.Add("fired " + message);
+        }
+
+        class TestEvents : GameRules<TestEvents>
+        {
+            public override bool LoadAllRules() => false;
+            public override bool LoadAllRules(RuleDatasetDefinition definition) => LoadFrom<IGameEvent>(definition);
+            public override bool SaveAllRules() => false;
+            public override bool SaveAllRules(RuleDatasetDefinition definition) => false;
         }
 
         class TestSave : SaveFile
@@ -100,6 +114,37 @@ namespace Game.Tests
             Assert.Equal(new[] { "services:PostGameReset", "hidden:PostGameReset" }, Calls.GetRange(3, Calls.Count - 3));
             Assert.False(SceneService.IsSceneLoaded("Main"));
             Assert.False(ServiceManager.Instance.IsLoaded);
+        }
+
+        [Fact]
+        public void AnEventReachesItsListenersAndNotARemovedOne()
+        {
+            var service = new GameObject("events", typeof(GameEventService), typeof(EventProbe)).GetComponent<GameEventService>();
+            Action first = () => Calls.Add("first");
+            Action removed = () => Calls.Add("removed");
+            GameEventService.AddListener("Utility/PostChangeScene", first);
+            GameEventService.AddListener("Utility/PostChangeScene", removed);
+            GameEventService.RemoveListener("Utility/PostChangeScene", removed);
+
+            // A name without an event rule is a plain signal to its listeners.
+            Assert.True(GameEventService.Fire("Utility/PostChangeScene", service));
+            Assert.Equal(new[] { "first", "fired Utility/PostChangeScene" }, Calls);
+
+            Directory.CreateDirectory(Path.Combine(_dataDir, "Events", "TestEvents"));
+            File.WriteAllText(Path.Combine(_dataDir, "Events", "TestEvents", "IGameEvent.json"), "{ \"KeptPromise\": { \"$type\": \"KeptPromise\" } }");
+            var definition = new RuleDatasetDefinition { Name = "TestEvents", Location = StorageLocationType.PersistentData, Subdirectory = "Events" };
+            Assert.True(TestEvents.Instance.LoadAllRules(definition));
+            Assert.True(GameEventService.Exists("KeptPromise"));
+            Assert.True(GameEventService.Fire("KeptPromise", null));
+            Assert.Equal(1, GameEventService.Get<Lantaro.MyChild.Model.IPromiseEvent>(typeof(Lantaro.MyChild.Model.KeptPromise)).InvocationCount);
+            Assert.Equal("fired KeptPromise", Calls[Calls.Count - 1]);
+
+            // Closing the session drops the session's listeners.
+            service.PostGameReset();
+            Calls.Clear();
+            GameEventService.Fire("Utility/PostChangeScene", service);
+            Assert.Equal(new[] { "fired Utility/PostChangeScene" }, Calls);
+            TestEvents.Instance.Clear();
         }
 
         [Fact]
