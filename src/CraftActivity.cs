@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using Gameplay;
-using PerkTasks;
 
 /// <summary>
 /// Controller-side driver for the craft screen: it presses the screen's own UI buttons so pad input

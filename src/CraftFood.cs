@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using Gameplay;
 
 /// <summary>
 /// Controller driver for the baking screen; it mirrors CraftActivity but checks that the arrows are

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Paradise.NotificationSystem;
 
 /// <summary>
 /// One searchable object in the forest scene, with its own activity prompt.

@@ -3,7 +3,6 @@ using PRIBEVAN;
 using PRIBEVAN.Commands;
 using Lantaro.MyChild;
 using System.Collections;
-using UI;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

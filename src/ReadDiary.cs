@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using Gameplay.NPC.Todo;
 
 /// <summary>
 /// The pad turns the diary pages and closes it.

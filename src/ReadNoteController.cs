@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using Gameplay.NPC.Todo;
 
 /// <summary>
 /// Enter presses the note button while active.

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using Rewired;
 using UnityEngine.Events;
 
-using Gameplay.NPC.Todo;
 
 /// <summary>
 /// Moves a piece of clothing with the stick and keeps a second image at the same place; the arrows

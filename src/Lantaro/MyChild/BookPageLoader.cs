@@ -1,5 +1,4 @@
 using PRIBEVAN;
-using Save;
 using Lantaro.MyChild.Model;
 using System;
 using System.Collections.Generic;

@@ -6,9 +6,7 @@ namespace Lantaro.MyChild
     using Audio;
     using System;
     using UnityEngine;
-    using UI.Characters;
     using Partner;
-    using UI;
     using Model;
 
     /// <summary>

@@ -3,7 +3,6 @@ namespace Lantaro.MyChild
     using Partner;
     using Fabric;
     using PRIBEVAN;
-    using UI;
     
     /// <summary>
     /// The main character can be in various states. These reflect the various emotional and physical states they are in.

@@ -6,7 +6,6 @@ using DialogueModel.TextFiles;
 using PRIBEVAN;
 using JetBrains.Annotations;
 using Model;
-using MyChild.Content.Diary.ViewModel;
 using Lantaro.MyChild.Model;
 
 namespace Lantaro.MyChild

@@ -1,10 +1,8 @@
-using CharacterModel;
 using DialogueModel.TextFiles;
 using PRIBEVAN;
 using Lantaro.MyChild.Model;
 using System.Collections.Generic;
 using UnityEngine;
-using Utilities;
 
 namespace Lantaro.MyChild
 {

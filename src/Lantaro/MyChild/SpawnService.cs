@@ -1,4 +1,3 @@
-using CharacterModel;
 using PRIBEVAN;
 using Lantaro.MyChild.Model;
 using System;

@@ -2,7 +2,6 @@ using _jalbeRen.TACoreUtils.Core;
 using _jalbeRen.TACoreUtils.Achievements;
 using _jalbeRen.TACoreUtils.FileUtils;
 using Newtonsoft.Json;
-using UI.QuestMarkers;
 
 namespace Lantaro.MyChild.Model
 {
