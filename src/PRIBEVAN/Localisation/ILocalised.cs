@@ -1,0 +1,10 @@
+namespace PRIBEVAN.Localisation
+{
+    /// <summary>
+    /// Something whose text is the localisation of LocalisationKey.
+    /// </summary>
+    public interface ILocalised
+    {
+        string LocalisationKey { get; }
+    }
+}
