@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using _jalbeRen.TACoreUtils.Achievements;
 using _jalbeRen.TACoreUtils.FileUtils;
+using PRIBEVAN;
 using Steamworks;
 using TMPro;
 using UnityEngine;
@@ -115,6 +116,28 @@ namespace Game.Tests
             Assert.Equal(0, Unlocks(Achievements.TAACH_19));
             tracker.AddRecipe("Cake");
             Assert.Equal(1, Unlocks(Achievements.TAACH_19));
+        }
+
+        [Fact]
+        public void NineQuestionsReachTheTopOfTheClassStatTheSameOneCountingOncePerDay()
+        {
+            TAFileUtils.Instance.Load();
+            var tracker = new GameObject("Trackers").AddComponent<TAStatsTopOfTheClassAchievement>();
+            EngineLoop.RunUntilIdle();
+            try
+            {
+                GlobalProperties.Set("Day", 34);
+                for (int i = 1; i <= 8; i++) tracker.AddQuestion("homework" + i);
+                tracker.AddQuestion("homework1");
+                Assert.Equal(0, Unlocks(Achievements.TAACH_31));
+                GlobalProperties.Set("Day", 55);
+                tracker.AddQuestion("homework1");
+                Assert.Equal(1, Unlocks(Achievements.TAACH_31));
+            }
+            finally
+            {
+                GlobalProperties.Instance.Clear();
+            }
         }
 
         [Fact]
