@@ -4,7 +4,7 @@ namespace PRIBEVAN
 {
     /// <summary>
     /// Marks a string field as naming a rule of RuleType (or, with IncludeChildClasses, of a type
-    /// derived from it); AllowNull lets the field stay empty.
+    /// derived from it); AllowNull lets the field stay empty, Default is the name it starts with.
     /// </summary>
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
     public class RuleAttribute : Attribute
@@ -22,5 +22,6 @@ namespace PRIBEVAN
         public Type RuleType { get; }
         public bool IncludeChildClasses { get; }
         public bool AllowNull { get; set; }
+        public string Default { get; set; }
     }
 }
