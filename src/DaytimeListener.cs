@@ -125,23 +125,23 @@ public class DaytimeListener : ManagedBehaviour
         _reEnableState = true;
     }
 
-    private DaytimeLighting PeriodOfDayToLighting(GameTime.TimeOfDayPeriod period)
+    private DaytimeLighting PeriodOfDayToLighting(PRIBEVAN.GameTime.TimeOfDayPeriod period)
     {
         switch (period)
         {
-            case GameTime.TimeOfDayPeriod.Morning:
+            case PRIBEVAN.GameTime.TimeOfDayPeriod.Morning:
                 return DaytimeLighting.Morning;
-            case GameTime.TimeOfDayPeriod.Noon:
+            case PRIBEVAN.GameTime.TimeOfDayPeriod.Noon:
                 return DaytimeLighting.Noon;
-            case GameTime.TimeOfDayPeriod.Afternoon:
+            case PRIBEVAN.GameTime.TimeOfDayPeriod.Afternoon:
                 // The lighting shifts one step later than the period: Afternoon gets Evening
                 // lighting, and Evening onwards gets Night.
                 return DaytimeLighting.Evening;
-            case GameTime.TimeOfDayPeriod.Evening:
+            case PRIBEVAN.GameTime.TimeOfDayPeriod.Evening:
                 return DaytimeLighting.Night;
-            case GameTime.TimeOfDayPeriod.EveningOvertime:
+            case PRIBEVAN.GameTime.TimeOfDayPeriod.EveningOvertime:
                 return DaytimeLighting.Night;
-            case GameTime.TimeOfDayPeriod.Night:
+            case PRIBEVAN.GameTime.TimeOfDayPeriod.Night:
                 return DaytimeLighting.Night;
             default:
                 // Unknown periods are logged and fall back to morning lighting.

@@ -21,7 +21,7 @@ public class GConsoleCustomCommands : PRIBEVAN.ManagedBehaviour
 
         GConsole.AddCommand("listmandatory", "List mandatory activities", ListMandatory);
 
-        GConsole.AddCommand("major", "Set Major period", SetMajor, "Help", Enum.GetNames(typeof(GameTime.TimeOfDayPeriod)));
+        GConsole.AddCommand("major", "Set Major period", SetMajor, "Help", Enum.GetNames(typeof(PRIBEVAN.GameTime.TimeOfDayPeriod)));
 
         GConsole.AddCommand("clearcurrentmandatory", "Clear current mandatory activity", ClearCurrentMandatory);
 
@@ -193,7 +193,7 @@ public class GConsoleCustomCommands : PRIBEVAN.ManagedBehaviour
 
     private string SetMajor(string param)
     {
-        GameTime.TimeOfDayPeriod parsed;
+        PRIBEVAN.GameTime.TimeOfDayPeriod parsed;
 
         // Parsing ignores case. Enum.TryParse also accepts numeric strings, including values
         // outside the defined names.

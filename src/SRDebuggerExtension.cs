@@ -107,7 +107,7 @@ public class SRDebuggerExtension : ManagedBehaviour
         AddEntry("NamedDay", () => GlobalProperties.Get<string>("NamedDay").ToString(), Category_GameSettings, false);
         AddEntry("IsNotificationActive", () => WaitForNotificationExecutor.IsActive, Category_GameState, false);
         // Falls back to Undefined when no period has been stored yet.
-        AddEntry("MajorPeriod", () => GlobalProperties.Get<GameTime.TimeOfDayPeriod>("PeriodOfDay", GameTime.TimeOfDayPeriod.Undefined).ToString(),
+        AddEntry("MajorPeriod", () => GlobalProperties.Get<PRIBEVAN.GameTime.TimeOfDayPeriod>("PeriodOfDay", PRIBEVAN.GameTime.TimeOfDayPeriod.Undefined).ToString(),
             Category_GameState, false);
         AddEntry("MinorPeriod", () => GlobalProperties.Get<int>("MinorPeriod").ToString(),
             Category_GameState, false);

@@ -73,8 +73,8 @@ public class SwingActivityController : ManagedBehaviour
     }
     
     bool IsEvening() {
-        return ( GameTimeService.Instance.PeriodOfDay == GameTime.TimeOfDayPeriod.Evening ||
-                 GameTimeService.Instance.PeriodOfDay == GameTime.TimeOfDayPeriod.EveningOvertime );
+        return ( GameTimeService.Instance.PeriodOfDay == PRIBEVAN.GameTime.TimeOfDayPeriod.Evening ||
+                 GameTimeService.Instance.PeriodOfDay == PRIBEVAN.GameTime.TimeOfDayPeriod.EveningOvertime );
     }
 
     bool _isActivityRunning = false;

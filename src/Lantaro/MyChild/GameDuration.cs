@@ -15,7 +15,7 @@ namespace Lantaro.MyChild {
         private readonly int _days;
         private readonly int _numOfMajorPeriods;
         private readonly int _startDayPromisse;
-        private GameTime.TimeOfDayPeriod _promiseEndTimeOfDayPeriod;
+        private PRIBEVAN.GameTime.TimeOfDayPeriod _promiseEndTimeOfDayPeriod;
         private int _promiseEndDayPeriod;
 
         public GameDuration(int inDays, int inNumOfMajorPeriods) {
@@ -34,9 +34,9 @@ namespace Lantaro.MyChild {
         public void CalculatePromiseEndPeriods() {
             if (_numOfMajorPeriods > 0) {
                 //the maximum value of the TimeOfDayPeriod
-                int maxPeriodOfTheDay = (int)System.Linq.Enumerable.Max(Enum.GetValues(typeof(GameTime.TimeOfDayPeriod)).Cast<GameTime.TimeOfDayPeriod>());
+                int maxPeriodOfTheDay = (int)System.Linq.Enumerable.Max(Enum.GetValues(typeof(PRIBEVAN.GameTime.TimeOfDayPeriod)).Cast<PRIBEVAN.GameTime.TimeOfDayPeriod>());
                 //shifting and clamping the current time of day to avoid conflict values
-                _promiseEndTimeOfDayPeriod = (GameTime.TimeOfDayPeriod)Mathf.Clamp((int)GameTimeService.Instance.PeriodOfDay << _numOfMajorPeriods, 0, maxPeriodOfTheDay);
+                _promiseEndTimeOfDayPeriod = (PRIBEVAN.GameTime.TimeOfDayPeriod)Mathf.Clamp((int)GameTimeService.Instance.PeriodOfDay << _numOfMajorPeriods, 0, maxPeriodOfTheDay);
             } else if (_days > 0) {
                     _promiseEndDayPeriod = _startDayPromisse + _days;
             }

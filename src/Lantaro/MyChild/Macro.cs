@@ -748,10 +748,10 @@ namespace Lantaro.MyChild
 
 				// Enum.Parse ignores case here. Unknown period names throw rather than reaching
 				// the log below.
-				object period = Enum.Parse( typeof( GameTime.TimeOfDayPeriod ), args [ 1 ], true );
-				if( period is GameTime.TimeOfDayPeriod )
+				object period = Enum.Parse( typeof( PRIBEVAN.GameTime.TimeOfDayPeriod ), args [ 1 ], true );
+				if( period is PRIBEVAN.GameTime.TimeOfDayPeriod )
 				{
-					GameTimeService.Instance.UpdatePeriod( ( GameTime.TimeOfDayPeriod )period, 1, true );
+					GameTimeService.Instance.UpdatePeriod( ( PRIBEVAN.GameTime.TimeOfDayPeriod )period, 1, true );
 					return;
 				}
 

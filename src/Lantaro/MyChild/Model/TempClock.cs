@@ -44,16 +44,16 @@ namespace Lantaro.MyChild.Model {
         /// </summary>
         protected virtual float GetMajorRotation() {
             switch (_gameTimeService.GetMajorTimePeriod().MajorPeriod) {
-                case GameTime.TimeOfDayPeriod.Morning:
+                case PRIBEVAN.GameTime.TimeOfDayPeriod.Morning:
                     return 0;
-                case GameTime.TimeOfDayPeriod.Noon:
+                case PRIBEVAN.GameTime.TimeOfDayPeriod.Noon:
                     return -90;
-                case GameTime.TimeOfDayPeriod.Afternoon:
+                case PRIBEVAN.GameTime.TimeOfDayPeriod.Afternoon:
                     return -180;
-                case GameTime.TimeOfDayPeriod.Evening:
-                case GameTime.TimeOfDayPeriod.EveningOvertime:
+                case PRIBEVAN.GameTime.TimeOfDayPeriod.Evening:
+                case PRIBEVAN.GameTime.TimeOfDayPeriod.EveningOvertime:
                     return -270;
-                case GameTime.TimeOfDayPeriod.Night:
+                case PRIBEVAN.GameTime.TimeOfDayPeriod.Night:
                     return 0;
             }
 
@@ -68,19 +68,19 @@ namespace Lantaro.MyChild.Model {
 
             switch (_gameTimeService.GetMajorTimePeriod().MajorPeriod)
             {
-                case GameTime.TimeOfDayPeriod.Undefined:
-                case GameTime.TimeOfDayPeriod.Morning:
+                case PRIBEVAN.GameTime.TimeOfDayPeriod.Undefined:
+                case PRIBEVAN.GameTime.TimeOfDayPeriod.Morning:
                     Icon.sprite = Icons[0];
                     return;
-                case GameTime.TimeOfDayPeriod.Noon:
+                case PRIBEVAN.GameTime.TimeOfDayPeriod.Noon:
                     Icon.sprite = Icons[1];
                     return;
-                case GameTime.TimeOfDayPeriod.Afternoon:
+                case PRIBEVAN.GameTime.TimeOfDayPeriod.Afternoon:
                     Icon.sprite = Icons[2];
                     return;
-                case GameTime.TimeOfDayPeriod.Evening:
-                case GameTime.TimeOfDayPeriod.EveningOvertime:
-                case GameTime.TimeOfDayPeriod.Night:
+                case PRIBEVAN.GameTime.TimeOfDayPeriod.Evening:
+                case PRIBEVAN.GameTime.TimeOfDayPeriod.EveningOvertime:
+                case PRIBEVAN.GameTime.TimeOfDayPeriod.Night:
                     Icon.sprite = Icons[3];
                     return;
             }

@@ -504,9 +504,9 @@ namespace Lantaro.MyChild.Utils
             {
                 string period = args[1];
                 // Period names are the enum member names, compared without regard to case.
-                if(!Enum.GetNames(typeof(GameTime.TimeOfDayPeriod)).Contains(period, StringComparer.OrdinalIgnoreCase))
+                if(!Enum.GetNames(typeof(PRIBEVAN.GameTime.TimeOfDayPeriod)).Contains(period, StringComparer.OrdinalIgnoreCase))
                 {
-                    errorMessage = $"Period name {period} is invalid{GetClosestMatchMessage(period, Enum.GetNames(typeof(GameTime.TimeOfDayPeriod)))}";
+                    errorMessage = $"Period name {period} is invalid{GetClosestMatchMessage(period, Enum.GetNames(typeof(PRIBEVAN.GameTime.TimeOfDayPeriod)))}";
                     return false;
                 }
                 return true;
@@ -536,9 +536,9 @@ namespace Lantaro.MyChild.Utils
                         if (args.Length > 3)
                         {
                             string atDate = args[3];
-                            if(!Enum.GetNames(typeof(GameTime.TimeOfDayPeriod)).Contains(atDate, StringComparer.OrdinalIgnoreCase))
+                            if(!Enum.GetNames(typeof(PRIBEVAN.GameTime.TimeOfDayPeriod)).Contains(atDate, StringComparer.OrdinalIgnoreCase))
                             {
-                                errorMessage = $"Period name {atDate} is invalid{GetClosestMatchMessage(atDate, Enum.GetNames(typeof(GameTime.TimeOfDayPeriod)))}";
+                                errorMessage = $"Period name {atDate} is invalid{GetClosestMatchMessage(atDate, Enum.GetNames(typeof(PRIBEVAN.GameTime.TimeOfDayPeriod)))}";
                                 return false;
                             }
                         }
