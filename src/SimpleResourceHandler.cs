@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using PRIBEVAN;
 using UnityEngine;
 using UnityEngine.UI;
-using Event = UnityEngine.Event;
 
 /// <summary>
 /// Static, reference-counted cache over Resources.Load. Each path is loaded once and shared by all

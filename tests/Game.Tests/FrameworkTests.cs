@@ -191,6 +191,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheResourceCacheSharesALoadAndUnloadsItAfterTheSceneChangeThatFollowsItsLastRelease()
+        {
+            var services = new GameObject("services", typeof(ServiceManager), typeof(GameEventService), typeof(SimpleResourceHandler));
+            services.Broadcast<GameLoaded>();
+            Resources.Register("Art/Cake", new Texture2D(1, 1));
+
+            var first = SimpleResourceHandler.LoadTexture("Art/Cake", services);
+            Assert.Same(first, SimpleResourceHandler.LoadTexture("Art/Cake", services));
+            Assert.Equal(2, SimpleResourceHandler.GetAllResourceReferences()[0].ReferenceCount);
+
+            SimpleResourceHandler.MarkAssetForUnload(first, services);
+            GameEventService.Fire("Utility/PostChangeScene", services);
+            Assert.Single(SimpleResourceHandler.GetAllResourceReferences());
+            SimpleResourceHandler.MarkAssetForUnload(first, services);
+            Assert.Single(SimpleResourceHandler.GetAllResourceReferences());
+            GameEventService.Fire("Utility/PostChangeScene", services);
+            Assert.Empty(SimpleResourceHandler.GetAllResourceReferences());
+        }
+
+        [Fact]
         public void RegisteredObjectsAreFoundByTypeAndNameUntilDestroyed()
         {
             var panel = new GameObject("Savescreen", typeof(CanvasGroup)).AddComponent<Lantaro.MyChild.BasicPanel>();
