@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using PRIBEVAN;
 using PRIBEVAN.Localisation;
-using Routing;
-using Lantaro.MyChild.Macro;
+using static Lantaro.MyChild.Macro;
 using _jalbeRen.TACoreUtils.Achievements;
 using Debug = UnityEngine.Debug;
 
