@@ -199,7 +199,7 @@ public class GConsoleCustomCommands : PRIBEVAN.ManagedBehaviour
         // outside the defined names.
         if(Enum.TryParse(param, true, out parsed))
         {
-            GameTimeService.Instance.UpdatePeriod(parsed);
+            GameTimeService.Instance.UpdatePeriod(parsed, 1);
 
             return "Changed to period " + parsed;
         }

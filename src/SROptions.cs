@@ -385,7 +385,7 @@ public class SROptions : INotifyPropertyChanged
         // Example: with 3 minor periods, stepping from 3 to 4 triggers the move to NextTimePeriod.
         if (GameTimeService.Instance.MinorPeriod > GameTimeService.Instance.GetMajorTimePeriod().NumMinorPeriods)
         {
-            GameTimeService.Instance.UpdatePeriod(GameTimeService.Instance.GetMajorTimePeriod().NextTimePeriod);
+            GameTimeService.Instance.UpdatePeriod(GameTimeService.Instance.GetMajorTimePeriod().NextTimePeriod, 1);
         }
     }
 
@@ -449,7 +449,7 @@ public class SROptions : INotifyPropertyChanged
     [IgnoreAttribute]
     public void SwitchMajorPeriod()
     {
-        GameTimeService.Instance.UpdatePeriod(_majorPeriod);
+        GameTimeService.Instance.UpdatePeriod(_majorPeriod, 1);
     }
     /// <summary>
     /// Starts as true. Each set is pushed straight to GameManager, so the panel value and the game
