@@ -68,6 +68,11 @@ public static class CollectionExtension
 
     public static T RandomElement<T>(this IList<T> items)
     {
+        return items.Random();
+    }
+
+    public static T Random<T>(this IList<T> items)
+    {
         return items[UnityEngine.Random.Range(0, items.Count)];
     }
 }

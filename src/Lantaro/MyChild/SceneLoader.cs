@@ -148,7 +148,7 @@ namespace Lantaro.MyChild
         [Conditional("UNITY_EDITOR")]
         void OverrideCharacterInEditor()
         {
-            if (_overrideCharacter != OverrideCharacterName.None)
+            if (_overrideCharacter != OverrideCharacterName.DontOverride)
             {
                 GlobalProperties.Set("ChosenCharacter", _overrideCharacter.ToString(), true);
             }
