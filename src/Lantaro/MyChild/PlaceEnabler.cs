@@ -34,7 +34,7 @@ namespace Lantaro.MyChild
         public void ChangedTimeInternal()
 		{
 			// With no flags set, the object's active state is never touched.
-			if(_activeRoomLocation == RoomLocation.Undefined)
+			if(_activeRoomLocation == 0)
 			{
 				return;
 			}
