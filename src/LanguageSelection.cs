@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using PRIBEVAN;
 using PRIBEVAN.Localisation;
-using PRIBEVAN.lib.localisation;
 using Lantaro.MyChild;
 using UnityEngine;
 using UnityEngine.Events;

@@ -2,7 +2,7 @@ using DialogueModel;
 using DG.Tweening;
 using PRIBEVAN;
 using PRIBEVAN.Commands;
-using PRIBEVAN.Dialogue;
+using static PRIBEVAN.Dialogue;
 using PRIBEVAN.Localization;
 using Newtonsoft.Json;
 using Rewired;

@@ -1,4 +1,4 @@
-using PRIBEVAN.Dialogue;
+using static PRIBEVAN.Dialogue;
 using PRIBEVAN.Localization;
 using RTLTMPro;
 using Lantaro.MyChild;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using RTLTMPro;
 using PRIBEVAN;
-using PRIBEVAN.Dialogue;
+using static PRIBEVAN.Dialogue;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using DG.Tweening;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using PRIBEVAN;
-using PRIBEVAN.Dialogue;
+using static PRIBEVAN.Dialogue;
 using Lantaro.MyChild.Model;
 
 namespace Lantaro.MyChild

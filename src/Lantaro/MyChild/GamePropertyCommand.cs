@@ -1,6 +1,6 @@
 using PRIBEVAN;
 using PRIBEVAN.Commands;
-using PRIBEVAN.Dialogue;
+using static PRIBEVAN.Dialogue;
 using PRIBEVAN.Events;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,7 +1,7 @@
 using DG.Tweening;
 using PRIBEVAN;
 using PRIBEVAN.Commands;
-using PRIBEVAN.Dialogue;
+using static PRIBEVAN.Dialogue;
 using RTLTMPro;
 using Lantaro.MyChild.Model;
 using UnityEngine;

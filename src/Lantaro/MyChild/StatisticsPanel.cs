@@ -1,5 +1,4 @@
 using PRIBEVAN;
-using PRIBEVAN.Dialogue.RTLTMPro;
 using PRIBEVAN.Yarn;
 using TMPro;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using DialogueModel.DataModel.Screen;
 using PRIBEVAN;
 using PRIBEVAN.Commands;
 using TMPro;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using DialogueModel;
+using TextFiles = DialogueModel.TextFiles;
 using PRIBEVAN;
 using PRIBEVAN.Notifications;
 using Model;

@@ -1,6 +1,6 @@
 using System.Collections;
 using PRIBEVAN;
-using PRIBEVAN.Dialogue;
+using static PRIBEVAN.Dialogue;
 using UnityEngine;
 
 namespace Lantaro.MyChild.Model

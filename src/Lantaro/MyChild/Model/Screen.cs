@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DialogueModel.DataModel.Screen;
 using PRIBEVAN.Storage;
 
 namespace Lantaro.MyChild.Model

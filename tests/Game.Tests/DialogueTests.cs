@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Lantaro.MyChild;
+using PRIBEVAN;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Dialogue files run on the dialogue panel with the game's macros and evaluators.</summary>
+    [Collection("Engine")]
+    public class DialogueTests : IDisposable
+    {
+        readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+        readonly string _dataDir = Path.Combine(Path.GetTempPath(), "dialogue-" + Guid.NewGuid().ToString("N"));
+        readonly List<string> _macros = new();
+        readonly List<string> _visited = new();
+        readonly List<string> _completed = new();
+        bool _hasTime = true;
+        DialoguePanel _panel;
+        Button _continue;
+        Button[] _options;
+
+        public DialogueTests()
+        {
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
+            EngineLoop.Reset();
+            new GameObject("Services", typeof(DialogueService), typeof(LocalisationService));
+
+            var settings = new DialogueSettings();
+            settings.MacroSettings.AddMacroExecutor(new MacroExecutor("set", words => _macros.Add(string.Join(" ", words)), 4, 5));
+            settings.EvaluatorSettings.AddEvaluator(new DialogueEvaluator("HasTime", evaluator => _hasTime));
+            DialogueService.Instance.Settings = settings;
+            DialogueService.Instance.RegisterForVisited(_visited.Add);
+            DialogueService.Instance.RegisterForComplete(_completed.Add);
+
+            _panel = CreatePanel();
+            new GameObject("Dialogue", typeof(Dialogue), typeof(DialogueImplementation));
+        }
+
+        public void Dispose()
+        {
+            EngineLoop.Reset();
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
+            if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
+        }
+
+        DialoguePanel CreatePanel()
+        {
+            var speech = new GameObject("Speech", typeof(DialogueButtonPanel));
+            var text = new GameObject("Text", typeof(TextMeshProUGUI));
+            text.transform.SetParent(speech.transform);
+            _continue = new GameObject("Continue", typeof(Button)).GetComponent<Button>();
+            _continue.transform.SetParent(speech.transform);
+            var options = new GameObject("Options", typeof(DialogueButtonPanel));
+            _options = Enumerable.Range(0, 3).Select(i =>
+            {
+                var button = new GameObject("Option" + i, typeof(Button));
+                new GameObject("Label", typeof(TextMeshProUGUI)).transform.SetParent(button.transform);
+                button.transform.SetParent(options.transform);
+                return button.GetComponent<Button>();
+            }).ToArray();
+
+            var panelObject = new GameObject("DialoguePanel");
+            panelObject.SetActive(false);
+            var panel = panelObject.AddComponent<DialoguePanel>();
+            Set(panel, "_otherTextPanel", speech.GetComponent<DialogueButtonPanel>());
+            Set(panel, "_otherOptionsPanel", options.GetComponent<DialogueButtonPanel>());
+            Set(panel, "_text", text.GetComponent<TextMeshProUGUI>());
+            panelObject.SetActive(true);
+            return panel;
+        }
+
+        static void Set(object target, string field, object value)
+        {
+            for (var type = target.GetType(); type != null; type = type.BaseType)
+            {
+                var info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
+                if (info != null) { info.SetValue(target, value); return; }
+            }
+            throw new MissingFieldException(field);
+        }
+
+        static void Run(string file, string node)
+        {
+            var dialogueEvent = new DialogueGameEvent { Name = file + "@" + node, File = "Dialogue/" + file, Sequence = node };
+            Assert.True(dialogueEvent.Invoke(null));
+        }
+
+        void Settle() => EngineLoop.RunUntilIdle(5f);
+
+        void Continue()
+        {
+            Settle();
+            _continue.onClick.Invoke();
+            Settle();
+        }
+
+        [Fact]
+        public void ADialogueRunsFromItsStartNodeThroughAChoiceToItsEnd()
+        {
+            Run("Story_Day_001", "Intro");
+            Settle();
+            Assert.True(DialogueService.Instance.IsActive());
+            Assert.Equal("Good morning, mother.", _panel.Text.text);
+            Continue();
+            Assert.Equal("Can we go outside today?", _panel.Text.text);
+            Continue();
+
+            Assert.Equal(new[] { "Yes, after breakfast.", "Not today." }, _options.Take(2).Select(o => o.GetComponentInChildren<TextMeshProUGUI>().text));
+            Assert.False(_options[2].gameObject.activeSelf);
+            _options[1].onClick.Invoke();
+            Settle();
+            Assert.Equal("Then I will draw a picture of the lake.", _panel.Text.text);
+            Continue();
+            Assert.Equal("See you at lunch, mother.", _panel.Text.text);
+            Continue();
+
+            Assert.False(DialogueService.Instance.IsActive());
+            Assert.Equal(new[] { "set $Day1Greeted to true", "set $Authoritative + 1" }, _macros);
+            Assert.Equal(new[] { "Story_Day_001@Intro", "Story_Day_001@Inside", "Story_Day_001@End" }, _visited);
+            Assert.Equal(new[] { "Story_Day_001@Intro" }, _completed);
+        }
+
+        [Fact]
+        public void AFailedConditionSkipsItsLinesAndAFailedRestrictionKeepsTheDialogueFromRunning()
+        {
+            _hasTime = false;
+            Run("Story_Day_001", "Intro");
+            Continue();
+            Assert.Equal("Is it already evening?", _panel.Text.text);
+            Dialogue.Instance.ForceStop();
+            Dialogue.Instance.OnChatComplete.Invoke("Canceled");
+            Assert.Equal(new[] { "Canceled" }, _completed);
+
+            DialogueService.Instance.restrictions.Add(() => false);
+            var dialogueEvent = new DialogueGameEvent { Name = "Story_Day_001@Intro", File = "Dialogue/Story_Day_001", Sequence = "Intro" };
+            Assert.False(dialogueEvent.CanInvoke());
+        }
+    }
+}
