@@ -34,6 +34,12 @@ namespace PRIBEVAN
             _showAllTextInstantlyOnDialoguePress = showAllTextInstantlyOnDialoguePress;
         }
 
+        public bool IsTutorialNotificationShowing()
+        {
+            var panel = Game.Find<NotificationPanel>();
+            return panel != null && panel.HasActivateNotification;
+        }
+
         public object GetVar(string name)
         {
             var propertyName = name.TrimStart('$');
