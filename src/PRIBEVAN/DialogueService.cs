@@ -30,6 +30,15 @@ namespace PRIBEVAN
 
         public DialogueSettings Settings { get; set; }
 
+        /// <summary>
+        /// True once the service exists; with report, its absence is logged.
+        /// </summary>
+        public static bool HasInstance(bool report)
+        {
+            Log.ErrorIf("Dialogue", report && Instance == null, "There is no DialogueService");
+            return Instance != null;
+        }
+
         public bool IsActive()
         {
             return Dialogue.Instance != null && Dialogue.Instance.IsRunning;
