@@ -152,6 +152,29 @@ namespace Game.Tests
             Assert.False(AssetBundleService.Instance.HasAssetBundleCached("german"));
         }
 
+        [Fact]
+        public void AtBootAMissingLanguageMustBeDownloadedBeforeTheBootGoesOn()
+        {
+            _server = new ContentServer(Bundle("German", "{\"Time_Day_Monday\": \"Montag\"}"));
+            PlayerPrefs.SetString("Language", "German");
+            LocalisationService.SelectDefaultPlayerPrefsEntry();
+            var check = Create<CheckForUpdateToChosenLanguage>("CheckForUpdate");
+            var download = Create<Lantaro.MyChild.DownloadUpdateForLanguage>("DownloadUpdate");
+
+            check.StartSequence();
+            EngineLoop.RunUntilIdle();
+            Assert.True(AssetBundleService.Instance.IsUpdateAvailable(LocalisationService.Instance.LanguageRule));
+            Assert.True(ModalService.Instance.IsShowingAnyScreen());
+            Assert.False(check.IsFinished);
+
+            download.DownloadUpdateForChosenLanguage();
+            EngineLoop.RunUntilIdle();
+            Assert.True(check.IsFinished);
+            Assert.False(ModalService.Instance.IsShowingAnyScreen());
+            Assert.False(AssetBundleService.Instance.IsUpdateAvailable(LocalisationService.Instance.LanguageRule));
+            Assert.Equal("Montag", LocalisationService.GetText("Time_Day_Monday"));
+        }
+
         static byte[] Bundle(string language, string texts)
         {
             var stream = new MemoryStream();
