@@ -16,9 +16,13 @@ public class SchoolNetworkHandler : AbstractNetworkHandler
     private List<ApiSuperGroupResponse> _cachedSuperGroups;
     private Dictionary<int, List<ApiGroupResponse>> _cachedGroups;
 
+    /// <summary>
+    /// The setting SCHOOL_SERVER_URL points the game at the school server; it defaults to the
+    /// local stand-in, so no run calls the address above.
+    /// </summary>
     public override string GetBaseURL()
     {
-        return URL;
+        return Environment.GetEnvironmentVariable("SCHOOL_SERVER_URL") ?? "http://127.0.0.1:5187/app/v1/";
     }
 
     protected override string GetLogCategory
