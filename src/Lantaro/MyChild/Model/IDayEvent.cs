@@ -1,5 +1,4 @@
 using PRIBEVAN;
-using PRIBEVAN.Audio;
 using PRIBEVAN.Custom;
 using PRIBEVAN.Effects;
 using PRIBEVAN.Events;
@@ -9,7 +8,6 @@ using UnityEngine.EventSystems;
 using Partner;
 using Lantaro.MyChild.Model;
 using PRIBEVAN.Common;
-using Eccentric.Video;
 using PRIBEVAN.Dialogues;
 using PRIBEVAN.StoryFlagUtility;
 using Model;
