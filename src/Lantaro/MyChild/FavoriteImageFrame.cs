@@ -9,11 +9,9 @@ using PRIBEVAN.Localization;
 using PRIBEVAN.Commands;
 using System.Linq;
 using Lantaro.MyChild.Model;
-using PRIBEVAN.Devkit;
 using System;
 using UnityEngine.Events;
 using UnityEngine.Playables;
-using PRIBEVAN.Serialization;
 using Lantaro.MyChild;
 using PRIBEVAN.Events;
 

@@ -1,10 +1,8 @@
 using Newtonsoft.Json;
-using PRIBEVAN.Custom;
 using PRIBEVAN.GameTime;
 using PRIBEVAN.Storage;
 using Model;
 using PRIBEVAN.Events;
-using PRIBEVAN.StoryFlagUtility;
 
 namespace Lantaro.MyChild
 {

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using PRIBEVAN.Custom;
 using PRIBEVAN.GameTime;
 using PRIBEVAN.Storage;
 using Model;
 using PRIBEVAN.Events;
-using PRIBEVAN.StoryFlagUtility;
 using DG.Tweening;
 
 namespace Lantaro.MyChild
