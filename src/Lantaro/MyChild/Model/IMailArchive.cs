@@ -1,5 +1,4 @@
 using PRIBEVAN;
-using PRIBEVAN.Dialogues;
 using PRIBEVAN.GameTime;
 using PRIBEVAN.Storage;
 using Partner;
