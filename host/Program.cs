@@ -3,14 +3,21 @@ using System;
 namespace Host
 {
 	/// <summary>
-	/// The start. Does the engine's and the player's part: runs frames, creates the content of the
-	/// scenes the game asks for and feeds standard input to the game's console.
+	/// The start. Boots the game through its splash and boot sequence to the main menu, then reads
+	/// standard input: each line goes to the game (see <see cref="GameHost.Enter"/>), and after each
+	/// line the frames run until the game settles. Ends on the game's quit or at end of input.
 	/// </summary>
 	public static class Program
 	{
 		public static int Main(string[] args)
 		{
-			Console.WriteLine("Host: the boot path is not in the build yet.");
+			var host = new GameHost(Console.Out);
+			host.Boot();
+			string line;
+			while (!host.HasQuit && (line = Console.ReadLine()) != null)
+			{
+				host.Enter(line);
+			}
 			return 0;
 		}
 	}
