@@ -10,7 +10,7 @@ public class NewGame : MonoBehaviour, IRun
     
     public void Run()
     {
-        _loader.StartLoad();
+        _loader.StartLoad(false);
         // Clears the stored achievement flag so a new playthrough starts it from false.
         ResetAchievementsStats();
     }

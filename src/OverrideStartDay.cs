@@ -16,7 +16,7 @@ public class OverrideStartDay : MonoBehaviour
     {
         // The start day is set before loading so the load picks it up.
         _loader.SetBuildStartDate(OverrideValue);
-        _loader.StartLoad();
+        _loader.StartLoad(false);
     }
 
 }

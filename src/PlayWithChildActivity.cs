@@ -7,7 +7,7 @@ public class PlayWithChildActivity : ManagedBehaviour
     {
         // Fires the play event only when GameManager reports time is left; otherwise nothing
         // happens.
-        if (GameManager.HasTime())
+        if (GameManager.HasTime(null))
         {
             GameEventService.Fire("Generic_Day_001@PlayerStartedPlayGeneric", this);
         }

@@ -7,5 +7,6 @@ public enum BodyPart
 {
 	Face,
 	Body,
-	OnBedStudy
+	OnBedStudy,
+	Head
 }

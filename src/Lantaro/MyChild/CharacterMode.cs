@@ -10,6 +10,7 @@ namespace Lantaro.MyChild
         Shame,
         Anxious,
         Angry,
-        Trauma
+        Trauma,
+        Neutral
     }
 }

@@ -7,7 +7,7 @@ namespace Lantaro.MyChild
     /// <summary>
     /// The main character can be in various states. These reflect the various emotional and physical states they are in.
     /// </summary>
-    public class AnxiousState : CharacterState<CharacterMode>
+    public class AnxiousState : CharacterState
     {
         /// <summary>
         /// Flag name checked in OnGameLoaded; must exist in GlobalProperties.
@@ -23,7 +23,7 @@ namespace Lantaro.MyChild
         public override CharacterMode StateID => CharacterMode.Anxious;
     }
 
-    public class HappyState : CharacterState<CharacterMode>
+    public class HappyState : CharacterState
     {
         public const string StatePropertyName = "Happiness";
             
@@ -42,7 +42,7 @@ namespace Lantaro.MyChild
         }
     }
 
-    public class SadState : CharacterState<CharacterMode>
+    public class SadState : CharacterState
     {
 
         public const string StatePropertyName = "Sadness";
@@ -78,7 +78,7 @@ namespace Lantaro.MyChild
 
     }
 
-    public class ShameState : CharacterState<CharacterMode>
+    public class ShameState : CharacterState
     {
 
         public override string PropertyName { get; } = "IsShameful";
@@ -102,7 +102,7 @@ namespace Lantaro.MyChild
         }
     }
 
-    public class TraumaState : CharacterState<CharacterMode>
+    public class TraumaState : CharacterState
     {
         public override string PropertyName { get; } = "IsTraumatized";
 

@@ -22,7 +22,7 @@ namespace Lantaro.MyChild
             }
             else
             {
-                Object.FindObjectOfType<SceneLoader>().StartLoad();
+                Object.FindObjectOfType<SceneLoader>().StartLoad(true);
             }
         }
     }

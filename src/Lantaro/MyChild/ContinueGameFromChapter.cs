@@ -21,7 +21,7 @@ namespace Lantaro.MyChild
             sceneLoader.typeOfSaveToLoad = SaveEntryType.CHAPTER;
             GameRules<MyChildRules>.Instance.Clear();
             
-            sceneLoader.StartLoad();
+            sceneLoader.StartLoad(true);
         }
     }
 }

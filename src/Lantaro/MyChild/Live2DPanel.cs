@@ -17,8 +17,8 @@ namespace Lantaro.MyChild
         [SerializeField] public UnityEvent AttachedEvent;
         [SerializeField] public UnityEvent DettachedEvent;
 
-        [SerializeField] private Lantaro.MyChild.Model.AwayState _matchWithAwayState = null;
-        [SerializeField] private CharacterPose _characterPose = null;
+        [SerializeField] private Lantaro.MyChild.Model.AwayState _matchWithAwayState;
+        [SerializeField] private CharacterPose _characterPose;
         [SerializeField] private bool _showBody = false;
         [SerializeField] private bool _showSwing = false;
         [SerializeField] private bool _disableLive2D = false;

@@ -1,5 +1,6 @@
 using PRIBEVAN;
 using PRIBEVAN.Utils;
+using Lantaro.MyChild.Model;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.Events;

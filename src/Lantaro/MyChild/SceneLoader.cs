@@ -148,7 +148,7 @@ namespace Lantaro.MyChild
         [Conditional("UNITY_EDITOR")]
         void OverrideCharacterInEditor()
         {
-            if (_overrideCharacter != OverrideCharacterName.None)
+            if (_overrideCharacter != OverrideCharacterName.DontOverride)
             {
                 GlobalProperties.Set("ChosenCharacter", _overrideCharacter.ToString(), true);
             }
@@ -436,7 +436,7 @@ namespace Lantaro.MyChild
         {
             // Game loaded is broadcast and listeners pulsed only after the day starts;
             // FinishedPulse then blocks further loads.
-            if (GameManager.Instance.StartAtSpecificDay(day, overrideStateWithStartupMacros))
+            if (GameManager.Instance.StartAtSpecificDay(day, overrideStateWithStartupMacros, false))
             {
                 gameObject.Broadcast<PRIBEVAN.Events.GameLoaded>();
                 GameTimeService.Instance.LoadDayConfig(true);

@@ -34,7 +34,7 @@ namespace Lantaro.MyChild.School
         /// <summary>
         /// Initiate the download
         /// </summary>
-        public void Download(Action<string> OnSuccess, Action<long, string> OnFailure, bool disableDefaultErrorHandler = false)
+        public void Download(Action<string> OnSuccess, Action<long, string> OnFailure = null, bool disableDefaultErrorHandler = false)
         {
             _onSuccess = OnSuccess;
             _onFailure = OnFailure;
