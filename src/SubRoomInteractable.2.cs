@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
-public class SubRoomInteractable : MonoBehaviour
+public partial class SubRoomInteractable : MonoBehaviour
 {
     [SerializeField] private NavigationIndicator _navigationIndicator;
     [SerializeField] private UtilityButton _utilityButton;

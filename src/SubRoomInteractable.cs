@@ -2,14 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 
-public enum SubRoomDirection
-{
-    Up,
-    Down,
-    Left,
-    Right
-}
-
 [System.Serializable]
 public class SubRoomNodeConection
 {
@@ -18,10 +10,10 @@ public class SubRoomNodeConection
 }
 
 /// <summary>
-/// Graph node: each direction link points to a neighbour; with duplicate directions the first one
-/// wins.
+/// Graph node: each direction link points to a neighbour; with duplicate directions the first
+/// interactable one wins.
 /// </summary>
-public class SubRoomInteractable : MonoBehaviour
+public partial class SubRoomInteractable : MonoBehaviour
 {
     public List<SubRoomNodeConection> nodeSubRoomConections { get { return _nodeSubRoomConections; } }
     [SerializeField]
@@ -34,43 +26,4 @@ public class SubRoomInteractable : MonoBehaviour
     private UnityEvent _onEnabled;
     [SerializeField]
     private UnityEvent _onDisabled;
-
-    public SubRoomInteractable GetNodeConnection(SubRoomDirection subRoomDirection)
-    {
-        for(int i = 0; i < _nodeSubRoomConections.Count; i++)
-        {
-            if(_nodeSubRoomConections[i].direction == subRoomDirection)
-            {
-                return _nodeSubRoomConections[i].node;
-            }
-        }
-
-        return null;
-    }
-
-    /// <summary>
-    /// Counts as selectable only while active in the hierarchy, so hidden parents exclude it.
-    /// </summary>
-    public bool CheckInteractable()
-    {
-        return gameObject.activeInHierarchy;
-    }
-
-    public void SetActiveAsset(bool middleAsset)
-    {
-        _glow.gameObject.SetActive(middleAsset);
-
-        if (middleAsset)
-        {
-            _onEnabled?.Invoke();
-        }
-        else
-        {
-            _onDisabled?.Invoke();
-        }
-    }
-    public void DoAction()
-    {
-        _onInteraction?.Invoke();
-    }
 }
