@@ -11,10 +11,10 @@ namespace Game.Tests
     [Collection("Engine")]
     public class ControllerInputTests
     {
-        static void Set(object target, string field, object value) =>
+        internal static void Set(object target, string field, object value) =>
             target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 
-        static void Press(string action)
+        internal static void Press(string action)
         {
             var player = ReInput.players.GetPlayer(0);
             player.SetButton(action, true);
