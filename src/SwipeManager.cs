@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.Events;
+using Lantaro.MyChild;
 
 /// <summary>
 /// Reports swipes from mouse button 0 and from touches while the listener is active. Only up-swipes
