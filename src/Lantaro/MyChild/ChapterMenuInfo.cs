@@ -87,7 +87,7 @@ namespace Lantaro.MyChild
                 _calendarDateText.color = Color.red;
             }
 
-            _calendarMonthText.text = Calendar.GetMonthAbbrevText(chapterDate);
+            _calendarMonthText.text = Calendar.GetMonthAbbrevText(chapterDate, true);
         }
 
         private int GetChapterStartDate()
