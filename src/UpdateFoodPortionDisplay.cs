@@ -1,4 +1,5 @@
 using Lantaro.MyChild;
+using PRIBEVAN;
 using Lantaro.MyChild.Model;
 using TMPro;
 using UnityEngine;

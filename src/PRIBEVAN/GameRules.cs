@@ -218,6 +218,14 @@ namespace PRIBEVAN
             return typeof(R).Name + "Rules_" + ruleName + field;
         }
 
+        /// <summary>
+        /// A text field of a rule in the current language, found by its localisation key.
+        /// </summary>
+        public static string GetLocalisedGameText<R>(string text, string ruleName, string field)
+        {
+            return Service<DialogueService>.Instance.GetGameData(text, GetLocalisationRuleKey<R>(ruleName, field));
+        }
+
         public string[] GetKeys<R>()
         {
             var keys = new List<string>();

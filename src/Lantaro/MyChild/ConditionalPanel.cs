@@ -34,7 +34,7 @@ namespace Lantaro.MyChild
 			}
 
 			// With NONE, _conditional stays null and Evaluate decides with the property alone.
-			if (_condition != ConditionalOperator.NONE)
+			if (_condition != ConditionalOperator.None)
 			{
 				_conditional = GamePropertyConditionalValue.CreateConditional(_propertyName, _condition, _is);
 			}
