@@ -20,6 +20,9 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
             GlobalProperties.Instance.DeregisterAll();
             GlobalProperties.Instance.Clear();
+            Assert.True(FrameworkRules.Instance.LoadAllRules());
+            Assert.True(GlobalProperties.Instance.LoadAllRules());
+            Assert.True(MyChildRules.Instance.LoadAllRules());
         }
 
         public void Dispose()
@@ -36,20 +39,23 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ShippedPropertiesLoadWithTheirTypes()
+        public void ShippedDatasetLoadsAndRulesAreFoundByNameAndType()
         {
-            Assert.True(GlobalProperties.Instance.LoadAllRules());
-            Assert.Equal(1, GlobalProperties.Get<int>("Day"));
+            Assert.IsType<DayConfig>(GameRules.Get<IDayConfig>("DayConfig_1"));
+            Assert.IsType<FoodItem>(GameRules<MyChildRules>.Get<GameItem>("Porridge"));
+            Assert.IsType<StartableActivity>(GameRules<MyChildRules>.Get<Activity>("Fish"));
+            Assert.Equal("Bedroom", GameRules<MyChildRules>.GetAs<INavigation, Navigation>("Bed").ParentNavigation.Name);
+            Assert.Equal("FirstChapter", GameRules.Get<Chapter>().Find(c => c.Includes(2)).Name);
+            Assert.True(GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory").HaveItem("Porridge"));
+            Assert.Contains("Klaus", GameRules<MyChildRules>.Instance.GetKeys<Live2DCharacter>());
             Assert.Equal(Season.Summer, GlobalProperties.Get<Season>("Season"));
-            Assert.Equal(AwayState.Available, GlobalProperties.Get("ChildAwayState", AwayState.Ill));
             Assert.Equal(typeof(float), GlobalProperties.Instance["Comfort"].Type);
-            Assert.Equal("Klaus", GlobalProperties.Get<string>("ChosenCharacter"));
+            Assert.False(GlobalProperties.Get<bool>("IsCrisisStarving"));
         }
 
         [Fact]
         public void PropertyChangeReachesItsListenerOnlyWhenItChangesOrIsForced()
         {
-            Assert.True(GlobalProperties.Instance.LoadAllRules());
             var heard = new List<Season>();
             UnityEngine.Events.UnityAction<GameProperty> listener = p => heard.Add(p.Get<Season>());
             GlobalProperties.Register("Season", listener);
@@ -65,36 +71,58 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PropertiesSavedThenLoadedKeepTheirValuesAndListeners()
+        public void RulesAndPropertiesSavedThenLoadedKeepTheirValues()
         {
-            Assert.True(GlobalProperties.Instance.LoadAllRules());
+            GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory").AddItem("Sandwich", 2, true);
+            GameRules<MyChildRules>.Get<Activity>("Eat").HasRun = true;
             GlobalProperties.Add("Cash", 5);
             GlobalProperties.Set("ChildInteractionState", InteractionState.Sleeping);
-            GlobalProperties.Set("IsCrisisStarving", "Crisis/IsCrisisStarving", true, notify: false);
-            var definition = SaveDefinition<GlobalProperties>(GlobalProperties.Instance, "Save1");
-            Assert.True(GlobalProperties.Instance.SaveAllRules(definition));
+            var frameworkSave = SaveDefinition<FrameworkRules>(FrameworkRules.Instance, "Save1");
+            var propertiesSave = SaveDefinition<GlobalProperties>(GlobalProperties.Instance, "Save1");
+            var gameSave = SaveDefinition<MyChildRules>(MyChildRules.Instance, "Save1");
+            Assert.True(FrameworkRules.Instance.SaveAllRules(frameworkSave));
+            Assert.True(GlobalProperties.Instance.SaveAllRules(propertiesSave));
+            Assert.True(MyChildRules.Instance.SaveAllRules(gameSave));
 
             int pulses = 0;
             GlobalProperties.Register("Cash", _ => pulses++);
             GlobalProperties.Set("Cash", 0);
-            Assert.True(GlobalProperties.Instance.LoadAllRules(definition));
+            FrameworkRules.Instance.Clear();
+            MyChildRules.Instance.Clear();
+            Assert.True(FrameworkRules.Instance.LoadAllRules(frameworkSave));
+            Assert.True(GlobalProperties.Instance.LoadAllRules(propertiesSave));
+            Assert.True(MyChildRules.Instance.LoadAllRules(gameSave));
             GlobalProperties.PulseAllListeners();
 
+            Assert.Equal(2, GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory").NumItem("Sandwich"));
+            Assert.IsType<ClothingItem>(GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory").GetItem("StandardClothes"));
+            Assert.True(GameRules<MyChildRules>.Get<Activity>("Eat").HasRun);
+            Assert.IsType<DialogueGameEvent>(GameRules.Get<IGameEvent>("Story_Day_001@Intro"));
             Assert.Equal(25, GlobalProperties.Get<int>("Cash"));
             Assert.Equal(InteractionState.Sleeping, GlobalProperties.Get<InteractionState>("ChildInteractionState"));
             Assert.Equal("Crisis/IsCrisisStarving", GlobalProperties.Instance["IsCrisisStarving"].Category);
-            Assert.True(GlobalProperties.Get<bool>("IsCrisisStarving"));
             Assert.Equal(2, pulses);
         }
 
         [Fact]
-        public void MissingPropertiesAndDatasetsAreReportedNotThrown()
+        public void MissingNamesAreReportedAndAFailingLoaderStopsTheLoad()
         {
-            Assert.False(GlobalProperties.Instance.LoadAllRules(SaveDefinition<GlobalProperties>(GlobalProperties.Instance, "NoSuchSave")));
-            Assert.False(GlobalProperties.Instance.Initialised);
+            Assert.Null(GameRules<MyChildRules>.Get<GameItem>("NoSuchItem"));
+            Assert.False(GameRules.Contains<INavigation>("NoSuchRoom"));
+            Assert.Null(GameRules.GetAs<INavigation, Navigation>("HideAndSeek", false));
             Assert.Equal(0.5f, GlobalProperties.Get("NoSuchProperty", 0.5f));
             Assert.False(GlobalProperties.Evaluate("NoSuchProperty", new GamePropertyCondition("NoSuchProperty", ConditionalOperator.Equal, 1)));
             Assert.Throws<KeyNotFoundException>(() => GlobalProperties.Instance["NoSuchProperty"]);
+
+            var save = SaveDefinition<MyChildRules>(MyChildRules.Instance, "Broken");
+            Assert.True(MyChildRules.Instance.SaveAllRules(save));
+            File.Delete(Path.Combine(_dataDir, "Broken", nameof(MyChildRules), nameof(Chapter) + ".json"));
+
+            Assert.False(MyChildRules.Instance.LoadAllRules(save));
+            Assert.False(MyChildRules.Instance.Initialised);
+            Assert.NotNull(GameRules<MyChildRules>.Get<Trait>("Hungry", false));
+            Assert.Null(GameRules<MyChildRules>.Get<Live2DCharacter>("Klaus", false));
+            Assert.False(GlobalProperties.Instance.LoadAllRules(SaveDefinition<GlobalProperties>(GlobalProperties.Instance, "NoSuchSave")));
         }
     }
 }
