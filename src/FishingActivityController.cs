@@ -102,7 +102,7 @@ public class FishingActivityController : MonoBehaviour
 
         // Width ratio against a 1080-pixel reference. On a 2160-pixel-wide screen the factor is 2,
         // so moves in pixels double.
-        resolutionFactorX = Screen.width / REFERENCE_RESOLUTION;
+        resolutionFactorX = UnityEngine.Screen.width / REFERENCE_RESOLUTION;
         storedPositions = new List<Vector3>();
         _startRotationFishingRod = _fishingRod.transform.rotation;
         _startPositionFishingRod = _fishingRod.transform.position;
