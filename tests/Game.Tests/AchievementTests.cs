@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using _jalbeRen.TACoreUtils.Achievements;
 using _jalbeRen.TACoreUtils.FileUtils;
+using Lantaro.MyChild;
+using Lantaro.MyChild.Model;
 using PRIBEVAN;
 using Steamworks;
 using TMPro;
@@ -116,6 +118,31 @@ namespace Game.Tests
             Assert.Equal(0, Unlocks(Achievements.TAACH_19));
             tracker.AddRecipe("Cake");
             Assert.Equal(1, Unlocks(Achievements.TAACH_19));
+        }
+
+        [Fact]
+        public void ThreeHairstylesWornTenDaysEachReachTheHairStylistStatOnce()
+        {
+            Assert.True(MyChildRules.Instance.LoadAllRules());
+            var styles = GameRules<MyChildRules>.Get<GameItem>().OfType<HairStyleItem>().Take(3).ToList();
+            TAFileUtils.Instance.Load();
+            var tracker = new GameObject("Trackers").AddComponent<TAStatsHairStylistAchievement>();
+            EngineLoop.RunUntilIdle();
+
+            tracker.AddDayToHair();
+            foreach (var style in styles)
+            {
+                tracker.SetHairStyle(style);
+                for (int day = 0; day < 10; day++)
+                {
+                    Assert.Equal(0, Unlocks(Achievements.TAACH_11));
+                    tracker.AddDayToHair();
+                }
+            }
+            Assert.Equal(1, Unlocks(Achievements.TAACH_11));
+            tracker.SetHairStyle(styles[0]);
+            tracker.AddDayToHair();
+            Assert.Equal(1, Unlocks(Achievements.TAACH_11));
         }
 
         [Fact]
