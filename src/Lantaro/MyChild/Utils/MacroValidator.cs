@@ -1015,10 +1015,10 @@ namespace Lantaro.MyChild.Utils
 
                 // The notification name may be either a tutorial or a note, whatever the queue
                 // type. Suggestions come only from tutorial names.
-                if (!GameRules<FrameworkRules>.Contains<TutorialNotification>(notificationName) && 
-                    !GameRules<FrameworkRules>.Contains<NoteNotification>(notificationName))
+                if (!GameRules<MyChildRules>.Contains<TutorialNotification>(notificationName) && 
+                    !GameRules<MyChildRules>.Contains<NoteNotification>(notificationName))
                 {
-                    errorMessage = $"{notificationName} doesn't exist as notification{GetClosestMatchMessage(notificationName, GameRules<FrameworkRules>.Instance.GetKeys<TutorialNotification>())}";
+                    errorMessage = $"{notificationName} doesn't exist as notification{GetClosestMatchMessage(notificationName, GameRules<MyChildRules>.Instance.GetKeys<TutorialNotification>())}";
                     return false;
                 }
                 return true;
