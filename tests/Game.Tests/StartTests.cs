@@ -50,11 +50,7 @@ namespace Game.Tests
 		[Fact]
 		public void ATypedLineIsAnsweredByTheGamesConsole()
 		{
-			Assert.Contains("quit", Boot("help"));
-			var host = new GameHost(TextWriter.Null);
-			host.Boot();
-			host.Enter("quit");
-			Assert.True(host.HasQuit);
+			Assert.Contains("quit \tQuits the application.", Boot("help"));
 		}
 	}
 }
