@@ -51,6 +51,10 @@ namespace Game.Tests
             Assert.Equal(Season.Summer, GlobalProperties.Get<Season>("Season"));
             Assert.Equal(typeof(float), GlobalProperties.Instance["Comfort"].Type);
             Assert.False(GlobalProperties.Get<bool>("IsCrisisStarving"));
+            var waitForFull = GameRules<MyChildRules>.Get<IWaitForCondition>("WaitForFull").Condition;
+            Assert.True(GlobalProperties.Evaluate(waitForFull.Name, waitForFull));
+            GlobalProperties.Set("StomachFull", 0.2f);
+            Assert.False(GlobalProperties.Evaluate(waitForFull.Name, waitForFull));
         }
 
         [Fact]
