@@ -3,16 +3,6 @@ using System;
 namespace Model
 {
     /// <summary>
-    /// How a data model type takes part in saving: Auto reads and writes it, WriteOnly only
-    /// writes it out.
-    /// </summary>
-    public enum DataModelMode
-    {
-        Auto,
-        WriteOnly
-    }
-
-    /// <summary>
     /// Marks a type as part of the game's saved data model, with the version it was written at
     /// and the other model types it holds.
     /// </summary>

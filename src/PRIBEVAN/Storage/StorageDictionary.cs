@@ -5,17 +5,6 @@ using System.Linq;
 namespace PRIBEVAN.Storage
 {
     /// <summary>
-    /// The loaded rules of one type, without knowing the type.
-    /// </summary>
-    public interface IStorageDictionary
-    {
-        Type RuleType { get; }
-        IEnumerable<string> Names { get; }
-        IEnumerable<object> Rules { get; }
-        bool TryGetRule(string name, out object rule);
-    }
-
-    /// <summary>
     /// The loaded rules of one type by name, as read from and written to a dataset.
     /// </summary>
     public class StorageDictionary<T> : Dictionary<string, T>, IStorageDictionary
