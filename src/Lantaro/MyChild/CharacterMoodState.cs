@@ -24,7 +24,7 @@ namespace Lantaro.MyChild
                 var rules = PRIBEVAN.GameRules<MyChildRules>.Get<Trait>();
                 // The JSON round trip yields Trait objects apart from the rule instances, so a
                 // saved state does not share instances with the rules.
-                var json = SaveUtil.Serialize<IEnumerable<Trait>>(rules.Where(trait => trait.IsApplied), PRIBEVAN.Storage.StorageFormat.Json);
+                var json = SaveUtil.Serialize<IEnumerable<Trait>>(rules.Where(trait => trait.IsApplied).ToList(), PRIBEVAN.Storage.StorageFormat.Json);
 
                 return new CharacterMoodState
                 {

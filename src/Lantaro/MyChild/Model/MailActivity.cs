@@ -1,8 +1,8 @@
 namespace Lantaro.MyChild.Model
 {
     /// <summary>
-    /// An activity whose mandatory parameters make up the content of a mail rather than naming
-    /// items or places.
+    /// Activity whose mandatory-entry parameters are the contents of a message rather than game
+    /// items or navigation targets.
     /// </summary>
     public class MailActivity : Activity
     {

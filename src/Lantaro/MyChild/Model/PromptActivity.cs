@@ -4,9 +4,9 @@ using Newtonsoft.Json;
 namespace Lantaro.MyChild.Model
 {
     /// <summary>
-    /// A mandatory activity that holds the player back: trying to run a blocked activity (by
-    /// name or label), or to leave a place ("Leave" + navigation name), shows the dialogue or
-    /// notification listed for that activity, else the "Default" one.
+    /// Mandatory activity that blocks other activities and leaving rooms; trying one of them fires
+    /// a prompt dialogue, or shows a notification when the child is not around. Both maps are keyed
+    /// by the activity tried, with "Default" for the rest.
     /// </summary>
     public class PromptActivity : Activity
     {
@@ -16,15 +16,28 @@ namespace Lantaro.MyChild.Model
         [JsonProperty]
         public Dictionary<string, string> PromptNotification { get; protected set; }
 
+        /// <summary>Activity names or labels blocked, and "Leave" + navigation name for rooms.</summary>
         [JsonProperty]
         public List<string> BlockedAccess { get; protected set; }
 
         protected override void OnInitialise()
         {
             base.OnInitialise();
-            PromptDialogue = PromptDialogue ?? new Dictionary<string, string>();
-            PromptNotification = PromptNotification ?? new Dictionary<string, string>();
-            BlockedAccess = BlockedAccess ?? new List<string>();
+
+            if (PromptDialogue == null)
+            {
+                PromptDialogue = new Dictionary<string, string>();
+            }
+
+            if (PromptNotification == null)
+            {
+                PromptNotification = new Dictionary<string, string>();
+            }
+
+            if (BlockedAccess == null)
+            {
+                BlockedAccess = new List<string>();
+            }
         }
     }
 }

@@ -4,18 +4,18 @@ using PRIBEVAN;
 namespace Lantaro.MyChild.Model
 {
     /// <summary>
-    /// An activity that runs over time: started (by the player, or at once when it is the next
-    /// mandatory and AutoStart is set), then stopped, which runs it.
+    /// Activity that runs between a start and a stop (bath, hide and seek, drawing); the activity
+    /// service keeps it as the one ongoing activity and runs it when it stops.
     /// </summary>
     public class StartableActivity : Activity
     {
+        /// <summary>Started by the mandatory queue as soon as it comes up, without the player.</summary>
         [JsonProperty]
         public bool AutoStart { get; protected set; }
 
         public virtual void Start(ActivityService.MandatoryActivity mandatory)
         {
             IsRunning = true;
-            Prepare();
         }
 
         public virtual void Stop()
