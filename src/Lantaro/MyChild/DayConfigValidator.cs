@@ -460,7 +460,7 @@ namespace Lantaro.MyChild
             var waitFor = mandatory.Substring(1);
             if (!PRIBEVAN.GameRules<MyChildRules>.Contains<IWaitForCondition>(waitFor))
             {
-                Validate_AddError($"Event or dialogue {waitFor} doesn't exist in DayConfig, closest match is {PRIBEVAN.RuleUtil.FindClosestMatch(waitFor, PRIBEVAN.GameRules<PRIBEVAN.FrameworkRules>.Instance.GetKeys<IWaitForCondition>())}");                
+                Validate_AddError($"Event or dialogue {waitFor} doesn't exist in DayConfig, closest match is {PRIBEVAN.RuleUtil.FindClosestMatch(waitFor, PRIBEVAN.GameRules<MyChildRules>.Instance.GetKeys<IWaitForCondition>())}");                
             }
         }
 
@@ -470,7 +470,7 @@ namespace Lantaro.MyChild
             // the error suggests the closest of both.
             if (!PRIBEVAN.GameRules<MyChildRules>.Contains<Lantaro.MyChild.Model.Activity>(mandatory) && !_validateLabels.Contains(mandatory))
             {
-                Validate_AddError($"Mandatory {mandatory} is not a valid activity or label. Closest match is {PRIBEVAN.RuleUtil.FindClosestMatch(mandatory, PRIBEVAN.GameRules<PRIBEVAN.FrameworkRules>.Instance.GetKeys<Lantaro.MyChild.Model.Activity>().Concat(_validateLabels).ToArray())}");
+                Validate_AddError($"Mandatory {mandatory} is not a valid activity or label. Closest match is {PRIBEVAN.RuleUtil.FindClosestMatch(mandatory, PRIBEVAN.GameRules<MyChildRules>.Instance.GetKeys<Lantaro.MyChild.Model.Activity>().Concat(_validateLabels).ToArray())}");
             }
             else
             {
@@ -527,7 +527,7 @@ namespace Lantaro.MyChild
             var activityName = mandatoryNameSplit[0];
             if (!PRIBEVAN.GameRules<MyChildRules>.Contains<Lantaro.MyChild.Model.Activity>(activityName))
             {
-                Validate_AddError($"Mandatory {activityName} is not a valid activity. Closest match is {PRIBEVAN.RuleUtil.FindClosestMatch(activityName, PRIBEVAN.GameRules<PRIBEVAN.FrameworkRules>.Instance.GetKeys<Lantaro.MyChild.Model.Activity>())}");
+                Validate_AddError($"Mandatory {activityName} is not a valid activity. Closest match is {PRIBEVAN.RuleUtil.FindClosestMatch(activityName, PRIBEVAN.GameRules<MyChildRules>.Instance.GetKeys<Lantaro.MyChild.Model.Activity>())}");
                 return;
             }
 
