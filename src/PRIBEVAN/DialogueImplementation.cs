@@ -27,6 +27,12 @@ namespace PRIBEVAN
 
         private AbstractDialoguePanel Panel => _panel != null ? _panel : _panel = Game.Find<AbstractDialoguePanel>();
 
+        protected override void OnRegister()
+        {
+            base.OnRegister();
+            Game.Register(this);
+        }
+
         public void SetTextDelaySettings(float textDelayPerCharacter, float spedUpTextDelayPerCharacter, bool showAllTextInstantlyOnDialoguePress)
         {
             _textDelayPerCharacter = textDelayPerCharacter;
@@ -53,17 +59,12 @@ namespace PRIBEVAN
 
         public void AddToVar(string name, object value, Type type)
         {
-            SetVar(name, GetNumber(name) + Convert.ToSingle(value, CultureInfo.InvariantCulture), type);
+            GlobalProperties.Add(name.TrimStart('$'), value);
         }
 
         public void SubtrackFromVar(string name, object value, Type type)
         {
-            SetVar(name, GetNumber(name) - Convert.ToSingle(value, CultureInfo.InvariantCulture), type);
-        }
-
-        private float GetNumber(string name)
-        {
-            return Convert.ToSingle(GetVar(name) ?? 0f, CultureInfo.InvariantCulture);
+            GlobalProperties.Add(name.TrimStart('$'), -Convert.ToDouble(value, CultureInfo.InvariantCulture));
         }
 
         /// <summary>

@@ -18,10 +18,8 @@ namespace Game.Tests
     {
         readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
         readonly string _dataDir = Path.Combine(Path.GetTempPath(), "dialogue-" + Guid.NewGuid().ToString("N"));
-        readonly List<string> _macros = new();
         readonly List<string> _visited = new();
         readonly List<string> _completed = new();
-        bool _hasTime = true;
         DialoguePanel _panel;
         Button _continue;
         Button[] _options;
@@ -30,17 +28,21 @@ namespace Game.Tests
         {
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
             EngineLoop.Reset();
-            new GameObject("Services", typeof(DialogueService), typeof(LocalisationService));
-
-            var settings = new DialogueSettings();
-            settings.MacroSettings.AddMacroExecutor(new MacroExecutor("set", words => _macros.Add(string.Join(" ", words)), 4, 5));
-            settings.EvaluatorSettings.AddEvaluator(new DialogueEvaluator("HasTime", evaluator => _hasTime));
-            DialogueService.Instance.Settings = settings;
+            GlobalProperties.Instance.DeregisterAll();
+            GlobalProperties.Instance.Clear();
+            Assert.True(FrameworkRules.Instance.LoadAllRules());
+            Assert.True(GlobalProperties.Instance.LoadAllRules());
+            Assert.True(MyChildRules.Instance.LoadAllRules());
+            new GameObject("Services", typeof(DialogueService), typeof(LocalisationService), typeof(GameEventService),
+                typeof(GameTimeService), typeof(ActivityService));
+            DialogueService.Instance.Settings = GameManager.Settings;
             DialogueService.Instance.RegisterForVisited(_visited.Add);
             DialogueService.Instance.RegisterForComplete(_completed.Add);
 
             _panel = CreatePanel();
             new GameObject("Dialogue", typeof(Dialogue), typeof(DialogueImplementation));
+            EngineLoop.Step();
+            GameTimeService.Instance.UpdatePeriod(PRIBEVAN.GameTime.TimeOfDayPeriod.Morning, 1, false);
         }
 
         public void Dispose()
@@ -86,11 +88,7 @@ namespace Game.Tests
             throw new MissingFieldException(field);
         }
 
-        static void Run(string file, string node)
-        {
-            var dialogueEvent = new DialogueGameEvent { Name = file + "@" + node, File = "Dialogue/" + file, Sequence = node };
-            Assert.True(dialogueEvent.Invoke(null));
-        }
+        static void Run(string dialogueEvent) => Assert.True(GameEventService.Fire(dialogueEvent, null));
 
         void Settle() => EngineLoop.RunUntilIdle(5f);
 
@@ -104,7 +102,7 @@ namespace Game.Tests
         [Fact]
         public void ADialogueRunsFromItsStartNodeThroughAChoiceToItsEnd()
         {
-            Run("Story_Day_001", "Intro");
+            Run("Story_Day_001@Intro");
             Settle();
             Assert.True(DialogueService.Instance.IsActive());
             Assert.Equal("Good morning, mother.", _panel.Text.text);
@@ -122,7 +120,9 @@ namespace Game.Tests
             Continue();
 
             Assert.False(DialogueService.Instance.IsActive());
-            Assert.Equal(new[] { "set $Day1Greeted to true", "set $Authoritative + 1" }, _macros);
+            Assert.True(GlobalProperties.Get<bool>("Day1Greeted"));
+            Assert.Equal(1f, GlobalProperties.Get<float>("Authoritative"));
+            Assert.Equal(0f, GlobalProperties.Get<float>("Hopeful"));
             Assert.Equal(new[] { "Story_Day_001@Intro", "Story_Day_001@Inside", "Story_Day_001@End" }, _visited);
             Assert.Equal(new[] { "Story_Day_001@Intro" }, _completed);
         }
@@ -130,8 +130,8 @@ namespace Game.Tests
         [Fact]
         public void AFailedConditionSkipsItsLinesAndAFailedRestrictionKeepsTheDialogueFromRunning()
         {
-            _hasTime = false;
-            Run("Story_Day_001", "Intro");
+            GameTimeService.Instance.UpdatePeriod(PRIBEVAN.GameTime.TimeOfDayPeriod.Morning, 99, false);
+            Run("Story_Day_001@Intro");
             Continue();
             Assert.Equal("Is it already evening?", _panel.Text.text);
             Dialogue.Instance.ForceStop();
@@ -139,8 +139,31 @@ namespace Game.Tests
             Assert.Equal(new[] { "Canceled" }, _completed);
 
             DialogueService.Instance.restrictions.Add(() => false);
-            var dialogueEvent = new DialogueGameEvent { Name = "Story_Day_001@Intro", File = "Dialogue/Story_Day_001", Sequence = "Intro" };
-            Assert.False(dialogueEvent.CanInvoke());
+            Assert.False(GameEventService.CanFire("Story_Day_001@Intro"));
+            Assert.False(GameEventService.Fire("Story_Day_001@Intro", null));
+            Assert.False(DialogueService.Instance.IsActive());
+        }
+
+        [Fact]
+        public void FaultsInADialogueAreReportedAndTheRestRuns()
+        {
+            var errors = new List<string>();
+            Application.LogCallback onLog = (message, trace, type) => { if (type == LogType.Error) errors.Add(message); };
+            Application.logMessageReceived += onLog;
+            Resources.Register("Dialogue/Faults", new TextAsset("[{\"title\": \"Start\", \"tags\": \"\", \"body\": \"" + string.Join("\\n",
+                "<<wobble now>>", "<<if NoSuchCheck()>>", "Never shown.", "<<endif>>",
+                "<<set $Cash to 5>>", "<<set $Cash -= 2>>", "<<if $Cash == 3 and HasTime()>>", "Three left.", "<<endif>>") + "\"}]"));
+            var dialogueEvent = new DialogueGameEvent { Name = "Faults@Start", File = "Dialogue/Faults", Sequence = "Start" };
+
+            Assert.True(dialogueEvent.Invoke(null));
+            Settle();
+            Assert.Equal("Three left.", _panel.Text.text);
+            Assert.Equal(3, GlobalProperties.Get<int>("Cash"));
+            Assert.Contains(errors, e => e.Contains("No macro for 'wobble now'"));
+            Assert.Contains(errors, e => e.Contains("No evaluator named 'NoSuchCheck'"));
+            Application.logMessageReceived -= onLog;
+            Continue();
+            Assert.Equal(new[] { "Faults@Start" }, _completed);
         }
     }
 }

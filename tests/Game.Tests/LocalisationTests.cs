@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using PRIBEVAN;
-using PRIBEVAN.Localisation;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -33,8 +32,7 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable(AssetBundleService.ServerVariable, null);
             EngineLoop.Reset();
             Application.logMessageReceived += OnLog;
-            FrameworkRules.Instance.TryLoadRuleCollectionDatasetDefinition<FrameworkRules>(out var rules, true);
-            FrameworkRules.Instance.LoadFrom<ILocalisationLanguage>(rules);
+            Assert.True(FrameworkRules.Instance.LoadAllRules());
             new GameObject("Services", typeof(DialogueService), typeof(LocalisationService), typeof(AssetBundleService), typeof(ModalService));
         }
 
