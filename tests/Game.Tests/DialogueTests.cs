@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using Lantaro.MyChild;
 using PRIBEVAN;
 using TMPro;
@@ -14,10 +12,8 @@ namespace Game.Tests
 {
     /// <summary>Dialogue files run on the dialogue panel with the game's macros and evaluators.</summary>
     [Collection("Engine")]
-    public class DialogueTests : IDisposable
+    public class DialogueTests : SceneTest
     {
-        readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-        readonly string _dataDir = Path.Combine(Path.GetTempPath(), "dialogue-" + Guid.NewGuid().ToString("N"));
         readonly List<string> _visited = new();
         readonly List<string> _completed = new();
         DialoguePanel _panel;
@@ -26,8 +22,6 @@ namespace Game.Tests
 
         public DialogueTests()
         {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
-            EngineLoop.Reset();
             GlobalProperties.Instance.DeregisterAll();
             GlobalProperties.Instance.Clear();
             Assert.True(FrameworkRules.Instance.LoadAllRules());
@@ -45,47 +39,26 @@ namespace Game.Tests
             GameTimeService.Instance.UpdatePeriod(PRIBEVAN.GameTime.TimeOfDayPeriod.Morning, 1, false);
         }
 
-        public void Dispose()
-        {
-            EngineLoop.Reset();
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
-            if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
-        }
-
+        /// <summary>The dialogue panel: a speech panel with the text and the continue button, an options panel with three buttons.</summary>
         DialoguePanel CreatePanel()
         {
-            var speech = new GameObject("Speech", typeof(DialogueButtonPanel));
-            var text = new GameObject("Text", typeof(TextMeshProUGUI));
-            text.transform.SetParent(speech.transform);
-            _continue = new GameObject("Continue", typeof(Button)).GetComponent<Button>();
-            _continue.transform.SetParent(speech.transform);
-            var options = new GameObject("Options", typeof(DialogueButtonPanel));
+            var speech = Create<DialogueButtonPanel>("Speech");
+            var text = Create<TextMeshProUGUI>("Text", null, speech.gameObject);
+            _continue = Create<Button>("Continue", null, speech.gameObject);
+            var options = Create<DialogueButtonPanel>("Options");
             _options = Enumerable.Range(0, 3).Select(i =>
             {
-                var button = new GameObject("Option" + i, typeof(Button));
-                new GameObject("Label", typeof(TextMeshProUGUI)).transform.SetParent(button.transform);
-                button.transform.SetParent(options.transform);
-                return button.GetComponent<Button>();
+                var button = Create<Button>("Option" + i, null, options.gameObject);
+                Create<TextMeshProUGUI>("Label", null, button.gameObject);
+                return button;
             }).ToArray();
 
-            var panelObject = new GameObject("DialoguePanel");
-            panelObject.SetActive(false);
-            var panel = panelObject.AddComponent<DialoguePanel>();
-            Set(panel, "_otherTextPanel", speech.GetComponent<DialogueButtonPanel>());
-            Set(panel, "_otherOptionsPanel", options.GetComponent<DialogueButtonPanel>());
-            Set(panel, "_text", text.GetComponent<TextMeshProUGUI>());
-            panelObject.SetActive(true);
-            return panel;
-        }
-
-        static void Set(object target, string field, object value)
-        {
-            for (var type = target.GetType(); type != null; type = type.BaseType)
+            return Create<DialoguePanel>("DialoguePanel", panel =>
             {
-                var info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
-                if (info != null) { info.SetValue(target, value); return; }
-            }
-            throw new MissingFieldException(field);
+                Set(panel, "_otherTextPanel", speech);
+                Set(panel, "_otherOptionsPanel", options);
+                Set(panel, "_text", text);
+            });
         }
 
         static void Run(string dialogueEvent) => Assert.True(GameEventService.Fire(dialogueEvent, null));

@@ -4,7 +4,6 @@ using System.IO;
 using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using PRIBEVAN;
@@ -17,33 +16,27 @@ namespace Game.Tests
 {
     /// <summary>Localised texts, the language change and the language download from the content server.</summary>
     [Collection("Engine")]
-    public class LocalisationTests : IDisposable
+    public class LocalisationTests : SceneTest
     {
-        readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
         readonly string _oldServer = Environment.GetEnvironmentVariable(AssetBundleService.ServerVariable);
-        readonly string _dataDir = Path.Combine(Path.GetTempPath(), "localisation-" + Guid.NewGuid().ToString("N"));
         readonly List<string> _warnings = new();
         readonly List<string> _log = new();
         ContentServer _server;
 
         public LocalisationTests()
         {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
             Environment.SetEnvironmentVariable(AssetBundleService.ServerVariable, null);
-            EngineLoop.Reset();
             Application.logMessageReceived += OnLog;
             Assert.True(FrameworkRules.Instance.LoadAllRules());
             new GameObject("Services", typeof(DialogueService), typeof(LocalisationService), typeof(AssetBundleService), typeof(ModalService));
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             Application.logMessageReceived -= OnLog;
             _server?.Dispose();
-            EngineLoop.Reset();
+            base.Dispose();
             Environment.SetEnvironmentVariable(AssetBundleService.ServerVariable, _oldServer);
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
-            if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
         }
 
         void OnLog(string message, string stackTrace, LogType type)
@@ -51,19 +44,6 @@ namespace Game.Tests
             if (type == LogType.Warning) _warnings.Add(message);
             _log.Add(message);
         }
-
-        static T Create<T>(string name, Action<T> setup = null) where T : Component
-        {
-            var go = new GameObject(name);
-            go.SetActive(false);
-            var component = go.AddComponent<T>();
-            setup?.Invoke(component);
-            go.SetActive(true);
-            return component;
-        }
-
-        static void Set(object target, string field, object value) =>
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 
         static TextMeshProUGUI LocalisedText(string key, string authored)
         {

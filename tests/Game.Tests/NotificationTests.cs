@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Reflection;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Commands;
 using PRIBEVAN;
@@ -14,50 +11,28 @@ namespace Game.Tests
 {
     /// <summary>Notifications queued on their panel are shown one at a time, in the current language, until done or cancelled.</summary>
     [Collection("Engine")]
-    public class NotificationTests : IDisposable
+    public class NotificationTests : SceneTest
     {
-        readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-        readonly string _dataDir = Path.Combine(Path.GetTempPath(), "notification-" + Guid.NewGuid().ToString("N"));
         readonly UpperPanel _panel;
-        readonly TextMeshProUGUI _header;
+        TextMeshProUGUI _header;
 
         public NotificationTests()
         {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
-            EngineLoop.Reset();
             Assert.True(FrameworkRules.Instance.LoadAllRules());
             Assert.True(MyChildRules.Instance.LoadAllRules());
             new GameObject("Services", typeof(DialogueService), typeof(LocalisationService));
             LocalisationService.Instance.ChangeLanguageFull("Norwegian");
 
-            var panelObject = new GameObject("UpperPanel");
-            panelObject.SetActive(false);
-            _panel = panelObject.AddComponent<UpperPanel>();
-            _header = Child<TextMeshProUGUI>(panelObject, "Header");
-            Set(_panel, "_contextualHeader", _header);
-            Set(_panel, "_contextualText", Child<TextMeshProUGUI>(panelObject, "Text"));
-            Set(_panel, "_contextualImage", Child<Image>(panelObject, "Icon"));
-            Set(_panel, "_contextualImage2", Child<Image>(panelObject, "Image"));
-            panelObject.SetActive(true);
+            _panel = Create<UpperPanel>("UpperPanel", panel =>
+            {
+                _header = Create<TextMeshProUGUI>("Header", null, panel.gameObject);
+                Set(panel, "_contextualHeader", _header);
+                Set(panel, "_contextualText", Create<TextMeshProUGUI>("Text", null, panel.gameObject));
+                Set(panel, "_contextualImage", Create<Image>("Icon", null, panel.gameObject));
+                Set(panel, "_contextualImage2", Create<Image>("Image", null, panel.gameObject));
+            });
             EngineLoop.Step();
         }
-
-        public void Dispose()
-        {
-            EngineLoop.Reset();
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
-            if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
-        }
-
-        static T Child<T>(GameObject parent, string name) where T : Component
-        {
-            var child = new GameObject(name, typeof(T));
-            child.transform.SetParent(parent.transform);
-            return child.GetComponent<T>();
-        }
-
-        static void Set(object target, string field, object value) =>
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 
         [Fact]
         public void QueuedNotificationsAreShownOneAtATimeByPriorityAndComplete()
@@ -87,11 +62,7 @@ namespace Game.Tests
             Assert.True(WaitForNotificationExecutor.IsActive);
             Assert.Equal("Dagbok", _header.text);
 
-            var button = Child<Button>(_panel.gameObject, "Close");
-            button.gameObject.SetActive(false);
-            var cancel = button.gameObject.AddComponent<NotificationCommand>();
-            Set(cancel, "_runCommand", "CancelTutorial");
-            button.gameObject.SetActive(true);
+            var cancel = Create<NotificationCommand>("Close", command => Set(command, "_runCommand", "CancelTutorial"), _panel.gameObject);
             cancel.Run();
             EngineLoop.RunFrames(3);
             Assert.False(_panel.HasActivateNotification);
