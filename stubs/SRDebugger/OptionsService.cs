@@ -81,34 +81,48 @@ namespace SRDebugger
         public int SortPriority { get; }
         internal string PlacedBy { get; }
         public bool IsMethod => _method != null;
-        public object Value => _property?.GetValue(_container);
+        public object Value => _property?.GetValue(_container, BindingFlags.DoNotWrapExceptions, null, null, null);
 
         /// <summary>
         /// Presses a method's button, or sets a property from text (an enum by name, numbers in
         /// the invariant culture, kept within a NumberRange) when a value is given. Returns the
-        /// property's value after it.
+        /// property's value after it, or why the text was refused. What the game's code throws is
+        /// thrown as it is.
         /// </summary>
         public string Run(string value = null)
         {
+            const BindingFlags unwrapped = BindingFlags.DoNotWrapExceptions;
             if (_method != null)
             {
-                _method.Invoke(_container, null);
+                _method.Invoke(_container, unwrapped, null, null, null);
                 return "";
             }
             if (value != null)
             {
-                if (!_property.CanWrite) throw new InvalidOperationException(Name + " is read-only");
+                if (!_property.CanWrite) return Name + " is read-only";
                 var t = _property.PropertyType;
-                object v = t.IsEnum ? Enum.Parse(t, value, true) : Convert.ChangeType(value, t, CultureInfo.InvariantCulture);
+                object v;
+                try { v = t.IsEnum ? Enum.Parse(t, value, true) : Convert.ChangeType(value, t, CultureInfo.InvariantCulture); }
+                catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException || e is InvalidCastException)
+                {
+                    return "not a " + t.Name + ": " + value;
+                }
                 var range = _property.GetCustomAttribute<NumberRangeAttribute>(true);
                 if (range != null)
                     v = Convert.ChangeType(Math.Clamp(Convert.ToDouble(v, CultureInfo.InvariantCulture), range.Min, range.Max), t, CultureInfo.InvariantCulture);
-                _property.SetValue(_container, v);
+                _property.SetValue(_container, v, unwrapped, null, null, null);
             }
             return Convert.ToString(Value, CultureInfo.InvariantCulture);
         }
 
-        public override string ToString() =>
-            Category + "/" + Name + (IsMethod ? "()" : " = " + Convert.ToString(Value, CultureInfo.InvariantCulture));
+        /// <summary>"Category/Name()" for a button, "Category/Name = value" for a property; a getter that throws shows its error, as the panel's control would.</summary>
+        public override string ToString()
+        {
+            if (IsMethod) return Category + "/" + Name + "()";
+            string shown;
+            try { shown = Convert.ToString(Value, CultureInfo.InvariantCulture); }
+            catch (Exception e) { shown = "(" + e.Message + ")"; }
+            return Category + "/" + Name + " = " + shown;
+        }
     }
 }
