@@ -6,6 +6,7 @@ using _jalbeRen.TACoreUtils.FileUtils;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
 using PRIBEVAN;
+using PRIBEVAN.Events;
 using Steamworks;
 using TMPro;
 using UnityEngine;
@@ -165,6 +166,31 @@ namespace Game.Tests
             {
                 GlobalProperties.Instance.Clear();
             }
+        }
+
+        [Fact]
+        public void ItemsFoundInPlayReachTheirStatsTheFoxBoatAndDollTogetherOnce()
+        {
+            Assert.True(FrameworkRules.Instance.LoadAllRules());
+            Assert.True(GlobalProperties.Instance.LoadAllRules());
+            Assert.True(MyChildRules.Instance.LoadAllRules());
+            TAFileUtils.Instance.Load();
+            var services = new GameObject("services", typeof(ServiceManager), typeof(PRIBEVAN.Game), typeof(ActivityService), typeof(DialogueService), typeof(AchievementHandler));
+            EngineLoop.Step();
+            services.Broadcast<GameLoaded>();
+
+            var inventory = GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory");
+            inventory.AddItem("Fox");
+            inventory.AddItem("WoodBoat");
+            Assert.Equal(1, Unlocks(Achievements.TAACH_8));
+            Assert.Equal(0, Unlocks(Achievements.TAACH_12));
+            Assert.Equal(0, Unlocks(Achievements.TAACH_13));
+            inventory.AddItem("Doll");
+            Assert.Equal(1, Unlocks(Achievements.TAACH_12));
+            Assert.Equal(1, Unlocks(Achievements.TAACH_13));
+            inventory.AddItem("Scarf");
+            Assert.Equal(1, Unlocks(Achievements.TAACH_9));
+            Assert.Equal(1, Unlocks(Achievements.TAACH_13));
         }
 
         [Fact]
