@@ -50,9 +50,9 @@ namespace Host
 			manager.transform.SetParent(canvas.transform);
 			Set(PRIBEVAN.Game.Instance, "_menuCanvasGroup", canvas);
 
-			var loader = Child<SceneLoader>(canvas.gameObject, "SceneLoader");
-			var startedLoading = Child<LoadingPanel>(canvas.gameObject, "StartedLoadingPanel");
-			startedLoading.gameObject.AddComponent<CanvasGroup>().alpha = 0;
+			var loader = new GameObject("SceneLoader").AddComponent<SceneLoader>();
+			var startedLoading = Panel<LoadingPanel>("StartedLoadingPanel");
+			startedLoading.CanvasGroup.alpha = 0;
 			Set(loader, "_menuCanvasGroup", canvas);
 			Set(loader, "_startedLoadingPanel", startedLoading);
 			var session = new GameObject("GameSession").AddComponent<StopGameSession>();
@@ -117,7 +117,9 @@ namespace Host
 
 		/// <summary>
 		/// The game itself: its services, the child with one state per mood, the panels and the
-		/// art root the rooms load under, and the in-game menu's ways back to the menu and out.
+		/// art root the rooms load under, the end of the day (the day transition that the bed's
+		/// lamp fires runs the end-of-day logic with its autosave, then rolls the calendar), and
+		/// the in-game menu's end of the day and ways back to the menu and out.
 		/// </summary>
 		void BuildMain()
 		{
@@ -160,7 +162,36 @@ namespace Host
 			Panel<NotePanel>("NotePanel");
 			Panel<LoadingPanel>("LoadingPanel");
 
+			var savescreen = Panel<DayToDayPanel>("Savescreen");
+			var preDay = Child<PreDayLogic>(savescreen.gameObject, "PreDayLogic");
+			var summary = Panel<ChapterSummaryPanel>("ChapterSummaryPanel");
+			Set(summary, "_chapterTitle", Child<TMPro.TextMeshProUGUI>(summary.gameObject, "Title"));
+			var feedback = Child<FeedbackPanel>(summary.gameObject, "FeedbackPanel");
+			Set(feedback, "_gridObject", Child<Transform>(feedback.gameObject, "Questions"));
+			Set(summary, "_feedbackPanel", feedback);
+			var stats = Child<StatisticsPanel>(summary.gameObject, "StatisticsPanel");
+			Set(stats, "_gridObject", Child<Transform>(stats.gameObject, "Choices"));
+			Set(summary, "_stats", stats);
+			Set(summary, "_userInputFeedbackPanel", Child<UserInputFeedbackPanel>(summary.gameObject, "UserInputFeedbackPanel"));
+			Set(summary, "_choices", new UserChoice[0]);
+			Set(preDay, "_chapterSummaryPanel", summary);
+			new GameObject("Achievements").AddComponent<TAStatsHairStylistAchievement>();
+			Set(preDay, "_completedGamePanel", Panel<BasicPanel>("CompletedGamePanel"));
+			var tween = Child<TweenDay2Day>(savescreen.gameObject, "TweenDay2Day");
+			foreach (var field in typeof(TweenDay2Day).GetFields().Where(f => f.FieldType == typeof(TMPro.TextMeshProUGUI) || f.FieldType == typeof(RectTransform)))
+			{
+				var part = new GameObject(field.Name);
+				part.transform.SetParent(tween.transform);
+				field.SetValue(tween, part.AddComponent(field.FieldType));
+			}
+			GameEventService.AddListener("Utility/Day2DayTransition", () => preDay.StartCoroutine(preDay.Run(() =>
+			{
+				tween.PrepareTween();
+				tween.RunTween(() => { });
+			})));
+
 			var menu = new GameObject("InGameMenu");
+			MenuButton(menu, "EndDayButton", () => GameEventService.Fire("Utility/Day2DayTransition", menu));
 			var back = menu.AddComponent<BackToMenu>();
 			MenuButton(menu, "BackToMenuButton", back.GoBackToMenuAndCloseGameSession);
 			MenuButton(menu, "PauseToMenuButton", menu.AddComponent<GoBackToMenuCommand>().Run);

@@ -118,6 +118,12 @@ namespace PRIBEVAN
                 return false;
             }
 
+            // The dataset lists each rule type it holds, so that a save can be told from an empty one.
+            if (definition.Definitions == null)
+            {
+                definition.Definitions = new Dictionary<string, StorageDefinition>();
+            }
+            definition.Definitions[typeof(R).Name] = new StorageDefinition { Location = definition.Location, Subdirectory = definition.Subdirectory };
             return definition.Write(typeof(R).Name, text);
         }
 
