@@ -141,6 +141,7 @@ namespace Host
 			services.AddComponent<DecorationService>();
 			services.AddComponent<AnimalService>();
 			new GameObject("SubRoomManager").AddComponent<SubRoomManager>();
+			BuildConsoleScene();
 
 			var live2D = new GameObject("Live2D");
 			live2D.AddComponent<LAppModelProxy>();
