@@ -27,7 +27,8 @@ namespace PRIBEVAN
         public static Dialogue Instance { get; private set; }
 
         /// <summary>
-        /// Raised with the dialogue name when a dialogue ends, or with "Canceled" after ForceStop.
+        /// Raised with the dialogue name when a dialogue ends; a cancel raises it with "Canceled"
+        /// after ForceStop.
         /// </summary>
         public UnityEvent<string> OnChatComplete = new UnityEvent<string>();
 
