@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Battlehub.Dispatcher;
@@ -237,6 +238,10 @@ namespace Game.Tests
             Assert.True(loaded);
             Assert.Equal(PRIBEVAN.Game.DataModelVersion, save.DataModelVersion);
             Assert.Equal("AutoSave in " + Path.Combine("Saves", "Autosave_AutoSave"), save.Text);
+
+            // A query saved as a sequence reads back as a list, as the mood state's traits do.
+            var kept = new List<int> { 1, 2, 3 }.Where(number => number > 1);
+            Assert.Equal(new[] { 2, 3 }, SaveUtil.Deserialize<List<int>>(SaveUtil.Serialize<IEnumerable<int>>(kept)));
 
             SaveManifest.PruneAutoSaves();
             Assert.False(SaveManifest.HasSave("AutoSave", SaveEntryType.Autosave));
