@@ -1,3 +1,4 @@
+using Lantaro.MyChild;
 using UnityEngine;
 
 /// <summary>
