@@ -3,7 +3,10 @@ using System.IO;
 using System.Linq;
 using _jalbeRen.TACoreUtils.Achievements;
 using _jalbeRen.TACoreUtils.FileUtils;
+using Lantaro.MyChild;
+using Lantaro.MyChild.Model;
 using PRIBEVAN;
+using PRIBEVAN.Events;
 using Steamworks;
 using TMPro;
 using UnityEngine;
@@ -119,6 +122,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ThreeHairstylesWornTenDaysEachReachTheHairStylistStatOnce()
+        {
+            Assert.True(MyChildRules.Instance.LoadAllRules());
+            var styles = GameRules<MyChildRules>.Get<GameItem>().OfType<HairStyleItem>().Take(3).ToList();
+            TAFileUtils.Instance.Load();
+            var tracker = new GameObject("Trackers").AddComponent<TAStatsHairStylistAchievement>();
+            EngineLoop.RunUntilIdle();
+
+            tracker.AddDayToHair();
+            foreach (var style in styles)
+            {
+                tracker.SetHairStyle(style);
+                for (int day = 0; day < 10; day++)
+                {
+                    Assert.Equal(0, Unlocks(Achievements.TAACH_11));
+                    tracker.AddDayToHair();
+                }
+            }
+            Assert.Equal(1, Unlocks(Achievements.TAACH_11));
+            tracker.SetHairStyle(styles[0]);
+            tracker.AddDayToHair();
+            Assert.Equal(1, Unlocks(Achievements.TAACH_11));
+        }
+
+        [Fact]
         public void NineQuestionsReachTheTopOfTheClassStatTheSameOneCountingOncePerDay()
         {
             TAFileUtils.Instance.Load();
@@ -138,6 +166,31 @@ namespace Game.Tests
             {
                 GlobalProperties.Instance.Clear();
             }
+        }
+
+        [Fact]
+        public void ItemsFoundInPlayReachTheirStatsTheFoxBoatAndDollTogetherOnce()
+        {
+            Assert.True(FrameworkRules.Instance.LoadAllRules());
+            Assert.True(GlobalProperties.Instance.LoadAllRules());
+            Assert.True(MyChildRules.Instance.LoadAllRules());
+            TAFileUtils.Instance.Load();
+            var services = new GameObject("services", typeof(ServiceManager), typeof(PRIBEVAN.Game), typeof(ActivityService), typeof(DialogueService), typeof(AchievementHandler));
+            EngineLoop.Step();
+            services.Broadcast<GameLoaded>();
+
+            var inventory = GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory");
+            inventory.AddItem("Fox");
+            inventory.AddItem("WoodBoat");
+            Assert.Equal(1, Unlocks(Achievements.TAACH_8));
+            Assert.Equal(0, Unlocks(Achievements.TAACH_12));
+            Assert.Equal(0, Unlocks(Achievements.TAACH_13));
+            inventory.AddItem("Doll");
+            Assert.Equal(1, Unlocks(Achievements.TAACH_12));
+            Assert.Equal(1, Unlocks(Achievements.TAACH_13));
+            inventory.AddItem("Scarf");
+            Assert.Equal(1, Unlocks(Achievements.TAACH_9));
+            Assert.Equal(1, Unlocks(Achievements.TAACH_13));
         }
 
         [Fact]

@@ -6,8 +6,9 @@ using UnityEngine.UI;
 namespace Lantaro.MyChild
 {
     /// <summary>
-    /// Turns the pages of a book by a page corner dragged across it: right to left turns forward,
-    /// left to right back. A page released past the spine turns, and the book moves to that page.
+    /// Turns the pages of a book: a page corner is dragged across the spine and released. A release
+    /// past the spine completes the turn, moving the book one page on (right to left) or back (left
+    /// to right) and firing OnFlip; a release short of it leaves the page where it was.
     /// </summary>
     public class BookPageTurner : ManagedBehaviour
     {
@@ -19,79 +20,94 @@ namespace Lantaro.MyChild
         }
 
         [SerializeField] private Book _book;
-
-        /// <summary>
-        /// The page under the right-hand page, where the next page's content is placed.
-        /// </summary>
-        public Image RightNext;
+        [SerializeField] private Image _rightNext;
 
         public UnityEvent OnFlip = new UnityEvent();
 
-        private FlipMode _mode;
-        private Vector3 _followPoint;
-
         public bool IsFlipping { get; set; }
 
-        public int TotalPageCount => Book.TotalPageCount;
+        private FlipMode _mode;
+        private Vector3 _dragPoint;
 
         /// <summary>
-        /// The bottom corners of the book in the turner's space.
+        /// The page the book shows; pages are spawned under it.
         /// </summary>
-        public Vector3 EndBottomRight => new Vector3(RectTransform.rect.xMax, RectTransform.rect.yMin, 0);
+        public Image RightNext => _rightNext;
+
+        public int TotalPageCount => _book.TotalPageCount;
+
+        /// <summary>
+        /// The bottom corners of the book, in its own space around the spine.
+        /// </summary>
         public Vector3 EndBottomLeft => new Vector3(RectTransform.rect.xMin, RectTransform.rect.yMin, 0);
 
-        private Book Book => _book != null ? _book : (_book = GetComponentInParent<Book>());
+        public Vector3 EndBottomRight => new Vector3(RectTransform.rect.xMax, RectTransform.rect.yMin, 0);
+
+        private float Spine => (EndBottomLeft.x + EndBottomRight.x) / 2f;
+
+        protected override void OnAwake()
+        {
+            base.OnAwake();
+            if (_book == null)
+            {
+                _book = GetComponentInParent<Book>();
+            }
+        }
 
         public void DragRightPageToPoint(Vector3 point)
         {
-            _mode = FlipMode.RightToLeft;
-            _followPoint = point;
+            StartDrag(FlipMode.RightToLeft, point);
         }
 
         public void DragLeftPageToPoint(Vector3 point)
         {
-            _mode = FlipMode.LeftToRight;
-            _followPoint = point;
+            StartDrag(FlipMode.LeftToRight, point);
         }
 
         public void UpdateBookRTLToPoint(Vector3 point)
         {
-            _followPoint = point;
+            _dragPoint = point;
         }
 
         public void UpdateBookLTRToPoint(Vector3 point)
         {
-            _followPoint = point;
+            _dragPoint = point;
         }
 
-        /// <summary>
-        /// Lets go of the dragged page: it turns when its corner is past the spine.
-        /// </summary>
         public void ReleasePage()
         {
-            float spine = (EndBottomRight.x + EndBottomLeft.x) / 2f;
-            if (_mode == FlipMode.RightToLeft && _followPoint.x < spine)
-            {
-                Book.LoadNextPage();
-            }
-            else if (_mode == FlipMode.LeftToRight && _followPoint.x > spine)
-            {
-                Book.LoadPreviousPage();
-            }
+            FlipMode mode = _mode;
             _mode = FlipMode.None;
             IsFlipping = false;
-            OnFlip.Invoke();
+
+            if (mode == FlipMode.RightToLeft && _dragPoint.x < Spine && _book.CanLoadNextPage())
+            {
+                _book.LoadNextPage();
+                OnFlip.Invoke();
+            }
+            else if (mode == FlipMode.LeftToRight && _dragPoint.x > Spine && _book.CanLoadPreviousPage())
+            {
+                _book.LoadPreviousPage();
+                OnFlip.Invoke();
+            }
         }
 
         /// <summary>
-        /// Removes the page content placed under the parent.
+        /// Destroys the spawned pages under parent, so the next page takes their place.
         /// </summary>
         public void DestroyChildrenPopulaters(GameObject parent)
         {
-            foreach (var populater in parent.GetComponentsInChildren<BookPagePopulater>(true))
+            foreach (BookPagePopulater populater in parent.GetComponentsInChildren<BookPagePopulater>(true))
             {
                 Destroy(populater.gameObject);
             }
+        }
+
+        private void StartDrag(FlipMode mode, Vector3 point)
+        {
+            IsFlipping = true;
+            _mode = mode;
+            _dragPoint = point;
         }
     }
 }

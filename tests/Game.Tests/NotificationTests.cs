@@ -1,0 +1,72 @@
+using System;
+using Lantaro.MyChild;
+using Lantaro.MyChild.Commands;
+using PRIBEVAN;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Notifications queued on their panel are shown one at a time, in the current language, until done or cancelled.</summary>
+    [Collection("Engine")]
+    public class NotificationTests : SceneTest
+    {
+        readonly UpperPanel _panel;
+        TextMeshProUGUI _header;
+
+        public NotificationTests()
+        {
+            Assert.True(FrameworkRules.Instance.LoadAllRules());
+            Assert.True(MyChildRules.Instance.LoadAllRules());
+            new GameObject("Services", typeof(DialogueService), typeof(LocalisationService));
+            LocalisationService.Instance.ChangeLanguageFull("Norwegian");
+
+            _panel = Create<UpperPanel>("UpperPanel", panel =>
+            {
+                _header = Create<TextMeshProUGUI>("Header", null, panel.gameObject);
+                Set(panel, "_contextualHeader", _header);
+                Set(panel, "_contextualText", Create<TextMeshProUGUI>("Text", null, panel.gameObject));
+                Set(panel, "_contextualImage", Create<Image>("Icon", null, panel.gameObject));
+                Set(panel, "_contextualImage2", Create<Image>("Image", null, panel.gameObject));
+            });
+            EngineLoop.Step();
+        }
+
+        [Fact]
+        public void QueuedNotificationsAreShownOneAtATimeByPriorityAndComplete()
+        {
+            _panel.QueueNotification<TutorialNotification>("Kitchen");
+            _panel.QueueNotification<TutorialNotification>("Ball");
+            _panel.QueueNotification<GameAlertNotification>("OutOfTime");
+            EngineLoop.Step();
+            Assert.True(_panel.HasActivateNotification);
+            Assert.Equal("Kjøkken", _header.text);
+
+            EngineLoop.RunFrames(160);
+            Assert.Equal("Tid", _header.text);
+            EngineLoop.RunFrames(100);
+            Assert.Equal("Ball", _header.text);
+            EngineLoop.RunFrames(160);
+            Assert.False(_panel.HasActivateNotification);
+            Assert.False(_panel.TargetState);
+        }
+
+        [Fact]
+        public void AQueueMacroWaitsForItsNotificationUntilTheTutorialIsCancelled()
+        {
+            var queue = new WaitForNotificationExecutor("queue", 3);
+            _panel.StartCoroutine(queue.Execute(new[] { "queue", "Tutorial", "Journal" }));
+            EngineLoop.Step();
+            Assert.True(WaitForNotificationExecutor.IsActive);
+            Assert.Equal("Dagbok", _header.text);
+
+            var cancel = Create<NotificationCommand>("Close", command => Set(command, "_runCommand", "CancelTutorial"), _panel.gameObject);
+            cancel.Run();
+            EngineLoop.RunFrames(3);
+            Assert.False(_panel.HasActivateNotification);
+            Assert.False(WaitForNotificationExecutor.IsActive);
+        }
+    }
+}
