@@ -45,6 +45,7 @@ namespace Host
 			services.AddComponent<LocalisationService>();
 			services.AddComponent<GameEventService>();
 			services.AddComponent<DialogueService>();
+			services.AddComponent<SimpleResourceHandler>();
 
 			var canvas = new GameObject("MenuCanvas").AddComponent<CanvasGroup>();
 			manager.transform.SetParent(canvas.transform);
