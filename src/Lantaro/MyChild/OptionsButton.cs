@@ -5,7 +5,6 @@ using Lantaro.MyChild.Model;
 using SRDebugger;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.Experimental.UIElements;
 
 namespace Lantaro.MyChild
 {
