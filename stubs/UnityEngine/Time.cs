@@ -25,9 +25,10 @@ namespace UnityEngine
             timeSinceLevelLoad += deltaTime;
         }
 
+        /// <summary>The real clock runs on: the game's statics keep times read from it.</summary>
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = timeSinceLevelLoad = realtimeSinceStartup = 0f;
+            time = deltaTime = unscaledTime = unscaledDeltaTime = timeSinceLevelLoad = 0f;
             frameCount = 0;
             timeScale = 1f;
         }

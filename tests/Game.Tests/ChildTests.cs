@@ -1,0 +1,162 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Host;
+using Lantaro.MyChild;
+using PRIBEVAN;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The child in a new game: mood and traits, touch, the Live2D model.</summary>
+	[Collection("Engine")]
+	public class ChildTests : IDisposable
+	{
+		readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+		readonly string _dataDir = Path.Combine(Path.GetTempPath(), "child-" + Guid.NewGuid().ToString("N"));
+		GameHost _host;
+
+		public ChildTests() => Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
+
+		public void Dispose()
+		{
+			_host?.Enter("!press BackToMenuButton");
+			EngineLoop.Reset();
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
+			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
+		}
+
+		/// <summary>
+		/// A new game with Klaus. Until the start calls them, the child's display (ChildScene) is
+		/// added to "Main" and the console's game commands to the console here.
+		/// </summary>
+		void NewGame()
+		{
+			_host = new GameHost(TextWriter.Null);
+			_host.Boot();
+			SceneManager.sceneLoaded += (scene, mode) =>
+			{
+				if (scene.name != "Main") return;
+				if (UnityEngine.Object.FindObjectOfType<Live2DRepositioner>() == null) GameHost.BuildChild();
+				var console = GameObject.Find("GConsole");
+				if (console.GetComponent<GConsoleMacros>() == null) console.AddComponent<GConsoleMacros>();
+				if (console.GetComponent<GConsoleCustomCommands>() == null) console.AddComponent<GConsoleCustomCommands>();
+			};
+			foreach (var line in new[] { "!press FirstBootCloseButton", "!press NewGameButton", "!press KlausButton" }) _host.Enter(line);
+		}
+
+		static LAppModel Model => Live2DManager.Instance.Live2DController.GetModel();
+
+		[Fact]
+		public void TraitsHeldGiveTheDominantMoodTheMatrixComputes()
+		{
+			NewGame();
+			_host.Enter("add buff FeelingSad");
+			_host.Enter("add buff Hardened");
+			var matrix = CharacterMoodMatrix.Instance;
+			Assert.Equal(CharacterMode.Sad, matrix.CurrentDominantState);
+			Assert.Equal(CharacterMode.Angry, matrix.CurrentChasingState);
+			Assert.Equal(CharacterMoodMatrix.CharacterEmotionStrength.Moderate, matrix.EmotionalStrength);
+			Assert.Equal(CharacterMode.Sad, PRIBEVAN.Game.Find<Character>().CurrentStateID);
+			Assert.Equal(0.2f, GlobalProperties.Get("Sadness", 0f), 3);
+			Assert.Equal(0.1f, GlobalProperties.Get("Anger", 0f), 3);
+			Assert.True(GlobalProperties.Get("IsSad", false));
+
+			EngineLoop.RunFrames(120);
+			Assert.Equal(Mood.MidSad, GlobalProperties.Get("Mood", Mood.Blank));
+			Assert.Equal("F18.exp.json", Model.Expression);
+		}
+
+		[Fact]
+		public void ATraitRunsOutAfterItsDays()
+		{
+			NewGame();
+			_host.Enter("add buff Hungry");
+			var matrix = CharacterMoodMatrix.Instance;
+			Assert.True(matrix.HasTraitOrTraitWithLabel("Hungry"));
+			Assert.Equal(CharacterMode.Sad, matrix.CurrentDominantState);
+
+			_host.Enter("nextday");
+			Assert.True(matrix.HasTraitOrTraitWithLabel("Hungry"));
+			_host.Enter("nextday");
+			Assert.False(matrix.HasTraitOrTraitWithLabel("Hungry"));
+			Assert.Equal(CharacterMode.Happy, matrix.CurrentDominantState);
+			Assert.Equal(0f, GlobalProperties.Get("Sadness", 1f));
+		}
+
+		class EventProbe : MonoBehaviour, IEventFired
+		{
+			public readonly List<string> Fired = new List<string>();
+			public void EventFired(string message) => Fired.Add(message);
+		}
+
+		/// <summary>
+		/// With the mood matrix off, each state in turn: a tap on the body tickles (motion, comfort,
+		/// event) unless the state refuses; a drag on the head ruffles the hair.
+		/// </summary>
+		[Fact]
+		public void ATouchInEachStateGivesThatStatesReaction()
+		{
+			NewGame();
+			new GameObject("Debug").AddComponent<DisableLive2DComponents>().DisableCharacterMoodMatrix();
+			var probe = new GameObject("Probe").AddComponent<EventProbe>();
+			var character = PRIBEVAN.Game.Find<Character>();
+			var reactions = new Dictionary<CharacterMode, string>();
+			foreach (var mode in new[] { CharacterMode.Happy, CharacterMode.Sad, CharacterMode.Shame, CharacterMode.Anxious, CharacterMode.Angry, CharacterMode.Trauma })
+			{
+				character.SetState(mode);
+				string reaction = "";
+				foreach (var drag in new[] { false, true })
+				{
+					EngineLoop.RunFrames(90);
+					probe.Fired.Clear();
+					float comfort = GlobalProperties.Get("Comfort", 0f);
+					GameHost.TouchChild(drag ? "Head" : "Body", drag);
+					bool comforted = GlobalProperties.Get("Comfort", 0f) > comfort;
+					reaction += $"{(Live2DController.AreMotionsQueued ? Model.Motion : "-")} {comforted} {string.Join(",", probe.Fired).Replace("GlobalEvent/Live2D/", "")};";
+				}
+				reactions[mode] = reaction;
+			}
+			Assert.Equal("TICKLE True Tickle;RUFFLE True ;", reactions[CharacterMode.Happy]);
+			Assert.Equal("TICKLE True Tickle;RUFFLE True ;", reactions[CharacterMode.Anxious]);
+			Assert.Equal("- False ;RUFFLE True ;", reactions[CharacterMode.Sad]);
+			Assert.Equal("- False ;RUFFLE True ;", reactions[CharacterMode.Shame]);
+			Assert.Equal("- False ;RUFFLE True ;", reactions[CharacterMode.Angry]);
+			Assert.Equal("- False TicklingDenied;- False RuffleHairDenied;", reactions[CharacterMode.Trauma]);
+		}
+
+		[Fact]
+		public void AMotionPlayedThroughTheProxyReachesTheModelAndEnds()
+		{
+			NewGame();
+			var tester = new GameObject("TestMotions").AddComponent<TestMotionsBothChildren>();
+			tester.dropdownMotion = new GameObject("Motions").AddComponent<Dropdown>();
+			EngineLoop.RunFrames(1);
+			tester.dropdownMotion.value = tester.dropdownMotion.options.FindIndex(o => o.text == "HAPPY");
+			tester.PlayMotion();
+			Assert.Equal("HAPPY", Model.Motion);
+			Assert.True(Live2DController.AreMotionsQueued);
+			EngineLoop.RunFrames(90);
+			Assert.False(Live2DController.AreMotionsQueued);
+
+			// The console's line runs the game on until it settles, past the motion's end.
+			_host.Enter("motion Laughing");
+			Assert.Contains("LAUGHING", Model.GetMotions);
+			_host.Enter("param Glasses 1");
+			Assert.Equal(1f, Model.Params["PARAM_GLASSES"]);
+		}
+
+		[Fact]
+		public void ChangingTheChildSwitchesTheModel()
+		{
+			NewGame();
+			Assert.Equal("Live2D/Klaus/Klaus.moc", Model.ModelFile);
+			_host.Enter("child Karin");
+			Assert.Equal("Live2D/Karin/Karin.moc", Model.ModelFile);
+			Assert.Equal("Karin", GlobalProperties.Get<string>("ChosenCharacter"));
+		}
+	}
+}
