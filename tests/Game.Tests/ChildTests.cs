@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using Host;
 using Lantaro.MyChild;
+using Partner;
 using PRIBEVAN;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -21,6 +22,7 @@ namespace Game.Tests
 
 		public ChildTests() => Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
 
+		/// <summary>The game is left for the menu, as the player leaves it, so its session closes.</summary>
 		public void Dispose()
 		{
 			_host?.Enter("!press BackToMenuButton");
@@ -87,6 +89,29 @@ namespace Game.Tests
 			Assert.Equal(0f, GlobalProperties.Get("Sadness", 1f));
 		}
 
+		/// <summary>
+		/// A held trait goes into the save with the day it began and, read back, runs out on the
+		/// same day it would have.
+		/// </summary>
+		[Fact]
+		public void ASavedTraitKeepsItsStartDay()
+		{
+			NewGame();
+			_host.Enter("add buff Hungry");
+			_host.Enter("nextday");
+			var matrix = CharacterMoodMatrix.Instance;
+			var saved = new CharacterMoodState();
+			Assert.True(matrix.Save(saved));
+			string json = SaveUtil.Serialize(saved);
+
+			_host.Enter("remove buff Hungry");
+			Assert.False(matrix.HasTraitOrTraitWithLabel("Hungry"));
+			Assert.True(matrix.Load(SaveUtil.Deserialize<CharacterMoodState>(json), PRIBEVAN.Game.DataModelVersion));
+			Assert.True(matrix.HasTraitOrTraitWithLabel("Hungry"));
+			_host.Enter("nextday");
+			Assert.False(matrix.HasTraitOrTraitWithLabel("Hungry"));
+		}
+
 		class EventProbe : MonoBehaviour, IEventFired
 		{
 			public readonly List<string> Fired = new List<string>();
@@ -95,7 +120,8 @@ namespace Game.Tests
 
 		/// <summary>
 		/// With the mood matrix off, each state in turn: a tap on the body tickles (motion, comfort,
-		/// event) unless the state refuses; a drag on the head ruffles the hair.
+		/// event) unless the state refuses; a drag on the head ruffles the hair. A child away in bed
+		/// is shown on the bed's panel and is not tickled.
 		/// </summary>
 		[Fact]
 		public void ATouchInEachStateGivesThatStatesReaction()
@@ -105,9 +131,8 @@ namespace Game.Tests
 			var probe = new GameObject("Probe").AddComponent<EventProbe>();
 			var character = PRIBEVAN.Game.Find<Character>();
 			var reactions = new Dictionary<CharacterMode, string>();
-			foreach (var mode in new[] { CharacterMode.Happy, CharacterMode.Sad, CharacterMode.Shame, CharacterMode.Anxious, CharacterMode.Angry, CharacterMode.Trauma })
+			string Touch()
 			{
-				character.SetState(mode);
 				string reaction = "";
 				foreach (var drag in new[] { false, true })
 				{
@@ -118,7 +143,12 @@ namespace Game.Tests
 					bool comforted = GlobalProperties.Get("Comfort", 0f) > comfort;
 					reaction += $"{(Live2DController.AreMotionsQueued ? Model.Motion : "-")} {comforted} {string.Join(",", probe.Fired).Replace("GlobalEvent/Live2D/", "")};";
 				}
-				reactions[mode] = reaction;
+				return reaction;
+			}
+			foreach (var mode in new[] { CharacterMode.Happy, CharacterMode.Sad, CharacterMode.Shame, CharacterMode.Anxious, CharacterMode.Angry, CharacterMode.Trauma })
+			{
+				character.SetState(mode);
+				reactions[mode] = Touch();
 			}
 			Assert.Equal("TICKLE True Tickle;RUFFLE True ;", reactions[CharacterMode.Happy]);
 			Assert.Equal("TICKLE True Tickle;RUFFLE True ;", reactions[CharacterMode.Anxious]);
@@ -126,6 +156,11 @@ namespace Game.Tests
 			Assert.Equal("- False ;RUFFLE True ;", reactions[CharacterMode.Shame]);
 			Assert.Equal("- False ;RUFFLE True ;", reactions[CharacterMode.Angry]);
 			Assert.Equal("- False TicklingDenied;- False RuffleHairDenied;", reactions[CharacterMode.Trauma]);
+
+			character.SetState(CharacterMode.Happy);
+			_host.Enter("set ChildAwayState InBed");
+			Assert.Equal("Live2DBedroomBedInBed", PRIBEVAN.Game.Find<Live2DRepositioner>().CurrentLive2DPanel.name);
+			Assert.Equal("- False ;RUFFLE True ;", Touch());
 		}
 
 		[Fact]
@@ -149,6 +184,7 @@ namespace Game.Tests
 			Assert.Equal(1f, Model.Params["PARAM_GLASSES"]);
 		}
 
+		/// <summary>The child chosen, the hairstyle and the place's pose each change the model.</summary>
 		[Fact]
 		public void ChangingTheChildSwitchesTheModel()
 		{
@@ -157,6 +193,12 @@ namespace Game.Tests
 			_host.Enter("child Karin");
 			Assert.Equal("Live2D/Karin/Karin.moc", Model.ModelFile);
 			Assert.Equal("Karin", GlobalProperties.Get<string>("ChosenCharacter"));
+			GameRules<MyChildRules>.GetAs<Lantaro.MyChild.Model.GameItem, Lantaro.MyChild.Model.HairStyleItem>("HairVariety4").Equip();
+			Assert.Equal(1f, Model.Params["PARAM_HAIR04"]);
+			Assert.False(Model.HairPhysics);
+			_host.Enter("goto Tub");
+			Assert.Equal("Live2D/Karin/Karin_Bath.moc", Model.ModelFile);
+			Assert.Equal(1f, Model.Params["PARAM_HAIR04"]);
 		}
 	}
 }
