@@ -1,0 +1,120 @@
+using System.Linq;
+using Lantaro.MyChild;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Host
+{
+	/// <summary>
+	/// The rooms and the books in "Main": the screens that follow "Place" (each room scene is one
+	/// screen of the canvas), a room button for each room's activity, the way out of a sub-room,
+	/// the shoulder buttons' room cycle, the page spawner with the page prefabs, and the two books.
+	/// Every button is named so "!press NAME" presses it.
+	/// </summary>
+	public partial class GameHost
+	{
+		/// <summary>Each room button's activity and the room scene it goes to.</summary>
+		static readonly (string Activity, string Scene)[] RoomButtons =
+		{
+			("GoToLivingroom", "LivingRoom"), ("GoToWorkroom", "Workroom"), ("GoToKitchen", "Kitchen"),
+			("GoToCounter", "KitchenCounter"), ("GoToTable", "KitchenTable"), ("GoToBathroom", "Bathroom"),
+			("GoToSink", "BathroomSink"), ("GoToTub", "BathroomTub"), ("GoToBedroom", "Bedroom"),
+			("GoToCloset", "BedroomCloset"), ("GoToBed", "BedroomBed"), ("GoToOutside", "Outside"),
+			("GoToShop", "OutsideStore"), ("GoToSchoolRoad", "SchoolRoad"), ("GoToSchoolYard", "SchoolYard"),
+			("GoToForest", "Forest"), ("GoToLake", "Lake"), ("GoToTrain", "Train")
+		};
+
+		/// <summary>The rooms the shoulder buttons cycle through, in their order.</summary>
+		static readonly string[] PadRooms = { "GoToWorkroom", "GoToKitchen", "GoToBathroom", "GoToBedroom", "GoToLivingroom" };
+
+		/// <summary>Called by BuildMain.</summary>
+		public void BuildRooms()
+		{
+			var canvas = new GameObject("Rooms").AddComponent<CanvasPanel>();
+			foreach (string scene in Locations)
+			{
+				SceneManager.RegisterSceneBuilder("Locations/" + scene, _ =>
+				{
+					var screen = new GameObject(scene, typeof(RectTransform), typeof(CanvasGroup));
+					screen.transform.SetParent(canvas.transform);
+					screen.AddComponent<MultiScenePanel>();
+				});
+			}
+
+			var panel = new GameObject("NavigationPanel", typeof(CanvasGroup));
+			var buttons = RoomButtons.Select(room =>
+			{
+				var button = Child<Button>(panel, room.Activity);
+				button.gameObject.AddComponent<CanvasGroup>();
+				var navigationButton = button.gameObject.AddComponent<NavigationButton>();
+				Set(navigationButton, "_scene", room.Scene);
+				Set(navigationButton, "activityRule", room.Activity);
+				Set(navigationButton, "_button", button);
+				Set(navigationButton, "_panel", button.gameObject.AddComponent<BasicPanel>());
+				button.onClick.AddListener(navigationButton.OnClick);
+				return navigationButton;
+			}).ToList();
+			panel.AddComponent<NavigationPanel>();
+
+			var leave = new GameObject("LeaveSubRoom").AddComponent<NavigationQuitSubroom>();
+			var leaveButton = MenuButton(leave.gameObject, "LeaveSubRoomButton", leave.GoToParentRoom);
+			Set(leave, "targetObject", leaveButton.gameObject);
+
+			var padRooms = new GameObject("RoomMovement").AddComponent<RoomMovementController>();
+			Set(padRooms, "_navigationButtons", PadRooms.Select(name => buttons.First(b => b.name == name)).ToList());
+
+			BuildPages();
+			BuildBook<DiaryPageLoader>("PhotoAlbum");
+			BuildBook<HistoricalPageLoader>("Diary");
+		}
+
+		/// <summary>
+		/// The page spawner and a page prefab for each page type: its texts and pictures, no art.
+		/// </summary>
+		static void BuildPages()
+		{
+			var spawner = new GameObject("BookPageSpawner", typeof(RectTransform)).AddComponent<BookPageSpawner>();
+			foreach (var pair in spawner.PrefabsToSpawn)
+			{
+				var page = new GameObject(pair.Key, typeof(RectTransform));
+				if (!typeof(PageRule).Assembly.GetType("Lantaro.MyChild." + pair.Key).IsAbstract)
+				{
+					var populater = page.AddComponent<BookPagePopulater>();
+					foreach (var field in new[] { "_titleField1", "_titleField2", "_textField1", "_textField2" })
+						Set(populater, field, Child<TextMeshProUGUI>(page, field.TrimStart('_')));
+					foreach (var field in new[] { "_background", "_imageContainer1", "_imageContainer2", "_imageContainer3", "_imageContainer4" })
+						Set(populater, field, Child<Image>(page, field.TrimStart('_')));
+				}
+				Resources.Register(pair.Value, page);
+			}
+		}
+
+		/// <summary>
+		/// A book with its page loader and turner, the page it shows, its properties (the page last
+		/// read, unread) and its buttons: open, the next and the previous page.
+		/// </summary>
+		static void BuildBook<TLoader>(string name) where TLoader : BookPageLoader
+		{
+			var bookObject = new GameObject(name, typeof(RectTransform));
+			var book = bookObject.AddComponent<Book>();
+			var loader = bookObject.AddComponent<TLoader>();
+			var turner = bookObject.AddComponent<BookPageTurner>();
+			var flip = bookObject.AddComponent<BookAutoFlip>();
+			Set(book, "_PageLoader", loader);
+			Set(book, "_pageTurner", turner);
+			Set(book, "_saveIndexToProperty", "Game/LastPageRead" + name);
+			Set(book, "_unreadProperty", "Game/HasUnread" + name);
+			Set(loader, "_bookPageSpawner", UnityEngine.Object.FindObjectOfType<BookPageSpawner>());
+			Set(loader, "_bookPageTurner", turner);
+			Set(turner, "_book", book);
+			Set(turner, "_rightNext", Child<Image>(bookObject, name + "Page"));
+			Set(flip, "_book", book);
+			Set(flip, "_bookPageTurner", turner);
+			Set(flip, "_previousButton", MenuButton(bookObject, name + "PreviousButton", flip.FlipBackwardInstantly));
+			Set(flip, "_nextButtons", MenuButton(bookObject, name + "NextButton", flip.FlipForwardInstantly));
+			MenuButton(bookObject, "Open" + name + "Button", book.Run, flip.SetButtonStatesCorrespondingAvailablePages);
+		}
+	}
+}
