@@ -120,7 +120,7 @@ namespace Game.Tests
 
 		/// <summary>
 		/// With the mood matrix off, each state in turn: a tap on the body tickles (motion, comfort,
-		/// event) unless the state refuses; a drag on the head ruffles the hair. A child away in bed
+		/// event, the "Tickled" prompt) unless the state refuses; a drag on the head ruffles the hair. A child away in bed
 		/// is shown on the bed's panel and is not tickled.
 		/// </summary>
 		[Fact]
@@ -150,8 +150,8 @@ namespace Game.Tests
 				character.SetState(mode);
 				reactions[mode] = Touch();
 			}
-			Assert.Equal("TICKLE True Tickle;RUFFLE True ;", reactions[CharacterMode.Happy]);
-			Assert.Equal("TICKLE True Tickle;RUFFLE True ;", reactions[CharacterMode.Anxious]);
+			Assert.Equal("TICKLE True Tickle,GlobalPrompts@Tickled;RUFFLE True ;", reactions[CharacterMode.Happy]);
+			Assert.Equal("TICKLE True Tickle,GlobalPrompts@Tickled;RUFFLE True ;", reactions[CharacterMode.Anxious]);
 			Assert.Equal("- False ;RUFFLE True ;", reactions[CharacterMode.Sad]);
 			Assert.Equal("- False ;RUFFLE True ;", reactions[CharacterMode.Shame]);
 			Assert.Equal("- False ;RUFFLE True ;", reactions[CharacterMode.Angry]);
