@@ -72,6 +72,7 @@ namespace Game.Tests
 			Assert.Equal("F18.exp.json", Model.Expression);
 		}
 
+		/// <summary>A trait held runs out after its days; one that runs out runs its finishing macros.</summary>
 		[Fact]
 		public void ATraitRunsOutAfterItsDays()
 		{
@@ -87,6 +88,14 @@ namespace Game.Tests
 			Assert.False(matrix.HasTraitOrTraitWithLabel("Hungry"));
 			Assert.Equal(CharacterMode.Happy, matrix.CurrentDominantState);
 			Assert.Equal(0f, GlobalProperties.Get("Sadness", 1f));
+
+			var trait = Lantaro.MyChild.Model.Trait.Create("Homesick", 1f, Lantaro.MyChild.Model.EndsAfter.Duration, false, new List<string>(),
+				new List<Lantaro.MyChild.Model.TraitInfluencer>(), new List<CharacterMode>(), new List<string>(), new List<string> { "add Comfort 0.25" });
+			trait.Start();
+			float comfort = GlobalProperties.Get("Comfort", 0f);
+			_host.Enter("nextday");
+			Assert.True(trait.HasExpired);
+			Assert.Equal(comfort + 0.25f, GlobalProperties.Get("Comfort", 0f), 3);
 		}
 
 		/// <summary>
