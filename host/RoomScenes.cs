@@ -2,6 +2,7 @@ using System.Linq;
 using Lantaro.MyChild;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -10,8 +11,8 @@ namespace Host
 	/// <summary>
 	/// The rooms and the books in "Main": the screens that follow "Place" (each room scene is one
 	/// screen of the canvas), a room button for each room's activity, the way out of a sub-room,
-	/// the shoulder buttons' room cycle, the page spawner with the page prefabs, and the two books.
-	/// Every button is named so "!press NAME" presses it.
+	/// the page spawner with the page prefabs, and the two books. Every button is named so
+	/// "!press NAME" presses it. Also the contents of the chapter summary that MainScene builds.
 	/// </summary>
 	public partial class GameHost
 	{
@@ -25,9 +26,6 @@ namespace Host
 			("GoToShop", "OutsideStore"), ("GoToSchoolRoad", "SchoolRoad"), ("GoToSchoolYard", "SchoolYard"),
 			("GoToForest", "Forest"), ("GoToLake", "Lake"), ("GoToTrain", "Train")
 		};
-
-		/// <summary>The rooms the shoulder buttons cycle through, in their order.</summary>
-		static readonly string[] PadRooms = { "GoToWorkroom", "GoToKitchen", "GoToBathroom", "GoToBedroom", "GoToLivingroom" };
 
 		/// <summary>Called by BuildMain.</summary>
 		public void BuildRooms()
@@ -44,7 +42,7 @@ namespace Host
 			}
 
 			var panel = new GameObject("NavigationPanel", typeof(CanvasGroup));
-			var buttons = RoomButtons.Select(room =>
+			foreach (var room in RoomButtons)
 			{
 				var button = Child<Button>(panel, room.Activity);
 				button.gameObject.AddComponent<CanvasGroup>();
@@ -53,21 +51,55 @@ namespace Host
 				Set(navigationButton, "activityRule", room.Activity);
 				Set(navigationButton, "_button", button);
 				Set(navigationButton, "_panel", button.gameObject.AddComponent<BasicPanel>());
+				navigationButton.OnValidPress = new UnityEvent();
 				button.onClick.AddListener(navigationButton.OnClick);
-				return navigationButton;
-			}).ToList();
+			}
 			panel.AddComponent<NavigationPanel>();
 
 			var leave = new GameObject("LeaveSubRoom").AddComponent<NavigationQuitSubroom>();
 			var leaveButton = MenuButton(leave.gameObject, "LeaveSubRoomButton", leave.GoToParentRoom);
 			Set(leave, "targetObject", leaveButton.gameObject);
 
-			var padRooms = new GameObject("RoomMovement").AddComponent<RoomMovementController>();
-			Set(padRooms, "_navigationButtons", PadRooms.Select(name => buttons.First(b => b.name == name)).ToList());
-
 			BuildPages();
 			BuildBook<DiaryPageLoader>("PhotoAlbum");
 			BuildBook<HistoricalPageLoader>("Diary");
+			BuildChapterEnd();
+		}
+
+		/// <summary>
+		/// The chapter summary's contents: the statistics (a slider and a text for each of the
+		/// chapter's choices, the three shares) with their continue button, the questions of the
+		/// feedback form with its send button, and the written feedback with its send button.
+		/// </summary>
+		static void BuildChapterEnd()
+		{
+			var stats = Object.FindObjectOfType<StatisticsPanel>(true);
+			stats.gameObject.AddComponent<CanvasGroup>();
+			foreach (var field in new[] { "_greenStat", "_redStat", "_yellowStat" })
+				Set(stats, field, Child<TextMeshProUGUI>(stats.gameObject, field.TrimStart('_')));
+			Set(stats, "_button", Child<Button>(stats.gameObject, "StatisticsContinueButton"));
+			for (int i = 0; i < 3; i++)
+			{
+				var choice = Child<UserChoice>(stats.GridObject.gameObject, "Choice" + i);
+				Set(choice, "_slider", Child<Slider>(choice.gameObject, "Slider"));
+				Set(choice, "_question", Child<TextMeshProUGUI>(choice.gameObject, "Text"));
+			}
+
+			var feedback = Object.FindObjectOfType<FeedbackPanel>(true);
+			feedback.gameObject.AddComponent<CanvasGroup>();
+			Set(feedback, "_button", Child<Button>(feedback.gameObject, "SendAnswersButton"));
+			for (int i = 0; i < 3; i++)
+			{
+				var question = Child<FeedbackQuestion>(feedback.GridObject.gameObject, "Question" + i);
+				Set(question, "_slider", Child<Slider>(question.gameObject, "Slider"));
+				foreach (var field in new[] { "_question", "_lowerBound", "_upperBound" })
+					Set(question, field, Child<TextMeshProUGUI>(question.gameObject, field.TrimStart('_')));
+			}
+
+			var written = Object.FindObjectOfType<UserInputFeedbackPanel>(true);
+			written.gameObject.AddComponent<CanvasGroup>();
+			Set(written, "_inputField", Child<InputField>(written.gameObject, "FeedbackText"));
+			Set(written, "_button", Child<Button>(written.gameObject, "SendFeedbackButton"));
 		}
 
 		/// <summary>

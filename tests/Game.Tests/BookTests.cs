@@ -1,0 +1,85 @@
+using System.IO;
+using System.Linq;
+using Lantaro.MyChild;
+using PRIBEVAN;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The photo album and the diary: which pages show, in what order, and turning them.</summary>
+	[Collection("Engine")]
+	public class BookTests : NewGameTest
+	{
+		/// <summary>The page the book shows: the spawned page's name and its populater.</summary>
+		static BookPagePopulater Shown(string book) =>
+			GameObject.Find(book + "Page").GetComponentsInChildren<BookPagePopulater>().Single();
+
+		[Fact]
+		public void TheAlbumShowsThePagesItsRulesAllowAndTheButtonsTurnThem()
+		{
+			var host = NewGame(TextWriter.Null);
+
+			host.Enter("!press OpenPhotoAlbumButton");
+			Assert.Equal("DiaryChapter(Clone)", Shown("PhotoAlbum").name);
+			Assert.Equal("A child came to live with me.", Shown("PhotoAlbum").GetComponentInChildren<TextMeshProUGUI>().text);
+			host.Enter("!press PhotoAlbumNextButton");
+			Assert.Equal("DiarySummary(Clone)", Shown("PhotoAlbum").name);
+			Assert.False(GameObject.Find("PhotoAlbumNextButton").GetComponent<Button>().interactable);
+
+			ActivityService.Instance.FoundAndRunMacro("add item Drawing1");
+			host.Enter("!press OpenPhotoAlbumButton");
+			Assert.Equal(1, GlobalProperties.Get<int>("Game/LastPageReadPhotoAlbum"));
+			var drawing = Shown("PhotoAlbum");
+			Assert.Equal("DiaryMonoDrawing(Clone)", drawing.name);
+			Assert.True(drawing.transform.Find("imageContainer1").GetComponent<Image>().enabled);
+			Assert.False(drawing.transform.Find("imageContainer2").GetComponent<Image>().enabled);
+			host.Enter("!press PhotoAlbumNextButton");
+			Assert.Equal("DiarySummary(Clone)", Shown("PhotoAlbum").name);
+			Assert.Equal(2, GlobalProperties.Get<int>("Game/LastPageReadPhotoAlbum"));
+		}
+
+		[Fact]
+		public void TheDiaryShowsOnlyUnlockedPagesAndOpeningItReadsThem()
+		{
+			var host = NewGame(TextWriter.Null);
+
+			host.Enter("!press OpenDiaryButton");
+			Assert.Empty(GameObject.Find("DiaryPage").GetComponentsInChildren<BookPagePopulater>());
+
+			ActivityService.Instance.FoundAndRunMacro("add historical Lebensborn_Child");
+			Assert.True(GlobalProperties.Get<bool>("Game/HasUnreadDiary"));
+			host.Enter("!press OpenDiaryButton");
+			Assert.Equal("HistoricalLayout1(Clone)", Shown("Diary").name);
+			Assert.False(GlobalProperties.Get<bool>("Game/HasUnreadDiary"));
+		}
+
+		[Fact]
+		public void AnAnimatedFlipTurnsThePageWhenReleasedPastTheSpineOnly()
+		{
+			var host = NewGame(TextWriter.Null);
+			host.Enter("!press OpenPhotoAlbumButton");
+			var album = GameObject.Find("PhotoAlbum");
+			var book = album.GetComponent<Book>();
+			var turner = album.GetComponent<BookPageTurner>();
+
+			album.GetComponent<BookAutoFlip>().FlipForward();
+			Assert.True(turner.IsFlipping);
+			host.Settle();
+			Assert.False(turner.IsFlipping);
+			Assert.Equal(1, book.Index);
+			Assert.Equal("DiarySummary(Clone)", Shown("PhotoAlbum").name);
+
+			turner.DragLeftPageToPoint(turner.EndBottomLeft);
+			turner.UpdateBookLTRToPoint(new Vector3(turner.EndBottomLeft.x / 2, 0, 0));
+			turner.ReleasePage();
+			Assert.Equal(1, book.Index);
+			turner.DragLeftPageToPoint(turner.EndBottomLeft);
+			turner.UpdateBookLTRToPoint(turner.EndBottomRight);
+			turner.ReleasePage();
+			Assert.Equal(0, book.Index);
+		}
+	}
+}
