@@ -1,0 +1,117 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Host;
+using Lantaro.MyChild;
+using PRIBEVAN;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>A game started from the main menu with Klaus, as a user starts it; the lines go through the host.</summary>
+	public abstract class RunningGame : IDisposable
+	{
+		readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+		readonly string _dataDir = Path.Combine(Path.GetTempPath(), "console-" + Guid.NewGuid().ToString("N"));
+		readonly StringWriter _output = new StringWriter();
+		protected readonly GameHost Host;
+
+		protected RunningGame()
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
+			typeof(GameTimeService).GetField("_lastTimeCheckPlace", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, float.MinValue);
+			Host = new GameHost(_output);
+			Host.Boot();
+			foreach (var line in new[] { "!press FirstBootCloseButton", "!press NewGameButton", "!press KlausButton" }) Host.Enter(line);
+		}
+
+		public void Dispose()
+		{
+			NewGameTests.CloseSession();
+			EngineLoop.Reset();
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
+			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
+		}
+
+		/// <summary>What the game printed for the line.</summary>
+		protected string Enter(string line)
+		{
+			_output.GetStringBuilder().Clear();
+			Host.Enter(line);
+			return _output.ToString();
+		}
+	}
+
+	/// <summary>The console's game commands (GConsoleCustomCommands, GConsoleMacros) typed into the running game's console.</summary>
+	[Collection("Engine")]
+	public class ConsoleCommandTests : RunningGame
+	{
+		[Fact]
+		public void DayAndPeriodCommandsMoveTheGameAndRefuseWhatTheyCantParse()
+		{
+			Assert.Contains("Changing to day 3", Enter("changeday 3"));
+			Assert.Equal(3, GameTimeService.Instance.Day);
+			Assert.Contains("Unable to parse x to integer", Enter("changeday x"));
+			Assert.Contains("Can't find dayconfig with day value 99, closest day is 8", Enter("changeday 99"));
+			Assert.Contains("Changing to day 2", Enter("previousday"));
+			Assert.Contains("Changing to day 3", Enter("nextday"));
+
+			Assert.Contains("Changed to period Evening", Enter("major Evening"));
+			Assert.Equal("Evening", GlobalProperties.Get<string>("PeriodOfDay"));
+			Assert.Contains("Unable to parse \"Dusk\" to TimeOfDayPeriod", Enter("major Dusk"));
+		}
+
+		[Fact]
+		public void InventoryAndMandatoryCommandsShowAndClearTheGamesState()
+		{
+			Assert.Contains("Porridge", Enter("inventory PlayerInventory"));
+			Assert.Contains("Found no inventory : Wardrobe", Enter("inventory Wardrobe"));
+			Assert.Contains("#Story_Day_001@Intro", Enter("listmandatory"));
+
+			Enter("clearAllMandatory");
+
+			Assert.Empty(ActivityService.Instance.CurrentMandatoryActivities);
+			Assert.Equal("Current mandatory tasks : " + Environment.NewLine, Enter("listmandatory"));
+		}
+
+		[Fact]
+		public void ChildAndLive2DCommandsSetTheChildOrGiveTheirOwnError()
+		{
+			Assert.Contains("Changing child to Karin", Enter("child Karin"));
+			Assert.Equal("Karin", GlobalProperties.Get<string>("ChosenCharacter"));
+			Assert.Contains("\"klaus\" is invalid child name", Enter("child klaus"));
+
+			Enter("motion Happy");
+			Assert.Equal("Happy", GlobalProperties.Get<string>("Motion"));
+			Assert.Contains("Invalid length of parameters, wanted 2", Enter("param Smile"));
+			Assert.Contains("Can't parse big to float", Enter("param Smile big"));
+			Assert.Contains("Invalid param name", Enter("param Smile 0.5"));
+			Assert.Contains("Couldn't find evaluator by name Nothing", Enter("eval Nothing"));
+		}
+
+		[Fact]
+		public void MacroCommandsRunTheGamesMacros()
+		{
+			Enter("add item Bread");
+			Assert.True(GameRules<MyChildRules>.Get<Lantaro.MyChild.Model.GameInventory>("PlayerInventory").HaveItem("Bread"));
+			Enter("remove item Bread");
+			Assert.False(GameRules<MyChildRules>.Get<Lantaro.MyChild.Model.GameInventory>("PlayerInventory").HaveItem("Bread"));
+
+			Enter("set Cash 50");
+			Assert.Contains("50", Enter("get cash"));
+			Assert.Contains("Unable to parse property Money to name", Enter("get Money"));
+			Assert.Contains("Need to provide a game property name", Enter("get"));
+
+			Enter("lock Bathroom");
+			Assert.False(GlobalProperties.Get<bool>("Navigation/Bathroom/IsAccessible"));
+			Enter("unlock Bathroom");
+			Assert.True(GlobalProperties.Get<bool>("Navigation/Bathroom/IsAccessible"));
+
+			Assert.Contains("Registerted to Cash", Enter("subscribe Cash"));
+			Assert.Contains("Unable to register, found no property or navigation named Money", Enter("subscribe Money"));
+			Assert.Contains("Invalid macro", Enter("queue Nothing"));
+			Assert.Contains("Command not found: ForceLoad", Enter("ForceLoad"));
+		}
+	}
+}
