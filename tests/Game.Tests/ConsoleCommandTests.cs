@@ -26,9 +26,14 @@ namespace Game.Tests
 			foreach (var line in new[] { "!press FirstBootCloseButton", "!press NewGameButton", "!press KlausButton" }) Host.Enter(line);
 		}
 
+		/// <summary>Closes the game and empties the console's commands, which, like the console, outlive it.</summary>
 		public void Dispose()
 		{
 			NewGameTests.CloseSession();
+			foreach (char first in "abcdefghijklmnopqrstuvwxyz")
+			{
+				foreach (string command in GConsole.GetSuggestions(first.ToString())) GConsole.RemoveCommand(command);
+			}
 			EngineLoop.Reset();
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
 			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);

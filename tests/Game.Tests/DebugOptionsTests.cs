@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using System.Linq;
+using PRIBEVAN;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The debug options, information pages, bug report and visual debugger over a game started from the menu.</summary>
+	[Collection("Engine")]
+	public class DebugOptionsTests : RunningGame
+	{
+		[Fact]
+		public void OptionsChangeTheRunningGame()
+		{
+			Enter("!option NewSeason Winter");
+			Enter("!option SetSeason");
+			Assert.Equal("Winter", GlobalProperties.Get<string>("Season"));
+
+			Enter("!option StartChapter2");
+			Assert.Equal(GameRules<Lantaro.MyChild.MyChildRules>.Get<Lantaro.MyChild.Model.Chapter>("SecondChapter").StartDay, GameTimeService.Instance.Day);
+
+			int cash = GlobalProperties.Get<int>("Cash");
+			Enter("!option AddCash");
+			Assert.Equal(cash + 1000, GlobalProperties.Get<int>("Cash"));
+
+			Enter("!option ChangeChild Karin");
+			Assert.Equal("Karin", GlobalProperties.Get<string>("ChosenCharacter"));
+			Enter("!option ClearAllMandatoryActivities");
+			Assert.Empty(ActivityService.Instance.CurrentMandatoryActivities);
+		}
+
+		[Fact]
+		public void TheInformationPagesFillFromTheGamesState()
+		{
+			Enter("changeday 2");
+			Enter("add item Bread");
+
+			string info = Enter("!info");
+
+			Assert.Contains("Game State/Day: 2", info);
+			Assert.Contains("PlayerInventory/Bread: 1", info);
+			Assert.Contains("Live2D/Chosen child: Klaus", info);
+			Assert.Contains("Navigation/Kitchen: Unlocked: True", info);
+		}
+
+		[Fact]
+		public void TheBugReportButtonOpensTheSheetBetweenItsEvents()
+		{
+			var events = new List<string>();
+			var reporter = Object.FindObjectOfType<ActivateBugReporter>();
+			reporter.preBugReportEvent.AddListener(() => events.Add("pre"));
+			reporter.postBugReportEvent.AddListener(() => events.Add("post"));
+
+			string shown = Enter("!press BugReportButton");
+
+			Assert.Contains("SRDebugger: no bug report service, nothing was sent.", shown);
+			Assert.Equal(new[] { "pre", "post" }, events);
+		}
+
+		[Fact]
+		public void TheVisualDebuggerShowsTheVisualLogLinesOnceToggled()
+		{
+			var overlay = Object.FindObjectsOfType<VisualDebugger>(true).Single();
+			Assert.False(overlay.gameObject.activeSelf);
+			Log.VisualLogs["Day"] = "Day 1";
+			Log.VisualLogs["Place"] = "LivingRoom";
+
+			Enter("!press VisualDebuggerButton");
+
+			Assert.True(overlay.gameObject.activeSelf);
+			Assert.Equal("Day 1\nLivingRoom", overlay.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
+			Log.ResetLog();
+		}
+	}
+}
