@@ -25,6 +25,13 @@ namespace Host
 			MenuButton(tools, "VisualDebuggerButton", visual.Toggle);
 		}
 
+		/// <summary>Runs a player's input as the engine runs an input event: what the game throws is logged, and the game goes on.</summary>
+		static void AsInputEvent(System.Action input)
+		{
+			try { input(); }
+			catch (System.Exception e) { Debug.LogException(e); }
+		}
+
 		/// <summary>
 		/// The debug panel's information pages, each entry as "Category/Title: value"; a value that
 		/// can't be read shows its error, as the panel's field would.
