@@ -116,6 +116,7 @@ namespace Game.Tests
 			Assert.Contains("Registerted to Cash", Enter("subscribe Cash"));
 			Assert.Contains("Unable to register, found no property or navigation named Money", Enter("subscribe Money"));
 			Assert.Contains("Invalid macro", Enter("queue Nothing"));
+			Assert.Contains("[Exception] System.IndexOutOfRangeException", Enter("spawn Doll"));
 			Assert.Contains("Command not found: ForceLoad", Enter("ForceLoad"));
 		}
 	}
