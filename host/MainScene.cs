@@ -201,6 +201,8 @@ namespace Host
 			var quit = Child<QuitApp>(menu, "QuitApp");
 			Set(quit, "_runCommand", "ApplicationQuit");
 			MenuButton(menu, "QuitGameButton", quit.Run);
+			BuildRooms();
+			BuildChild();
 		}
 
 		/// <summary>One of the child's mood states, with the evaluator of its strength.</summary>

@@ -41,7 +41,7 @@ namespace Game.Tests
         [Fact]
         public void ASuggestionIsTypedAndTheQuitCommandEndsTheGame()
         {
-            _input.text = "qu";
+            _input.text = "qui";
             Assert.True(_slot.activeSelf);
             _slot.GetComponent<Button>().OnPointerClick(new PointerEventData(null));
             Assert.Equal("quit ", _input.text);

@@ -38,6 +38,7 @@ namespace Game.Tests
 			host.Enter("!press EndDayButton");
 			Assert.True(SaveManifest.HasSave("AutoSave", SaveEntryType.Autosave));
 			int dolls = Player.NumItem("Doll");
+			NewGameTests.CloseSession();
 
 			NewGameTests.Boot("!press ContinueButton");
 
