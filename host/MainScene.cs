@@ -203,6 +203,7 @@ namespace Host
 			MenuButton(menu, "QuitGameButton", quit.Run);
 			BuildRooms();
 			BuildChild();
+			BuildDialogue();
 		}
 
 		/// <summary>One of the child's mood states, with the evaluator of its strength.</summary>
