@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
+using Newtonsoft.Json.Linq;
 using PRIBEVAN;
 using PRIBEVAN.Commands;
 using UnityEngine;
@@ -17,14 +19,11 @@ namespace Host
 	/// </summary>
 	public partial class GameHost
 	{
-		static readonly string[] Locations =
+		/// <summary>The rules of a type in the shipped dataset, by name.</summary>
+		static IEnumerable<JProperty> ShippedRules(string type)
 		{
-			"Bathroom", "BathroomSink", "BathroomTub", "Bedroom", "BedroomBed", "BedroomCloset", "Forest",
-			"Kitchen", "KitchenCounter", "KitchenTable", "Lake", "LivingRoom", "Outside", "OutsideStore",
-			"School", "SchoolRoad", "SchoolYard", "Train", "Work", "Workroom"
-		};
-
-		static readonly string[] Chapters = { "FirstChapter", "SecondChapter" };
+			return JObject.Parse(Resources.Load<TextAsset>("Rules/MyChildRules/" + type).text).Properties();
+		}
 
 		/// <summary>
 		/// The menu side of a game, in the boot scene beside the main menu: the scene loader, the
@@ -36,7 +35,7 @@ namespace Host
 		{
 			SceneManager.RegisterSceneBuilder("Main", _ => BuildMain());
 			SceneManager.RegisterSceneBuilder("Loading", _ => BuildLoading());
-			foreach (var location in Locations)
+			foreach (var location in ShippedRules("INavigation").Select(rule => (string)rule.Value["SceneName"]).Where(name => !string.IsNullOrEmpty(name)).Distinct())
 			{
 				SceneManager.RegisterSceneBuilder("Locations/" + location, _ => new GameObject(location));
 			}
@@ -87,7 +86,7 @@ namespace Host
 			}.Select(b => b.GetComponent<MainMenuButtonController>()).ToList());
 
 			var chapters = MenuWith<SelectChapterController>(manager, "ChapterMenu");
-			Set(chapters, "_buttons", Chapters.Select(name =>
+			Set(chapters, "_buttons", ShippedRules("Chapter").Select(rule => rule.Name).Select(name =>
 			{
 				var fromChapter = Child<ContinueGameFromChapter>(chapters.gameObject, name);
 				Set(fromChapter, "ChapterName", name);
@@ -112,6 +111,14 @@ namespace Host
 			continueButton.gameObject.AddComponent<HideIfNoGames>();
 			MenuButton(main.gameObject, "ChaptersButton", () => manager.OpenMenu(chapters.name));
 			MenuButton(main.gameObject, "QuitButton", main.gameObject.AddComponent<QuitApplication>().QuitGame);
+
+			var startDay = main.gameObject.AddComponent<OverrideStartDay>();
+			Set(startDay, "_loader", loader);
+			startDay.OverrideValue = 2;
+			MenuButton(main.gameObject, "StartDayButton", startDay.SetOverrideDayValueAndStartGame);
+			var testCase = Child<StartTestCase>(main.gameObject, "StartTestCase");
+			Set(testCase, "_loader", loader);
+			MenuButton(main.gameObject, "TestCaseButton", testCase.Run);
 
 			return new[] { main, child.GetComponent<Menu>(), erase.GetComponent<Menu>(), chapters.GetComponent<Menu>() };
 		}
@@ -190,6 +197,12 @@ namespace Host
 				tween.PrepareTween();
 				tween.RunTween(() => { });
 			})));
+
+			var testStart = new GameObject("TestStart").AddComponent<TestStart>();
+			testStart.CanvasGroup = testStart.gameObject.AddComponent<CanvasGroup>();
+			Set(testStart, "_dropdown", Child<Dropdown>(testStart.gameObject, "DayDropdown"));
+			testStart.StartButton = MenuButton(testStart.gameObject, "TestStartButton", testStart.StartPress);
+			testStart.ContinueButton = MenuButton(testStart.gameObject, "TestContinueButton", testStart.ContinuePress);
 
 			var menu = new GameObject("InGameMenu");
 			MenuButton(menu, "EndDayButton", () => GameEventService.Fire("Utility/Day2DayTransition", menu));

@@ -89,16 +89,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void OverrideStartDayStartsTheGameOnItsDay()
+		public void TheStartDayButtonStartsANewGameOnItsDay()
 		{
-			var host = Boot();
-			var start = new GameObject("OverrideStartDay").AddComponent<OverrideStartDay>();
-			typeof(OverrideStartDay).GetField("_loader", BindingFlags.Instance | BindingFlags.NonPublic)
-				.SetValue(start, UnityEngine.Object.FindObjectOfType<SceneLoader>());
-			start.OverrideValue = 2;
-			start.SetOverrideDayValueAndStartGame();
-			host.Settle();
+			Boot("!press StartDayButton");
 
+			Assert.True(ServiceManager.Instance.FinishedPulse);
 			Assert.Equal(2, GlobalProperties.Get("Day", 0));
 		}
 	}
