@@ -99,7 +99,7 @@ namespace Host
 			}).ToList());
 			MenuButton(chapters.gameObject, "ChapterBackButton", () => manager.OpenMenu(main.Name));
 
-			main.gameObject.AddComponent<CanvasGroup>();
+			Hide(main.gameObject.AddComponent<CanvasGroup>());
 			var autosave = main.gameObject.AddComponent<HasAutoSaveEvent>();
 			autosave.AutoExecute = false;
 			autosave.OnHasAutosave = new UnityEvent();
@@ -241,10 +241,15 @@ namespace Host
 		static T MenuWith<T>(MenuManager manager, string name) where T : Component
 		{
 			var menu = Child<Menu>(manager.gameObject, name);
-			var group = menu.gameObject.AddComponent<CanvasGroup>();
+			Hide(menu.gameObject.AddComponent<CanvasGroup>());
+			return menu.gameObject.AddComponent<T>();
+		}
+
+		/// <summary>A menu starts hidden until the manager opens it.</summary>
+		static void Hide(CanvasGroup group)
+		{
 			group.alpha = 0;
 			group.interactable = false;
-			return menu.gameObject.AddComponent<T>();
 		}
 
 		/// <summary>A button whose clicks run the actions in turn, with its highlight for the pad.</summary>

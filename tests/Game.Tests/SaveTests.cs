@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
+using Newtonsoft.Json.Linq;
 using Partner;
 using PRIBEVAN;
 using UnityEngine;
@@ -47,6 +48,27 @@ namespace Game.Tests
 			Assert.Equal(3f, GlobalProperties.Get("Authoritative", 0f));
 			Assert.Equal(dolls, Player.NumItem("Doll"));
 			Assert.True(GameRules<MyChildRules>.GetAs<PageRule, HistoricalBook>("Lebensborn_Child").IsUnlocked);
+		}
+
+		[Fact]
+		public void AVersionOneSaveIsGivenThePropertiesThatVersionTwoBroughtIn()
+		{
+			NewGameTests.Boot("!press NewGameButton", "!press KlausButton", "!press EndDayButton");
+			NewGameTests.CloseSession();
+			string properties = Path.Combine(_dataDir, SaveManifest.GetDataFolder("AutoSave", SaveEntryType.Autosave), "GlobalProperties", "GameProperty.json");
+			var saved = JObject.Parse(File.ReadAllText(properties));
+			saved.Remove("ShowAuntOutside");
+			File.WriteAllText(properties, saved.ToString());
+			SaveManifest.LoadSave("AutoSave", SaveEntryType.Autosave, out string text);
+			var save = JObject.Parse(text);
+			save["DataModelVersion"] = 1;
+			SaveManifest.AddSave("AutoSave", SaveEntryType.Autosave, save.ToString(), true);
+
+			NewGameTests.Boot("!press ContinueButton");
+
+			Assert.Equal(2, GlobalProperties.Get("Day", 0));
+			Assert.True(GlobalProperties.Contains("ShowAuntOutside"));
+			Assert.False(GlobalProperties.Get("ShowAuntOutside", true));
 		}
 
 		[Fact]
