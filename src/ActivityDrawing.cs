@@ -53,7 +53,7 @@ public class ActivityDrawing : AbstractCommandHandler
         // first from anywhere else.
         if (AbstractGameProperties<GlobalProperties>.Get<string>("Place") != "BedroomBed")
         {
-            Navigation @as = GameRules<MyChildRules>.GetAs<INavigation, Navigation>
+            Lantaro.MyChild.Navigation @as = GameRules<MyChildRules>.GetAs<INavigation, Lantaro.MyChild.Navigation>
                 ("Bed");
             if (@as != null)
             {
