@@ -25,6 +25,9 @@ namespace Host
 			return JObject.Parse(Resources.Load<TextAsset>("Rules/MyChildRules/" + type).text).Properties();
 		}
 
+		/// <summary>The room scenes, by the scene names of the shipped navigation rules.</summary>
+		static IEnumerable<string> Locations => ShippedRules("INavigation").Select(rule => (string)rule.Value["SceneName"]).Where(name => !string.IsNullOrEmpty(name)).Distinct();
+
 		/// <summary>
 		/// The menu side of a game, in the boot scene beside the main menu: the scene loader, the
 		/// session closer, the services that live outside a game, and the menus: main (new game,
@@ -35,7 +38,7 @@ namespace Host
 		{
 			SceneManager.RegisterSceneBuilder("Main", _ => BuildMain());
 			SceneManager.RegisterSceneBuilder("Loading", _ => BuildLoading());
-			foreach (var location in ShippedRules("INavigation").Select(rule => (string)rule.Value["SceneName"]).Where(name => !string.IsNullOrEmpty(name)).Distinct())
+			foreach (var location in Locations)
 			{
 				SceneManager.RegisterSceneBuilder("Locations/" + location, _ => new GameObject(location));
 			}
@@ -62,8 +65,9 @@ namespace Host
 			var chose = child.gameObject.AddComponent<ChoseChild>();
 			var newGame = child.gameObject.AddComponent<NewGame>();
 			Set(newGame, "_loader", loader);
-			var klaus = MenuButton(child.gameObject, "KlausButton", chose.AdoptKlaus, newGame.Run);
-			var karin = MenuButton(child.gameObject, "KarinButton", chose.AdoptKarin, newGame.Run);
+			UnityAction backToMain = () => manager.OpenMenu(main.Name);
+			var klaus = MenuButton(child.gameObject, "KlausButton", chose.AdoptKlaus, newGame.Run, backToMain);
+			var karin = MenuButton(child.gameObject, "KarinButton", chose.AdoptKarin, newGame.Run, backToMain);
 			karin.gameObject.SetActive(false);
 			UnityAction swap = () =>
 			{
@@ -72,7 +76,7 @@ namespace Host
 			};
 			var left = MenuButton(child.gameObject, "ChildLeftButton", swap);
 			var right = MenuButton(child.gameObject, "ChildRightButton", swap);
-			MenuButton(child.gameObject, "ChildBackButton", () => manager.OpenMenu(main.Name));
+			MenuButton(child.gameObject, "ChildBackButton", backToMain);
 			Set(child, "_klausButton", klaus);
 			Set(child, "_karinButton", karin);
 			Set(child, "_leftButton", left);
@@ -82,7 +86,7 @@ namespace Host
 			Set(erase, "_buttons", new[]
 			{
 				MenuButton(erase.gameObject, "EraseConfirmButton", () => manager.OpenMenu(child.name)),
-				MenuButton(erase.gameObject, "EraseCancelButton", () => manager.OpenMenu(main.Name))
+				MenuButton(erase.gameObject, "EraseCancelButton", backToMain)
 			}.Select(b => b.GetComponent<MainMenuButtonController>()).ToList());
 
 			var chapters = MenuWith<SelectChapterController>(manager, "ChapterMenu");
@@ -95,9 +99,9 @@ namespace Host
 				Set(info, "_buttonText", Child<TMPro.TextMeshProUGUI>(info.gameObject, "Title"));
 				Set(info, "_calendarMonthText", Child<TMPro.TextMeshProUGUI>(info.gameObject, "Month"));
 				Set(info, "_calendarDateText", Child<TMPro.TextMeshProUGUI>(info.gameObject, "Date"));
-				return MenuButton(fromChapter.gameObject, name + "Button", fromChapter.Run).GetComponent<MainMenuButtonController>();
+				return MenuButton(fromChapter.gameObject, name + "Button", fromChapter.Run, backToMain).GetComponent<MainMenuButtonController>();
 			}).ToList());
-			MenuButton(chapters.gameObject, "ChapterBackButton", () => manager.OpenMenu(main.Name));
+			MenuButton(chapters.gameObject, "ChapterBackButton", backToMain);
 
 			Hide(main.gameObject.AddComponent<CanvasGroup>());
 			var autosave = main.gameObject.AddComponent<HasAutoSaveEvent>();
@@ -214,6 +218,9 @@ namespace Host
 			var quit = Child<QuitApp>(menu, "QuitApp");
 			Set(quit, "_runCommand", "ApplicationQuit");
 			MenuButton(menu, "QuitGameButton", quit.Run);
+
+			BuildChild();
+			BuildRooms();
 		}
 
 		/// <summary>One of the child's mood states, with the evaluator of its strength.</summary>

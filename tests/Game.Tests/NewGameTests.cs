@@ -44,12 +44,14 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// Boots to the main menu past the first-boot panel and enters the lines. The place that
+		/// Boots to the main menu past the first-boot panel, as a new run of the program would after
+		/// the game before it closed, and enters the lines. The place that
 		/// GameTimeService caches for a tenth of a real second is timed by a static that outlives
 		/// the engine's reset between boots of one test run, so it is made due again.
 		/// </summary>
 		internal static GameHost Boot(params string[] lines)
 		{
+			CloseSession();
 			typeof(GameTimeService).GetField("_lastTimeCheckPlace", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, float.MinValue);
 			var host = new GameHost(TextWriter.Null);
 			host.Boot();
@@ -74,7 +76,7 @@ namespace Game.Tests
 		[Fact]
 		public void BackToTheMenuClearsTheGameSoANewOneCanStart()
 		{
-			var host = Boot("!press NewGameButton", "!press KlausButton", "!press BackToMenuButton");
+			var host = Boot("!press NewGameButton", "!press KlausButton", "!press EndDayButton", "!press BackToMenuButton");
 
 			Assert.False(SceneManager.GetSceneByName("Main").isLoaded);
 			Assert.False(ServiceManager.Instance.FinishedPulse);
@@ -82,6 +84,7 @@ namespace Game.Tests
 			Assert.False(GameRules<MyChildRules>.Instance.Initialised);
 
 			host.Enter("!press NewGameButton");
+			host.Enter("!press EraseConfirmButton");
 			host.Enter("!press ChildRightButton");
 			host.Enter("!press KarinButton");
 			Assert.Equal(1, GlobalProperties.Get("Day", 0));
