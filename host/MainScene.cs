@@ -13,9 +13,9 @@ using UnityEngine.UI;
 namespace Host
 {
 	/// <summary>
-	/// The scenes of a game ("Main" with the game's services and objects, "Loading", and the room
-	/// scenes under Locations/, which have no content of their own) and the main menu's buttons,
-	/// each a Button object named so "!press NAME" presses it.
+	/// The scenes of a game ("Main" with the game's services and objects, which builds the child's
+	/// and the rooms' parts too, and "Loading") and the main menu's buttons, each a Button object
+	/// named so "!press NAME" presses it.
 	/// </summary>
 	public partial class GameHost
 	{
@@ -31,17 +31,14 @@ namespace Host
 		/// <summary>
 		/// The menu side of a game, in the boot scene beside the main menu: the scene loader, the
 		/// session closer, the services that live outside a game, and the menus: main (new game,
-		/// continue, chapters, quit), the erase prompt shown before a new game replaces the
-		/// autosave, the child choice and the chapters. Returns every menu for the manager.
+		/// continue, chapters, quit, and the debug starters on a set day), the erase prompt shown
+		/// before a new game replaces the autosave, the child choice and the chapters. Returns
+		/// every menu for the manager.
 		/// </summary>
 		Menu[] BuildGameMenus(MenuManager manager, Menu main)
 		{
 			SceneManager.RegisterSceneBuilder("Main", _ => BuildMain());
 			SceneManager.RegisterSceneBuilder("Loading", _ => BuildLoading());
-			foreach (var location in Locations)
-			{
-				SceneManager.RegisterSceneBuilder("Locations/" + location, _ => new GameObject(location));
-			}
 
 			var services = new GameObject("MenuServices");
 			services.AddComponent<LocalisationService>();
