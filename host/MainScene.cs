@@ -216,8 +216,8 @@ namespace Host
 			Set(quit, "_runCommand", "ApplicationQuit");
 			MenuButton(menu, "QuitGameButton", quit.Run);
 
-			BuildChild();
 			BuildRooms();
+			BuildChild();
 		}
 
 		/// <summary>One of the child's mood states, with the evaluator of its strength.</summary>
