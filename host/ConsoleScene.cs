@@ -5,15 +5,12 @@ namespace Host
 	public partial class GameHost
 	{
 		/// <summary>
-		/// The debug tools in "Main": the console's game commands (they register when the game has
-		/// loaded; the macros' ForceLoad stands until then), the debug panel's information pages,
-		/// the bug report button and the visual debugger with its toggle button.
+		/// The debug tools in "Main": the debug panel's information pages (they register when the
+		/// game has loaded), the bug report button and the visual debugger with its toggle button.
 		/// </summary>
 		static void BuildConsoleScene()
 		{
 			var tools = new GameObject("DebugTools");
-			tools.AddComponent<GConsoleCustomCommands>();
-			tools.AddComponent<GConsoleMacros>();
 			tools.AddComponent<SRDebuggerExtension>();
 			MenuButton(tools, "BugReportButton", tools.AddComponent<ActivateBugReporter>().ShowBugPanelWithEvents);
 

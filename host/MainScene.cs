@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
+using Newtonsoft.Json.Linq;
 using PRIBEVAN;
 using PRIBEVAN.Commands;
 using UnityEngine;
@@ -11,35 +13,32 @@ using UnityEngine.UI;
 namespace Host
 {
 	/// <summary>
-	/// The scenes of a game ("Main" with the game's services and objects, "Loading", and the room
-	/// scenes under Locations/, which have no content of their own) and the main menu's buttons,
-	/// each a Button object named so "!press NAME" presses it.
+	/// The scenes of a game ("Main" with the game's services and objects, which builds the child's
+	/// and the rooms' parts too, and "Loading") and the main menu's buttons, each a Button object
+	/// named so "!press NAME" presses it.
 	/// </summary>
 	public partial class GameHost
 	{
-		static readonly string[] Locations =
+		/// <summary>The rules of a type in the shipped dataset, by name.</summary>
+		static IEnumerable<JProperty> ShippedRules(string type)
 		{
-			"Bathroom", "BathroomSink", "BathroomTub", "Bedroom", "BedroomBed", "BedroomCloset", "Forest",
-			"Kitchen", "KitchenCounter", "KitchenTable", "Lake", "LivingRoom", "Outside", "OutsideStore",
-			"School", "SchoolRoad", "SchoolYard", "Train", "Work", "Workroom"
-		};
+			return JObject.Parse(Resources.Load<TextAsset>("Rules/MyChildRules/" + type).text).Properties();
+		}
 
-		static readonly string[] Chapters = { "FirstChapter", "SecondChapter" };
+		/// <summary>The room scenes, by the scene names of the shipped navigation rules.</summary>
+		static IEnumerable<string> Locations => ShippedRules("INavigation").Select(rule => (string)rule.Value["SceneName"]).Where(name => !string.IsNullOrEmpty(name)).Distinct();
 
 		/// <summary>
 		/// The menu side of a game, in the boot scene beside the main menu: the scene loader, the
 		/// session closer, the services that live outside a game, and the menus: main (new game,
-		/// continue, chapters, quit), the erase prompt shown before a new game replaces the
-		/// autosave, the child choice and the chapters. Returns every menu for the manager.
+		/// continue, chapters, quit, and the debug starters on a set day), the erase prompt shown
+		/// before a new game replaces the autosave, the child choice and the chapters. Returns
+		/// every menu for the manager.
 		/// </summary>
 		Menu[] BuildGameMenus(MenuManager manager, Menu main)
 		{
 			SceneManager.RegisterSceneBuilder("Main", _ => BuildMain());
 			SceneManager.RegisterSceneBuilder("Loading", _ => BuildLoading());
-			foreach (var location in Locations)
-			{
-				SceneManager.RegisterSceneBuilder("Locations/" + location, _ => new GameObject(location));
-			}
 
 			var services = new GameObject("MenuServices");
 			services.AddComponent<LocalisationService>();
@@ -63,8 +62,9 @@ namespace Host
 			var chose = child.gameObject.AddComponent<ChoseChild>();
 			var newGame = child.gameObject.AddComponent<NewGame>();
 			Set(newGame, "_loader", loader);
-			var klaus = MenuButton(child.gameObject, "KlausButton", chose.AdoptKlaus, newGame.Run);
-			var karin = MenuButton(child.gameObject, "KarinButton", chose.AdoptKarin, newGame.Run);
+			UnityAction backToMain = () => manager.OpenMenu(main.Name);
+			var klaus = MenuButton(child.gameObject, "KlausButton", chose.AdoptKlaus, newGame.Run, backToMain);
+			var karin = MenuButton(child.gameObject, "KarinButton", chose.AdoptKarin, newGame.Run, backToMain);
 			karin.gameObject.SetActive(false);
 			UnityAction swap = () =>
 			{
@@ -73,7 +73,7 @@ namespace Host
 			};
 			var left = MenuButton(child.gameObject, "ChildLeftButton", swap);
 			var right = MenuButton(child.gameObject, "ChildRightButton", swap);
-			MenuButton(child.gameObject, "ChildBackButton", () => manager.OpenMenu(main.Name));
+			MenuButton(child.gameObject, "ChildBackButton", backToMain);
 			Set(child, "_klausButton", klaus);
 			Set(child, "_karinButton", karin);
 			Set(child, "_leftButton", left);
@@ -83,11 +83,11 @@ namespace Host
 			Set(erase, "_buttons", new[]
 			{
 				MenuButton(erase.gameObject, "EraseConfirmButton", () => manager.OpenMenu(child.name)),
-				MenuButton(erase.gameObject, "EraseCancelButton", () => manager.OpenMenu(main.Name))
+				MenuButton(erase.gameObject, "EraseCancelButton", backToMain)
 			}.Select(b => b.GetComponent<MainMenuButtonController>()).ToList());
 
 			var chapters = MenuWith<SelectChapterController>(manager, "ChapterMenu");
-			Set(chapters, "_buttons", Chapters.Select(name =>
+			Set(chapters, "_buttons", ShippedRules("Chapter").Select(rule => rule.Name).Select(name =>
 			{
 				var fromChapter = Child<ContinueGameFromChapter>(chapters.gameObject, name);
 				Set(fromChapter, "ChapterName", name);
@@ -96,11 +96,11 @@ namespace Host
 				Set(info, "_buttonText", Child<TMPro.TextMeshProUGUI>(info.gameObject, "Title"));
 				Set(info, "_calendarMonthText", Child<TMPro.TextMeshProUGUI>(info.gameObject, "Month"));
 				Set(info, "_calendarDateText", Child<TMPro.TextMeshProUGUI>(info.gameObject, "Date"));
-				return MenuButton(fromChapter.gameObject, name + "Button", fromChapter.Run).GetComponent<MainMenuButtonController>();
+				return MenuButton(fromChapter.gameObject, name + "Button", fromChapter.Run, backToMain).GetComponent<MainMenuButtonController>();
 			}).ToList());
-			MenuButton(chapters.gameObject, "ChapterBackButton", () => manager.OpenMenu(main.Name));
+			MenuButton(chapters.gameObject, "ChapterBackButton", backToMain);
 
-			main.gameObject.AddComponent<CanvasGroup>();
+			Hide(main.gameObject.AddComponent<CanvasGroup>());
 			var autosave = main.gameObject.AddComponent<HasAutoSaveEvent>();
 			autosave.AutoExecute = false;
 			autosave.OnHasAutosave = new UnityEvent();
@@ -112,6 +112,14 @@ namespace Host
 			continueButton.gameObject.AddComponent<HideIfNoGames>();
 			MenuButton(main.gameObject, "ChaptersButton", () => manager.OpenMenu(chapters.name));
 			MenuButton(main.gameObject, "QuitButton", main.gameObject.AddComponent<QuitApplication>().QuitGame);
+
+			var startDay = main.gameObject.AddComponent<OverrideStartDay>();
+			Set(startDay, "_loader", loader);
+			startDay.OverrideValue = 2;
+			MenuButton(main.gameObject, "StartDayButton", startDay.SetOverrideDayValueAndStartGame);
+			var testCase = Child<StartTestCase>(main.gameObject, "StartTestCase");
+			Set(testCase, "_loader", loader);
+			MenuButton(main.gameObject, "TestCaseButton", testCase.Run);
 
 			return new[] { main, child.GetComponent<Menu>(), erase.GetComponent<Menu>(), chapters.GetComponent<Menu>() };
 		}
@@ -192,6 +200,12 @@ namespace Host
 				tween.RunTween(() => { });
 			})));
 
+			var testStart = new GameObject("TestStart").AddComponent<TestStart>();
+			testStart.CanvasGroup = testStart.gameObject.AddComponent<CanvasGroup>();
+			Set(testStart, "_dropdown", Child<Dropdown>(testStart.gameObject, "DayDropdown"));
+			testStart.StartButton = MenuButton(testStart.gameObject, "TestStartButton", testStart.StartPress);
+			testStart.ContinueButton = MenuButton(testStart.gameObject, "TestContinueButton", testStart.ContinuePress);
+
 			var menu = new GameObject("InGameMenu");
 			MenuButton(menu, "EndDayButton", () => GameEventService.Fire("Utility/Day2DayTransition", menu));
 			var back = menu.AddComponent<BackToMenu>();
@@ -202,6 +216,10 @@ namespace Host
 			var quit = Child<QuitApp>(menu, "QuitApp");
 			Set(quit, "_runCommand", "ApplicationQuit");
 			MenuButton(menu, "QuitGameButton", quit.Run);
+
+			BuildRooms();
+			BuildChild();
+			BuildDialogue();
 		}
 
 		/// <summary>One of the child's mood states, with the evaluator of its strength.</summary>
@@ -229,10 +247,15 @@ namespace Host
 		static T MenuWith<T>(MenuManager manager, string name) where T : Component
 		{
 			var menu = Child<Menu>(manager.gameObject, name);
-			var group = menu.gameObject.AddComponent<CanvasGroup>();
+			Hide(menu.gameObject.AddComponent<CanvasGroup>());
+			return menu.gameObject.AddComponent<T>();
+		}
+
+		/// <summary>A menu starts hidden until the manager opens it.</summary>
+		static void Hide(CanvasGroup group)
+		{
 			group.alpha = 0;
 			group.interactable = false;
-			return menu.gameObject.AddComponent<T>();
 		}
 
 		/// <summary>A button whose clicks run the actions in turn, with its highlight for the pad.</summary>

@@ -22,6 +22,7 @@ namespace Game.Tests
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
 			typeof(GameTimeService).GetField("_lastTimeCheckPlace", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, float.MinValue);
 			Host = new GameHost(_output);
+			Application.logMessageReceived += OnLog;
 			Host.Boot();
 			foreach (var line in new[] { "!press FirstBootCloseButton", "!press NewGameButton", "!press KlausButton" }) Host.Enter(line);
 		}
@@ -29,6 +30,7 @@ namespace Game.Tests
 		/// <summary>Closes the game and empties the console's commands, which, like the console, outlive it.</summary>
 		public void Dispose()
 		{
+			Application.logMessageReceived -= OnLog;
 			NewGameTests.CloseSession();
 			foreach (char first in "abcdefghijklmnopqrstuvwxyz")
 			{
@@ -39,7 +41,12 @@ namespace Game.Tests
 			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
 		}
 
-		/// <summary>What the game printed for the line.</summary>
+		void OnLog(string text, string trace, LogType type)
+		{
+			if (type != LogType.Log) _output.WriteLine($"[{type}] {text}");
+		}
+
+		/// <summary>What the game printed and logged (above plain messages) for the line.</summary>
 		protected string Enter(string line)
 		{
 			_output.GetStringBuilder().Clear();
