@@ -88,6 +88,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void DialogueCommandsShowAndCancelTheRunningDialogue()
+		{
+			Assert.Contains("[Story_Day_001@Intro:1]", Enter("logDialogue"));
+
+			Enter("canceldialogue");
+
+			Assert.False(Dialogue.Instance.IsRunning);
+			Assert.DoesNotContain("[Story_Day_001@Intro:", Enter("logDialogue"));
+		}
+
+		[Fact]
 		public void ChildAndLive2DCommandsSetTheChildOrGiveTheirOwnError()
 		{
 			Assert.Contains("Changing child to Karin", Enter("child Karin"));

@@ -26,6 +26,8 @@ namespace Game.Tests
 
 			Enter("!option ChangeChild Karin");
 			Assert.Equal("Karin", GlobalProperties.Get<string>("ChosenCharacter"));
+			Enter("!option CancelDialogue");
+			Assert.False(Dialogue.Instance.IsRunning);
 			Enter("!option ClearAllMandatoryActivities");
 			Assert.Empty(ActivityService.Instance.CurrentMandatoryActivities);
 		}
