@@ -39,15 +39,7 @@ namespace Game.Tests
 		{
 			_host = new GameHost(TextWriter.Null);
 			_host.Boot();
-			SceneManager.sceneLoaded += (scene, mode) =>
-			{
-				if (scene.name != "Main") return;
-				if (UnityEngine.Object.FindObjectOfType<Live2DRepositioner>() == null) GameHost.BuildChild();
-				var console = GameObject.Find("GConsole");
-				if (console.GetComponent<GConsoleMacros>() == null) console.AddComponent<GConsoleMacros>();
-				if (console.GetComponent<GConsoleCustomCommands>() == null) console.AddComponent<GConsoleCustomCommands>();
-			};
-			foreach (var line in new[] { "!press FirstBootCloseButton", "!press NewGameButton", "!press KlausButton" }) _host.Enter(line);
+			foreach (var line in new[] { "!press FirstBootCloseButton", "!press NewGameButton", "!press KlausButton", "!press Continue", "!press Continue", "!press Option1", "!press Continue", "!press Continue" }) _host.Enter(line);
 		}
 
 		static LAppModel Model => Live2DManager.Instance.Live2DController.GetModel();
@@ -149,8 +141,10 @@ namespace Game.Tests
 					probe.Fired.Clear();
 					float comfort = GlobalProperties.Get("Comfort", 0f);
 					GameHost.TouchChild(drag ? "Head" : "Body", drag);
+					EngineLoop.Step();
 					bool comforted = GlobalProperties.Get("Comfort", 0f) > comfort;
 					reaction += $"{(Live2DController.AreMotionsQueued ? Model.Motion : "-")} {comforted} {string.Join(",", probe.Fired).Replace("GlobalEvent/Live2D/", "")};";
+					if (DialogueService.Instance.IsActive()) _host.Enter("canceldialogue");
 				}
 				return reaction;
 			}
