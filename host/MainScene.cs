@@ -232,7 +232,7 @@ namespace Host
 
 		void BuildLoading()
 		{
-			Panel<LoadingPanel>("LoadingPanel");
+			Child<LoadingPercentage>(Panel<LoadingPanel>("LoadingPanel").gameObject, "LoadingPercentage").gameObject.AddComponent<TMPro.TextMeshProUGUI>();
 		}
 
 		static T Panel<T>(string name) where T : AbstractPanel

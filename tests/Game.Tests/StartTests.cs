@@ -45,6 +45,9 @@ namespace Game.Tests
 
 			string second = Boot();
 			Assert.Contains("main menu", second);
+			Assert.Equal("v1.0.0 ", GameObject.Find("BuildVersion").GetComponent<TMPro.TextMeshProUGUI>().text);
+			Assert.Equal(Application.version, GameObject.Find("Version").GetComponent<TMPro.TextMeshProUGUI>().text);
+			Assert.Contains("\"Windowed\": true", File.ReadAllText(Path.Combine(_dataDir, "GameSettings.json")));
 		}
 
 		[Fact]
