@@ -38,6 +38,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheSettingsMenusMusicRowSetsTheVolumeAndConfirmKeepsIt()
+		{
+			var host = NewGameTests.Boot();
+			var settings = UnityEngine.Object.FindObjectOfType<SettingsController>(true) ?? host.BuildSettings();
+			var music = GameObject.Find("Fabric_Music").GetComponent<Fabric.Component>();
+			ControllerSelector.instance.useController = true;
+			NavigationManager.instance.ActivateController(MenuControllerKey.Settings);
+			EngineLoop.Step();
+
+			ControllerInputTests.Press("LeftButton");
+			ControllerInputTests.Press("LeftButton");
+			Assert.Equal(0.98f, music.Volume, 3);
+			ControllerInputTests.Press("Enter");
+
+			NewGameTests.CloseSession();
+			EngineLoop.Reset();
+			NewGameTests.Boot();
+			Assert.Equal(0.98f, GameObject.Find("Fabric_Music").GetComponent<Fabric.Component>().Volume, 3);
+		}
+
+		[Fact]
 		public void TheConsolePlaysAndStopsAnAudioEvent()
 		{
 			var host = NewGameTests.Boot("!press NewGameButton", "!press KlausButton");

@@ -1,0 +1,57 @@
+using Lantaro.MyChild;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+	public partial class GameHost
+	{
+		/// <summary>
+		/// The settings menu of the boot scene, worked by the pad: the music and effect sliders
+		/// that set the volumes, the language and input device rows, confirm (keeps the volumes)
+		/// and exit (puts back the language kept on opening). The pad reaches it by
+		/// MenuControllerKey.Settings.
+		/// </summary>
+		public SettingsController BuildSettings()
+		{
+			var go = new GameObject("SettingsMenu");
+			go.SetActive(false);
+			var audio = go.AddComponent<OptionsAudioHookup>();
+			var language = go.AddComponent<OptionsLanguageHandler>();
+			var settings = go.AddComponent<SettingsController>();
+			audio._musicSlider = Child<SliderExtended>(go, "MusicSlider");
+			audio._sfxSlider = Child<SliderExtended>(go, "SFXSlider");
+			audio._musicSlider.onValueChanged.AddListener(audio.SetMusicAudio);
+			audio._sfxSlider.onValueChanged.AddListener(audio.SetSFXAudio);
+			Set(settings, "_musicSlider", audio._musicSlider);
+			Set(settings, "_vfxSlider", audio._sfxSlider);
+			Set(settings, "_languageOption", Child<RectTransform>(go, "LanguageOption"));
+			Set(settings, "_controllerOption", Child<RectTransform>(go, "ControllerOption"));
+			Set(settings, "_leftLanguageButton", Child<Button>(go, "SettingsLanguageLeftButton"));
+			Set(settings, "_rightLanguageButton", Child<Button>(go, "SettingsLanguageRightButton"));
+			Set(settings, "_leftControllerButton", SettingsButton(go, "SettingsControllerLeftButton", () => ControllerSelector.instance.useController = false));
+			Set(settings, "_rightControllerButton", SettingsButton(go, "SettingsControllerRightButton", () => ControllerSelector.instance.useController = true));
+			Set(settings, "_confirmButton", SettingsButton(go, "SettingsConfirmButton", audio.SaveVolume));
+			Set(settings, "_exitButton", SettingsButton(go, "SettingsExitButton", language.ResetToLastStoredLanguage));
+			Set(settings, "_pointer", Child<Image>(go, "SettingsPointer"));
+			var onActivate = new UnityEngine.Events.UnityEvent();
+			onActivate.AddListener(language.StoreCurrentLanguage);
+			Set(settings, "_onActivate", onActivate);
+			go.SetActive(true);
+
+			var navigation = new GameObject("NavigationManager").AddComponent<NavigationManager>();
+			Set(navigation, "_menuControllers", new System.Collections.Generic.List<NavigationManager.MenuControllerList>
+			{
+				new NavigationManager.MenuControllerList { key = MenuControllerKey.Settings, menuController = settings }
+			});
+			return settings;
+		}
+
+		static Button SettingsButton(GameObject parent, string name, UnityEngine.Events.UnityAction action)
+		{
+			var button = Child<Button>(parent, name);
+			button.onClick.AddListener(action);
+			return button;
+		}
+	}
+}
