@@ -1,4 +1,6 @@
 using Lantaro.MyChild;
+using PRIBEVAN;
+using PRIBEVAN.Localisation;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -27,15 +29,31 @@ namespace Host
 			Set(settings, "_vfxSlider", audio._sfxSlider);
 			Set(settings, "_languageOption", Child<RectTransform>(go, "LanguageOption"));
 			Set(settings, "_controllerOption", Child<RectTransform>(go, "ControllerOption"));
-			Set(settings, "_leftLanguageButton", Child<Button>(go, "SettingsLanguageLeftButton"));
-			Set(settings, "_rightLanguageButton", Child<Button>(go, "SettingsLanguageRightButton"));
+			var languages = Child<NextPreviousDropdown>(go, "LanguageDropdown");
+			languages.dropdown = languages.gameObject.AddComponent<Dropdown>();
+			languages.dropdown.onValueChanged.AddListener(i => LocalisationService.Instance.ChangeLanguagePrebuilt(languages.dropdown.options[i].text));
+			Set(settings, "_leftLanguageButton", SettingsButton(go, "SettingsLanguageLeftButton", languages.PreviousDropdownOption));
+			Set(settings, "_rightLanguageButton", SettingsButton(go, "SettingsLanguageRightButton", languages.NextDropdownOption));
 			Set(settings, "_leftControllerButton", SettingsButton(go, "SettingsControllerLeftButton", () => ControllerSelector.instance.useController = false));
 			Set(settings, "_rightControllerButton", SettingsButton(go, "SettingsControllerRightButton", () => ControllerSelector.instance.useController = true));
-			Set(settings, "_confirmButton", SettingsButton(go, "SettingsConfirmButton", audio.SaveVolume));
+			var selection = go.AddComponent<LanguageSelection>();
+			selection._confirmButton = SettingsButton(go, "SettingsConfirmButton", audio.SaveVolume);
+			selection._confirmButton.onClick.AddListener(selection.ConfirmLanguage);
+			selection._downloadButton = SettingsButton(go, "SettingsDownloadLanguageButton", selection.DownloadLanguage);
+			selection._buttonGlow = new GameObject("SettingsConfirmGlow");
+			selection._buttonGlow.transform.SetParent(go.transform);
+			Set(selection, "_languageHandler", language);
+			Set(settings, "_confirmButton", selection._confirmButton);
 			Set(settings, "_exitButton", SettingsButton(go, "SettingsExitButton", language.ResetToLastStoredLanguage));
 			Set(settings, "_pointer", Child<Image>(go, "SettingsPointer"));
 			var onActivate = new UnityEngine.Events.UnityEvent();
 			onActivate.AddListener(language.StoreCurrentLanguage);
+			onActivate.AddListener(() =>
+			{
+				languages.dropdown.ClearOptions();
+				foreach (var rule in GameRules<FrameworkRules>.Get<ILocalisationLanguage>()) languages.dropdown.options.Add(new Dropdown.OptionData(rule.Name));
+				languages.dropdown.SetValueWithoutNotify(languages.dropdown.options.FindIndex(o => o.text == LocalisationService.Instance.Language));
+			});
 			Set(settings, "_onActivate", onActivate);
 			go.SetActive(true);
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Fabric;
 using PRIBEVAN;
@@ -38,9 +39,31 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheSettingsMenusMusicRowSetsTheVolumeAndConfirmKeepsIt()
+		public void TheEveningGivesThePlacesEveningAmbienceAndBedAndTableGiveTheirEffects()
 		{
-			var host = NewGameTests.Boot();
+			var host = NewGameTests.Boot("!press NewGameButton", "!press KlausButton");
+			var events = EventManager.Instance;
+			var kitchen = GameRules<Lantaro.MyChild.MyChildRules>.Get<Lantaro.MyChild.INavigation>("Kitchen");
+			kitchen.GetType().GetProperty("AmbientSoundEvening").SetValue(kitchen, "Ambience/KitchenEvening");
+			host.Enter("goto Kitchen");
+			host.Enter("set PeriodOfDay Evening");
+			Assert.Equal(PRIBEVAN.GameTime.TimeOfDayPeriod.Evening, GlobalProperties.Get<PRIBEVAN.GameTime.TimeOfDayPeriod>("PeriodOfDay"));
+			Assert.True(events.IsEventActive("Ambience/KitchenEvening"));
+			Assert.False(events.IsEventActive("Ambience/Kitchen"));
+
+			host.Enter("goto Table");
+			host.Enter("goto Bed");
+			Assert.Contains(new KeyValuePair<string, EventAction>("SFX/ChairStand", EventAction.PlaySound), events.Posted);
+			host.Enter("set IsSleeping true");
+			Assert.True(events.IsEventActive("SFX/Sleeping"));
+			host.Enter("goto Bedroom");
+			Assert.False(events.IsEventActive("SFX/Sleeping"));
+		}
+
+		[Fact]
+		public void InAGameTheSettingsMenuSetsAndKeepsTheMusicVolumeAndExitPutsBackTheLanguage()
+		{
+			var host = NewGameTests.Boot("!press NewGameButton", "!press KlausButton");
 			var settings = UnityEngine.Object.FindObjectOfType<SettingsController>(true) ?? host.BuildSettings();
 			var music = GameObject.Find("Fabric_Music").GetComponent<Fabric.Component>();
 			ControllerSelector.instance.useController = true;
@@ -51,6 +74,16 @@ namespace Game.Tests
 			ControllerInputTests.Press("LeftButton");
 			Assert.Equal(0.98f, music.Volume, 3);
 			ControllerInputTests.Press("Enter");
+
+			var language = LocalisationService.Instance.Language;
+			NavigationManager.instance.ActivateController(MenuControllerKey.Settings);
+			EngineLoop.Step();
+			ControllerInputTests.Press("DownButton");
+			ControllerInputTests.Press("DownButton");
+			ControllerInputTests.Press("RightButton");
+			Assert.NotEqual(language, LocalisationService.Instance.Language);
+			ControllerInputTests.Press("Escape");
+			Assert.Equal(language, LocalisationService.Instance.Language);
 
 			NewGameTests.CloseSession();
 			EngineLoop.Reset();
