@@ -92,10 +92,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheConsolePlaysAndStopsAnAudioEvent()
+		public void TheConsoleSuggestsTheAudioEventsAndPlaysAndStopsOne()
 		{
 			var host = NewGameTests.Boot("!press NewGameButton", "!press KlausButton");
 			var events = EventManager.Instance;
+			Assert.Contains("stop Ambience/LivingRoom", GConsole.GetSuggestions("stop amb"));
 			host.Enter("play audio SFX/ChairStand");
 			Assert.True(events.IsEventActive("SFX/ChairStand"));
 			host.Enter("stop audio SFX/ChairStand");
