@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Fabric;
 using PRIBEVAN;
 using UnityEngine;
@@ -89,6 +90,21 @@ namespace Game.Tests
 			EngineLoop.Reset();
 			NewGameTests.Boot();
 			Assert.Equal(0.98f, GameObject.Find("Fabric_Music").GetComponent<Fabric.Component>().Volume, 3);
+		}
+
+		[Fact]
+		public void BackToTheMenuStopsTheAmbienceAndTheNextGameStartsItAgain()
+		{
+			var host = NewGameTests.Boot("!press NewGameButton", "!press KlausButton", "goto Kitchen", "!press BackToMenuButton");
+			var events = EventManager.Instance;
+			Assert.False(events.IsEventActive("Ambience/Kitchen"));
+			host.Enter("!press NewGameButton");
+			host.Enter("!press EraseConfirmButton");
+			host.Enter("!press KlausButton");
+			Assert.True(events.IsEventActive("Ambience/LivingRoom"));
+			var posted = events.Posted.Count;
+			host.Enter("goto Kitchen");
+			Assert.Single(events.Posted.Skip(posted), e => e.Key == "Ambience/Kitchen");
 		}
 
 		[Fact]
