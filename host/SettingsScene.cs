@@ -10,7 +10,8 @@ namespace Host
 	{
 		/// <summary>
 		/// The settings menu of the boot scene, worked by the pad: the music and effect sliders
-		/// that set the volumes, the language and input device rows, confirm (keeps the volumes)
+		/// that set the volumes, the language row (browses the languages), the input device row
+		/// (left the mouse, right the pad), confirm (keeps the volumes and the language)
 		/// and exit (puts back the language kept on opening). The pad reaches it by
 		/// MenuControllerKey.Settings.
 		/// </summary>
