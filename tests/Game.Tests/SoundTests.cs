@@ -65,7 +65,7 @@ namespace Game.Tests
 		public void InAGameTheSettingsMenuSetsAndKeepsTheMusicVolumeAndExitPutsBackTheLanguage()
 		{
 			var host = NewGameTests.Boot("!press NewGameButton", "!press KlausButton");
-			var settings = UnityEngine.Object.FindObjectOfType<SettingsController>(true) ?? host.BuildSettings();
+			var settings = UnityEngine.Object.FindObjectOfType<SettingsController>(true);
 			var music = GameObject.Find("Fabric_Music").GetComponent<Fabric.Component>();
 			ControllerSelector.instance.useController = true;
 			NavigationManager.instance.ActivateController(MenuControllerKey.Settings);
