@@ -1,4 +1,5 @@
 using UnityEngine;
+using Lantaro.MyChild;
 
 /// <summary>
 /// Bed, then lamp: each step shows the next button only when its restriction handler allows it.

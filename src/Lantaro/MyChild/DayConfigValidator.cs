@@ -374,7 +374,7 @@ namespace Lantaro.MyChild
             }
 
             // Released only after parsing; the early returns above skip this.
-            SimpleResourceHandler.MarkAssetForUnload(dialogueFile);
+            SimpleResourceHandler.MarkAssetForUnload(dialogueFile, null);
             return possibleDialogueMax;
         }
 
