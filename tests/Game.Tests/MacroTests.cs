@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+using Lantaro.MyChild;
+using Lantaro.MyChild.Model;
+using Lantaro.MyChild.Utils;
+using PRIBEVAN;
+using PRIBEVAN.GameTime;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>J8: the macro lines of day configs, dialogue and console, and their validators.</summary>
+	public class MacroTests : Gameplay
+	{
+		static ActivityService Activities => ActivityService.Instance;
+
+		[Fact]
+		public void AMacroOfEachFamilyChangesWhatItNames()
+		{
+			var player = GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory");
+			foreach (var line in new[] { "set Cash 5", "add item Doll", "remove item Porridge", "lock Kitchen", "major Noon", "spawn Doll DisplayLivingRoom" })
+			{
+				Assert.True(Activities.FoundAndRunMacro(line), line);
+			}
+			Host.Settle();
+
+			Assert.Equal(5, GlobalProperties.Get("Cash", 0));
+			Assert.Equal((1, 1), (player.NumItem("Doll"), player.NumItem("Porridge")));
+			Assert.False(GameRules<MyChildRules>.Get<INavigation>("Kitchen").IsUnlocked());
+			Assert.Equal(TimeOfDayPeriod.Noon, GameTimeService.Instance.PeriodOfDay);
+			Assert.Equal("Doll", SpawnService.Instance.GetReservedItemForSpawnablePlacement("DisplayLivingRoom"));
+
+			Activities.FoundAndRunMacro("despawn DisplayLivingRoom");
+			Host.Settle();
+			Assert.Null(SpawnService.Instance.GetReservedItemForSpawnablePlacement("DisplayLivingRoom"));
+		}
+
+		[Fact]
+		public void AnUnknownMacroIsRefusedAndReported()
+		{
+			Assert.False(Activities.FoundAndRunMacro("bogus Kitchen"));
+			string message = "";
+			Assert.False(MacroValidator.IsValidMacro("bogus Kitchen", ref message));
+			Assert.Contains("bogus Kitchen", message);
+
+			var day = GameRules<MyChildRules>.Get<IDayConfig>("DayConfig_2") as DayConfig;
+			day.MandatoryActivites[TimeOfDayPeriod.Noon].Add(new KeyValuePair<string, int>("Wrok", 1));
+			DayConfigValidator.ValidateDay(day);
+			Assert.Contains("Mandatory Wrok is not a valid activity or label. Closest match is Work", Output.ToString());
+		}
+	}
+}
