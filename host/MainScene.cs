@@ -45,6 +45,7 @@ namespace Host
 			services.AddComponent<LocalisationService>();
 			services.AddComponent<GameEventService>();
 			services.AddComponent<DialogueService>();
+			services.AddComponent<SimpleResourceHandler>();
 
 			var canvas = new GameObject("MenuCanvas").AddComponent<CanvasGroup>();
 			manager.transform.SetParent(canvas.transform);
@@ -200,6 +201,8 @@ namespace Host
 			var quit = Child<QuitApp>(menu, "QuitApp");
 			Set(quit, "_runCommand", "ApplicationQuit");
 			MenuButton(menu, "QuitGameButton", quit.Run);
+			BuildRooms();
+			BuildChild();
 		}
 
 		/// <summary>One of the child's mood states, with the evaluator of its strength.</summary>

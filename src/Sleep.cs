@@ -1,5 +1,5 @@
-using UnityEngine;
 using Lantaro.MyChild;
+using UnityEngine;
 
 /// <summary>
 /// Bed, then lamp: each step shows the next button only when its restriction handler allows it.

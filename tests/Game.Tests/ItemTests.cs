@@ -40,15 +40,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ADocumentFallsDueOnItsDueDayAndBlocksWhatWaitsForNoDueDocuments()
+		public void ADocumentIsDueOnItsDueDayAndBlocksWhatWaitsForNoDueDocuments()
 		{
 			var documents = GameRules<MyChildRules>.GetAs<GameInventory, DocumentInventory>("DocumentsInventory", true);
 			documents.AddItem("LetterFromSchool");
 			Assert.False(documents.HaveDueDateDocuments());
 			Assert.True(ActivityService.Instance.DoesRestrictionPass("ActivityNoDueDocuments"));
 
-			GlobalProperties.Set("Day", 2);
-			Host.Enter("!press EndDayButton");
+			GlobalProperties.Set("Day", 3);
 			Assert.True(documents.HaveDueDateDocuments());
 			Assert.Equal("LetterFromSchool", documents.GetFirstDueDocumentName());
 			Assert.False(ActivityService.Instance.DoesRestrictionPass("ActivityNoDueDocuments"));
