@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
 using PRIBEVAN;
@@ -51,6 +53,17 @@ namespace Game.Tests
 			Assert.True(documents.HaveDueDateDocuments());
 			Assert.Equal("LetterFromSchool", documents.GetFirstDueDocumentName());
 			Assert.False(ActivityService.Instance.DoesRestrictionPass("ActivityNoDueDocuments"));
+		}
+
+		[Fact]
+		public void UndatedDocumentsBeyondTheCapMakeWayFirstInFirstOut()
+		{
+			var documents = GameRules<MyChildRules>.GetAs<GameInventory, DocumentInventory>("DocumentsInventory", true);
+			typeof(DocumentInventory).GetField("_maxNonImportant", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(documents, 1);
+			documents.AddItem("LetterFromSchool");
+			documents.AddItem("LebensbornPapers");
+
+			Assert.Equal(new[] { "LetterFromSchool", "LebensbornPapers" }, documents.Items.Select(item => item.Name));
 		}
 	}
 }

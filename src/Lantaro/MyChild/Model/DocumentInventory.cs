@@ -34,7 +34,7 @@ namespace Lantaro.MyChild.Model
                 var item = Items[i] as DocumentItem;
                 if (item != null && item.DueDate == 0)
                 {
-                    Items.Remove(item);
+                    RemoveItem(item.Name, false, true);
                     toRemove--;
                     // The index steps back because Remove shifts later items down, and otherwise
                     // the next one would be skipped.
