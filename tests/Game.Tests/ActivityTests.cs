@@ -1,7 +1,11 @@
+using System.Collections.Generic;
 using System.Linq;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
 using PRIBEVAN;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -36,6 +40,26 @@ namespace Game.Tests
 			Activities.RunActivity("Eat");
 			Assert.Empty(Activities.CurrentMandatoryActivities);
 			Assert.Equal(2, Time.MinorPeriod);
+		}
+
+		[Fact]
+		public void AnActivityButtonRunsItsActivityOnlyWhileItsRoomIsUnlocked()
+		{
+			var go = new GameObject("CraftButton", typeof(Button));
+			var button = go.AddComponent<ActivityButton>();
+			ControllerInputTests.Set(button, "_button", go.GetComponent<Button>());
+			ControllerInputTests.Set(button, "activities", new List<string> { "Craft" });
+			button.OnInvalidPress = new UnityEvent();
+			int refused = 0;
+			button.OnInvalidPress.AddListener(() => refused++);
+			go.GetComponent<Button>().onClick.AddListener(button.Run);
+
+			Host.Enter("!press CraftButton");
+			Assert.Equal((2, 0), (Time.MinorPeriod, refused));
+
+			Activities.FoundAndRunMacro("lock Workroom");
+			Host.Enter("!press CraftButton");
+			Assert.Equal((2, 1), (Time.MinorPeriod, refused));
 		}
 	}
 }
