@@ -31,6 +31,8 @@ namespace Game.Tests
 			Host.Enter("!press FirstBootCloseButton");
 			Host.Enter("!press NewGameButton");
 			Host.Enter("!press KlausButton");
+			// The first day's opening dialogue, played through as the player does.
+			foreach (var press in new[] { "Continue", "Continue", "Option1", "Continue", "Continue" }) Host.Enter("!press " + press);
 		}
 
 		public void Dispose()

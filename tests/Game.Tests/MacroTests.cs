@@ -4,6 +4,7 @@ using Lantaro.MyChild.Model;
 using Lantaro.MyChild.Utils;
 using PRIBEVAN;
 using PRIBEVAN.GameTime;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -44,8 +45,12 @@ namespace Game.Tests
 
 			var day = GameRules<MyChildRules>.Get<IDayConfig>("DayConfig_2") as DayConfig;
 			day.MandatoryActivites[TimeOfDayPeriod.Noon].Add(new KeyValuePair<string, int>("Wrok", 1));
+			var logged = new List<string>();
+			Application.LogCallback log = (text, trace, type) => logged.Add(text);
+			Application.logMessageReceived += log;
 			DayConfigValidator.ValidateDay(day);
-			Assert.Contains("Mandatory Wrok is not a valid activity or label. Closest match is Work", Output.ToString());
+			Application.logMessageReceived -= log;
+			Assert.Contains(logged, text => text.Contains("Mandatory Wrok is not a valid activity or label. Closest match is Work"));
 		}
 	}
 }
