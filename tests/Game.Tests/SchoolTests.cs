@@ -1,0 +1,318 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Lantaro.MyChild.School;
+using Newtonsoft.Json.Bson;
+using PRIBEVAN;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The school server stand-in, run from its built program on a free loopback port.</summary>
+    public sealed class SchoolServerFixture : IDisposable
+    {
+        readonly Process _server;
+        public readonly string Url;
+
+        public SchoolServerFixture()
+        {
+            Url = "http://127.0.0.1:" + FreePort() + "/app/v1/";
+            // tests/Game.Tests/bin/<config>/<tfm>/ -> stubs/SchoolServer/bin/<config>/<tfm>/
+            var bin = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+            string root = bin.Parent.Parent.Parent.Parent.Parent.FullName;
+            string dll = Path.Combine(root, "stubs", "SchoolServer", "bin", bin.Parent.Name, bin.Name, "SchoolServer.dll");
+            _server = Process.Start(new ProcessStartInfo("dotnet") { ArgumentList = { dll, Url }, RedirectStandardOutput = true, UseShellExecute = false });
+            if (_server.StandardOutput.ReadLine()?.Contains("listening") != true)
+                throw new InvalidOperationException("The school server stand-in did not start: " + dll);
+            // Its request log is read away so the program never blocks on a full pipe.
+            System.Threading.Tasks.Task.Run(() => _server.StandardOutput.ReadToEnd());
+        }
+
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        public void Dispose()
+        {
+            _server.Kill();
+            _server.WaitForExit();
+            _server.Dispose();
+        }
+    }
+
+    /// <summary>J28: the school edition's screens against the school server stand-in.</summary>
+    [Collection("Engine")]
+    public class SchoolTests : SceneTest, IClassFixture<SchoolServerFixture>
+    {
+        readonly string _oldUrl = Environment.GetEnvironmentVariable("SCHOOL_SERVER_URL");
+        SchoolNetworkService _service;
+
+        public SchoolTests(SchoolServerFixture server)
+        {
+            Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", server.Url);
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", _oldUrl);
+        }
+
+        /// <summary>
+        /// The stored school data of a logged-in user, written in the service's own stored form
+        /// (its private class, as BSON in Base64) before the service loads it.
+        /// </summary>
+        static void StoreLoggedInUser(DateTime credentialsCreated)
+        {
+            var type = typeof(SchoolNetworkService).GetNestedType("CachedSchoolNetworkHandlerData", System.Reflection.BindingFlags.NonPublic);
+            object data = Activator.CreateInstance(type);
+            foreach (var (field, value) in new (string, object)[] { ("License", "TEST-LICENCE"), ("Credentials", "Bearer test"), ("CredentialsCreated", credentialsCreated),
+                ("ChosenSuperGroupID", 1), ("ChosenSuperGroupName", "Northfield School"), ("ChosenGroupID", 1), ("ChosenGroupName", "Class 9A"), ("UserName", "Ingrid") })
+                type.GetField(field).SetValue(data, value);
+            var stream = new MemoryStream();
+            using (var writer = new BsonWriter(stream))
+                new Newtonsoft.Json.JsonSerializer().Serialize(writer, data);
+            AppSettings.SetPlayerPref("OUC_StoredSchoolData", Convert.ToBase64String(stream.ToArray()));
+        }
+
+        /// <summary>The school objects of the scene: the modal service, the error handler, the handler and the service.</summary>
+        void CreateSchoolServices()
+        {
+            Create<ModalService>("ModalService");
+            var errors = Create<SchoolErrorHandler>("SchoolErrorHandler");
+            var handler = Create<SchoolNetworkHandler>("SchoolNetworkHandler");
+            _service = Create<SchoolNetworkService>("SchoolNetworkService", s => { Set(s, "_networkHandler", handler); s.errorHandler = errors; });
+            EngineLoop.Step();
+        }
+
+        static TMP_InputField Input(string name, string text = "")
+        {
+            var input = new GameObject(name).AddComponent<TMP_InputField>();
+            input.text = text;
+            return input;
+        }
+
+        [Fact]
+        public void ALicenceLoginIsRefusedAndTheRefusalIsShown()
+        {
+            CreateSchoolServices();
+            var box = new GameObject("ErrorBox");
+            box.SetActive(false);
+            var text = new GameObject("ErrorText").AddComponent<TextMeshProUGUI>();
+            var login = Create<SchoolLogin>("SchoolLogin", l =>
+            {
+                Set(l, "_button", new GameObject("Login").AddComponent<Button>());
+                Set(l, "_inputField", Input("Licence", "ABCD-1234"));
+                Set(l, "_errorMessageContainer", box);
+                Set(l, "_errorMessageText", text);
+            });
+            bool loggedIn = false;
+            login.OnLogin = new UnityEngine.Events.UnityEvent();
+            login.OnLogin.AddListener(() => loggedIn = true);
+            EngineLoop.Step();
+
+            login.TryAuthenticate();
+            EngineLoop.RunUntilIdle();
+
+            Assert.True(box.activeSelf);
+            Assert.Equal("The licence is not valid", text.text);
+            Assert.False(loggedIn);
+            Assert.False(_service.HasCachedCredentials());
+        }
+
+        [Fact]
+        public void RegistrationListsTheSchoolsAndTheirClassesAndStoresTheChoice()
+        {
+            StoreLoggedInUser(DateTime.UtcNow);
+            CreateSchoolServices();
+            TMP_Dropdown schools = new GameObject("Schools").AddComponent<TMP_Dropdown>(), classes = new GameObject("Classes").AddComponent<TMP_Dropdown>();
+            var register = Create<SchoolRegister>("SchoolRegister", r =>
+            {
+                Set(r, "_superGroupDropdown", schools);
+                Set(r, "_groupDropdown", classes);
+                Set(r, "_usernameInput", Input("UserName"));
+                Set(r, "_continueButton", new GameObject("Continue").AddComponent<Button>());
+            });
+            EngineLoop.Step();
+
+            register.LoadAllGroups();
+            EngineLoop.RunUntilIdle();
+            Assert.Equal(new[] { "Northfield School", "Lakeside School" }, schools.options.Select(o => o.text));
+            Assert.Equal(new[] { "Class 9A", "Class 9B" }, classes.options.Select(o => o.text));
+
+            schools.value = 1;
+            Assert.Equal(new[] { "Class 10A" }, classes.options.Select(o => o.text));
+            register.StoreUserOptions();
+            Assert.Equal(2, _service.GetCachedSupergroup());
+            Assert.Equal(3, _service.GetCachedGroup());
+            Assert.Equal("Ingrid", _service.GetCachedUsername());
+        }
+
+        [Fact]
+        public void AChatMessagePostedIsReadBackInTheClassChat()
+        {
+            StoreLoggedInUser(DateTime.UtcNow);
+            CreateSchoolServices();
+            var chatView = new GameObject("ScrollChat");
+            chatView.SetActive(false);
+            var input = Input("Reply", "Chapter 2 done!");
+            var reply = Create<WriteChatReply>("WriteChatReply", w =>
+            {
+                Set(w, "_inputField", input);
+                Set(w, "_submitButton", new GameObject("Send").AddComponent<Button>());
+                Set(w, "_scrollChat", chatView);
+            });
+            ApiChatResponse chat = null;
+            _service.OnChatDownloaded.AddListener(c => chat = c);
+
+            reply.PostChatReply();
+            EngineLoop.RunUntilIdle();
+            Assert.True(chatView.activeSelf);
+            Assert.False(reply.gameObject.activeSelf);
+
+            _service.RequestChat();
+            EngineLoop.RunUntilIdle();
+            var latest = chat.messages.First();
+            Assert.Equal("Chapter 2 done!", latest.message);
+            Assert.Equal("Ingrid", latest.createdBy);
+        }
+
+        static TextMeshProUGUI Text(GameObject parent, string name)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent.transform);
+            return go.AddComponent<TextMeshProUGUI>();
+        }
+
+        [Fact]
+        public void ACommentAnsweredShowsAsAnswered()
+        {
+            Assert.True(FrameworkRules.Instance.LoadAllRules());
+            new GameObject("Services", typeof(DialogueService), typeof(LocalisationService), typeof(AssetBundleService));
+            StoreLoggedInUser(DateTime.UtcNow);
+            CreateSchoolServices();
+
+            var prefab = new GameObject("CommentPrefab");
+            prefab.SetActive(false);
+            var item = prefab.AddComponent<UISchoolComment>();
+            item._respondButton = new GameObject("Respond").AddComponent<Button>();
+            item._respondButton.transform.SetParent(prefab.transform);
+            Set(item, "_titleText", Text(prefab, "Title"));
+            Set(item, "_questionText", Text(prefab, "Question"));
+            var list = new GameObject("ScrollComments");
+            var input = Input("Answer");
+            var answer = Create<WriteCommentAnswer>("WriteCommentAnswer", w =>
+            {
+                Set(w, "_inputField", input);
+                Set(w, "_submitButton", new GameObject("Send").AddComponent<Button>());
+                Set(w, "_displayComment", Create<UISchoolComment>("Answering", c =>
+                {
+                    c._respondButton = new GameObject("Respond").AddComponent<Button>();
+                    Set(c, "_titleText", Text(c.gameObject, "Title"));
+                    Set(c, "_questionText", Text(c.gameObject, "Question"));
+                }));
+                Set(w, "_scrollComments", list);
+            });
+            var populater = Create<ScrollViewPopulater>("Populater", p => Set(p, "_spawnParent", list.transform));
+            var display = Create<DisplaySchoolComments>("DisplaySchoolComments", d =>
+            {
+                Set(d, "_scrollViewPopulater", populater);
+                Set(d, "_commentPrefabToSpawn", prefab);
+                Set(d, "_scrollableCommentsContainer", list);
+                Set(d, "_writeCommentAnswer", answer);
+                Set(d, "m_UIRefreshControl", new GameObject("Refresh").AddComponent<PullToRefresh.UIRefreshControl>());
+            });
+            EngineLoop.Step();
+
+            display.LoadAndPopulateComments();
+            EngineLoop.RunUntilIdle();
+            List<string> Shown() => list.GetComponentsInChildren<UISchoolComment>(true).Select(c => c.GetComponentsInChildren<TextMeshProUGUI>(true)[1].text).ToList();
+            const string question = "Write one question you would like to discuss in class.";
+            Assert.Contains(question, Shown());
+
+            list.GetComponentsInChildren<UISchoolComment>(true).First(c => c.GetComponentsInChildren<TextMeshProUGUI>(true)[1].text == question).BeginReplyComment();
+            Assert.True(answer.gameObject.activeSelf);
+            input.text = "Why did she stop talking to her friends?";
+            answer.PostCommentAnswer();
+            EngineLoop.RunUntilIdle();
+            Assert.True(list.activeSelf);
+            Assert.DoesNotContain(question, Shown());
+
+            display.LoadAndPopulateComments();
+            EngineLoop.RunUntilIdle();
+            display.PopulateAnsweredComments();
+            EngineLoop.Step();
+            Assert.Contains(question, Shown());
+        }
+
+        [Fact]
+        public void StatisticsFromTheChapterEndAreAccepted()
+        {
+            StoreLoggedInUser(DateTime.UtcNow);
+            CreateSchoolServices();
+            var errors = new List<long>();
+            _service.OnDownloadDownloadError.AddListener((url, code, error) => errors.Add(code));
+
+            _service.SubmitStatistics(1, new Dictionary<string, bool> { { "TalkedAboutParents", true }, { "WentToSchool", false } });
+            EngineLoop.RunUntilIdle();
+            Assert.Empty(errors);
+
+            // A class the server does not hold is refused and shown in the error screen.
+            _service.StoreUserOptions(groupID: 99);
+            _service.SubmitStatistics(1, new Dictionary<string, bool> { { "WentToSchool", true } });
+            EngineLoop.RunUntilIdle();
+            Assert.Equal(new long[] { 404 }, errors);
+            Assert.True(ModalService.Instance.IsShowingAnyScreen());
+        }
+
+        /// <summary>
+        /// The licence is checked again on every start: the server's refusal, or no server and
+        /// credentials older than 30 days, open the not-logged-in menu.
+        /// </summary>
+        [Theory]
+        [InlineData(true, 0)]
+        [InlineData(false, 31)]
+        public void TheMenuOpensLoggedOutWhenTheLicenceIsRefusedOrTheCredentialsAreTooOldOffline(bool online, int daysOld)
+        {
+            if (!online)
+                Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", "http://127.0.0.1:" + SchoolServerFixture.FreePort() + "/app/v1/");
+            StoreLoggedInUser(DateTime.UtcNow.AddDays(-daysOld));
+            Create<PRIBEVAN.Game>("Game");
+            CreateSchoolServices();
+            var root = new GameObject("SchoolMenus");
+            root.SetActive(false);
+            Menu Panel(string name)
+            {
+                var go = new GameObject(name);
+                go.transform.SetParent(root.transform);
+                go.SetActive(false);
+                return go.AddComponent<Menu>();
+            }
+            Menu loggedOut = Panel("NotLoggedIn"), setup = Panel("LoggedInNotInitialized"), loggedIn = Panel("LoggedIn");
+            var menus = root.AddComponent<SchoolMenuManager>();
+            Set(menus, "_canvas", root.AddComponent<Canvas>());
+            Set(menus, "_menus", new[] { loggedOut, setup, loggedIn });
+            menus._notLoggedInMenu = loggedOut;
+            menus._loggedInNotInitializedMenu = setup;
+            menus._loggedInMenu = loggedIn;
+            root.SetActive(true);
+            EngineLoop.Step();
+
+            menus.OpenPrimaryMenu();
+            EngineLoop.RunUntilIdle();
+            Assert.Same(loggedOut, typeof(MenuManager).GetField("_current", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(menus));
+        }
+    }
+}
