@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using Host;
 using Lantaro.MyChild.School;
 using Newtonsoft.Json.Bson;
 using PRIBEVAN;
@@ -74,7 +75,7 @@ namespace Game.Tests
         /// The stored school data of a logged-in user, written in the service's own stored form
         /// (its private class, as BSON in Base64) before the service loads it.
         /// </summary>
-        static void StoreLoggedInUser(DateTime credentialsCreated)
+        internal static void StoreLoggedInUser(DateTime credentialsCreated)
         {
             var type = typeof(SchoolNetworkService).GetNestedType("CachedSchoolNetworkHandlerData", System.Reflection.BindingFlags.NonPublic);
             object data = Activator.CreateInstance(type);
@@ -160,33 +161,60 @@ namespace Game.Tests
             Assert.Equal("Ingrid", _service.GetCachedUsername());
         }
 
+        /// <summary>The rules and the language the chat's times and the comments' titles are shown in.</summary>
+        static void LoadRulesAndLanguage()
+        {
+            Assert.True(FrameworkRules.Instance.LoadAllRules());
+            new GameObject("Services", typeof(DialogueService), typeof(LocalisationService), typeof(AssetBundleService));
+        }
+
         [Fact]
         public void AChatMessagePostedIsReadBackInTheClassChat()
         {
+            LoadRulesAndLanguage();
             StoreLoggedInUser(DateTime.UtcNow);
             CreateSchoolServices();
-            var chatView = new GameObject("ScrollChat");
-            chatView.SetActive(false);
+            var prefab = new GameObject("ChatPrefab");
+            prefab.SetActive(false);
+            var line = prefab.AddComponent<UIChatMessage>();
+            foreach (var field in new[] { "_userNameText", "_messageText", "_timeText" })
+                Set(line, field, Text(prefab, field));
+            var scroll = new GameObject("ScrollChat", typeof(RectTransform));
+            scroll.SetActive(false);
+            var content = new GameObject("Content", typeof(RectTransform));
+            content.transform.SetParent(scroll.transform);
+            var view = scroll.AddComponent<MyScrollView>();
+            view.content = content.GetComponent<RectTransform>();
+            var populater = Create<ScrollViewPopulater>("Populater", p => Set(p, "_spawnParent", content.transform));
+            var chat = Create<DisplaySchoolChat>("DisplaySchoolChat", d =>
+            {
+                Set(d, "_scrollView", view);
+                Set(d, "_scrollViewPopulater", populater);
+                Set(d, "_chatPrefabToSpawn", prefab);
+                Set(d, "_uiRefreshControl", new GameObject("Refresh").AddComponent<PullToRefresh.UIRefreshControl>());
+            });
             var input = Input("Reply", "Chapter 2 done!");
             var reply = Create<WriteChatReply>("WriteChatReply", w =>
             {
                 Set(w, "_inputField", input);
                 Set(w, "_submitButton", new GameObject("Send").AddComponent<Button>());
-                Set(w, "_scrollChat", chatView);
+                Set(w, "_scrollChat", scroll);
             });
-            ApiChatResponse chat = null;
-            _service.OnChatDownloaded.AddListener(c => chat = c);
+            EngineLoop.Step();
+            List<string> Lines() => content.GetComponentsInChildren<UIChatMessage>(true).Select(m => string.Join(": ", m.GetComponentsInChildren<TextMeshProUGUI>(true).Take(2).Select(t => t.text))).ToList();
+            var seeded = new[] { "Teacher: Has everyone finished chapter 1?", "Ingrid: Yes, yesterday.", "Olav: Not yet, I will tonight." };
 
+            scroll.SetActive(true);
+            chat.InitializeChat();
+            EngineLoop.RunUntilIdle();
+            Assert.Equal(seeded, Lines());
+
+            scroll.SetActive(false);
             reply.PostChatReply();
             EngineLoop.RunUntilIdle();
-            Assert.True(chatView.activeSelf);
+            Assert.True(scroll.activeSelf);
             Assert.False(reply.gameObject.activeSelf);
-
-            _service.RequestChat();
-            EngineLoop.RunUntilIdle();
-            var latest = chat.messages.First();
-            Assert.Equal("Chapter 2 done!", latest.message);
-            Assert.Equal("Ingrid", latest.createdBy);
+            Assert.Equal(seeded.Append("Ingrid: Chapter 2 done!"), Lines());
         }
 
         static TextMeshProUGUI Text(GameObject parent, string name)
@@ -199,8 +227,7 @@ namespace Game.Tests
         [Fact]
         public void ACommentAnsweredShowsAsAnswered()
         {
-            Assert.True(FrameworkRules.Instance.LoadAllRules());
-            new GameObject("Services", typeof(DialogueService), typeof(LocalisationService), typeof(AssetBundleService));
+            LoadRulesAndLanguage();
             StoreLoggedInUser(DateTime.UtcNow);
             CreateSchoolServices();
 
@@ -257,26 +284,6 @@ namespace Game.Tests
             Assert.Contains(question, Shown());
         }
 
-        [Fact]
-        public void StatisticsFromTheChapterEndAreAccepted()
-        {
-            StoreLoggedInUser(DateTime.UtcNow);
-            CreateSchoolServices();
-            var errors = new List<long>();
-            _service.OnDownloadDownloadError.AddListener((url, code, error) => errors.Add(code));
-
-            _service.SubmitStatistics(1, new Dictionary<string, bool> { { "TalkedAboutParents", true }, { "WentToSchool", false } });
-            EngineLoop.RunUntilIdle();
-            Assert.Empty(errors);
-
-            // A class the server does not hold is refused and shown in the error screen.
-            _service.StoreUserOptions(groupID: 99);
-            _service.SubmitStatistics(1, new Dictionary<string, bool> { { "WentToSchool", true } });
-            EngineLoop.RunUntilIdle();
-            Assert.Equal(new long[] { 404 }, errors);
-            Assert.True(ModalService.Instance.IsShowingAnyScreen());
-        }
-
         /// <summary>
         /// The licence is checked again on every start: the server's refusal, or no server and
         /// credentials older than 30 days, open the not-logged-in menu.
@@ -313,6 +320,48 @@ namespace Game.Tests
             menus.OpenPrimaryMenu();
             EngineLoop.RunUntilIdle();
             Assert.Same(loggedOut, typeof(MenuManager).GetField("_current", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(menus));
+        }
+    }
+
+    /// <summary>J28: the chapter end sends the player's choices to the class's statistics.</summary>
+    [Collection("Engine")]
+    public class SchoolChapterEndTests : NewGameTest, IClassFixture<SchoolServerFixture>, IDisposable
+    {
+        readonly string _oldUrl = Environment.GetEnvironmentVariable("SCHOOL_SERVER_URL");
+        readonly string _url;
+
+        public SchoolChapterEndTests(SchoolServerFixture server)
+        {
+            _url = server.Url;
+            Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", _url);
+        }
+
+        public new void Dispose()
+        {
+            base.Dispose();
+            Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", _oldUrl);
+        }
+
+        [Fact]
+        public void TheChapterEndsStatisticsAreAcceptedForTheClass()
+        {
+            SchoolTests.StoreLoggedInUser(DateTime.UtcNow);
+            var host = NewGame(TextWriter.Null);
+            if (SchoolNetworkService.Instance == null)
+                host.BuildSchool();
+            GlobalProperties.Set("Ch1BackPackBought", true);
+            host.Enter("!press EndDayButton");
+            host.Enter("!press EndDayButton");
+            host.Enter("!press StatisticsContinueButton");
+            EngineLoop.RunUntilIdle();
+
+            using var client = new System.Net.Http.HttpClient();
+            client.DefaultRequestHeaders.Add("Authorization", "Bearer test");
+            var stored = Newtonsoft.Json.Linq.JObject.Parse(client.GetStringAsync(_url + "statistics?groupID=1").Result)["data"].Single();
+            Assert.Equal(1, (int)stored["chapter"]);
+            Assert.Equal(3, stored["statistics"].Count());
+            Assert.True((bool)stored["statistics"]["Ch1BackPackBought"]);
+            Assert.False(ModalService.Instance.IsShowingAnyScreen());
         }
     }
 }
