@@ -34,7 +34,9 @@ public class NetworkConnectivityChecker : MonoBehaviour {
             {
                 const int timeoutMs = 2000;
 
-                HttpWebRequest req = (HttpWebRequest)WebRequest.Create("http://google.com");
+                // The setting NETWORK_CHECK_URL names the address checked; it defaults to this
+                // machine, so no run calls an outside address.
+                HttpWebRequest req = (HttpWebRequest)WebRequest.Create(Environment.GetEnvironmentVariable("NETWORK_CHECK_URL") ?? "http://127.0.0.1/");
                 req.Method = "GET";
                 // When the 2000 ms run out, GetResponse throws a WebException, which the catch
                 // below reports as offline.
