@@ -217,6 +217,43 @@ namespace Game.Tests
             Assert.Equal(seeded.Append("Ingrid: Chapter 2 done!"), Lines());
         }
 
+        /// <summary>
+        /// Without a server the error handler shows the no-internet screen and the reply stays
+        /// open with its button enabled again; a class the server does not hold shows its message.
+        /// </summary>
+        [Fact]
+        public void ServerErrorsAreShownAndTheReplyCanBeSentAgain()
+        {
+            StoreLoggedInUser(DateTime.UtcNow);
+            CreateSchoolServices();
+            var send = new GameObject("Send").AddComponent<Button>();
+            var reply = Create<WriteChatReply>("WriteChatReply", w =>
+            {
+                Set(w, "_inputField", Input("Reply", "Hello"));
+                Set(w, "_submitButton", send);
+                Set(w, "_scrollChat", new GameObject("ScrollChat"));
+            });
+            var offline = new List<string>();
+            _service.errorHandler.OnNoInternetAccess.AddListener(offline.Add);
+            string url = Environment.GetEnvironmentVariable("SCHOOL_SERVER_URL");
+            Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", "http://127.0.0.1:" + SchoolServerFixture.FreePort() + "/app/v1/");
+
+            reply.PostChatReply();
+            EngineLoop.RunUntilIdle();
+            Assert.Single(offline);
+            Assert.True(send.interactable);
+            Assert.True(reply.gameObject.activeSelf);
+            Assert.True(ModalService.Instance.IsShowingAnyScreen());
+
+            ModalService.Instance.CloseErrorScreen();
+            Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", url);
+            _service.StoreUserOptions(groupID: 99);
+            _service.SubmitStatistics(1, new Dictionary<string, bool> { { "Ch1WarnStrangeWords", true } });
+            EngineLoop.RunUntilIdle();
+            Assert.True(ModalService.Instance.IsShowingAnyScreen());
+            Assert.Single(offline);
+        }
+
         static TextMeshProUGUI Text(GameObject parent, string name)
         {
             var go = new GameObject(name);
