@@ -159,6 +159,9 @@ namespace Game.Tests
             Assert.Equal(2, _service.GetCachedSupergroup());
             Assert.Equal(3, _service.GetCachedGroup());
             Assert.Equal("Ingrid", _service.GetCachedUsername());
+            using var reader = new BsonReader(new MemoryStream(Convert.FromBase64String(AppSettings.GetPlayerPref("OUC_StoredSchoolData", ""))));
+            var stored = Newtonsoft.Json.Linq.JObject.Load(reader);
+            Assert.Equal((3, "Class 10A", "Bearer test", "TEST-LICENCE"), ((int)stored["ChosenGroupID"], (string)stored["ChosenGroupName"], (string)stored["Credentials"], (string)stored["License"]));
         }
 
         /// <summary>The rules and the language the chat's times and the comments' titles are shown in.</summary>
