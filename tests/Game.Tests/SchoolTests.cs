@@ -31,7 +31,10 @@ namespace Game.Tests
             string dll = Path.Combine(root, "stubs", "SchoolServer", "bin", bin.Parent.Name, bin.Name, "SchoolServer.dll");
             _server = Process.Start(new ProcessStartInfo("dotnet") { ArgumentList = { dll, Url }, RedirectStandardOutput = true, UseShellExecute = false });
             if (_server.StandardOutput.ReadLine()?.Contains("listening") != true)
+            {
+                Dispose();
                 throw new InvalidOperationException("The school server stand-in did not start: " + dll);
+            }
             // Its request log is read away so the program never blocks on a full pipe.
             System.Threading.Tasks.Task.Run(() => _server.StandardOutput.ReadToEnd());
         }
