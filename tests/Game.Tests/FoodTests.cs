@@ -81,6 +81,16 @@ namespace Game.Tests
 			Assert.False(Player.HaveItem("Oats"));
 			Assert.Equal(before + 2, Player.NumItem("Porridge"));
 			Assert.Equal("Porridge", GlobalProperties.Get<string>("LastBakedFood"));
+
+			Player.AddItem("NewspaperCraftingItem");
+			var craft = Add<ActivityCraft>("Craft");
+			Set(craft, "_activityName", "Craft");
+			Set(craft, "_imageReplacementProgress", Progress());
+			craft.UpdateGameItem(Player.GetItem("NewspaperCraftingItem"));
+			craft.UpdateCfartingStatus();
+			Assert.Equal(minor + 2, GameTimeService.Instance.MinorPeriod);
+			Assert.False(Player.HaveItem("NewspaperCraftingItem"));
+			Assert.True(Player.HaveItem("PaperHat"));
 		}
 	}
 }
