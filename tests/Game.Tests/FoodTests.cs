@@ -39,6 +39,19 @@ namespace Game.Tests
 
 		static GameInventory Player => GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory", false);
 
+		/// <summary>A sub-room whose pad controller the mini-games pause, as the rooms in the scene hold, entered.</summary>
+		internal static void EnterSubRoom(string room)
+		{
+			var go = new GameObject(room + "SubRoom");
+			go.SetActive(false);
+			var controller = go.AddComponent<SubRoomController>();
+			Set(controller, "_roomName", room);
+			Set(controller, "_onActivate", new UnityEngine.Events.UnityEvent());
+			Set(controller, "_onDisable", new UnityEngine.Events.UnityEvent());
+			go.SetActive(true);
+			SubRoomManager.instance.ChangedPlace(room);
+		}
+
 		/// <summary>A progress bar with its fill image and one stage sprite, as the bake and craft panels hold.</summary>
 		internal static ImageReplacementProgress Progress()
 		{
