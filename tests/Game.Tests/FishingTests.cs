@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using _jalbeRen.TACoreUtils.FileUtils;
+using Lantaro.MyChild;
+using Lantaro.MyChild.Model;
+using PRIBEVAN;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using Xunit;
+using static Game.Tests.FoodTests;
+using Reward = FishingActivityController.FishingReward;
+using RewardType = FishingActivityController.FishingRewardType;
+
+namespace Game.Tests
+{
+	/// <summary>The lake's fishing game: catch progress, the weighted loot and the treasure block.</summary>
+	[Collection("Engine")]
+	public class FishingTests : IDisposable
+	{
+		readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+		readonly string _dataDir = Path.Combine(Path.GetTempPath(), "fishing-" + Guid.NewGuid().ToString("N"));
+
+		public FishingTests()
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
+			NewGameTests.Boot("!press NewGameButton", "!press KlausButton");
+			ActivityService.Instance.ClearMandatoryActivities();
+		}
+
+		public void Dispose()
+		{
+			ControllerSelector.instance.useController = false;
+			NewGameTests.CloseSession();
+			EngineLoop.Reset();
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
+			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
+		}
+
+		static T Child<T>(Transform parent, string name) where T : Component
+		{
+			var go = new GameObject(name);
+			go.transform.SetParent(parent);
+			return go.GetComponent<T>() ?? go.AddComponent<T>();
+		}
+
+		/// <summary>The fishing panel as the lake scene holds it: rod, floater, fish, line, joystick and loot.</summary>
+		static FishingActivityController Lake(List<Reward> loot)
+		{
+			var canvas = new GameObject("LakeCanvas").AddComponent<Canvas>().transform;
+			var joystick = Child<RectTransform>(canvas, "Joystick").gameObject;
+			joystick.AddComponent<CanvasGroup>();
+			var stick = joystick.AddComponent<VirtualJoystick>();
+			Set(stick, "background", Child<RectTransform>(joystick.transform, "Background"));
+			Set(stick, "handle", Child<RectTransform>(joystick.transform, "Handle"));
+			var go = new GameObject("Fishing");
+			go.SetActive(false);
+			go.transform.SetParent(canvas);
+			var lake = go.AddComponent<FishingActivityController>();
+			Set(lake, "_joystick", stick);
+			foreach (var name in new[] { "_floater", "_fishingRod", "_fish", "_fishingLine", "_fishCaughtImage", "_cancelActivityButton" })
+				Set(lake, name, Child<RectTransform>(canvas, name).gameObject);
+			foreach (var name in new[] { "_tweenTransformMiddle", "_tweenTransformCorner", "_tweenTransformGarbageEnd" })
+				Set(lake, name, Child<Transform>(canvas, name));
+			lake.MaxPositionX = Child<Transform>(canvas, "MaxX");
+			lake.MaxPositionY = Child<Transform>(canvas, "MaxY");
+			lake.MinPositionY = Child<Transform>(canvas, "MinY");
+			lake.PlayArea = Child<RectTransform>(canvas, "PlayArea");
+			((GameObject)Get(lake, "_fishCaughtImage")).AddComponent<Image>();
+			((GameObject)Get(lake, "_floater")).GetComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
+			((GameObject)Get(lake, "_fish")).GetComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
+			var fishAI = ((GameObject)Get(lake, "_fish")).AddComponent<FishAI>();
+			fishAI.movementArea = lake.PlayArea;
+			Set(lake, "_fishAI", fishAI);
+			Set(lake, "_allActivitiesPanel", Child<BasicPanel>(canvas, "AllActivities"));
+			Set(lake, "_floaterAnimator", Child<Animator>(canvas, "FloaterAnimator"));
+			Set(lake, "_onFinishFishing", new UnityEvent());
+			Set(lake, "_lootList", loot);
+			go.SetActive(true);
+			EngineLoop.Step();
+			return lake;
+		}
+
+		static object Get(object target, string field) =>
+			target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+
+		static object Call(object target, string method, params object[] args) =>
+			target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
+
+		static Reward Loot(string item, RewardType type, float weight) => new Reward { ItemName = item, RewardType = type, LootProbability = weight };
+
+		[Fact]
+		public void HoldingTheFloaterOverTheFishCatchesItIntoTheInventoryAndSpendsTime()
+		{
+			var lake = Lake(new List<Reward> { Loot("Doll", RewardType.Fish, 1), Loot("Flowers", RewardType.Trash, 1), Loot("Glasses", RewardType.Treasure, 1) });
+			lake.TIME_REQUIRED_CATCH = 0.5f;
+			var minor = GameTimeService.Instance.MinorPeriod;
+			var caught = TAFileUtils.Instance.GetInt("TAFishingAchievement", 0);
+			ControllerSelector.instance.useController = true;
+			UnityEngine.Random.InitState(1);
+			lake.StartActivity();
+
+			EngineLoop.Step();
+			Assert.True(lake.CatchingProgress > 0);
+			EngineLoop.RunFrames(120);
+			EngineLoop.RunUntilIdle(10f);
+
+			var player = GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory", false);
+			var fished = GlobalProperties.Get<string>("LastItemFished", null);
+			Assert.Contains(fished, new[] { "Doll", "Flowers", "Glasses" });
+			Assert.Equal(fished != "Flowers", player.HaveItem(fished));
+			Assert.Equal(0, lake.CatchingProgress);
+			Assert.Equal(caught + 1, TAFileUtils.Instance.GetInt("TAFishingAchievement", 0));
+			Assert.Equal(minor + 1, GameTimeService.Instance.MinorPeriod);
+		}
+
+		[Fact]
+		public void LootIsPickedByWeightAndTreasureIsBlockedOnTheFirstFishingAndOnceTheGlassesAreFound()
+		{
+			var lake = Lake(new List<Reward> { Loot("Doll", RewardType.Fish, 3), Loot("Ball", RewardType.Fish, 1) });
+			UnityEngine.Random.InitState(7);
+			var picks = Enumerable.Range(0, 4000).Select(_ => ((Reward)Call(lake, "GetRandomLoot", RewardType.Fish)).ItemName).ToList();
+			Assert.InRange(picks.Count(p => p == "Doll") / 4000f, 0.72f, 0.78f);
+			Assert.Null(Call(lake, "GetRandomLoot", RewardType.Treasure));
+
+			int Treasures() => Enumerable.Range(0, 2000).Count(_ => (RewardType)Call(lake, "GetRewardType") == RewardType.Treasure);
+			GlobalProperties.Set("FirstTimeFishing", true, true);
+			Assert.Equal(0, Treasures());
+			GlobalProperties.Set("FirstTimeFishing", false, true);
+			Assert.InRange(Treasures(), 60, 140);
+			GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory", false).AddItem("Glasses");
+			Assert.Equal(0, Treasures());
+		}
+	}
+}
