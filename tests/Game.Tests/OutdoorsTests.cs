@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using Lantaro.MyChild;
+using Lantaro.MyChild.Model;
+using PRIBEVAN;
+using PRIBEVAN.Commands;
+using UnityEngine;
+using UnityEngine.Events;
+using Xunit;
+using static Game.Tests.FoodTests;
+
+namespace Game.Tests
+{
+	/// <summary>The forest's swing, pushed by swipes.</summary>
+	[Collection("Engine")]
+	public class OutdoorsTests : IDisposable
+	{
+		readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+		readonly string _dataDir = Path.Combine(Path.GetTempPath(), "outdoors-" + Guid.NewGuid().ToString("N"));
+
+		public OutdoorsTests()
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
+			NewGameTests.Boot("!press NewGameButton", "!press KlausButton");
+			ActivityService.Instance.ClearMandatoryActivities();
+		}
+
+		public void Dispose()
+		{
+			NewGameTests.CloseSession();
+			EngineLoop.Reset();
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
+			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
+		}
+
+		static void SwipeRight()
+		{
+			Input.mousePosition = new Vector3(100, 0, 0);
+			Input.SetMouseButton(0, true);
+			EngineLoop.Step();
+			Input.mousePosition = new Vector3(300, 0, 0);
+			Input.SetMouseButton(0, false);
+			EngineLoop.Step();
+		}
+
+		[Fact]
+		public void TheSwingTakesAPushOnlyInItsWindowAndAddsComfortForTheFirstPushes()
+		{
+			var go = new GameObject("Swing");
+			go.SetActive(false);
+			var swing = go.AddComponent<SwingActivityController>();
+			var rb = Add<Rigidbody2D>("SwingBody");
+			Set(swing, "_swingRb", rb);
+			Set(swing, "_swingArtContainer", Add<Transform>("SwingArt"));
+			Set(swing, "_swingStartButton", new GameObject("SwingStart"));
+			Set(swing, "_stopActivityButton", new GameObject("StopSwing"));
+			Set(swing, "_swingCanvas", Add<CanvasGroup>("SwingCanvas"));
+			foreach (var name in new[] { "_goodSwingLive2DCommand", "_badSwingLive2DCommand" })
+				Set(swing, name, Add<Live2DCommand>(name));
+			foreach (var name in new[] { "_goodSwingAudioCommand", "_badSwingAudioCommand" })
+				Set(swing, name, Add<AudioCommand>(name));
+			var swipes = Add<SwipeManager>("SwipeManager");
+			swipes.OnSwipeLeft = new UnityEvent();
+			swipes.OnSwipeDown = new UnityEvent();
+			swipes.OnSwipeRight = new UnityEvent();
+			swipes.OnSwipeRight.AddListener(swing.OnSwipeRight);
+			Set(swing, "_swipeManager", swipes);
+			go.SetActive(true);
+			EngineLoop.Step();
+			var comfort = GlobalProperties.Get<float>("Comfort");
+
+			swing.StartActivity();
+			SwipeRight();
+			Assert.Equal(comfort + 0.05f, GlobalProperties.Get<float>("Comfort"), 3);
+			SwipeRight();
+			Assert.Equal(comfort + 0.05f, GlobalProperties.Get<float>("Comfort"), 3);
+
+			System.Threading.Thread.Sleep(600);
+			rb.velocity = Vector2.zero;
+			rb.transform.localRotation = Quaternion.Euler(0, 0, 40);
+			SwipeRight();
+			Assert.Equal(comfort + 0.05f, GlobalProperties.Get<float>("Comfort"), 3);
+
+			System.Threading.Thread.Sleep(600);
+			rb.transform.localRotation = Quaternion.identity;
+			SwipeRight();
+			Assert.Equal(comfort + 0.1f, GlobalProperties.Get<float>("Comfort"), 3);
+		}
+	}
+}
