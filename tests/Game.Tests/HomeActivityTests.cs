@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using Lantaro.MyChild;
+using PRIBEVAN;
+using Rewired;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static Game.Tests.FoodTests;
+
+namespace Game.Tests
+{
+	/// <summary>The workday's end: go home or work overtime, chosen with the pad.</summary>
+	[Collection("Engine")]
+	public class HomeActivityTests : IDisposable
+	{
+		readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+		readonly string _dataDir = Path.Combine(Path.GetTempPath(), "home-" + Guid.NewGuid().ToString("N"));
+
+		public HomeActivityTests()
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
+			NewGameTests.Boot("!press NewGameButton", "!press KlausButton");
+			ActivityService.Instance.ClearMandatoryActivities();
+		}
+
+		public void Dispose()
+		{
+			ControllerSelector.instance.useController = false;
+			NewGameTests.CloseSession();
+			EngineLoop.Reset();
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
+			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
+		}
+
+		static void Press(string button)
+		{
+			var pad = ReInput.players.GetPlayer(0);
+			pad.SetButton(button, true);
+			EngineLoop.Step();
+			pad.SetButton(button, false);
+		}
+
+		[Theory]
+		[InlineData(1f, 2)]
+		[InlineData(2f, 3)]
+		public void OvertimeCanBeChosenOnlyWhenItsButtonIsLitAndCostsAnHourMore(float overtimeLight, int hours)
+		{
+			if (ActivityManager.instance == null) Add<ActivityManager>("ActivityManager");
+			ControllerSelector.instance.useController = true;
+			EnterSubRoom("Workroom");
+			var minor = GameTimeService.Instance.MinorPeriod;
+			ActivityService.Instance.StartActivity("Work");
+			ActivityService.Instance.StopActivity("Work");
+
+			var work = Add<WorkActivity>("WorkChoices");
+			var home = Add<Button>("GoHome");
+			var overtime = Add<Button>("WorkOvertime");
+			var colors = overtime.colors;
+			colors.colorMultiplier = overtimeLight;
+			overtime.colors = colors;
+			overtime.onClick.AddListener(() => ActivityService.Instance.RunActivity("OvertimeWork"));
+			Set(work, "_goToHome", home);
+			Set(work, "_goToHomeGlow", new GameObject("GoHomeGlow"));
+			Set(work, "_workOvertime", overtime);
+			Set(work, "_workOvertimeGlow", new GameObject("OvertimeGlow"));
+			work.ActivateActivity();
+			EngineLoop.Step();
+
+			Press("RightButton");
+			Press("Enter");
+			Assert.False(work.active);
+			Assert.Equal(minor + hours, GameTimeService.Instance.MinorPeriod);
+		}
+	}
+}
