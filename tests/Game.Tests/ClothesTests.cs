@@ -8,31 +8,13 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
-using static Game.Tests.FoodTests;
 
 namespace Game.Tests
 {
 	/// <summary>Changing clothes by the pad's drag and combing the hair in a running game.</summary>
 	[Collection("Engine")]
-	public class ClothesTests : IDisposable
+	public class ClothesTests : MiniGameFixture
 	{
-		readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-		readonly string _dataDir = Path.Combine(Path.GetTempPath(), "clothes-" + Guid.NewGuid().ToString("N"));
-
-		public ClothesTests()
-		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
-			NewGameTests.Boot("!press NewGameButton", "!press KlausButton");
-		}
-
-		public void Dispose()
-		{
-			NewGameTests.CloseSession();
-			EngineLoop.Reset();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
-			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
-		}
-
 		[Fact]
 		public void ClothesAreEquippedOnlyWhenThePadsDragFinishes()
 		{
@@ -59,6 +41,7 @@ namespace Game.Tests
 			finish.AddListener(change.StopActivity);
 			Set(select, "_onStartDrag", start);
 			Set(select, "_onFinishDrag", finish);
+			ReleasePad("Enter", "LeftButton", "RightButton");
 			select.ActivateActivity();
 			var pad = ReInput.players.GetPlayer(0);
 			var before = GlobalProperties.Get<string>("LastClothingEquipped", null);

@@ -11,7 +11,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
-using static Game.Tests.FoodTests;
 using Reward = FishingActivityController.FishingReward;
 using RewardType = FishingActivityController.FishingRewardType;
 
@@ -19,27 +18,8 @@ namespace Game.Tests
 {
 	/// <summary>The lake's fishing game: catch progress, the weighted loot and the treasure block.</summary>
 	[Collection("Engine")]
-	public class FishingTests : IDisposable
+	public class FishingTests : MiniGameFixture
 	{
-		readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-		readonly string _dataDir = Path.Combine(Path.GetTempPath(), "fishing-" + Guid.NewGuid().ToString("N"));
-
-		public FishingTests()
-		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
-			NewGameTests.Boot("!press NewGameButton", "!press KlausButton");
-			ActivityService.Instance.ClearMandatoryActivities();
-		}
-
-		public void Dispose()
-		{
-			ControllerSelector.instance.useController = false;
-			NewGameTests.CloseSession();
-			EngineLoop.Reset();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
-			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
-		}
-
 		static T Child<T>(Transform parent, string name) where T : Component
 		{
 			var go = new GameObject(name);

@@ -6,33 +6,13 @@ using Rewired;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static Game.Tests.FoodTests;
 
 namespace Game.Tests
 {
 	/// <summary>The workday's end: go home or work overtime, chosen with the pad.</summary>
 	[Collection("Engine")]
-	public class HomeActivityTests : IDisposable
+	public class HomeActivityTests : MiniGameFixture
 	{
-		readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-		readonly string _dataDir = Path.Combine(Path.GetTempPath(), "home-" + Guid.NewGuid().ToString("N"));
-
-		public HomeActivityTests()
-		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
-			NewGameTests.Boot("!press NewGameButton", "!press KlausButton");
-			ActivityService.Instance.ClearMandatoryActivities();
-		}
-
-		public void Dispose()
-		{
-			ControllerSelector.instance.useController = false;
-			NewGameTests.CloseSession();
-			EngineLoop.Reset();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
-			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
-		}
-
 		static void Press(string button)
 		{
 			var pad = ReInput.players.GetPlayer(0);
@@ -64,6 +44,7 @@ namespace Game.Tests
 			Set(work, "_goToHomeGlow", new GameObject("GoHomeGlow"));
 			Set(work, "_workOvertime", overtime);
 			Set(work, "_workOvertimeGlow", new GameObject("OvertimeGlow"));
+			ReleasePad("Enter", "LeftButton", "RightButton");
 			work.ActivateActivity();
 			EngineLoop.Step();
 

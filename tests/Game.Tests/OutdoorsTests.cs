@@ -7,32 +7,13 @@ using PRIBEVAN.Commands;
 using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
-using static Game.Tests.FoodTests;
 
 namespace Game.Tests
 {
 	/// <summary>The forest's swing, pushed by swipes.</summary>
 	[Collection("Engine")]
-	public class OutdoorsTests : IDisposable
+	public class OutdoorsTests : MiniGameFixture
 	{
-		readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-		readonly string _dataDir = Path.Combine(Path.GetTempPath(), "outdoors-" + Guid.NewGuid().ToString("N"));
-
-		public OutdoorsTests()
-		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
-			NewGameTests.Boot("!press NewGameButton", "!press KlausButton");
-			ActivityService.Instance.ClearMandatoryActivities();
-		}
-
-		public void Dispose()
-		{
-			NewGameTests.CloseSession();
-			EngineLoop.Reset();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
-			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
-		}
-
 		static void SwipeRight()
 		{
 			Input.mousePosition = new Vector3(100, 0, 0);
