@@ -98,6 +98,52 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheBobbersCatchIsABootUntilTheOddsRiseAndAFishResetsThem()
+		{
+			GlobalProperties.Set("InitialCatchFishPercentage", 0f, true);
+			GlobalProperties.Set("IncrementalCatchFishPercentage", 1f, true);
+			var go = new GameObject("Bobber");
+			go.SetActive(false);
+			var fishing = go.AddComponent<ActivityFishing>();
+			var bob = Add<TweenDuckBobbing>("Dupp");
+			Set(bob, "target", Add<Transform>("Floater"));
+			Set(bob, "direction", new Vector3(0, 10, 0));
+			Set(bob, "duration", 3f);
+			bob.OnTweenStarted = new UnityEvent();
+			var bobbing = Add<TweenCommand>("Bobbing");
+			bobbing.TweensToFire = new List<AbstractTween> { bob };
+			Set(fishing, "_tweenCommand", bobbing);
+			Set(fishing, "_DuppTweener", bob);
+			foreach (var (obj, tween) in new[] { ("_fishObject", "_fishTweenCommand"), ("_garbageObject", "_garbageTweenCommand") })
+			{
+				Set(fishing, obj, new GameObject(obj));
+				var command = Add<TweenCommand>(tween);
+				command.TweensToFire = new List<AbstractTween>();
+				Set(fishing, tween, command);
+			}
+			Set(fishing, "_disableSelfCommand", Add<PRIBEVAN.Commands.AudioCommand>("DisableSelf"));
+			fishing.OnFailedFishing = new UnityEvent();
+			var failed = 0;
+			fishing.OnFailedFishing.AddListener(() => failed++);
+			go.SetActive(true);
+			EngineLoop.Step();
+
+			fishing.FinalizeFishing();
+			Assert.Equal(1, failed);
+			fishing.SetActive(true);
+			string Catch()
+			{
+				for (var i = 0; i < 200 && !bob.IsPlaying(); i++) EngineLoop.Step();
+				fishing.FinalizeFishing();
+				return GlobalProperties.Get<string>("LastItemFished", null);
+			}
+			Assert.Equal("FishedShoe", Catch());
+			Assert.Equal("FishedFish", Catch());
+			Assert.Equal("FishedShoe", Catch());
+			Assert.Equal(1, failed);
+		}
+
+		[Fact]
 		public void LootIsPickedByWeightAndTreasureIsBlockedOnTheFirstFishingAndOnceTheGlassesAreFound()
 		{
 			var lake = Lake(new List<Reward> { Loot("Doll", RewardType.Fish, 3), Loot("Ball", RewardType.Fish, 1) });
