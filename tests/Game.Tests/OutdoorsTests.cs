@@ -6,6 +6,7 @@ using PRIBEVAN;
 using PRIBEVAN.Commands;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -22,6 +23,23 @@ namespace Game.Tests
 			Input.mousePosition = new Vector3(300, 0, 0);
 			Input.SetMouseButton(0, false);
 			EngineLoop.Step();
+		}
+
+		[Fact]
+		public void APickedUpForageableIsRecordedAndItsPickupLeavesTheForest()
+		{
+			var spot = new GameObject("FlowerSpot");
+			var go = new GameObject("PickUp");
+			go.transform.SetParent(spot.transform);
+			go.AddComponent<Image>();
+			var pickUp = go.AddComponent<ActivityPickUp>();
+			Set(pickUp, "_inventoryName", "PlayerInventory");
+			pickUp.UpdatePickUp(GameRules<MyChildRules>.Get<GameItem>("FlowerBouquet1"));
+
+			pickUp.FinalizePickup();
+			EngineLoop.Step();
+			Assert.Equal("FlowerBouquet1", GlobalProperties.Get<string>("LastPickUpIngredient", null));
+			Assert.True(spot == null);
 		}
 
 		[Fact]
