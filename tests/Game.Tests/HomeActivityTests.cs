@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>The workday's end: go home or work overtime, chosen with the pad.</summary>
+	/// <summary>Play with the ball, and the workday's end: go home or work overtime, chosen with the pad.</summary>
 	[Collection("Engine")]
 	public class HomeActivityTests : MiniGameFixture
 	{
@@ -19,6 +19,35 @@ namespace Game.Tests
 			pad.SetButton(button, true);
 			EngineLoop.Step();
 			pad.SetButton(button, false);
+		}
+
+		[Fact]
+		public void TheBallGameEndsAfterItsThrowsAndMarksTheDaysPlay()
+		{
+			var area = new GameObject("BallArea");
+			var go = new GameObject("BallCounter");
+			go.SetActive(false);
+			go.transform.SetParent(area.transform);
+			var counter = go.AddComponent<ActionBallCounter>();
+			counter.animator = area.AddComponent<Animator>();
+			counter.ballInactive = new GameObject("BallInactive");
+			counter.ballInactive.SetActive(false);
+			var finished = 0;
+			counter.FinishedPlaying.AddListener(() => finished++);
+			go.SetActive(true);
+
+			for (var throws = 0; throws < 2; throws++)
+			{
+				Assert.True(area.activeSelf);
+				counter.animator.Play("BallBackward");
+				EngineLoop.RunFrames(10);
+				counter.animator.Play("BallForward");
+				EngineLoop.RunFrames(10);
+			}
+			Assert.False(area.activeSelf);
+			Assert.True(counter.ballInactive.activeSelf);
+			Assert.True(GlobalProperties.Get<bool>("Today/HasPlayedBall", false));
+			Assert.Equal(1, finished);
 		}
 
 		[Theory]
