@@ -3,13 +3,14 @@ using System.IO;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
 using PRIBEVAN;
+using PRIBEVAN.Events;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>The workroom's letters: paging the documents and archiving one into the lock box.</summary>
+	/// <summary>The workroom's mail and letters: reading the next mail, paging the documents and archiving one into the lock box.</summary>
 	[Collection("Engine")]
 	public class LettersTests : MiniGameFixture
 	{
@@ -23,6 +24,18 @@ namespace Game.Tests
 			typeof(T).GetField("title").SetValue(handler, Add<Text>("Title"));
 			typeof(T).GetField("body").SetValue(handler, Add<Text>("Body"));
 			return handler;
+		}
+
+		[Fact]
+		public void ReadingMailRunsTheMailNamedByNextMailToReadAndRefusesOneWithoutAFile()
+		{
+			GlobalProperties.Set("NextMailToRead", "GotJob", true);
+			Assert.False(GameEventService.Fire("ReadMail", null));
+			Assert.False(DialogueService.Instance.IsActive());
+
+			GlobalProperties.Set("NextMailToRead", "GotJob@Mail", true);
+			Assert.True(GameEventService.Fire("ReadMail", null));
+			Assert.Equal("GotJob", ((ReadMailGameEvent)GameRules<FrameworkRules>.Get<IGameEvent>("ReadMail")).Sequence);
 		}
 
 		[Fact]
