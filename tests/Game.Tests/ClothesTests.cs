@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
 using PRIBEVAN;

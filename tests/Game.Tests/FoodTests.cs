@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using System.Reflection;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
 using PRIBEVAN;
