@@ -56,5 +56,37 @@ namespace Game.Tests
 			Assert.False(Player.HaveItem("NewspaperCraftingItem"));
 			Assert.True(Player.HaveItem("PaperHat"));
 		}
+
+		[Fact]
+		public void ThePadChoosesTheRecipeWithTheFirstEnterAndBakesOnTheNext()
+		{
+			if (ActivityManager.instance == null) Add<ActivityManager>("ActivityManager");
+			ControllerSelector.instance.useController = true;
+			EnterSubRoom("Counter");
+			var bakeFood = Add<CraftFood>("CraftFood");
+			var chosen = 0;
+			var baked = 0;
+			foreach (var (field, onClick) in new (string, UnityEngine.Events.UnityAction)[] { ("_leftArrow", null), ("_rightArrow", null), ("_chooseCraft", () => chosen++), ("_bakingButton", () => baked++) })
+			{
+				var button = Add<Button>(field);
+				if (onClick != null) button.onClick.AddListener(onClick);
+				Set(bakeFood, field, button);
+			}
+			ReleasePad("Enter", "LeftButton", "RightButton");
+			bakeFood.ActivateActivity();
+
+			Assert.False(bakeFood.GetActionCrafting());
+			for (var press = 0; press < 2; press++)
+			{
+				var pad = Rewired.ReInput.players.GetPlayer(0);
+				pad.SetButton("Enter", true);
+				EngineLoop.Step();
+				pad.SetButton("Enter", false);
+			}
+			Assert.Equal(1, chosen);
+			Assert.True(bakeFood.GetActionCrafting());
+			Assert.False(bakeFood.GetActionCrafting());
+			Assert.Equal(1, baked);
+		}
 	}
 }
