@@ -46,6 +46,7 @@ namespace Game.Tests
 			Assert.Equal(before + 2, Player.NumItem("Porridge"));
 			Assert.Equal("Porridge", GlobalProperties.Get<string>("LastBakedFood"));
 
+			if (DialogueService.Instance.IsActive()) GConsole.Eval("canceldialogue");
 			Player.AddItem("NewspaperCraftingItem");
 			var craft = Add<ActivityCraft>("Craft");
 			Set(craft, "_activityName", "Craft");

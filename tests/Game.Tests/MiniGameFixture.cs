@@ -20,7 +20,8 @@ namespace Game.Tests
 		protected MiniGameFixture()
 		{
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
-			NewGameTests.Boot("!press NewGameButton", "!press KlausButton");
+			NewGameTests.Boot("!press NewGameButton", "!press KlausButton",
+				"!press Continue", "!press Continue", "!press Option1", "!press Continue", "!press Continue");
 			ActivityService.Instance.ClearMandatoryActivities();
 		}
 
