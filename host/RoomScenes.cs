@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Lantaro.MyChild;
 using TMPro;
@@ -10,9 +11,10 @@ namespace Host
 {
 	/// <summary>
 	/// The rooms and the books in "Main": the screens that follow "Place" (each room scene is one
-	/// screen of the canvas), a room button for each room's activity, the way out of a sub-room,
-	/// the page spawner with the page prefabs, and the two books. Every button is named so
-	/// "!press NAME" presses it. Also the contents of the chapter summary that MainScene builds.
+	/// screen of the canvas), a room button for each room's activity with its glow for the path
+	/// hint, the way out of a sub-room, the page spawner with the page prefabs, and the two books.
+	/// Every button is named so "!press NAME" presses it. Also the contents of the chapter summary
+	/// that MainScene builds.
 	/// </summary>
 	public partial class GameHost
 	{
@@ -53,6 +55,14 @@ namespace Host
 				Set(navigationButton, "_panel", button.gameObject.AddComponent<BasicPanel>());
 				navigationButton.OnValidPress = new UnityEvent();
 				button.onClick.AddListener(navigationButton.OnClick);
+
+				var hint = button.gameObject.AddComponent<NavigationIndicator>();
+				Set(hint, "_activityType", room.Activity);
+				Set(hint, "_indicatorSettings", ScriptableObject.CreateInstance<IndicatorSettings>());
+				hint.navigationButton = navigationButton;
+				hint.images = new List<Image>();
+				hint.Glow = new GameObject(room.Activity + "Glow");
+				hint.Glow.transform.SetParent(button.transform);
 			}
 			panel.AddComponent<NavigationPanel>();
 

@@ -1,44 +1,54 @@
 using System;
 using System.IO;
+using System.Linq;
 using Host;
 using Lantaro.MyChild;
 using PRIBEVAN;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Navigation = Lantaro.MyChild.Navigation;
 using Xunit;
 
 namespace Game.Tests
 {
 	/// <summary>
-	/// A new game in a data folder of its own, with the rooms and books in Main; the game's
-	/// property listeners are dropped afterwards.
+	/// A new game in a data folder of its own, with the rooms and books in Main; afterwards the
+	/// game is left for the menu, as the player leaves it, so its session closes, and the
+	/// resources it keeps loaded (the child's textures) are unloaded.
 	/// </summary>
 	public abstract class NewGameTest : IDisposable
 	{
 		readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
 		protected readonly string _dataDir = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
 
+		GameHost _host;
+
 		protected NewGameTest() => Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
 
 		public void Dispose()
 		{
+			_host?.Enter("!press BackToMenuButton");
+			new GameObject("Unload").AddComponent<SimpleResourceHandler>().UnloadAllReferences();
 			EngineLoop.Reset();
-			GlobalProperties.Instance.DeregisterAll();
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
 			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
 		}
 
 		/// <summary>
-		/// Boots past the first-boot panel and starts a new game with the first child, with the
-		/// rooms and books in Main.
+		/// Boots past the first-boot panel and starts a new game with the first child. Until the
+		/// start calls them, the rooms and books (RoomScenes) and the child's display (ChildScene)
+		/// are added to "Main" here.
 		/// </summary>
-		protected static GameHost NewGame(TextWriter output)
+		protected GameHost NewGame(TextWriter output)
 		{
-			var host = new GameHost(output);
+			var host = _host = new GameHost(output);
 			host.Boot();
 			SceneManager.sceneLoaded += (scene, mode) =>
 			{
-				if (scene.name == "Main" && UnityEngine.Object.FindObjectOfType<NavigationPanel>(true) == null) host.BuildRooms();
+				if (scene.name != "Main") return;
+				if (UnityEngine.Object.FindObjectOfType<NavigationPanel>(true) == null) host.BuildRooms();
+				if (UnityEngine.Object.FindObjectOfType<Live2DRepositioner>() == null) GameHost.BuildChild();
 			};
 			foreach (var line in new[] { "!press FirstBootCloseButton", "!press NewGameButton", "!press KlausButton" }) host.Enter(line);
 			return host;
@@ -49,5 +59,65 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class RoomTests : NewGameTest
 	{
+		static string Place => GlobalProperties.Get<string>("Place");
+
+		static bool Shown(string screen) =>
+			UnityEngine.Object.FindObjectsOfType<MultiScenePanel>().Single(p => p.name == screen).CanvasGroup.alpha > 0;
+
+		[Fact]
+		public void ARoomButtonMovesToItsRoomAndALockedRoomRefuses()
+		{
+			var host = NewGame(TextWriter.Null);
+
+			host.Enter("!press GoToKitchen");
+			Assert.Equal("Kitchen", Place);
+			Assert.True(Shown("Kitchen"));
+
+			ActivityService.Instance.FoundAndRunMacro("lock Bathroom");
+			host.Enter("!press GoToBathroom");
+			Assert.Equal("Kitchen", Place);
+			Assert.False(GameObject.Find("GoToBathroom").GetComponent<Button>().IsInteractable());
+			ActivityService.Instance.FoundAndRunMacro("unlock Bathroom");
+			host.Enter("!press GoToBathroom");
+			Assert.Equal("Bathroom", Place);
+			Assert.True(Shown("Bathroom"));
+		}
+
+		[Fact]
+		public void UnlockingASubRoomUnlocksItsParentAndTheWayOutFollowsTheParent()
+		{
+			var host = NewGame(TextWriter.Null);
+			ActivityService.Instance.FoundAndRunMacro("lock Kitchen");
+			ActivityService.Instance.FoundAndRunMacro("unlock Counter");
+			Assert.True(GameRules<MyChildRules>.GetAs<INavigation, Navigation>("Kitchen").IsUnlocked());
+
+			host.Enter("!press GoToCounter");
+			Assert.Equal("KitchenCounter", Place);
+			Assert.True(GameObject.Find("LeaveSubRoomButton").activeInHierarchy);
+			ActivityService.Instance.FoundAndRunMacro("lock Kitchen");
+			host.Settle();
+			Assert.False(GameObject.Find("LeaveSubRoom").transform.GetChild(0).gameObject.activeSelf);
+			ActivityService.Instance.FoundAndRunMacro("unlock Kitchen");
+			host.Settle();
+			host.Enter("!press LeaveSubRoomButton");
+			Assert.Equal("Kitchen", Place);
+		}
+
+		[Fact]
+		public void ThePathHintLightsTheNextRoomOnTheWayToTheDestination()
+		{
+			var host = NewGame(TextWriter.Null);
+			static bool Glows(string button) => GameObject.Find(button).GetComponent<NavigationIndicator>().Glow.activeSelf;
+
+			GlobalProperties.Set("Navigation/NavigateTo", "BathroomSink");
+			Assert.Equal("Bathroom", NavigationService.Instance.NextNavigationInPath().Name);
+			Assert.True(Glows("GoToBathroom"));
+			Assert.False(Glows("GoToSink"));
+
+			host.Enter("!press GoToBathroom");
+			Assert.Equal("Sink", NavigationService.Instance.NextNavigationInPath().Name);
+			Assert.True(Glows("GoToSink"));
+			Assert.False(Glows("GoToBathroom"));
+		}
 	}
 }
