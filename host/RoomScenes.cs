@@ -12,9 +12,9 @@ namespace Host
 	/// <summary>
 	/// The rooms and the books in "Main": the screens that follow "Place" (each room scene is one
 	/// screen of the canvas), a room button for each room's activity with its glow for the path
-	/// hint, the way out of a sub-room, the page spawner with the page prefabs, and the two books.
-	/// Every button is named so "!press NAME" presses it. Also the contents of the chapter summary
-	/// that MainScene builds.
+	/// hint, the pad's spots for a room's sub-rooms, the way out of a sub-room, the page spawner
+	/// with the page prefabs, and the two books. Every button is named so "!press NAME" presses
+	/// it. Also the contents of the chapter summary that MainScene builds.
 	/// </summary>
 	public partial class GameHost
 	{
@@ -27,6 +27,14 @@ namespace Host
 			("GoToCloset", "BedroomCloset"), ("GoToBed", "BedroomBed"), ("GoToOutside", "Outside"),
 			("GoToShop", "OutsideStore"), ("GoToSchoolRoad", "SchoolRoad"), ("GoToSchoolYard", "SchoolYard"),
 			("GoToForest", "Forest"), ("GoToLake", "Lake"), ("GoToTrain", "Train")
+		};
+
+		/// <summary>The rooms with sub-rooms and their sub-rooms' buttons, left to right, for the pad.</summary>
+		static readonly (string Scene, string[] Activities)[] SubRoomSpots =
+		{
+			("Kitchen", new[] { "GoToCounter", "GoToTable" }), ("Bathroom", new[] { "GoToSink", "GoToTub" }),
+			("Bedroom", new[] { "GoToCloset", "GoToBed" }),
+			("Outside", new[] { "GoToShop", "GoToSchoolRoad", "GoToSchoolYard", "GoToForest", "GoToLake", "GoToTrain" })
 		};
 
 		/// <summary>Called by BuildMain.</summary>
@@ -44,6 +52,7 @@ namespace Host
 			}
 
 			var panel = new GameObject("NavigationPanel", typeof(CanvasGroup));
+			panel.SetActive(false);
 			foreach (var room in RoomButtons)
 			{
 				var button = Child<Button>(panel, room.Activity);
@@ -65,6 +74,31 @@ namespace Host
 				hint.Glow.transform.SetParent(button.transform);
 			}
 			panel.AddComponent<NavigationPanel>();
+
+			foreach (var room in SubRoomSpots)
+			{
+				var controller = Child<SubRoomController>(panel, room.Scene + "Spots");
+				Set(controller, "_roomName", room.Scene);
+				var spots = room.Activities.Select(activity =>
+				{
+					var spot = Child<SubRoomInteractable>(controller.gameObject, activity + "Spot");
+					Set(spot, "_navigationIndicator", panel.transform.Find(activity).GetComponent<NavigationIndicator>());
+					var selected = new GameObject(activity + "Selected");
+					selected.transform.SetParent(spot.transform);
+					selected.SetActive(false);
+					Set(spot, "_selectedImage", selected);
+					return spot;
+				}).ToList();
+				// Each spot links to every spot on either side, the nearest first.
+				for (int i = 0; i < spots.Count; i++)
+				{
+					var links = spots.Skip(i + 1).Select(node => new SubRoomNodeConection { direction = SubRoomDirection.Right, node = node })
+						.Concat(spots.Take(i).Reverse().Select(node => new SubRoomNodeConection { direction = SubRoomDirection.Left, node = node }));
+					Set(spots[i], "_subRoomNodeConections", links.ToList());
+				}
+				Set(controller, "_interactables", spots);
+			}
+			panel.SetActive(true);
 
 			var leave = new GameObject("LeaveSubRoom").AddComponent<NavigationQuitSubroom>();
 			var leaveButton = MenuButton(leave.gameObject, "LeaveSubRoomButton", leave.GoToParentRoom);

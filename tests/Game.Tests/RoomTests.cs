@@ -119,5 +119,25 @@ namespace Game.Tests
 			Assert.True(Glows("GoToSink"));
 			Assert.False(Glows("GoToBathroom"));
 		}
+
+		[Fact]
+		public void ThePadMovesBetweenTheSubRoomsOfTheRoomItIsInSkippingALockedOne()
+		{
+			var host = NewGame(TextWriter.Null);
+			ControllerSelector.instance.useController = true;
+			static bool Selected(string spot) => GameObject.Find(spot + "Spot").transform.GetChild(0).gameObject.activeSelf;
+
+			host.Enter("!press GoToOutside");
+			Assert.True(Selected("GoToShop"));
+			ControllerInputTests.Press("RightButton");
+			Assert.True(Selected("GoToSchoolRoad"));
+			Assert.False(Selected("GoToShop"));
+
+			ActivityService.Instance.FoundAndRunMacro("lock SchoolYard");
+			ControllerInputTests.Press("RightButton");
+			Assert.True(Selected("GoToForest"));
+			ControllerInputTests.Press("LeftButton");
+			Assert.True(Selected("GoToSchoolRoad"));
+		}
 	}
 }
