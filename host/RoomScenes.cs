@@ -147,11 +147,17 @@ namespace Host
 		}
 
 		/// <summary>
-		/// The page spawner and a page prefab for each page type: its texts and pictures, no art.
+		/// The page spawner with the buttons that make a drawing a favourite or not, a page prefab
+		/// for each page type (its texts and pictures, no art), and the frames on the wall that show
+		/// the favourites.
 		/// </summary>
 		static void BuildPages()
 		{
 			var spawner = new GameObject("BookPageSpawner", typeof(RectTransform)).AddComponent<BookPageSpawner>();
+			var favourites = spawner.gameObject.AddComponent<FavoriteImageHandler>();
+			Set(favourites, "_addFavoriteButton", MenuButton(spawner.gameObject, "AddFavoriteButton", favourites.AddImageToFavorites).gameObject);
+			Set(favourites, "_removeFavoriteButton", MenuButton(spawner.gameObject, "RemoveFavoriteButton", favourites.RemoveImageFromFavorites).gameObject);
+			Set(spawner, "_favoriteImageHandler", favourites);
 			foreach (var pair in spawner.PrefabsToSpawn)
 			{
 				var page = new GameObject(pair.Key, typeof(RectTransform));
@@ -164,6 +170,16 @@ namespace Host
 						Set(populater, field, Child<Image>(page, field.TrimStart('_')));
 				}
 				Resources.Register(pair.Value, page);
+			}
+
+			var wall = new GameObject("FavoriteFrames");
+			for (int i = 0; i < 4; i++)
+			{
+				var frame = Child<Image>(wall, "FavoriteFrame" + i);
+				var favourite = frame.gameObject.AddComponent<FavoriteImageFrame>();
+				Set(favourite, "FrameIndex", i);
+				Set(favourite, "_frameImage", frame);
+				Set(favourite, "_image", Child<Image>(frame.gameObject, "FavoriteImage" + i));
 			}
 		}
 

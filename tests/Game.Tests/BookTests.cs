@@ -81,5 +81,30 @@ namespace Game.Tests
 			turner.ReleasePage();
 			Assert.Equal(0, book.Index);
 		}
+
+		[Fact]
+		public void ADrawingMadeAFavouriteShowsInTheFirstFrameOnceTheDaysAllowAFrame()
+		{
+			var host = NewGame(TextWriter.Null);
+			ActivityService.Instance.FoundAndRunMacro("add item Drawing1");
+			host.Enter("!press OpenPhotoAlbumButton");
+			host.Enter("!press PhotoAlbumNextButton");
+			var frame = GameObject.Find("FavoriteImage0").GetComponent<Image>();
+			var remove = UnityEngine.Object.FindObjectsOfType<Button>(true).Single(b => b.name == "RemoveFavoriteButton").gameObject;
+
+			host.Enter("!press AddFavoriteButton");
+			Assert.False(remove.activeSelf);
+			Assert.False(frame.enabled);
+
+			GlobalProperties.Set("Day", 29);
+			host.Enter("!press AddFavoriteButton");
+			Assert.True(remove.activeSelf);
+			Assert.True(frame.enabled);
+			Assert.NotNull(frame.sprite);
+			Assert.False(GameObject.Find("FavoriteImage1").GetComponent<Image>().enabled);
+
+			host.Enter("!press RemoveFavoriteButton");
+			Assert.False(frame.enabled);
+		}
 	}
 }
