@@ -20,7 +20,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheAlbumShowsThePagesItsRulesAllowAndTheButtonsTurnThem()
 		{
-			var host = NewGame(TextWriter.Null);
+			var host = NewGame();
 
 			host.Enter("!press OpenPhotoAlbumButton");
 			Assert.Equal("DiaryChapter(Clone)", Shown("PhotoAlbum").name);
@@ -44,7 +44,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheDiaryShowsOnlyUnlockedPagesAndOpeningItReadsThem()
 		{
-			var host = NewGame(TextWriter.Null);
+			var host = NewGame();
 
 			host.Enter("!press OpenDiaryButton");
 			Assert.Empty(GameObject.Find("DiaryPage").GetComponentsInChildren<BookPagePopulater>());
@@ -59,7 +59,7 @@ namespace Game.Tests
 		[Fact]
 		public void AnAnimatedFlipTurnsThePageWhenReleasedPastTheSpineOnly()
 		{
-			var host = NewGame(TextWriter.Null);
+			var host = NewGame();
 			host.Enter("!press OpenPhotoAlbumButton");
 			var album = GameObject.Find("PhotoAlbum");
 			var book = album.GetComponent<Book>();
@@ -85,7 +85,7 @@ namespace Game.Tests
 		[Fact]
 		public void ADrawingMadeAFavouriteShowsInTheFirstFrameOnceTheDaysAllowAFrame()
 		{
-			var host = NewGame(TextWriter.Null);
+			var host = NewGame();
 			ActivityService.Instance.FoundAndRunMacro("add item Drawing1");
 			host.Enter("!press OpenPhotoAlbumButton");
 			host.Enter("!press PhotoAlbumNextButton");

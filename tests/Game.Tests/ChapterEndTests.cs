@@ -18,7 +18,7 @@ namespace Game.Tests
 			Directory.CreateDirectory(_dataDir);
 			File.WriteAllText(Path.Combine(_dataDir, "remotesettings.json"),
 				"{ \"FirstChapter_1_GameStat\": 62, \"FirstChapter_2_GameStat\": 48.25 }");
-			var host = NewGame(TextWriter.Null);
+			var host = NewGame();
 			GlobalProperties.Set("Ch1BackPackBought", true);
 			GlobalProperties.Set("Hopeful", 70f);
 			GlobalProperties.Set("Authoritative", 20f);

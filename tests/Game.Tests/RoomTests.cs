@@ -5,7 +5,6 @@ using Host;
 using Lantaro.MyChild;
 using PRIBEVAN;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Navigation = Lantaro.MyChild.Navigation;
 using Xunit;
@@ -13,46 +12,26 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// A new game in a data folder of its own, with the rooms and books in Main; afterwards the
-	/// game is left for the menu, as the player leaves it, so its session closes, and the
-	/// resources it keeps loaded (the child's textures) are unloaded.
+	/// A new game with the first child, played through the day's first dialogue as a player does,
+	/// in a data folder of its own; the game is closed after.
 	/// </summary>
 	public abstract class NewGameTest : IDisposable
 	{
 		readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
 		protected readonly string _dataDir = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
 
-		GameHost _host;
-
 		protected NewGameTest() => Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
 
 		public void Dispose()
 		{
-			_host?.Enter("!press BackToMenuButton");
-			new GameObject("Unload").AddComponent<SimpleResourceHandler>().UnloadAllReferences();
+			NewGameTests.CloseSession();
 			EngineLoop.Reset();
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
 			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
 		}
 
-		/// <summary>
-		/// Boots past the first-boot panel and starts a new game with the first child. Until the
-		/// start calls them, the rooms and books (RoomScenes) and the child's display (ChildScene)
-		/// are added to "Main" here.
-		/// </summary>
-		protected GameHost NewGame(TextWriter output)
-		{
-			var host = _host = new GameHost(output);
-			host.Boot();
-			SceneManager.sceneLoaded += (scene, mode) =>
-			{
-				if (scene.name != "Main") return;
-				if (UnityEngine.Object.FindObjectOfType<NavigationPanel>(true) == null) host.BuildRooms();
-				if (UnityEngine.Object.FindObjectOfType<Live2DRepositioner>() == null) GameHost.BuildChild();
-			};
-			foreach (var line in new[] { "!press FirstBootCloseButton", "!press NewGameButton", "!press KlausButton" }) host.Enter(line);
-			return host;
-		}
+		protected static GameHost NewGame() => NewGameTests.Boot("!press NewGameButton", "!press KlausButton",
+			"!press Continue", "!press Continue", "!press Option1", "!press Continue", "!press Continue");
 	}
 
 	/// <summary>A new game's rooms: room buttons, locks, sub-rooms and the path hint.</summary>
@@ -67,7 +46,7 @@ namespace Game.Tests
 		[Fact]
 		public void ARoomButtonMovesToItsRoomAndALockedRoomRefuses()
 		{
-			var host = NewGame(TextWriter.Null);
+			var host = NewGame();
 
 			host.Enter("!press GoToKitchen");
 			Assert.Equal("Kitchen", Place);
@@ -86,7 +65,7 @@ namespace Game.Tests
 		[Fact]
 		public void UnlockingASubRoomUnlocksItsParentAndTheWayOutFollowsTheParent()
 		{
-			var host = NewGame(TextWriter.Null);
+			var host = NewGame();
 			ActivityService.Instance.FoundAndRunMacro("lock Kitchen");
 			ActivityService.Instance.FoundAndRunMacro("unlock Counter");
 			Assert.True(GameRules<MyChildRules>.GetAs<INavigation, Navigation>("Kitchen").IsUnlocked());
@@ -106,7 +85,7 @@ namespace Game.Tests
 		[Fact]
 		public void ThePathHintLightsTheNextRoomOnTheWayToTheDestination()
 		{
-			var host = NewGame(TextWriter.Null);
+			var host = NewGame();
 			static bool Glows(string button) => GameObject.Find(button).GetComponent<NavigationIndicator>().Glow.activeSelf;
 
 			GlobalProperties.Set("Navigation/NavigateTo", "BathroomSink");
@@ -123,7 +102,7 @@ namespace Game.Tests
 		[Fact]
 		public void ThePadMovesBetweenTheSubRoomsOfTheRoomItIsInSkippingALockedOne()
 		{
-			var host = NewGame(TextWriter.Null);
+			var host = NewGame();
 			ControllerSelector.instance.useController = true;
 			static bool Selected(string spot) => GameObject.Find(spot + "Spot").transform.GetChild(0).gameObject.activeSelf;
 
