@@ -12,9 +12,10 @@ namespace Host
 	/// <summary>
 	/// The rooms and the books in "Main": the screens that follow "Place" (each room scene is one
 	/// screen of the canvas), a room button for each room's activity with its glow for the path
-	/// hint, the pad's spots for a room's sub-rooms, the way out of a sub-room, the page spawner
-	/// with the page prefabs, and the two books. Every button is named so "!press NAME" presses
-	/// it. Also the contents of the chapter summary that MainScene builds.
+	/// hint, the pad's spots for a room's sub-rooms, the way out of a sub-room,
+	/// the activity manager that hands the pad to an activity's screen, the page spawner with the
+	/// page prefabs, and the two books. Every button is named so "!press NAME" presses it. Also
+	/// the contents of the chapter summary that MainScene builds.
 	/// </summary>
 	public partial class GameHost
 	{
@@ -104,9 +105,11 @@ namespace Host
 			var leaveButton = MenuButton(leave.gameObject, "LeaveSubRoomButton", leave.GoToParentRoom);
 			Set(leave, "targetObject", leaveButton.gameObject);
 
+			new GameObject("ActivityManager").AddComponent<ActivityManager>().dialogInputButton = "Enter";
+
 			BuildPages();
-			BuildBook<DiaryPageLoader>("PhotoAlbum");
-			BuildBook<HistoricalPageLoader>("Diary");
+			BuildBook<DiaryPageLoader, PhotoDrawingAlbum>("PhotoAlbum");
+			BuildBook<HistoricalPageLoader, ReadDiary>("Diary");
 			BuildChapterEnd();
 		}
 
@@ -185,9 +188,10 @@ namespace Host
 
 		/// <summary>
 		/// A book with its page loader and turner, the page it shows, its properties (the page last
-		/// read, unread) and its buttons: open, the next and the previous page.
+		/// read, unread), its buttons (open, the next and the previous page, close) and its pad
+		/// screen, which takes the pad while the book is open in pad mode.
 		/// </summary>
-		static void BuildBook<TLoader>(string name) where TLoader : BookPageLoader
+		static void BuildBook<TLoader, TPad>(string name) where TLoader : BookPageLoader where TPad : ActivityController
 		{
 			var bookObject = new GameObject(name, typeof(RectTransform));
 			var book = bookObject.AddComponent<Book>();
@@ -204,9 +208,20 @@ namespace Host
 			Set(turner, "_rightNext", Child<Image>(bookObject, name + "Page"));
 			Set(flip, "_book", book);
 			Set(flip, "_bookPageTurner", turner);
-			Set(flip, "_previousButton", MenuButton(bookObject, name + "PreviousButton", flip.FlipBackwardInstantly));
-			Set(flip, "_nextButtons", MenuButton(bookObject, name + "NextButton", flip.FlipForwardInstantly));
-			MenuButton(bookObject, "Open" + name + "Button", book.Run, flip.SetButtonStatesCorrespondingAvailablePages);
+			var previous = MenuButton(bookObject, name + "PreviousButton", flip.FlipBackwardInstantly);
+			var next = MenuButton(bookObject, name + "NextButton", flip.FlipForwardInstantly);
+			Set(flip, "_previousButton", previous);
+			Set(flip, "_nextButtons", next);
+			var pad = bookObject.AddComponent<TPad>();
+			Set(pad, "_onEnabled", new UnityEvent());
+			Set(pad, "_onDisabled", new UnityEvent());
+			Set(pad, "_leftArrow", previous);
+			Set(pad, "_rightArrow", next);
+			Set(pad, "_closeAlbum", MenuButton(bookObject, "Close" + name + "Button", pad.DisableActivity));
+			MenuButton(bookObject, "Open" + name + "Button", book.Run, flip.SetButtonStatesCorrespondingAvailablePages, () =>
+			{
+				if (ControllerSelector.instance.useController) pad.ActivateActivity();
+			});
 		}
 	}
 }

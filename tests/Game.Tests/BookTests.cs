@@ -106,5 +106,23 @@ namespace Game.Tests
 			host.Enter("!press RemoveFavoriteButton");
 			Assert.False(frame.enabled);
 		}
+
+		[Fact]
+		public void WhileTheAlbumIsOpenThePadTurnsItsPagesUntilItIsClosed()
+		{
+			var host = NewGame();
+			ControllerSelector.instance.useController = true;
+			var album = GameObject.Find("PhotoAlbum").GetComponent<Book>();
+
+			host.Enter("!press OpenPhotoAlbumButton");
+			ControllerInputTests.Press("RightButton");
+			Assert.Equal(1, album.Index);
+			ControllerInputTests.Press("LeftButton");
+			Assert.Equal(0, album.Index);
+
+			ControllerInputTests.Press("Escape");
+			ControllerInputTests.Press("RightButton");
+			Assert.Equal(0, album.Index);
+		}
 	}
 }

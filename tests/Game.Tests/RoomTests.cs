@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Host;
 using Lantaro.MyChild;
 using PRIBEVAN;
@@ -13,7 +15,7 @@ namespace Game.Tests
 {
 	/// <summary>
 	/// A new game with the first child, played through the day's first dialogue as a player does,
-	/// in a data folder of its own; the game is closed after.
+	/// in a data folder of its own; the game and the pad's presses are closed and forgotten after.
 	/// </summary>
 	public abstract class NewGameTest : IDisposable
 	{
@@ -26,6 +28,11 @@ namespace Game.Tests
 		{
 			NewGameTests.CloseSession();
 			EngineLoop.Reset();
+			// The pad's presses outlive the engine's reset in the Rewired stand-in, and the frame
+			// count starts again, so a press of this game would come down again in the next.
+			var player = Rewired.ReInput.players.GetPlayer(0);
+			foreach (var field in player.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+				(field.GetValue(player) as IDictionary)?.Clear();
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
 			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
 		}
@@ -100,7 +107,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ThePadMovesBetweenTheSubRoomsOfTheRoomItIsInSkippingALockedOne()
+		public void ThePadMovesBetweenTheSubRoomsOfTheRoomItIsInSkippingALockedOneAndEntersTheChosen()
 		{
 			var host = NewGame();
 			ControllerSelector.instance.useController = true;
@@ -117,6 +124,10 @@ namespace Game.Tests
 			Assert.True(Selected("GoToForest"));
 			ControllerInputTests.Press("LeftButton");
 			Assert.True(Selected("GoToSchoolRoad"));
+
+			ControllerInputTests.Press("Enter");
+			host.Settle();
+			Assert.Equal("SchoolRoad", Place);
 		}
 	}
 }
