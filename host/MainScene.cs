@@ -150,6 +150,7 @@ namespace Host
 			services.AddComponent<DecorationService>();
 			services.AddComponent<AnimalService>();
 			new GameObject("SubRoomManager").AddComponent<SubRoomManager>();
+			BuildConsoleScene();
 
 			var live2D = new GameObject("Live2D");
 			live2D.AddComponent<LAppModelProxy>();
@@ -232,7 +233,7 @@ namespace Host
 
 		void BuildLoading()
 		{
-			Panel<LoadingPanel>("LoadingPanel");
+			Child<LoadingPercentage>(Panel<LoadingPanel>("LoadingPanel").gameObject, "LoadingPercentage").gameObject.AddComponent<TMPro.TextMeshProUGUI>();
 		}
 
 		static T Panel<T>(string name) where T : AbstractPanel
