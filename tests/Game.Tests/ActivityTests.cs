@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using System.Linq;
+using Lantaro.MyChild;
+using Lantaro.MyChild.Model;
+using PRIBEVAN;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>J7: activities that cost time, their restrictions, and the mandatory queue.</summary>
+	public class ActivityTests : Gameplay
+	{
+		static GameTimeService Time => GameTimeService.Instance;
+		static ActivityService Activities => ActivityService.Instance;
+
+		[Fact]
+		public void AnActivityWhoseRestrictionFailsIsRefusedAndCostsNoTime()
+		{
+			var craft = GameRules<MyChildRules>.Get<Activity>("Craft");
+			craft.Restrictions.Add("TimeIsEvening");
+
+			Assert.False(Activities.CanRunActivity("Craft", false));
+			Activities.RunActivity("Craft");
+			Assert.Equal(1, Time.MinorPeriod);
+
+			craft.Restrictions.Remove("TimeIsEvening");
+			Activities.RunActivity("Craft");
+			Assert.Equal(2, Time.MinorPeriod);
+		}
+
+		[Fact]
+		public void TheMandatoryQueueLoadsFromTheDayConfigAndEmptiesAsItsActivitiesRun()
+		{
+			Host.Enter("!press EndDayButton");
+			Assert.Equal(new[] { "Eat" }, Activities.CurrentMandatoryActivities.Select(m => m.fullName));
+
+			Activities.RunActivity("Eat");
+			Assert.Empty(Activities.CurrentMandatoryActivities);
+			Assert.Equal(2, Time.MinorPeriod);
+		}
+
+		[Fact]
+		public void AnActivityButtonRunsItsActivityOnlyWhileItsRoomIsUnlocked()
+		{
+			var go = new GameObject("CraftButton", typeof(Button));
+			var button = go.AddComponent<ActivityButton>();
+			ControllerInputTests.Set(button, "_button", go.GetComponent<Button>());
+			ControllerInputTests.Set(button, "activities", new List<string> { "Craft" });
+			button.OnInvalidPress = new UnityEvent();
+			int refused = 0;
+			button.OnInvalidPress.AddListener(() => refused++);
+			go.GetComponent<Button>().onClick.AddListener(button.Run);
+
+			Host.Enter("!press CraftButton");
+			Assert.Equal((2, 0), (Time.MinorPeriod, refused));
+
+			Activities.FoundAndRunMacro("lock Workroom");
+			Host.Enter("!press CraftButton");
+			Assert.Equal((2, 1), (Time.MinorPeriod, refused));
+		}
+	}
+}
