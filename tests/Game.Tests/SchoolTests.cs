@@ -389,7 +389,7 @@ namespace Game.Tests
         public void TheChapterEndsStatisticsAreAcceptedForTheClass()
         {
             SchoolTests.StoreLoggedInUser(DateTime.UtcNow);
-            var host = NewGame(TextWriter.Null);
+            var host = NewGame();
             if (SchoolNetworkService.Instance == null)
                 host.BuildSchool();
             GlobalProperties.Set("Ch1BackPackBought", true);
