@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Lantaro.MyChild;
 using TMPro;
@@ -10,9 +11,11 @@ namespace Host
 {
 	/// <summary>
 	/// The rooms and the books in "Main": the screens that follow "Place" (each room scene is one
-	/// screen of the canvas), a room button for each room's activity, the way out of a sub-room,
-	/// the page spawner with the page prefabs, and the two books. Every button is named so
-	/// "!press NAME" presses it. Also the contents of the chapter summary that MainScene builds.
+	/// screen of the canvas), a room button for each room's activity with its glow for the path
+	/// hint, the pad's spots for a room's sub-rooms, the way out of a sub-room,
+	/// the activity manager that hands the pad to an activity's screen, the page spawner with the
+	/// page prefabs, and the two books. Every button is named so "!press NAME" presses it. Also
+	/// the contents of the chapter summary that MainScene builds.
 	/// </summary>
 	public partial class GameHost
 	{
@@ -25,6 +28,14 @@ namespace Host
 			("GoToCloset", "BedroomCloset"), ("GoToBed", "BedroomBed"), ("GoToOutside", "Outside"),
 			("GoToShop", "OutsideStore"), ("GoToSchoolRoad", "SchoolRoad"), ("GoToSchoolYard", "SchoolYard"),
 			("GoToForest", "Forest"), ("GoToLake", "Lake"), ("GoToTrain", "Train")
+		};
+
+		/// <summary>The rooms with sub-rooms and their sub-rooms' buttons, left to right, for the pad.</summary>
+		static readonly (string Scene, string[] Activities)[] SubRoomSpots =
+		{
+			("Kitchen", new[] { "GoToCounter", "GoToTable" }), ("Bathroom", new[] { "GoToSink", "GoToTub" }),
+			("Bedroom", new[] { "GoToCloset", "GoToBed" }),
+			("Outside", new[] { "GoToShop", "GoToSchoolRoad", "GoToSchoolYard", "GoToForest", "GoToLake", "GoToTrain" })
 		};
 
 		/// <summary>Called by BuildMain.</summary>
@@ -42,6 +53,7 @@ namespace Host
 			}
 
 			var panel = new GameObject("NavigationPanel", typeof(CanvasGroup));
+			panel.SetActive(false);
 			foreach (var room in RoomButtons)
 			{
 				var button = Child<Button>(panel, room.Activity);
@@ -53,16 +65,51 @@ namespace Host
 				Set(navigationButton, "_panel", button.gameObject.AddComponent<BasicPanel>());
 				navigationButton.OnValidPress = new UnityEvent();
 				button.onClick.AddListener(navigationButton.OnClick);
+
+				var hint = button.gameObject.AddComponent<NavigationIndicator>();
+				Set(hint, "_activityType", room.Activity);
+				Set(hint, "_indicatorSettings", ScriptableObject.CreateInstance<IndicatorSettings>());
+				hint.navigationButton = navigationButton;
+				hint.images = new List<Image>();
+				hint.Glow = new GameObject(room.Activity + "Glow");
+				hint.Glow.transform.SetParent(button.transform);
 			}
 			panel.AddComponent<NavigationPanel>();
+
+			foreach (var room in SubRoomSpots)
+			{
+				var controller = Child<SubRoomController>(panel, room.Scene + "Spots");
+				Set(controller, "_roomName", room.Scene);
+				var spots = room.Activities.Select(activity =>
+				{
+					var spot = Child<SubRoomInteractable>(controller.gameObject, activity + "Spot");
+					Set(spot, "_navigationIndicator", panel.transform.Find(activity).GetComponent<NavigationIndicator>());
+					var selected = new GameObject(activity + "Selected");
+					selected.transform.SetParent(spot.transform);
+					selected.SetActive(false);
+					Set(spot, "_selectedImage", selected);
+					return spot;
+				}).ToList();
+				// Each spot links to every spot on either side, the nearest first.
+				for (int i = 0; i < spots.Count; i++)
+				{
+					var links = spots.Skip(i + 1).Select(node => new SubRoomNodeConection { direction = SubRoomDirection.Right, node = node })
+						.Concat(spots.Take(i).Reverse().Select(node => new SubRoomNodeConection { direction = SubRoomDirection.Left, node = node }));
+					Set(spots[i], "_subRoomNodeConections", links.ToList());
+				}
+				Set(controller, "_interactables", spots);
+			}
+			panel.SetActive(true);
 
 			var leave = new GameObject("LeaveSubRoom").AddComponent<NavigationQuitSubroom>();
 			var leaveButton = MenuButton(leave.gameObject, "LeaveSubRoomButton", leave.GoToParentRoom);
 			Set(leave, "targetObject", leaveButton.gameObject);
 
+			new GameObject("ActivityManager").AddComponent<ActivityManager>().dialogInputButton = "Enter";
+
 			BuildPages();
-			BuildBook<DiaryPageLoader>("PhotoAlbum");
-			BuildBook<HistoricalPageLoader>("Diary");
+			BuildBook<DiaryPageLoader, PhotoDrawingAlbum>("PhotoAlbum");
+			BuildBook<HistoricalPageLoader, ReadDiary>("Diary");
 			BuildChapterEnd();
 		}
 
@@ -103,11 +150,17 @@ namespace Host
 		}
 
 		/// <summary>
-		/// The page spawner and a page prefab for each page type: its texts and pictures, no art.
+		/// The page spawner with the buttons that make a drawing a favourite or not, a page prefab
+		/// for each page type (its texts and pictures, no art), and the frames on the wall that show
+		/// the favourites.
 		/// </summary>
 		static void BuildPages()
 		{
 			var spawner = new GameObject("BookPageSpawner", typeof(RectTransform)).AddComponent<BookPageSpawner>();
+			var favourites = spawner.gameObject.AddComponent<FavoriteImageHandler>();
+			Set(favourites, "_addFavoriteButton", MenuButton(spawner.gameObject, "AddFavoriteButton", favourites.AddImageToFavorites).gameObject);
+			Set(favourites, "_removeFavoriteButton", MenuButton(spawner.gameObject, "RemoveFavoriteButton", favourites.RemoveImageFromFavorites).gameObject);
+			Set(spawner, "_favoriteImageHandler", favourites);
 			foreach (var pair in spawner.PrefabsToSpawn)
 			{
 				var page = new GameObject(pair.Key, typeof(RectTransform));
@@ -121,13 +174,24 @@ namespace Host
 				}
 				Resources.Register(pair.Value, page);
 			}
+
+			var wall = new GameObject("FavoriteFrames");
+			for (int i = 0; i < 4; i++)
+			{
+				var frame = Child<Image>(wall, "FavoriteFrame" + i);
+				var favourite = frame.gameObject.AddComponent<FavoriteImageFrame>();
+				Set(favourite, "FrameIndex", i);
+				Set(favourite, "_frameImage", frame);
+				Set(favourite, "_image", Child<Image>(frame.gameObject, "FavoriteImage" + i));
+			}
 		}
 
 		/// <summary>
 		/// A book with its page loader and turner, the page it shows, its properties (the page last
-		/// read, unread) and its buttons: open, the next and the previous page.
+		/// read, unread), its buttons (open, the next and the previous page, close) and its pad
+		/// screen, which takes the pad while the book is open in pad mode.
 		/// </summary>
-		static void BuildBook<TLoader>(string name) where TLoader : BookPageLoader
+		static void BuildBook<TLoader, TPad>(string name) where TLoader : BookPageLoader where TPad : ActivityController
 		{
 			var bookObject = new GameObject(name, typeof(RectTransform));
 			var book = bookObject.AddComponent<Book>();
@@ -144,9 +208,20 @@ namespace Host
 			Set(turner, "_rightNext", Child<Image>(bookObject, name + "Page"));
 			Set(flip, "_book", book);
 			Set(flip, "_bookPageTurner", turner);
-			Set(flip, "_previousButton", MenuButton(bookObject, name + "PreviousButton", flip.FlipBackwardInstantly));
-			Set(flip, "_nextButtons", MenuButton(bookObject, name + "NextButton", flip.FlipForwardInstantly));
-			MenuButton(bookObject, "Open" + name + "Button", book.Run, flip.SetButtonStatesCorrespondingAvailablePages);
+			var previous = MenuButton(bookObject, name + "PreviousButton", flip.FlipBackwardInstantly);
+			var next = MenuButton(bookObject, name + "NextButton", flip.FlipForwardInstantly);
+			Set(flip, "_previousButton", previous);
+			Set(flip, "_nextButtons", next);
+			var pad = bookObject.AddComponent<TPad>();
+			Set(pad, "_onEnabled", new UnityEvent());
+			Set(pad, "_onDisabled", new UnityEvent());
+			Set(pad, "_leftArrow", previous);
+			Set(pad, "_rightArrow", next);
+			Set(pad, "_closeAlbum", MenuButton(bookObject, "Close" + name + "Button", pad.DisableActivity));
+			MenuButton(bookObject, "Open" + name + "Button", book.Run, flip.SetButtonStatesCorrespondingAvailablePages, () =>
+			{
+				if (ControllerSelector.instance.useController) pad.ActivateActivity();
+			});
 		}
 	}
 }

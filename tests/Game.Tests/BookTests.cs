@@ -20,7 +20,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheAlbumShowsThePagesItsRulesAllowAndTheButtonsTurnThem()
 		{
-			var host = NewGame(TextWriter.Null);
+			var host = NewGame();
 
 			host.Enter("!press OpenPhotoAlbumButton");
 			Assert.Equal("DiaryChapter(Clone)", Shown("PhotoAlbum").name);
@@ -44,7 +44,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheDiaryShowsOnlyUnlockedPagesAndOpeningItReadsThem()
 		{
-			var host = NewGame(TextWriter.Null);
+			var host = NewGame();
 
 			host.Enter("!press OpenDiaryButton");
 			Assert.Empty(GameObject.Find("DiaryPage").GetComponentsInChildren<BookPagePopulater>());
@@ -59,7 +59,7 @@ namespace Game.Tests
 		[Fact]
 		public void AnAnimatedFlipTurnsThePageWhenReleasedPastTheSpineOnly()
 		{
-			var host = NewGame(TextWriter.Null);
+			var host = NewGame();
 			host.Enter("!press OpenPhotoAlbumButton");
 			var album = GameObject.Find("PhotoAlbum");
 			var book = album.GetComponent<Book>();
@@ -80,6 +80,49 @@ namespace Game.Tests
 			turner.UpdateBookLTRToPoint(turner.EndBottomRight);
 			turner.ReleasePage();
 			Assert.Equal(0, book.Index);
+		}
+
+		[Fact]
+		public void ADrawingMadeAFavouriteShowsInTheFirstFrameOnceTheDaysAllowAFrame()
+		{
+			var host = NewGame();
+			ActivityService.Instance.FoundAndRunMacro("add item Drawing1");
+			host.Enter("!press OpenPhotoAlbumButton");
+			host.Enter("!press PhotoAlbumNextButton");
+			var frame = GameObject.Find("FavoriteImage0").GetComponent<Image>();
+			var remove = UnityEngine.Object.FindObjectsOfType<Button>(true).Single(b => b.name == "RemoveFavoriteButton").gameObject;
+
+			host.Enter("!press AddFavoriteButton");
+			Assert.False(remove.activeSelf);
+			Assert.False(frame.enabled);
+
+			GlobalProperties.Set("Day", 29);
+			host.Enter("!press AddFavoriteButton");
+			Assert.True(remove.activeSelf);
+			Assert.True(frame.enabled);
+			Assert.NotNull(frame.sprite);
+			Assert.False(GameObject.Find("FavoriteImage1").GetComponent<Image>().enabled);
+
+			host.Enter("!press RemoveFavoriteButton");
+			Assert.False(frame.enabled);
+		}
+
+		[Fact]
+		public void WhileTheAlbumIsOpenThePadTurnsItsPagesUntilItIsClosed()
+		{
+			var host = NewGame();
+			ControllerSelector.instance.useController = true;
+			var album = GameObject.Find("PhotoAlbum").GetComponent<Book>();
+
+			host.Enter("!press OpenPhotoAlbumButton");
+			ControllerInputTests.Press("RightButton");
+			Assert.Equal(1, album.Index);
+			ControllerInputTests.Press("LeftButton");
+			Assert.Equal(0, album.Index);
+
+			ControllerInputTests.Press("Escape");
+			ControllerInputTests.Press("RightButton");
+			Assert.Equal(0, album.Index);
 		}
 	}
 }

@@ -1,17 +1,21 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using Host;
 using Lantaro.MyChild;
 using PRIBEVAN;
 using UnityEngine;
-using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Navigation = Lantaro.MyChild.Navigation;
 using Xunit;
 
 namespace Game.Tests
 {
 	/// <summary>
-	/// A new game in a data folder of its own, with the rooms and books in Main; the game's
-	/// property listeners are dropped afterwards.
+	/// A new game with the first child, played through the day's first dialogue as a player does,
+	/// in a data folder of its own; the game and the pad's presses are closed and forgotten after.
 	/// </summary>
 	public abstract class NewGameTest : IDisposable
 	{
@@ -22,32 +26,108 @@ namespace Game.Tests
 
 		public void Dispose()
 		{
+			NewGameTests.CloseSession();
 			EngineLoop.Reset();
-			GlobalProperties.Instance.DeregisterAll();
+			// The pad's presses outlive the engine's reset in the Rewired stand-in, and the frame
+			// count starts again, so a press of this game would come down again in the next.
+			var player = Rewired.ReInput.players.GetPlayer(0);
+			foreach (var field in player.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+				(field.GetValue(player) as IDictionary)?.Clear();
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
 			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
 		}
 
-		/// <summary>
-		/// Boots past the first-boot panel and starts a new game with the first child, with the
-		/// rooms and books in Main.
-		/// </summary>
-		protected static GameHost NewGame(TextWriter output)
-		{
-			var host = new GameHost(output);
-			host.Boot();
-			SceneManager.sceneLoaded += (scene, mode) =>
-			{
-				if (scene.name == "Main" && UnityEngine.Object.FindObjectOfType<NavigationPanel>(true) == null) host.BuildRooms();
-			};
-			foreach (var line in new[] { "!press FirstBootCloseButton", "!press NewGameButton", "!press KlausButton" }) host.Enter(line);
-			return host;
-		}
+		protected static GameHost NewGame() => NewGameTests.Boot("!press NewGameButton", "!press KlausButton",
+			"!press Continue", "!press Continue", "!press Option1", "!press Continue", "!press Continue");
 	}
 
 	/// <summary>A new game's rooms: room buttons, locks, sub-rooms and the path hint.</summary>
 	[Collection("Engine")]
 	public class RoomTests : NewGameTest
 	{
+		static string Place => GlobalProperties.Get<string>("Place");
+
+		static bool Shown(string screen) =>
+			UnityEngine.Object.FindObjectsOfType<MultiScenePanel>().Single(p => p.name == screen).CanvasGroup.alpha > 0;
+
+		[Fact]
+		public void ARoomButtonMovesToItsRoomAndALockedRoomRefuses()
+		{
+			var host = NewGame();
+
+			host.Enter("!press GoToKitchen");
+			Assert.Equal("Kitchen", Place);
+			Assert.True(Shown("Kitchen"));
+
+			ActivityService.Instance.FoundAndRunMacro("lock Bathroom");
+			host.Enter("!press GoToBathroom");
+			Assert.Equal("Kitchen", Place);
+			Assert.False(GameObject.Find("GoToBathroom").GetComponent<Button>().IsInteractable());
+			ActivityService.Instance.FoundAndRunMacro("unlock Bathroom");
+			host.Enter("!press GoToBathroom");
+			Assert.Equal("Bathroom", Place);
+			Assert.True(Shown("Bathroom"));
+		}
+
+		[Fact]
+		public void UnlockingASubRoomUnlocksItsParentAndTheWayOutFollowsTheParent()
+		{
+			var host = NewGame();
+			ActivityService.Instance.FoundAndRunMacro("lock Kitchen");
+			ActivityService.Instance.FoundAndRunMacro("unlock Counter");
+			Assert.True(GameRules<MyChildRules>.GetAs<INavigation, Navigation>("Kitchen").IsUnlocked());
+
+			host.Enter("!press GoToCounter");
+			Assert.Equal("KitchenCounter", Place);
+			Assert.True(GameObject.Find("LeaveSubRoomButton").activeInHierarchy);
+			ActivityService.Instance.FoundAndRunMacro("lock Kitchen");
+			host.Settle();
+			Assert.False(GameObject.Find("LeaveSubRoom").transform.GetChild(0).gameObject.activeSelf);
+			ActivityService.Instance.FoundAndRunMacro("unlock Kitchen");
+			host.Settle();
+			host.Enter("!press LeaveSubRoomButton");
+			Assert.Equal("Kitchen", Place);
+		}
+
+		[Fact]
+		public void ThePathHintLightsTheNextRoomOnTheWayToTheDestination()
+		{
+			var host = NewGame();
+			static bool Glows(string button) => GameObject.Find(button).GetComponent<NavigationIndicator>().Glow.activeSelf;
+
+			GlobalProperties.Set("Navigation/NavigateTo", "BathroomSink");
+			Assert.Equal("Bathroom", NavigationService.Instance.NextNavigationInPath().Name);
+			Assert.True(Glows("GoToBathroom"));
+			Assert.False(Glows("GoToSink"));
+
+			host.Enter("!press GoToBathroom");
+			Assert.Equal("Sink", NavigationService.Instance.NextNavigationInPath().Name);
+			Assert.True(Glows("GoToSink"));
+			Assert.False(Glows("GoToBathroom"));
+		}
+
+		[Fact]
+		public void ThePadMovesBetweenTheSubRoomsOfTheRoomItIsInSkippingALockedOneAndEntersTheChosen()
+		{
+			var host = NewGame();
+			ControllerSelector.instance.useController = true;
+			static bool Selected(string spot) => GameObject.Find(spot + "Spot").transform.GetChild(0).gameObject.activeSelf;
+
+			host.Enter("!press GoToOutside");
+			Assert.True(Selected("GoToShop"));
+			ControllerInputTests.Press("RightButton");
+			Assert.True(Selected("GoToSchoolRoad"));
+			Assert.False(Selected("GoToShop"));
+
+			ActivityService.Instance.FoundAndRunMacro("lock SchoolYard");
+			ControllerInputTests.Press("RightButton");
+			Assert.True(Selected("GoToForest"));
+			ControllerInputTests.Press("LeftButton");
+			Assert.True(Selected("GoToSchoolRoad"));
+
+			ControllerInputTests.Press("Enter");
+			host.Settle();
+			Assert.Equal("SchoolRoad", Place);
+		}
 	}
 }
