@@ -28,7 +28,7 @@ namespace Game.Tests
 			host.Enter("!press EndDayButton");
 
 			var choices = UnityEngine.Object.FindObjectsOfType<UserChoice>(true).OrderBy(c => c.name).ToArray();
-			Assert.Equal(new[] { 0.62f, 0.52f, 0.99f }, choices.Select(c => c.Slider.value));
+			Assert.Equal(new[] { 0.62f, 0.52f, 0.29f }, choices.Select(c => c.Slider.value));
 			Assert.Equal(new[] { "You bought the backpack.", "You didn't explain about the parents.", "You didn't warn about the words." },
 				choices.Select(c => c.Question.text));
 			Assert.StartsWith("70%", GameObject.Find("greenStat").GetComponent<TMPro.TextMeshProUGUI>().text);
