@@ -30,6 +30,30 @@ namespace Host
 			_out.WriteLine(shown);
 		}
 
+		/// <summary>
+		/// Gives a panel its parts: each unset serialized image, text or object field gets a child
+		/// object of its own, as the panel's prefab has.
+		/// </summary>
+		static void FillParts(Component panel)
+		{
+			for (var type = panel.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+			{
+				foreach (var field in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+				{
+					if (field.GetValue(panel) != null && !(field.GetValue(panel) is Object o && o == null)) continue;
+					if (field.FieldType == typeof(GameObject)) field.SetValue(panel, Part(panel, field.Name));
+					else if (field.FieldType == typeof(UnityEngine.UI.Image) || field.FieldType == typeof(TextMeshProUGUI)) field.SetValue(panel, Part(panel, field.Name).AddComponent(field.FieldType));
+				}
+			}
+		}
+
+		static GameObject Part(Component panel, string name)
+		{
+			var go = new GameObject(name);
+			go.transform.SetParent(panel.transform);
+			return go;
+		}
+
 		/// <summary>Called by BuildMain.</summary>
 		static void BuildDialogue()
 		{

@@ -168,8 +168,8 @@ namespace Host
 			State<TraumaState>(character);
 
 			new GameObject("Art").AddComponent<UISceneRoot>();
-			Panel<UpperPanel>("UpperPanel");
-			Panel<NotePanel>("NotePanel");
+			FillParts(Panel<UpperPanel>("UpperPanel"));
+			FillParts(Panel<NotePanel>("NotePanel"));
 			Panel<LoadingPanel>("LoadingPanel");
 
 			var savescreen = Panel<DayToDayPanel>("Savescreen");
