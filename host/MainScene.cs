@@ -185,7 +185,12 @@ namespace Host
 			Set(summary, "_userInputFeedbackPanel", Child<UserInputFeedbackPanel>(summary.gameObject, "UserInputFeedbackPanel"));
 			Set(summary, "_choices", new UserChoice[0]);
 			Set(preDay, "_chapterSummaryPanel", summary);
-			new GameObject("Achievements").AddComponent<TAStatsHairStylistAchievement>();
+			var achievements = new GameObject("Achievements");
+			achievements.AddComponent<TAStatsHairStylistAchievement>();
+			achievements.AddComponent<TAStatsActivitiesAchievementManager>();
+			achievements.AddComponent<TAStatsRecipeBookAchievement>();
+			achievements.AddComponent<TAStatsTopOfTheClassAchievement>();
+			achievements.AddComponent<AchievementHandler>();
 			Set(preDay, "_completedGamePanel", Panel<BasicPanel>("CompletedGamePanel"));
 			var tween = Child<TweenDay2Day>(savescreen.gameObject, "TweenDay2Day");
 			foreach (var field in typeof(TweenDay2Day).GetFields().Where(f => f.FieldType == typeof(TMPro.TextMeshProUGUI) || f.FieldType == typeof(RectTransform)))

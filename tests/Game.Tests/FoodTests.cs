@@ -38,7 +38,6 @@ namespace Game.Tests
 			var display = Add<ItemDisplay>("Display");
 			Set(display, "_itemName", "Oats");
 			Set(bake, "_itemDisplay", display);
-			TAStatsRecipeBookAchievement.instance = Add<TAStatsRecipeBookAchievement>("RecipeBook");
 			var before = Player.NumItem("Porridge");
 			bake.UpdateGameItem(Player.GetItem("Oats"));
 			bake.UpdateBakingItems();
