@@ -16,6 +16,9 @@ namespace Rewired
                 if (!_players.TryGetValue(playerId, out var player)) _players[playerId] = player = new Player();
                 return player;
             }
+
+            /// <summary>Forgets the players and their presses (EngineLoop.Reset: the frame count starts again).</summary>
+            internal void Reset() => _players.Clear();
         }
     }
 }

@@ -85,6 +85,7 @@ namespace UnityEngine
             SceneManager.Reset();
             Resources.Reset();
             Input.Reset();
+            Rewired.ReInput.players.Reset();
             Analytics.Analytics.Reset();
             RemoteSettings.Reset();
             Application._quitting = false;

@@ -39,7 +39,6 @@ namespace Game.Tests
 			finish.AddListener(change.StopActivity);
 			Set(select, "_onStartDrag", start);
 			Set(select, "_onFinishDrag", finish);
-			ReleasePad("Enter", "LeftButton", "RightButton");
 			select.ActivateActivity();
 			var pad = ReInput.players.GetPlayer(0);
 			var before = GlobalProperties.Get<string>("LastClothingEquipped", null);

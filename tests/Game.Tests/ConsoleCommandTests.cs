@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using Host;
 using Lantaro.MyChild;
 using PRIBEVAN;
@@ -20,7 +19,6 @@ namespace Game.Tests
 		protected RunningGame()
 		{
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
-			typeof(GameTimeService).GetField("_lastTimeCheckPlace", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, float.MinValue);
 			Host = new GameHost(_output);
 			Application.logMessageReceived += OnLog;
 			Host.Boot();

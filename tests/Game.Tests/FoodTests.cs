@@ -72,7 +72,6 @@ namespace Game.Tests
 				if (onClick != null) button.onClick.AddListener(onClick);
 				Set(bakeFood, field, button);
 			}
-			ReleasePad("Enter", "LeftButton", "RightButton");
 			bakeFood.ActivateActivity();
 
 			Assert.False(bakeFood.GetActionCrafting());

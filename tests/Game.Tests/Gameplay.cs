@@ -20,12 +20,6 @@ namespace Game.Tests
 		protected Gameplay()
 		{
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
-			// Each test's engine restarts realtimeSinceStartup at 0; the time service's static
-			// 100 ms read timestamps would otherwise hold the last test's time.
-			foreach (var field in typeof(GameTimeService).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
-			{
-				if (field.Name.StartsWith("_lastTimeCheck")) field.SetValue(null, 0f);
-			}
 			Host = new GameHost(Output);
 			Host.Boot();
 			Host.Enter("!press FirstBootCloseButton");

@@ -72,7 +72,6 @@ namespace Game.Tests
 			Set(work, "_goToHomeGlow", new GameObject("GoHomeGlow"));
 			Set(work, "_workOvertime", overtime);
 			Set(work, "_workOvertimeGlow", new GameObject("OvertimeGlow"));
-			ReleasePad("Enter", "LeftButton", "RightButton");
 			work.ActivateActivity();
 			EngineLoop.Step();
 

@@ -53,22 +53,6 @@ namespace Game.Tests
 			SubRoomManager.instance.ChangedPlace(room);
 		}
 
-		/// <summary>
-		/// Spends the pad's earlier presses of these buttons in one frame before a mini-game listens:
-		/// the Rewired stand-in keeps a press's frame number across EngineLoop.Reset, which starts
-		/// the frame count again, so an old press would come back in a later test.
-		/// </summary>
-		internal static void ReleasePad(params string[] buttons)
-		{
-			var pad = Rewired.ReInput.players.GetPlayer(0);
-			foreach (var button in buttons)
-			{
-				pad.SetButton(button, true);
-				pad.SetButton(button, false);
-			}
-			EngineLoop.Step();
-		}
-
 		/// <summary>A progress bar with its fill image and one stage sprite, as the bake and craft panels hold.</summary>
 		internal static ImageReplacementProgress Progress()
 		{

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Host;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
@@ -45,14 +44,11 @@ namespace Game.Tests
 
 		/// <summary>
 		/// Boots to the main menu past the first-boot panel, as a new run of the program would after
-		/// the game before it closed, and enters the lines. The place that
-		/// GameTimeService caches for a tenth of a real second is timed by a static that outlives
-		/// the engine's reset between boots of one test run, so it is made due again.
+		/// the game before it closed, and enters the lines.
 		/// </summary>
 		internal static GameHost Boot(params string[] lines)
 		{
 			CloseSession();
-			typeof(GameTimeService).GetField("_lastTimeCheckPlace", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, float.MinValue);
 			var host = new GameHost(TextWriter.Null);
 			host.Boot();
 			host.Enter("!press FirstBootCloseButton");

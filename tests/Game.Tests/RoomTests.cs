@@ -1,8 +1,6 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Host;
 using Lantaro.MyChild;
 using PRIBEVAN;
@@ -28,11 +26,6 @@ namespace Game.Tests
 		{
 			NewGameTests.CloseSession();
 			EngineLoop.Reset();
-			// The pad's presses outlive the engine's reset in the Rewired stand-in, and the frame
-			// count starts again, so a press of this game would come down again in the next.
-			var player = Rewired.ReInput.players.GetPlayer(0);
-			foreach (var field in player.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
-				(field.GetValue(player) as IDictionary)?.Clear();
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
 			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
 		}
