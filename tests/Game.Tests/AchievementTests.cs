@@ -17,24 +17,9 @@ namespace Game.Tests
 {
     /// <summary>Achievement stats, the trackers that feed them and the file that keeps their progress.</summary>
     [Collection("Engine")]
-    public class AchievementTests : IDisposable
+    public class AchievementTests : SceneTest
     {
-        readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-        readonly string _dataDir = Path.Combine(Path.GetTempPath(), "tacore-" + Guid.NewGuid().ToString("N"));
-
-        public AchievementTests()
-        {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
-            EngineLoop.Reset();
-            SteamUserStats.ResetAllStats(true);
-        }
-
-        public void Dispose()
-        {
-            EngineLoop.Reset();
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
-            if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
-        }
+        public AchievementTests() => SteamUserStats.ResetAllStats(true);
 
         static int Unlocks(Achievements achievement) => SteamUserStats.AchievementsSet.Count(a => a == achievement.ToString());
 

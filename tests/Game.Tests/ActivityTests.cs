@@ -13,6 +13,8 @@ namespace Game.Tests
 	/// <summary>J7: activities that cost time, their restrictions, and the mandatory queue.</summary>
 	public class ActivityTests : Gameplay
 	{
+		public ActivityTests() => NewGame();
+
 		static GameTimeService Time => GameTimeService.Instance;
 		static ActivityService Activities => ActivityService.Instance;
 

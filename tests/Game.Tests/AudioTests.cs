@@ -13,23 +13,8 @@ namespace Game.Tests
 {
     /// <summary>Sound events sent to the audio middleware, and the volumes kept.</summary>
     [Collection("Engine")]
-    public class AudioTests : IDisposable
+    public class AudioTests : SceneTest
     {
-        readonly string _dataDir = Path.Combine(Path.GetTempPath(), "audio-tests-" + Guid.NewGuid().ToString("N"));
-
-        public AudioTests()
-        {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
-            EngineLoop.Reset();
-        }
-
-        public void Dispose()
-        {
-            EngineLoop.Reset();
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
-            if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
-        }
-
         static KeyValuePair<string, EventAction> Posted(string eventName, EventAction action) => new(eventName, action);
 
         /// <summary>The Fabric objects of the scene with the two volume groups, and the sound service.</summary>

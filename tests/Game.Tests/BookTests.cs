@@ -11,7 +11,7 @@ namespace Game.Tests
 {
 	/// <summary>The photo album and the diary: which pages show, in what order, and turning them.</summary>
 	[Collection("Engine")]
-	public class BookTests : NewGameTest
+	public class BookTests : Gameplay
 	{
 		/// <summary>The page the book shows: the spawned page's name and its populater.</summary>
 		static BookPagePopulater Shown(string book) =>

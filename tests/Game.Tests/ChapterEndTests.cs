@@ -10,7 +10,7 @@ namespace Game.Tests
 {
 	/// <summary>The end of a chapter: the shares of the players who chose as this one did, and the parenting style.</summary>
 	[Collection("Engine")]
-	public class ChapterEndTests : NewGameTest
+	public class ChapterEndTests : Gameplay
 	{
 		[Fact]
 		public void TheLastDayOfAChapterShowsTheSharesOfTheRemoteStatisticsForThePlayersChoices()

@@ -14,42 +14,16 @@ namespace Game.Tests
 {
 	/// <summary>The child in a new game: mood and traits, touch, the Live2D model.</summary>
 	[Collection("Engine")]
-	public class ChildTests : IDisposable
+	public class ChildTests : Gameplay
 	{
-		readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-		readonly string _dataDir = Path.Combine(Path.GetTempPath(), "child-" + Guid.NewGuid().ToString("N"));
-		GameHost _host;
-
-		public ChildTests() => Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
-
-		/// <summary>The game is left for the menu, as the player leaves it, so its session closes.</summary>
-		public void Dispose()
-		{
-			_host?.Enter("!press BackToMenuButton");
-			EngineLoop.Reset();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
-			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
-		}
-
-		/// <summary>
-		/// A new game with Klaus. Until the start calls them, the child's display (ChildScene) is
-		/// added to "Main" and the console's game commands to the console here.
-		/// </summary>
-		void NewGame()
-		{
-			_host = new GameHost(TextWriter.Null);
-			_host.Boot();
-			foreach (var line in new[] { "!press FirstBootCloseButton", "!press NewGameButton", "!press KlausButton", "!press Continue", "!press Continue", "!press Option1", "!press Continue", "!press Continue" }) _host.Enter(line);
-		}
-
 		static LAppModel Model => Live2DManager.Instance.Live2DController.GetModel();
 
 		[Fact]
 		public void TraitsHeldGiveTheDominantMoodTheMatrixComputes()
 		{
 			NewGame();
-			_host.Enter("add buff FeelingSad");
-			_host.Enter("add buff Hardened");
+			Host.Enter("add buff FeelingSad");
+			Host.Enter("add buff Hardened");
 			var matrix = CharacterMoodMatrix.Instance;
 			Assert.Equal(CharacterMode.Sad, matrix.CurrentDominantState);
 			Assert.Equal(CharacterMode.Angry, matrix.CurrentChasingState);
@@ -69,14 +43,14 @@ namespace Game.Tests
 		public void ATraitRunsOutAfterItsDays()
 		{
 			NewGame();
-			_host.Enter("add buff Hungry");
+			Host.Enter("add buff Hungry");
 			var matrix = CharacterMoodMatrix.Instance;
 			Assert.True(matrix.HasTraitOrTraitWithLabel("Hungry"));
 			Assert.Equal(CharacterMode.Sad, matrix.CurrentDominantState);
 
-			_host.Enter("nextday");
+			Host.Enter("nextday");
 			Assert.True(matrix.HasTraitOrTraitWithLabel("Hungry"));
-			_host.Enter("nextday");
+			Host.Enter("nextday");
 			Assert.False(matrix.HasTraitOrTraitWithLabel("Hungry"));
 			Assert.Equal(CharacterMode.Happy, matrix.CurrentDominantState);
 			Assert.Equal(0f, GlobalProperties.Get("Sadness", 1f));
@@ -85,7 +59,7 @@ namespace Game.Tests
 				new List<Lantaro.MyChild.Model.TraitInfluencer>(), new List<CharacterMode>(), new List<string>(), new List<string> { "add Comfort 0.25" });
 			trait.Start();
 			float comfort = GlobalProperties.Get("Comfort", 0f);
-			_host.Enter("nextday");
+			Host.Enter("nextday");
 			Assert.True(trait.HasExpired);
 			Assert.Equal(comfort + 0.25f, GlobalProperties.Get("Comfort", 0f), 3);
 		}
@@ -98,18 +72,18 @@ namespace Game.Tests
 		public void ASavedTraitKeepsItsStartDay()
 		{
 			NewGame();
-			_host.Enter("add buff Hungry");
-			_host.Enter("nextday");
+			Host.Enter("add buff Hungry");
+			Host.Enter("nextday");
 			var matrix = CharacterMoodMatrix.Instance;
 			var saved = new CharacterMoodState();
 			Assert.True(matrix.Save(saved));
 			string json = SaveUtil.Serialize(saved);
 
-			_host.Enter("remove buff Hungry");
+			Host.Enter("remove buff Hungry");
 			Assert.False(matrix.HasTraitOrTraitWithLabel("Hungry"));
 			Assert.True(matrix.Load(SaveUtil.Deserialize<CharacterMoodState>(json), PRIBEVAN.Game.DataModelVersion));
 			Assert.True(matrix.HasTraitOrTraitWithLabel("Hungry"));
-			_host.Enter("nextday");
+			Host.Enter("nextday");
 			Assert.False(matrix.HasTraitOrTraitWithLabel("Hungry"));
 		}
 
@@ -144,7 +118,7 @@ namespace Game.Tests
 					EngineLoop.Step();
 					bool comforted = GlobalProperties.Get("Comfort", 0f) > comfort;
 					reaction += $"{(Live2DController.AreMotionsQueued ? Model.Motion : "-")} {comforted} {string.Join(",", probe.Fired).Replace("GlobalEvent/Live2D/", "")};";
-					if (DialogueService.Instance.IsActive()) _host.Enter("canceldialogue");
+					if (DialogueService.Instance.IsActive()) Host.Enter("canceldialogue");
 				}
 				return reaction;
 			}
@@ -161,7 +135,7 @@ namespace Game.Tests
 			Assert.Equal("- False TicklingDenied;- False RuffleHairDenied;", reactions[CharacterMode.Trauma]);
 
 			character.SetState(CharacterMode.Happy);
-			_host.Enter("set ChildAwayState InBed");
+			Host.Enter("set ChildAwayState InBed");
 			Assert.Equal("Live2DBedroomBedInBed", PRIBEVAN.Game.Find<Live2DRepositioner>().CurrentLive2DPanel.name);
 			Assert.Equal("- False ;RUFFLE True ;", Touch());
 		}
@@ -181,9 +155,9 @@ namespace Game.Tests
 			Assert.False(Live2DController.AreMotionsQueued);
 
 			// The console's line runs the game on until it settles, past the motion's end.
-			_host.Enter("motion Laughing");
+			Host.Enter("motion Laughing");
 			Assert.Contains("LAUGHING", Model.GetMotions);
-			_host.Enter("param Glasses 1");
+			Host.Enter("param Glasses 1");
 			Assert.Equal(1f, Model.Params["PARAM_GLASSES"]);
 		}
 
@@ -193,13 +167,13 @@ namespace Game.Tests
 		{
 			NewGame();
 			Assert.Equal("Live2D/Klaus/Klaus.moc", Model.ModelFile);
-			_host.Enter("child Karin");
+			Host.Enter("child Karin");
 			Assert.Equal("Live2D/Karin/Karin.moc", Model.ModelFile);
 			Assert.Equal("Karin", GlobalProperties.Get<string>("ChosenCharacter"));
 			GameRules<MyChildRules>.GetAs<Lantaro.MyChild.Model.GameItem, Lantaro.MyChild.Model.HairStyleItem>("HairVariety4").Equip();
 			Assert.Equal(1f, Model.Params["PARAM_HAIR04"]);
 			Assert.False(Model.HairPhysics);
-			_host.Enter("goto Tub");
+			Host.Enter("goto Tub");
 			Assert.Equal("Live2D/Karin/Karin_Bath.moc", Model.ModelFile);
 			Assert.Equal(1f, Model.Params["PARAM_HAIR04"]);
 		}

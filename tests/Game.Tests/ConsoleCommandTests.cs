@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using Host;
 using Lantaro.MyChild;
 using PRIBEVAN;
 using UnityEngine;
@@ -8,55 +6,12 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>A game started from the main menu with Klaus, as a user starts it; the lines go through the host.</summary>
-	public abstract class RunningGame : IDisposable
-	{
-		readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-		readonly string _dataDir = Path.Combine(Path.GetTempPath(), "console-" + Guid.NewGuid().ToString("N"));
-		readonly StringWriter _output = new StringWriter();
-		protected readonly GameHost Host;
-
-		protected RunningGame()
-		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
-			Host = new GameHost(_output);
-			Application.logMessageReceived += OnLog;
-			Host.Boot();
-			foreach (var line in new[] { "!press FirstBootCloseButton", "!press NewGameButton", "!press KlausButton" }) Host.Enter(line);
-		}
-
-		/// <summary>Closes the game and empties the console's commands, which, like the console, outlive it.</summary>
-		public void Dispose()
-		{
-			Application.logMessageReceived -= OnLog;
-			NewGameTests.CloseSession();
-			foreach (char first in "abcdefghijklmnopqrstuvwxyz")
-			{
-				foreach (string command in GConsole.GetSuggestions(first.ToString())) GConsole.RemoveCommand(command);
-			}
-			EngineLoop.Reset();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
-			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
-		}
-
-		void OnLog(string text, string trace, LogType type)
-		{
-			if (type != LogType.Log) _output.WriteLine($"[{type}] {text}");
-		}
-
-		/// <summary>What the game printed and logged (above plain messages) for the line.</summary>
-		protected string Enter(string line)
-		{
-			_output.GetStringBuilder().Clear();
-			Host.Enter(line);
-			return _output.ToString();
-		}
-	}
-
 	/// <summary>The console's game commands (GConsoleCustomCommands, GConsoleMacros) typed into the running game's console.</summary>
 	[Collection("Engine")]
-	public class ConsoleCommandTests : RunningGame
+	public class ConsoleCommandTests : Gameplay
 	{
+		public ConsoleCommandTests() => Boot("!press NewGameButton", "!press KlausButton");
+
 		[Fact]
 		public void DayAndPeriodCommandsMoveTheGameAndRefuseWhatTheyCantParse()
 		{

@@ -9,6 +9,8 @@ namespace Game.Tests
 	/// <summary>J6: the services that act on a day change.</summary>
 	public class DayServicesTests : Gameplay
 	{
+		public DayServicesTests() => NewGame();
+
 		/// <summary>
 		/// A day change as the services see it: the date, then the day's first period. (The
 		/// shipped days end a chapter every day or two, and a chapter's end waits on its panels.)

@@ -8,8 +8,10 @@ namespace Game.Tests
 {
 	/// <summary>The debug options, information pages, bug report and visual debugger over a game started from the menu.</summary>
 	[Collection("Engine")]
-	public class DebugOptionsTests : RunningGame
+	public class DebugOptionsTests : Gameplay
 	{
+		public DebugOptionsTests() => Boot("!press NewGameButton", "!press KlausButton");
+
 		[Fact]
 		public void OptionsChangeTheRunningGame()
 		{

@@ -19,10 +19,9 @@ namespace Game.Tests
 {
     /// <summary>The framework core: the managed lifecycle and session close, commands, the dispatcher, saves.</summary>
     [Collection("Engine")]
-    public class FrameworkTests : IDisposable
+    public class FrameworkTests : SceneTest
     {
         static readonly List<string> Calls = new();
-        readonly string _dataDir = Path.Combine(Path.GetTempPath(), "framework-tests-" + Guid.NewGuid().ToString("N"));
 
         class Probe : ManagedBehaviour
         {
@@ -63,28 +62,7 @@ namespace Game.Tests
             }
         }
 
-        public FrameworkTests()
-        {
-            EngineLoop.Reset();
-            Calls.Clear();
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
-            if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
-        }
-
-        static void Set(object target, string field, object value)
-        {
-            for (var type = target.GetType(); type != null; type = type.BaseType)
-            {
-                var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (info != null) { info.SetValue(target, value); return; }
-            }
-            throw new MissingFieldException(target.GetType().Name, field);
-        }
+        public FrameworkTests() => Calls.Clear();
 
         [Fact]
         public void ManagedBehavioursFollowTheSessionFromLoadToClose()

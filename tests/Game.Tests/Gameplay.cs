@@ -1,5 +1,5 @@
-using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Host;
 using PRIBEVAN;
@@ -8,36 +8,74 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>A game started for a child from the main menu, as a user starts one, in a data folder of its own.</summary>
+	/// <summary>
+	/// The program's start in a test: booted to the main menu past the first-boot panel as a new
+	/// run of the program would, a game started from it as a user starts one, and closed after.
+	/// </summary>
 	[Collection("Engine")]
-	public abstract class Gameplay : IDisposable
+	public abstract class Gameplay : SceneTest
 	{
-		readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-		readonly string _dataDir = Path.Combine(Path.GetTempPath(), "gameplay-" + Guid.NewGuid().ToString("N"));
-		protected readonly StringWriter Output = new StringWriter();
-		protected readonly GameHost Host;
+		/// <summary>The first day's opening dialogue, played through as the player does.</summary>
+		protected static readonly string[] Intro = { "!press Continue", "!press Continue", "!press Option1", "!press Continue", "!press Continue" };
 
-		protected Gameplay()
+		protected readonly StringWriter Output = new StringWriter();
+		protected GameHost Host { get; private set; }
+
+		protected Gameplay() => Application.logMessageReceived += OnLog;
+
+		void OnLog(string text, string trace, LogType type)
 		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
+			if (type != LogType.Log) Output.WriteLine($"[{type}] {text}");
+		}
+
+		/// <summary>Boots after any game before it closed, and enters the lines.</summary>
+		protected GameHost Boot(params string[] lines)
+		{
+			CloseSession();
 			Host = new GameHost(Output);
 			Host.Boot();
 			Host.Enter("!press FirstBootCloseButton");
-			Host.Enter("!press NewGameButton");
-			Host.Enter("!press KlausButton");
-			// The first day's opening dialogue, played through as the player does.
-			foreach (var press in new[] { "Continue", "Continue", "Option1", "Continue", "Continue" }) Host.Enter("!press " + press);
+			foreach (var line in lines) Host.Enter(line);
+			return Host;
 		}
 
-		public void Dispose()
+		/// <summary>A new game with Klaus, past the first day's opening dialogue.</summary>
+		protected GameHost NewGame() => Boot(new[] { "!press NewGameButton", "!press KlausButton" }.Concat(Intro).ToArray());
+
+		/// <summary>What the game printed and logged (above plain messages) for the line.</summary>
+		protected string Enter(string line)
 		{
-			// Back to the menu clears the game, so the tests after this one start clean.
-			Host.Enter("!press BackToMenuButton");
-			EngineLoop.Reset();
-			// The resource cache is static, as in the engine, so it outlives this test's game.
+			Output.GetStringBuilder().Clear();
+			Host.Enter(line);
+			return Output.ToString();
+		}
+
+		/// <summary>
+		/// Closes a running game as the way back to the menu does, so that its rules, properties
+		/// and listeners do not outlive the test, and empties the resource cache.
+		/// </summary>
+		internal static void CloseSession()
+		{
+			Object.FindObjectOfType<SimpleResourceHandler>()?.UnloadAllReferences();
+			if (ServiceManager.Instance != null && ServiceManager.Instance.FinishedPulse)
+			{
+				PRIBEVAN.Game.Instance.CloseGameSession();
+				EngineLoop.RunUntilIdle(10f);
+			}
+		}
+
+		/// <summary>Closes the game and empties what, as in the engine, outlives it: the console's commands and the resource cache.</summary>
+		public override void Dispose()
+		{
+			Application.logMessageReceived -= OnLog;
+			if (ControllerSelector.instance != null) ControllerSelector.instance.useController = false;
+			CloseSession();
+			foreach (char first in "abcdefghijklmnopqrstuvwxyz")
+			{
+				foreach (string command in GConsole.GetSuggestions(first.ToString())) GConsole.RemoveCommand(command);
+			}
 			((System.Collections.IList)typeof(SimpleResourceHandler).GetField("_resourceReferences", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
-			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
+			base.Dispose();
 		}
 	}
 }

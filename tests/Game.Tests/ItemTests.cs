@@ -12,6 +12,8 @@ namespace Game.Tests
 	/// <summary>J9: items added to and removed from inventories, and documents with due dates.</summary>
 	public class ItemTests : Gameplay
 	{
+		public ItemTests() => NewGame();
+
 		static GameInventory Inventory(string name) => GameRules<MyChildRules>.Get<GameInventory>(name);
 
 		[Fact]

@@ -12,6 +12,8 @@ namespace Game.Tests
 	/// <summary>J8: the macro lines of day configs, dialogue and console, and their validators.</summary>
 	public class MacroTests : Gameplay
 	{
+		public MacroTests() => NewGame();
+
 		static ActivityService Activities => ActivityService.Instance;
 
 		[Fact]

@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using System.Reflection;
 using Lantaro.MyChild.Model;
 using PRIBEVAN;
 using UnityEngine;
@@ -12,33 +9,13 @@ namespace Game.Tests
 	/// A new game with Klaus, started from the menu for each mini-game test and closed after it,
 	/// and the few scene objects the mini-games' fields name.
 	/// </summary>
-	public abstract class MiniGameFixture : IDisposable
+	public abstract class MiniGameFixture : Gameplay
 	{
-		readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-		readonly string _dataDir = Path.Combine(Path.GetTempPath(), "minigame-" + Guid.NewGuid().ToString("N"));
-
 		protected MiniGameFixture()
 		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
-			NewGameTests.Boot("!press NewGameButton", "!press KlausButton",
-				"!press Continue", "!press Continue", "!press Option1", "!press Continue", "!press Continue");
+			NewGame();
 			ActivityService.Instance.ClearMandatoryActivities();
 		}
-
-		public void Dispose()
-		{
-			ControllerSelector.instance.useController = false;
-			NewGameTests.CloseSession();
-			EngineLoop.Reset();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
-			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
-		}
-
-		/// <summary>Sets a private serialized field as the scene file would.</summary>
-		internal static void Set(object target, string field, object value) =>
-			target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-
-		internal static T Add<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
 
 		/// <summary>A sub-room whose pad controller the mini-games pause, as the rooms in the scene hold, entered.</summary>
 		internal static void EnterSubRoom(string room)

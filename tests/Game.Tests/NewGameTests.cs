@@ -13,49 +13,8 @@ namespace Game.Tests
 {
 	/// <summary>A new game from the main menu, with either child, and the way back to the menu.</summary>
 	[Collection("Engine")]
-	public class NewGameTests : IDisposable
+	public class NewGameTests : Gameplay
 	{
-		readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-		readonly string _dataDir = Path.Combine(Path.GetTempPath(), "newgame-" + Guid.NewGuid().ToString("N"));
-
-		public NewGameTests() => Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
-
-		public void Dispose()
-		{
-			CloseSession();
-			EngineLoop.Reset();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
-			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
-		}
-
-		/// <summary>
-		/// Closes a running game as the way back to the menu does, so that its rules, properties
-		/// and listeners do not outlive the test, and empties the resource cache.
-		/// </summary>
-		internal static void CloseSession()
-		{
-			UnityEngine.Object.FindObjectOfType<SimpleResourceHandler>()?.UnloadAllReferences();
-			if (ServiceManager.Instance != null && ServiceManager.Instance.FinishedPulse)
-			{
-				PRIBEVAN.Game.Instance.CloseGameSession();
-				EngineLoop.RunUntilIdle(10f);
-			}
-		}
-
-		/// <summary>
-		/// Boots to the main menu past the first-boot panel, as a new run of the program would after
-		/// the game before it closed, and enters the lines.
-		/// </summary>
-		internal static GameHost Boot(params string[] lines)
-		{
-			CloseSession();
-			var host = new GameHost(TextWriter.Null);
-			host.Boot();
-			host.Enter("!press FirstBootCloseButton");
-			foreach (var line in lines) host.Enter(line);
-			return host;
-		}
-
 		[Theory]
 		[InlineData("Klaus", "!press KlausButton")]
 		[InlineData("Karin", "!press ChildRightButton", "!press KarinButton")]

@@ -11,32 +11,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>
-	/// A new game with the first child, played through the day's first dialogue as a player does,
-	/// in a data folder of its own; the game and the pad's presses are closed and forgotten after.
-	/// </summary>
-	public abstract class NewGameTest : IDisposable
-	{
-		readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-		protected readonly string _dataDir = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
-
-		protected NewGameTest() => Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
-
-		public void Dispose()
-		{
-			NewGameTests.CloseSession();
-			EngineLoop.Reset();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
-			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
-		}
-
-		protected static GameHost NewGame() => NewGameTests.Boot("!press NewGameButton", "!press KlausButton",
-			"!press Continue", "!press Continue", "!press Option1", "!press Continue", "!press Continue");
-	}
-
 	/// <summary>A new game's rooms: room buttons, locks, sub-rooms and the path hint.</summary>
 	[Collection("Engine")]
-	public class RoomTests : NewGameTest
+	public class RoomTests : Gameplay
 	{
 		static string Place => GlobalProperties.Get<string>("Place");
 

@@ -11,24 +11,15 @@ namespace Game.Tests
 {
     /// <summary>The game's rules and global properties: the shipped dataset, listeners, save and load.</summary>
     [Collection("Engine")]
-    public class RulesTests : IDisposable
+    public class RulesTests : SceneTest
     {
-        readonly string _dataDir = Path.Combine(Path.GetTempPath(), "rules-tests-" + Guid.NewGuid().ToString("N"));
-
         public RulesTests()
         {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
             GlobalProperties.Instance.DeregisterAll();
             GlobalProperties.Instance.Clear();
             Assert.True(FrameworkRules.Instance.LoadAllRules());
             Assert.True(GlobalProperties.Instance.LoadAllRules());
             Assert.True(MyChildRules.Instance.LoadAllRules());
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
-            if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
         }
 
         static RuleDatasetDefinition SaveDefinition<T>(AbstractRules collection, string subdirectory)

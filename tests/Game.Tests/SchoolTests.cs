@@ -368,7 +368,7 @@ namespace Game.Tests
 
     /// <summary>J28: the chapter end sends the player's choices to the class's statistics.</summary>
     [Collection("Engine")]
-    public class SchoolChapterEndTests : NewGameTest, IClassFixture<SchoolServerFixture>, IDisposable
+    public class SchoolChapterEndTests : Gameplay, IClassFixture<SchoolServerFixture>
     {
         readonly string _oldUrl = Environment.GetEnvironmentVariable("SCHOOL_SERVER_URL");
         readonly string _url;
@@ -379,7 +379,7 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", _url);
         }
 
-        public new void Dispose()
+        public override void Dispose()
         {
             base.Dispose();
             Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", _oldUrl);

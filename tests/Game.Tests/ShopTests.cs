@@ -11,6 +11,8 @@ namespace Game.Tests
 	/// <summary>J10: the shop's purchase button, from the shop's stock into the cart, paid in cash.</summary>
 	public class ShopTests : Gameplay
 	{
+		public ShopTests() => NewGame();
+
 		static GameInventory Inventory(string name) => GameRules<MyChildRules>.Get<GameInventory>(name);
 
 		static PurchaseButton Button(string item)

@@ -11,25 +11,12 @@ namespace Game.Tests
 {
 	/// <summary>The sounds of a running game: ambience by place and period, the console's audio commands.</summary>
 	[Collection("Engine")]
-	public class SoundTests : IDisposable
+	public class SoundTests : Gameplay
 	{
-		readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-		readonly string _dataDir = Path.Combine(Path.GetTempPath(), "sound-" + Guid.NewGuid().ToString("N"));
-
-		public SoundTests() => Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
-
-		public void Dispose()
-		{
-			NewGameTests.CloseSession();
-			EngineLoop.Reset();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
-			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
-		}
-
 		[Fact]
 		public void ThePlaceGivesItsAmbienceAndAChangeOfPlaceChangesIt()
 		{
-			var host = NewGameTests.Boot("!press NewGameButton", "!press KlausButton");
+			var host = Boot("!press NewGameButton", "!press KlausButton");
 			var events = EventManager.Instance;
 			Assert.True(events.IsEventActive("Ambience/LivingRoom"));
 
@@ -42,7 +29,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheEveningGivesThePlacesEveningAmbienceAndBedAndTableGiveTheirEffects()
 		{
-			var host = NewGameTests.Boot("!press NewGameButton", "!press KlausButton");
+			var host = Boot("!press NewGameButton", "!press KlausButton");
 			var events = EventManager.Instance;
 			var kitchen = GameRules<Lantaro.MyChild.MyChildRules>.Get<Lantaro.MyChild.INavigation>("Kitchen");
 			kitchen.GetType().GetProperty("AmbientSoundEvening").SetValue(kitchen, "Ambience/KitchenEvening");
@@ -64,7 +51,7 @@ namespace Game.Tests
 		[Fact]
 		public void InAGameTheSettingsMenuSetsAndKeepsTheMusicVolumeAndExitPutsBackTheLanguage()
 		{
-			var host = NewGameTests.Boot("!press NewGameButton", "!press KlausButton");
+			var host = Boot("!press NewGameButton", "!press KlausButton");
 			var settings = UnityEngine.Object.FindObjectOfType<SettingsController>(true);
 			var music = GameObject.Find("Fabric_Music").GetComponent<Fabric.Component>();
 			ControllerSelector.instance.useController = true;
@@ -86,16 +73,16 @@ namespace Game.Tests
 			ControllerInputTests.Press("Escape");
 			Assert.Equal(language, LocalisationService.Instance.Language);
 
-			NewGameTests.CloseSession();
+			CloseSession();
 			EngineLoop.Reset();
-			NewGameTests.Boot();
+			Boot();
 			Assert.Equal(0.98f, GameObject.Find("Fabric_Music").GetComponent<Fabric.Component>().Volume, 3);
 		}
 
 		[Fact]
 		public void BackToTheMenuStopsTheAmbienceAndTheNextGameStartsItAgain()
 		{
-			var host = NewGameTests.Boot("!press NewGameButton", "!press KlausButton", "goto Kitchen", "!press BackToMenuButton");
+			var host = Boot("!press NewGameButton", "!press KlausButton", "goto Kitchen", "!press BackToMenuButton");
 			var events = EventManager.Instance;
 			Assert.False(events.IsEventActive("Ambience/Kitchen"));
 			host.Enter("!press NewGameButton");
@@ -110,7 +97,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheConsoleSuggestsTheAudioEventsAndPlaysAndStopsOne()
 		{
-			var host = NewGameTests.Boot("!press NewGameButton", "!press KlausButton");
+			var host = Boot("!press NewGameButton", "!press KlausButton");
 			var events = EventManager.Instance;
 			Assert.Contains("stop Ambience/LivingRoom", GConsole.GetSuggestions("stop amb"));
 			host.Enter("play audio SFX/ChairStand");

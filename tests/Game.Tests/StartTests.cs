@@ -8,20 +8,8 @@ namespace Game.Tests
 {
 	/// <summary>The start: splash, boot sequence and main menu, as a user runs it.</summary>
 	[Collection("Engine")]
-	public class StartTests : IDisposable
+	public class StartTests : SceneTest
 	{
-		readonly string _oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-		readonly string _dataDir = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
-
-		public StartTests() => Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
-
-		public void Dispose()
-		{
-			EngineLoop.Reset();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", _oldDataDir);
-			if (Directory.Exists(_dataDir)) Directory.Delete(_dataDir, true);
-		}
-
 		static string Boot(params string[] lines)
 		{
 			var output = new StringWriter();

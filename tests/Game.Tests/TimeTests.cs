@@ -10,6 +10,8 @@ namespace Game.Tests
 	/// <summary>J5: the day's time, from the day config's start to the next day's autosave.</summary>
 	public class TimeTests : Gameplay
 	{
+		public TimeTests() => NewGame();
+
 		[Fact]
 		public void ADayStartsFromItsConfigSpendsItsUnitsAndEndsIntoTheNextDayWithAnAutosave()
 		{
