@@ -223,6 +223,7 @@ namespace Host
 			MenuButton(menu, "QuitGameButton", quit.Run);
 
 			BuildRooms();
+			BuildTime();
 			BuildChild();
 			BuildDialogue();
 		}

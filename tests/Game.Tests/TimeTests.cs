@@ -3,6 +3,9 @@ using Lantaro.MyChild.Model;
 using Partner;
 using PRIBEVAN;
 using PRIBEVAN.GameTime;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -27,6 +30,32 @@ namespace Game.Tests
 			Assert.Equal((2, TimeOfDayPeriod.Morning, 1), (time.Day, time.PeriodOfDay, time.MinorPeriod));
 			Assert.Equal("Eat", ActivityService.Instance.GetNextMandatoryActivity());
 			Assert.True(SaveManifest.HasSave("AutoSave", SaveEntryType.AUTOSAVE));
+		}
+
+		[Fact]
+		public void TheClocksTheCalendarAndTheLightingFollowAPeriodAndADayChange()
+		{
+			var clock = Object.FindObjectOfType<Clock>();
+			var wired = Object.FindObjectOfType<TempWiredClock>();
+			var calendar = Object.FindObjectOfType<Calendar>();
+			var lighting = GameObject.Find("RoomLighting").GetComponent<Animator>();
+
+			Enter("major Evening");
+			Assert.Equal("EveningIcon", clock.PeriodIconImage.sprite.name);
+			Assert.Equal(("EveningTimePeriod", 0.75f), (wired.TimePeriodImage.sprite.name, wired.secundaryOverly.fillAmount));
+			Assert.Equal((int)DaytimeLighting.Night, lighting.GetInteger("DayLighting"));
+
+			Assert.Contains("Changing to day 2", Enter("nextday"));
+			Assert.Equal("MorningIcon", clock.PeriodIconImage.sprite.name);
+			Assert.Equal(("MorningTimePeriod", 0f), (wired.TimePeriodImage.sprite.name, wired.secundaryOverly.fillAmount));
+			Assert.Equal((int)DaytimeLighting.Morning, lighting.GetInteger("DayLighting"));
+			Assert.Equal(("20", "JUL"), (calendar.dayTextMeshPro.text, calendar.monthTextMeshPro.text));
+
+			Host.Enter("!press CalendarButton");
+			var days = Object.FindObjectsOfType<CalendarCell>().Where(cell => cell.day > 0).OrderBy(cell => cell.day).ToArray();
+			Assert.Equal(31, days.Length);
+			Assert.Equal(19, days.Count(cell => cell.crossedImage.enabled));
+			Assert.False(days[19].crossedImage.enabled);
 		}
 	}
 }
