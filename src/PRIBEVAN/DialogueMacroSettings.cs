@@ -1,14 +1,15 @@
+using System;
 using System.Collections.Generic;
 
 namespace PRIBEVAN
 {
     /// <summary>
     /// The macro executors by keyword, used for the macro lines of dialogue, day configs and the
-    /// console.
+    /// console. Keywords match in any case ("Spawn" runs "spawn").
     /// </summary>
     public class DialogueMacroSettings
     {
-        private readonly Dictionary<string, MacroExecutor> _executors = new Dictionary<string, MacroExecutor>();
+        private readonly Dictionary<string, MacroExecutor> _executors = new Dictionary<string, MacroExecutor>(StringComparer.OrdinalIgnoreCase);
 
         public void AddMacroExecutor(MacroExecutor executor)
         {

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
 using PRIBEVAN;
@@ -46,6 +49,70 @@ namespace Game.Tests
 			}
 			Assert.True(GlobalProperties.Get("IsHopeLoseGame", false));
 			Assert.True(GlobalProperties.Get("IsCrisisStarving", false));
+		}
+
+		/// <summary>The items kept for a room until it is there to spawn them in.</summary>
+		static List<string> KeptFor(string room)
+		{
+			var kept = (Dictionary<string, List<string>>)typeof(SpawnService).GetField("_reservedNavigationItems", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(SpawnService.Instance);
+			return kept.TryGetValue(room, out var items) ? items : new List<string>();
+		}
+
+		[Fact]
+		public void APromiseLeftUnkeptIsBrokenWhenItsPeriodsOrDaysHavePassed()
+		{
+			var activities = ActivityService.Instance;
+			activities.AddPromise("ReadStory");
+			activities.AddPromise("PlayWithBall");
+
+			Enter("major Evening");
+			Assert.Equal(new[] { "PlayWithBall" }, activities.CurrentPromisActivities.Select(promise => promise.Name));
+			Enter("nextday");
+			Assert.Empty(activities.CurrentPromisActivities);
+			Assert.Equal(2, GameEventService.Get<IPromiseEvent>(typeof(BrokenPromise)).InvocationCount);
+		}
+
+		[Fact]
+		public void TheDayChangesEventRunsItsMacros()
+		{
+			GlobalProperties.Set("Today/HasPlayedBall", true);
+			Enter("nextday");
+			Assert.False(GlobalProperties.Get("Today/HasPlayedBall", true));
+		}
+
+		[Fact]
+		public void TheForestIsStockedForTheSeasonAndRestockedAfterItsRefreshDaysInTheNext()
+		{
+			Assert.Equal(new[] { "Flowers", "Flowers" }, KeptFor("Forest"));
+			Enter("nextday");
+			Enter("nextday");
+			Assert.Equal(2, KeptFor("Forest").Count);
+			Enter("nextday");
+			Assert.Equal(new[] { "Pinecone", "Pinecone" }, KeptFor("Forest"));
+		}
+
+		[Fact]
+		public void APlacedSnowmanGoesTheNextDayAndANewOneComesOnItsDay()
+		{
+			Enter("add item SnowManForest");
+			Assert.Equal(1, GlobalProperties.Get("SnowmanDayPlaced", 0));
+			Enter("nextday");
+			Assert.False(GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory").HaveItem("SnowManForest"));
+
+			GameTimeService.Instance.UpdateDate(146, false, false);
+			Assert.Equal("SnowManCraftingItem", SpawnService.Instance.GetReservedItemForSpawnablePlacement("SpawnablePlacementSnowman"));
+		}
+
+		[Fact]
+		public void EachDayTheAnimalThatWaitedLongestVisitsAndOnlyTheDeerInWinter()
+		{
+			string[] animals = { "Fox", "Squirrel", "Ducks", "Heron" };
+			for (int day = 0; day < 4; day++) Enter("nextday");
+			Assert.Equal(new[] { 2, 3, 4, 5 }, animals.Select(animal => GlobalProperties.Get("DaySpawned" + animal, 0)).OrderBy(day => day));
+			Assert.Equal(0, GlobalProperties.Get("DaySpawnedDeer", 0));
+
+			Enter("nextday");
+			Assert.Equal(6, GlobalProperties.Get("DaySpawnedDeer", 0));
 		}
 	}
 }
