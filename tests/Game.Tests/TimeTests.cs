@@ -33,6 +33,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheDayAfterAChaptersLastDayBeginsTheNextChapterOnceItsSummaryIsClosed()
+		{
+			var time = GameTimeService.Instance;
+			Host.Enter("!press EndDayButton");
+			Host.Enter("!press EndDayButton");
+			Assert.Equal(2, time.Day);
+
+			Host.Enter("!press StatisticsContinueButton");
+			Assert.Equal((3, TimeOfDayPeriod.Morning, "SecondChapter"), (time.Day, time.PeriodOfDay, GlobalProperties.Get<string>("Chapter", null)));
+			Assert.Equal("Eat", ActivityService.Instance.GetNextMandatoryActivity());
+			Assert.True(SaveManifest.HasSave("SecondChapter", SaveEntryType.Chapter));
+		}
+
+		[Fact]
 		public void TheClocksTheCalendarAndTheLightingFollowAPeriodAndADayChange()
 		{
 			var clock = Object.FindObjectOfType<Clock>();
