@@ -50,12 +50,18 @@ namespace Game.Tests
 		public void TheClocksTheCalendarAndTheLightingFollowAPeriodAndADayChange()
 		{
 			var clock = Object.FindObjectOfType<Clock>();
+			var dial = GameObject.Find("TempClock").GetComponent<TempClock>();
 			var wired = Object.FindObjectOfType<TempWiredClock>();
 			var calendar = Object.FindObjectOfType<Calendar>();
 			var lighting = GameObject.Find("RoomLighting").GetComponent<Animator>();
 
+			ActivityService.Instance.RunActivity("Craft");
+			Host.Settle();
+			Assert.Equal((1f, 0f), (clock.TimeUnitImages_Unused[0].color.a, clock.TimeUnitImages_Unused[1].color.a));
+
 			Enter("major Evening");
 			Assert.Equal("EveningIcon", clock.PeriodIconImage.sprite.name);
+			Assert.Equal(("EveningDialIcon", 0.75f), (dial.Icon.sprite.name, dial.overlay.fillAmount));
 			Assert.Equal(("EveningTimePeriod", 0.75f), (wired.TimePeriodImage.sprite.name, wired.secundaryOverly.fillAmount));
 			Assert.Equal((int)DaytimeLighting.Night, lighting.GetInteger("DayLighting"));
 
