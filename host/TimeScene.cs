@@ -47,7 +47,7 @@ namespace Host
 			calendar.monthTextMeshPro = Child<TextMeshProUGUI>(calendar.gameObject, "Month");
 			calendar.FreeActivity = Child<ActivityRestrictionsHandler>(calendar.gameObject, "FreeActivity");
 
-			var month = Child<CalendarHandler>(calendar.gameObject, "Month");
+			var month = Child<CalendarHandler>(calendar.gameObject, "MonthView");
 			month.gameObject.SetActive(false);
 			month.CloseupDay = Child<Text>(month.gameObject, "CloseupDay");
 			month.CloseupText = Child<Text>(month.gameObject, "CloseupText");
