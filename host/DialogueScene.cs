@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using System.Linq;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
 using PRIBEVAN;
+using PRIBEVAN.Commands;
 using TMPro;
 using UnityEngine;
 
@@ -9,8 +11,10 @@ namespace Host
 {
 	/// <summary>
 	/// The dialogue in "Main": the runner, the panel with its speech part (the line and the
-	/// "Continue" button) and its options part (the buttons "Option0" to "Option3"), and the mail
-	/// panel. The player answers with "!press Continue" and "!press Option0".
+	/// "Continue" button) and its options part (the buttons "Option0" to "Option3"), the mail
+	/// panel with its "CloseMailButton", the mail icon "MailIcon" that reads the next mail, and the
+	/// note panel's icons. The player answers with "!press Continue" and "!press Option0"; each
+	/// notification is printed as it appears, after the name of its panel.
 	/// </summary>
 	public partial class GameHost
 	{
@@ -75,7 +79,51 @@ namespace Host
 			dialogue.AddComponent<Dialogue>();
 			Set(dialogue.AddComponent<DialogueImplementation>(), "_panel", panel);
 			dialogue.AddComponent<SetDialogueTextDelayFromProperties>();
-			Panel<MailModalPanel>("MailPanel");
+			var mail = Panel<MailModalPanel>("MailPanel");
+			FillParts(mail);
+			MenuButton(mail.gameObject, "CloseMailButton", mail.CloseMail);
+			var readMail = Child<EventCommand>(dialogue, "ReadMail");
+			Set(readMail, "_eventName", "ReadMail");
+			MenuButton(dialogue, "MailIcon", readMail.Run);
+			BuildNoteIcons();
+			new GameObject("NotificationScreen").AddComponent<NotificationScreen>();
+		}
+
+		/// <summary>
+		/// The note panel's icon button with an icon for each icon name of the shipped notes; the
+		/// cog is the icon shown between notes.
+		/// </summary>
+		static void BuildNoteIcons()
+		{
+			var button = new GameObject("NoteIconButton").AddComponent<NoteIconButton>();
+			var icons = ShippedRules("NoteNotification").Select(rule => (string)rule.Value["Icon"]).Append("Cog").Distinct().Select(name =>
+			{
+				var icon = Child<NoteIcon>(button.gameObject, name);
+				Set(icon, "_name", name);
+				Set(icon, "_canvasGroup", icon.gameObject.AddComponent<CanvasGroup>());
+				Set(icon, "_activeAtStart", name == "Cog");
+				return icon;
+			}).ToList();
+			Set(button, "_defaultIcon", icons.Last());
+			Set(button, "_allOtherNoteIcons", icons.Take(icons.Count - 1).ToList());
+		}
+
+		/// <summary>Prints a notification's texts once, when its panel shows it.</summary>
+		sealed class NotificationScreen : MonoBehaviour
+		{
+			readonly Dictionary<AbstractModalPanel, string> _shown = new Dictionary<AbstractModalPanel, string>();
+
+			void LateUpdate()
+			{
+				foreach (var panel in FindObjectsOfType<AbstractModalPanel>())
+				{
+					var shown = panel.HasActivateNotification
+						? $"[{panel.name}] " + string.Join(" | ", panel.GetComponentsInChildren<TextMeshProUGUI>().Select(t => t.text).Where(t => !string.IsNullOrEmpty(t)))
+						: null;
+					if (shown != null && (!_shown.TryGetValue(panel, out var last) || last != shown)) _printer(shown);
+					_shown[panel] = shown;
+				}
+			}
 		}
 	}
 }

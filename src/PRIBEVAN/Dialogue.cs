@@ -37,6 +37,7 @@ namespace PRIBEVAN
         private string _file;
         private string _node;
         private int _line;
+        private string _dialogueName;
 
         public bool IsRunning { get; private set; }
 
@@ -65,7 +66,8 @@ namespace PRIBEVAN
             _file = file;
             _node = startNode;
             _line = 0;
-            _running = StartCoroutine(RunNodes(file + "@" + startNode, nodes, startNode, delay));
+            _dialogueName = file + "@" + startNode;
+            _running = StartCoroutine(RunNodes(_dialogueName, nodes, startNode, delay));
         }
 
         /// <summary>
@@ -86,6 +88,7 @@ namespace PRIBEVAN
             IsRunning = false;
             _implementation.DialogueCompleted(dialogueName);
             DialogueService.Instance.ChatCompleted(dialogueName);
+            DialogueService.Instance.DialogueCompleted(_dialogueName);
         }
 
         private IEnumerator RunNodes(string dialogueName, Dictionary<string, Node> nodes, string nodeName, float delay)
@@ -134,7 +137,6 @@ namespace PRIBEVAN
 
             _running = null;
             OnChatComplete.Invoke(dialogueName);
-            DialogueService.Instance.DialogueCompleted(dialogueName);
         }
 
         private IEnumerator RunBody(Node node, bool showText, DialogueSettings settings, NodeResult result)

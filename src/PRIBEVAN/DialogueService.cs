@@ -100,7 +100,7 @@ namespace PRIBEVAN
         }
 
         /// <summary>
-        /// Called with the dialogue name once a dialogue has run to its end.
+        /// Called with the dialogue name once a dialogue has ended, run to its end or cancelled.
         /// </summary>
         public void RegisterForDialogueComplete(Action<string> onDialogueComplete)
         {

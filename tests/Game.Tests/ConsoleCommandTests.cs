@@ -41,7 +41,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void DialogueCommandsShowAndCancelTheRunningDialogue()
+		public void DialogueCommandsShowAndCancelTheRunningDialogueAndTheDayGoesOn()
 		{
 			Assert.Contains("[Story_Day_001@Intro:1]", Enter("logDialogue"));
 
@@ -49,6 +49,7 @@ namespace Game.Tests
 
 			Assert.False(Dialogue.Instance.IsRunning);
 			Assert.DoesNotContain("[Story_Day_001@Intro:", Enter("logDialogue"));
+			Assert.Equal("Current mandatory tasks : \tEat\n" + Environment.NewLine, Enter("listmandatory"));
 		}
 
 		[Fact]

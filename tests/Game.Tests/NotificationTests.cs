@@ -1,6 +1,7 @@
 using System;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Commands;
+using Lantaro.MyChild.Model;
 using PRIBEVAN;
 using TMPro;
 using UnityEngine;
@@ -67,6 +68,43 @@ namespace Game.Tests
             EngineLoop.RunFrames(3);
             Assert.False(_panel.HasActivateNotification);
             Assert.False(WaitForNotificationExecutor.IsActive);
+        }
+    }
+
+    /// <summary>Notes, tutorials and mail the game names, shown in the running game from the program.</summary>
+    [Collection("Engine")]
+    public class GameNotificationTests : Gameplay
+    {
+        public GameNotificationTests() => NewGame();
+
+        [Fact]
+        public void ANoteAndATutorialFromTheDebugOptionsAreShownAndComplete()
+        {
+            Enter("!option Note CraftingMaterial");
+            var shown = Enter("!option RunNoteNotification");
+            Enter("!option Tutorial MailArrived");
+            shown += Enter("!option RunTutorialNotification");
+
+            Assert.Contains("[NotePanel] You can make things from paper and pinecones.", shown);
+            Assert.Contains("[UpperPanel] New mail has arrived. | Mail", shown);
+            Assert.DoesNotContain("[Exception]", shown);
+            Assert.False(PRIBEVAN.Game.Find<NotePanel>().HasActivateNotification);
+            Assert.False(PRIBEVAN.Game.Find<UpperPanel>().HasActivateNotification);
+            var icons = PRIBEVAN.Game.Find<NoteIconButton>();
+            Assert.Same(icons.DefaultNotIcon, icons.CurrentNoteIcon);
+        }
+
+        [Fact]
+        public void TheMailIconReadsTheNextMailWhoseDialogueWaitsUntilItIsClosed()
+        {
+            var mail = PRIBEVAN.Game.Find<MailModalPanel>();
+            Assert.Contains("[MailPanel] Morning paper | News of the day.", Enter("!press MailIcon"));
+            Assert.True(DialogueService.Instance.IsActive());
+            Assert.True(mail.HasActivateNotification);
+
+            Enter("!press CloseMailButton");
+            Assert.False(DialogueService.Instance.IsActive());
+            Assert.False(mail.HasActivateNotification);
         }
     }
 }
