@@ -95,7 +95,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheMailIconReadsTheNextMailWhoseDialogueWaitsUntilItIsClosed()
+        public void TheMailIconReadsTheNextMailWhoseDialogueWaitsUntilItIsClosedAndAQueuedMailRunsItsMacros()
         {
             var mail = PRIBEVAN.Game.Find<MailModalPanel>();
             Assert.Contains("[MailPanel] Morning paper | News of the day.", Enter("!press MailIcon"));
@@ -104,6 +104,11 @@ namespace Game.Tests
 
             Enter("!press CloseMailButton");
             Assert.False(DialogueService.Instance.IsActive());
+            Assert.False(mail.HasActivateNotification);
+
+            Assert.Contains("[MailPanel] Work | You got the job.", Enter("queue queue Mail GotJob"));
+            Assert.True(GlobalProperties.Get<bool>("HasMothersPackage"));
+            Enter("!press CloseMailButton");
             Assert.False(mail.HasActivateNotification);
         }
     }
