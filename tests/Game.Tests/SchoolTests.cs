@@ -109,34 +109,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ALicenceLoginIsRefusedAndTheRefusalIsShown()
-        {
-            CreateSchoolServices();
-            var box = new GameObject("ErrorBox");
-            box.SetActive(false);
-            var text = new GameObject("ErrorText").AddComponent<TextMeshProUGUI>();
-            var login = Create<SchoolLogin>("SchoolLogin", l =>
-            {
-                Set(l, "_button", new GameObject("Login").AddComponent<Button>());
-                Set(l, "_inputField", Input("Licence", "ABCD-1234"));
-                Set(l, "_errorMessageContainer", box);
-                Set(l, "_errorMessageText", text);
-            });
-            bool loggedIn = false;
-            login.OnLogin = new UnityEngine.Events.UnityEvent();
-            login.OnLogin.AddListener(() => loggedIn = true);
-            EngineLoop.Step();
-
-            login.TryAuthenticate();
-            EngineLoop.RunUntilIdle();
-
-            Assert.True(box.activeSelf);
-            Assert.Equal("The licence is not valid", text.text);
-            Assert.False(loggedIn);
-            Assert.False(_service.HasCachedCredentials());
-        }
-
-        [Fact]
         public void RegistrationListsTheSchoolsAndTheirClassesAndStoresTheChoice()
         {
             StoreLoggedInUser(DateTime.UtcNow);
@@ -366,14 +338,14 @@ namespace Game.Tests
         }
     }
 
-    /// <summary>J28: the chapter end sends the player's choices to the class's statistics.</summary>
+    /// <summary>J28 through the start: the school menus and the chapter end's statistics.</summary>
     [Collection("Engine")]
-    public class SchoolChapterEndTests : Gameplay, IClassFixture<SchoolServerFixture>
+    public class SchoolStartTests : Gameplay, IClassFixture<SchoolServerFixture>
     {
         readonly string _oldUrl = Environment.GetEnvironmentVariable("SCHOOL_SERVER_URL");
         readonly string _url;
 
-        public SchoolChapterEndTests(SchoolServerFixture server)
+        public SchoolStartTests(SchoolServerFixture server)
         {
             _url = server.Url;
             Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", _url);
@@ -385,22 +357,64 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", _oldUrl);
         }
 
+        /// <summary>
+        /// A user who logged in today starts while the server can't be reached: the offline rule
+        /// opens the school menu, and in the game, once the server answers, the class chat and the
+        /// comments show.
+        /// Logged out, a typed licence is refused and the refusal shows in the login's error box.
+        /// </summary>
+        [Fact]
+        public void TheSchoolMenusRouteAUserByTheStoredLicence()
+        {
+            SchoolTests.StoreLoggedInUser(DateTime.UtcNow);
+            Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", "http://127.0.0.1:" + SchoolServerFixture.FreePort() + "/app/v1/");
+            NewGame();
+            Assert.Contains("school: SchoolMenu", Output.ToString());
+            Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", _url);
+
+            Assert.Matches("school: SchoolChatMenu\\s+Teacher \\| Has everyone finished chapter 1\\? \\| .+\\s+Ingrid \\| Yes, yesterday\\.", Enter("!press SchoolChatButton"));
+            Enter("!press ChatBackButton");
+            Assert.Contains("Write one question you would like to discuss in class.", Enter("!press SchoolCommentsButton"));
+            Enter("!press CommentsBackButton");
+            Assert.Contains("school: SchoolLoginMenu", Enter("!press SchoolLogoutButton"));
+            Enter("!type LicenceInput ABCD-1234");
+            Assert.Contains("school: SchoolLoginMenu\n  LicenceInput: ABCD-1234\n  The licence is not valid", Enter("!press LoginButton").ReplaceLineEndings("\n"));
+            Assert.False(SchoolNetworkService.Instance.HasCachedCredentials());
+        }
+
+        /// <summary>The fake school's commands, as a developer runs them: a message, the chat and the chapter 1 statistics.</summary>
+        [Fact]
+        public void TheFakeSchoolsCommandsReachTheServer()
+        {
+            SchoolTests.StoreLoggedInUser(DateTime.UtcNow);
+            Boot("!press FakeSchoolSubmitMessageButton", "!press FakeSchoolGetChatButton", "!press FakeSchoolSubmitStatisticsButton");
+
+            Assert.False(ModalService.Instance.IsShowingAnyScreen());
+            var stored = Statistics().Last();
+            Assert.Equal(1, (int)stored["chapter"]);
+            Assert.Equal(new[] { true, true, true }, stored["statistics"].Children<Newtonsoft.Json.Linq.JProperty>().Select(p => (bool)p.Value));
+        }
+
+        /// <summary>The statistics the server holds for the stored user's class.</summary>
+        List<Newtonsoft.Json.Linq.JToken> Statistics()
+        {
+            using var client = new System.Net.Http.HttpClient();
+            client.DefaultRequestHeaders.Add("Authorization", "Bearer test");
+            return Newtonsoft.Json.Linq.JObject.Parse(client.GetStringAsync(_url + "statistics?groupID=1").Result)["data"].ToList();
+        }
+
         [Fact]
         public void TheChapterEndsStatisticsAreAcceptedForTheClass()
         {
             SchoolTests.StoreLoggedInUser(DateTime.UtcNow);
             var host = NewGame();
-            if (SchoolNetworkService.Instance == null)
-                host.BuildSchool();
             GlobalProperties.Set("Ch1BackPackBought", true);
             host.Enter("!press EndDayButton");
             host.Enter("!press EndDayButton");
             host.Enter("!press StatisticsContinueButton");
             EngineLoop.RunUntilIdle();
 
-            using var client = new System.Net.Http.HttpClient();
-            client.DefaultRequestHeaders.Add("Authorization", "Bearer test");
-            var stored = Newtonsoft.Json.Linq.JObject.Parse(client.GetStringAsync(_url + "statistics?groupID=1").Result)["data"].Single();
+            var stored = Statistics().Last();
             Assert.Equal(1, (int)stored["chapter"]);
             Assert.Equal(3, stored["statistics"].Count());
             Assert.True((bool)stored["statistics"]["Ch1BackPackBought"]);
