@@ -139,62 +139,6 @@ namespace Game.Tests
             Assert.Equal((3, "Class 10A", "Bearer test", "TEST-LICENCE"), ((int)stored["ChosenGroupID"], (string)stored["ChosenGroupName"], (string)stored["Credentials"], (string)stored["License"]));
         }
 
-        /// <summary>The rules and the language the chat's times and the comments' titles are shown in.</summary>
-        static void LoadRulesAndLanguage()
-        {
-            Assert.True(FrameworkRules.Instance.LoadAllRules());
-            new GameObject("Services", typeof(DialogueService), typeof(LocalisationService), typeof(AssetBundleService));
-        }
-
-        [Fact]
-        public void AChatMessagePostedIsReadBackInTheClassChat()
-        {
-            LoadRulesAndLanguage();
-            StoreLoggedInUser(DateTime.UtcNow);
-            CreateSchoolServices();
-            var prefab = new GameObject("ChatPrefab");
-            prefab.SetActive(false);
-            var line = prefab.AddComponent<UIChatMessage>();
-            foreach (var field in new[] { "_userNameText", "_messageText", "_timeText" })
-                Set(line, field, Text(prefab, field));
-            var scroll = new GameObject("ScrollChat", typeof(RectTransform));
-            scroll.SetActive(false);
-            var content = new GameObject("Content", typeof(RectTransform));
-            content.transform.SetParent(scroll.transform);
-            var view = scroll.AddComponent<MyScrollView>();
-            view.content = content.GetComponent<RectTransform>();
-            var populater = Create<ScrollViewPopulater>("Populater", p => Set(p, "_spawnParent", content.transform));
-            var chat = Create<DisplaySchoolChat>("DisplaySchoolChat", d =>
-            {
-                Set(d, "_scrollView", view);
-                Set(d, "_scrollViewPopulater", populater);
-                Set(d, "_chatPrefabToSpawn", prefab);
-                Set(d, "_uiRefreshControl", new GameObject("Refresh").AddComponent<PullToRefresh.UIRefreshControl>());
-            });
-            var input = Input("Reply", "Chapter 2 done!");
-            var reply = Create<WriteChatReply>("WriteChatReply", w =>
-            {
-                Set(w, "_inputField", input);
-                Set(w, "_submitButton", new GameObject("Send").AddComponent<Button>());
-                Set(w, "_scrollChat", scroll);
-            });
-            EngineLoop.Step();
-            List<string> Lines() => content.GetComponentsInChildren<UIChatMessage>(true).Select(m => string.Join(": ", m.GetComponentsInChildren<TextMeshProUGUI>(true).Take(2).Select(t => t.text))).ToList();
-            var seeded = new[] { "Teacher: Has everyone finished chapter 1?", "Ingrid: Yes, yesterday.", "Olav: Not yet, I will tonight." };
-
-            scroll.SetActive(true);
-            chat.InitializeChat();
-            EngineLoop.RunUntilIdle();
-            Assert.Equal(seeded, Lines());
-
-            scroll.SetActive(false);
-            reply.PostChatReply();
-            EngineLoop.RunUntilIdle();
-            Assert.True(scroll.activeSelf);
-            Assert.False(reply.gameObject.activeSelf);
-            Assert.Equal(seeded.Append("Ingrid: Chapter 2 done!"), Lines());
-        }
-
         /// <summary>
         /// Without a server the error handler shows the no-internet screen and the reply stays
         /// open with its button enabled again; a class the server does not hold shows its message.
@@ -230,73 +174,6 @@ namespace Game.Tests
             EngineLoop.RunUntilIdle();
             Assert.True(ModalService.Instance.IsShowingAnyScreen());
             Assert.Single(offline);
-        }
-
-        static TextMeshProUGUI Text(GameObject parent, string name)
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(parent.transform);
-            return go.AddComponent<TextMeshProUGUI>();
-        }
-
-        [Fact]
-        public void ACommentAnsweredShowsAsAnswered()
-        {
-            LoadRulesAndLanguage();
-            StoreLoggedInUser(DateTime.UtcNow);
-            CreateSchoolServices();
-
-            var prefab = new GameObject("CommentPrefab");
-            prefab.SetActive(false);
-            var item = prefab.AddComponent<UISchoolComment>();
-            item._respondButton = new GameObject("Respond").AddComponent<Button>();
-            item._respondButton.transform.SetParent(prefab.transform);
-            Set(item, "_titleText", Text(prefab, "Title"));
-            Set(item, "_questionText", Text(prefab, "Question"));
-            var list = new GameObject("ScrollComments");
-            var input = Input("Answer");
-            var answer = Create<WriteCommentAnswer>("WriteCommentAnswer", w =>
-            {
-                Set(w, "_inputField", input);
-                Set(w, "_submitButton", new GameObject("Send").AddComponent<Button>());
-                Set(w, "_displayComment", Create<UISchoolComment>("Answering", c =>
-                {
-                    c._respondButton = new GameObject("Respond").AddComponent<Button>();
-                    Set(c, "_titleText", Text(c.gameObject, "Title"));
-                    Set(c, "_questionText", Text(c.gameObject, "Question"));
-                }));
-                Set(w, "_scrollComments", list);
-            });
-            var populater = Create<ScrollViewPopulater>("Populater", p => Set(p, "_spawnParent", list.transform));
-            var display = Create<DisplaySchoolComments>("DisplaySchoolComments", d =>
-            {
-                Set(d, "_scrollViewPopulater", populater);
-                Set(d, "_commentPrefabToSpawn", prefab);
-                Set(d, "_scrollableCommentsContainer", list);
-                Set(d, "_writeCommentAnswer", answer);
-                Set(d, "m_UIRefreshControl", new GameObject("Refresh").AddComponent<PullToRefresh.UIRefreshControl>());
-            });
-            EngineLoop.Step();
-
-            display.LoadAndPopulateComments();
-            EngineLoop.RunUntilIdle();
-            List<string> Shown() => list.GetComponentsInChildren<UISchoolComment>(true).Select(c => c.GetComponentsInChildren<TextMeshProUGUI>(true)[1].text).ToList();
-            const string question = "Write one question you would like to discuss in class.";
-            Assert.Contains(question, Shown());
-
-            list.GetComponentsInChildren<UISchoolComment>(true).First(c => c.GetComponentsInChildren<TextMeshProUGUI>(true)[1].text == question).BeginReplyComment();
-            Assert.True(answer.gameObject.activeSelf);
-            input.text = "Why did she stop talking to her friends?";
-            answer.PostCommentAnswer();
-            EngineLoop.RunUntilIdle();
-            Assert.True(list.activeSelf);
-            Assert.DoesNotContain(question, Shown());
-
-            display.LoadAndPopulateComments();
-            EngineLoop.RunUntilIdle();
-            display.PopulateAnsweredComments();
-            EngineLoop.Step();
-            Assert.Contains(question, Shown());
         }
 
         /// <summary>
@@ -359,9 +236,9 @@ namespace Game.Tests
 
         /// <summary>
         /// A user who logged in today starts while the server can't be reached: the offline rule
-        /// opens the school menu, and in the game, once the server answers, the class chat and the
-        /// comments show.
-        /// Logged out, a typed licence is refused and the refusal shows in the login's error box.
+        /// opens the school menu. In the game, once the server answers, the user writes in the class
+        /// chat and answers a comment. Logged out, a typed licence is refused and the refusal shows
+        /// in the login's error box.
         /// </summary>
         [Fact]
         public void TheSchoolMenusRouteAUserByTheStoredLicence()
@@ -373,8 +250,16 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", _url);
 
             Assert.Matches("school: SchoolChatMenu\\s+Teacher \\| Has everyone finished chapter 1\\? \\| .+\\s+Ingrid \\| Yes, yesterday\\.", Enter("!press SchoolChatButton"));
+            Enter("!press ChatWriteButton");
+            Enter("!type ChatReplyInput Chapter 2 done!");
+            Assert.Matches("Olav \\| Not yet, I will tonight\\. \\| .+\\s+Ingrid \\| Chapter 2 done! \\| ", Enter("!press ChatSendButton"));
             Enter("!press ChatBackButton");
-            Assert.Contains("Write one question you would like to discuss in class.", Enter("!press SchoolCommentsButton"));
+            const string question = "Before next lesson | Write one question you would like to discuss in class.";
+            Assert.Contains(question, Enter("!press SchoolCommentsButton"));
+            Enter("!press RespondButton");
+            Enter("!type AnswerInput Why did she stop talking to her friends?");
+            Assert.EndsWith("school: SchoolCommentsMenu", Enter("!press AnswerSendButton").TrimEnd());
+            Assert.Contains(question, Enter("!press AnsweredCommentsButton"));
             Enter("!press CommentsBackButton");
             Assert.Contains("school: SchoolLoginMenu", Enter("!press SchoolLogoutButton"));
             Enter("!type LicenceInput ABCD-1234");
