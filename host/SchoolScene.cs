@@ -15,7 +15,8 @@ namespace Host
 		/// The school edition's services, kept across scenes: the school server client (its address
 		/// is the SCHOOL_SERVER_URL setting), its error handler and the service they report through,
 		/// which the chapter end sends its statistics to; and the modal service the errors show in,
-		/// when the boot has none. Then the school menus over the start, opened by the stored licence.
+		/// when the boot has none; the fake school, the developer's buttons that send its commands;
+		/// and the school menus over the start, the first one chosen by the stored licence.
 		/// </summary>
 		public void BuildSchool()
 		{
