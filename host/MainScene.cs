@@ -225,6 +225,7 @@ namespace Host
 			BuildRooms();
 			BuildChild();
 			BuildDialogue();
+			BuildActivityUI();
 		}
 
 		/// <summary>One of the child's mood states, with the evaluator of its strength.</summary>

@@ -7,8 +7,8 @@ namespace PRIBEVAN
 {
     /// <summary>
     /// MonoBehaviour base whose hooks follow the game session: OnRegister then OnAwake when the
-    /// object wakes, OnStart, OnGameLoaded when a game has loaded (only for behaviours that are
-    /// active then), OnResumed when re-enabled after start, and PreGameReset / PostGameReset
+    /// object wakes, OnStart, OnGameLoaded when a game has loaded (for behaviours active then, or
+    /// after OnStart for those that start later, as a room's scene loaded later), OnResumed when re-enabled after start, and PreGameReset / PostGameReset
     /// around the close of a session. OnReset is the engine's Reset.
     /// </summary>
     public abstract class ManagedBehaviour : MonoBehaviour
@@ -54,6 +54,10 @@ namespace PRIBEVAN
         {
             _hasStarted = true;
             OnStart();
+            if (!IsLoaded && ServiceManager.Instance != null && ServiceManager.Instance.IsLoaded)
+            {
+                GameLoaded();
+            }
         }
 
         private void OnEnable()
