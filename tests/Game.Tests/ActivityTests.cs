@@ -63,5 +63,39 @@ namespace Game.Tests
 			Host.Enter("!press CraftButton");
 			Assert.Equal((2, 1), (Time.MinorPeriod, refused));
 		}
+
+		static float Shown(string panel) => GameObject.Find(panel).GetComponent<CanvasGroup>().alpha;
+
+		[Fact]
+		public void AStartedActivityShowsItsPanelAndHidesTheShopUntilItStops()
+		{
+			Assert.Equal((0f, 1f), (Shown("HideAndSeekPanel"), Shown("ShopPanel")));
+
+			new StartActivityCommand(Activities.gameObject, "HideAndSeek").Run();
+			Host.Settle();
+			Assert.Equal((1f, 0f, 0f), (Shown("HideAndSeekPanel"), Shown("ShopPanel"), Shown("FishPanel")));
+
+			new StopActivityCommand(Activities.gameObject, "HideAndSeek").Run();
+			Host.Settle();
+			Assert.Equal((0f, 1f), (Shown("HideAndSeekPanel"), Shown("ShopPanel")));
+		}
+
+		[Fact]
+		public void APanelMadeAfterTheGameLoadedFollowsItsActivityAsTheOthersDo()
+		{
+			var late = Create<ActivityPanel>("LatePanel", panel =>
+			{
+				panel.gameObject.AddComponent<CanvasGroup>();
+				panel.Activity = "HideAndSeek";
+				panel.HideOnOtherStartedActivity = true;
+				panel.ShowOnlyIfStarted = true;
+			});
+			Host.Settle();
+			Assert.Equal(0f, late.CanvasGroup.alpha);
+
+			new StartActivityCommand(Activities.gameObject, "HideAndSeek").Run();
+			Host.Settle();
+			Assert.Equal(1f, late.CanvasGroup.alpha);
+		}
 	}
 }
