@@ -67,5 +67,44 @@ namespace Game.Tests
 
 			Assert.Equal(new[] { "LetterFromSchool", "LebensbornPapers" }, documents.Items.Select(item => item.Name));
 		}
+
+		[Fact]
+		public void TheItemCarouselShowsOneItemAtATimeWithHowManyThePlayerHas()
+		{
+			var slot = GameObject.Find("PlayerItem").GetComponent<ItemDisplay>();
+			var count = GameObject.Find("PlayerItemCount").GetComponent<TMPro.TextMeshProUGUI>();
+			string first = slot.GameItem.Name;
+
+			Enter("!press PlayerItemsNextButton");
+			string second = slot.GameItem.Name;
+			Assert.NotEqual(first, second);
+			Assert.Equal("1", count.text);
+
+			Enter("add item " + second);
+			Assert.Equal((second, "2"), (slot.GameItem.Name, count.text));
+		}
+
+		[Fact]
+		public void TheFoodTraySlidesTheNextFoodToTheMiddleAndShowsItsPortions()
+		{
+			Enter("add item Sandwich");
+			Enter("add item Cake");
+			var tray = GameObject.Find("FoodTray").GetComponent<ItemTripleInventoryDisplay>();
+			var portions = GameObject.Find("Portions").GetComponent<TMPro.TextMeshProUGUI>();
+			string[] Shown() => new[] { tray.PreviousItem, tray.MiddleItem, tray.NextItem }.Select(display => display.GameItem.Name).ToArray();
+			var before = Shown();
+			Assert.Equal(new[] { "Cake", "Porridge", "Sandwich" }, before.OrderBy(name => name));
+
+			Enter("!press FoodTrayNextButton");
+			Assert.Equal(new[] { before[1], before[2], before[0] }, Shown());
+			// The slide brought the food after the next in from the right, and put the items back in their places.
+			Assert.Equal(before[0], tray.UtilityItem.GameItem.Name);
+			Assert.Equal(GameObject.Find("MiddleSpot").transform.position, tray.MiddleItem.transform.position);
+			Assert.True(tray.MiddleItem.Image.enabled);
+			Assert.Equal(Inventory("PlayerInventory").NumItem(before[2]).ToString(), portions.text);
+
+			Enter("!press FoodTrayPreviousButton");
+			Assert.Equal(before, Shown());
+		}
 	}
 }
