@@ -110,21 +110,20 @@ public class ShopItems : ActivityController
                 }
             }
         }
-        // Page change hides and shows the cart slot at _itemIndex, the shop item index, then
-        // resets the cart highlight to slot 0.
+        // Page change moves the cart highlight back to slot 0.
         if (_player.GetButtonDown("RightNavigation"))
         {
             _rightButton.onClick.Invoke();
-            _shopToBuyItems[_itemIndex].HideButton();
+            _shopToBuyItems[_itemToBuyIndex].HideButton();
             _itemToBuyIndex = 0;
-            _shopToBuyItems[_itemIndex].ShowButton();
+            _shopToBuyItems[_itemToBuyIndex].ShowButton();
         }
         if (_player.GetButtonDown("LeftNavigation"))
         {
             _leftButton.onClick.Invoke();
-            _shopToBuyItems[_itemIndex].HideButton();
+            _shopToBuyItems[_itemToBuyIndex].HideButton();
             _itemToBuyIndex = 0;
-            _shopToBuyItems[_itemIndex].ShowButton();
+            _shopToBuyItems[_itemToBuyIndex].ShowButton();
         }
         if (_player.GetButtonDown("Enter"))
         {

@@ -47,5 +47,45 @@ namespace Game.Tests
 			Assert.False(Inventory("ShoppingCartInventory").HaveItem("Sandwich"));
 			Assert.True(Object.FindObjectOfType<NotePanel>().HasActivateNotification);
 		}
+
+		static bool Active(string name) => GameObject.Find(name) != null;
+
+		[Fact]
+		public void AnItemInTheCartCanGoBackOrBePaidForWithTheShopsTimeAndThenIsThePlayers()
+		{
+			var forSale = GameObject.Find("ShopSlot0").GetComponent<ItemDisplay>().GameItem;
+			int cash = GlobalProperties.Get("Cash", 0);
+			Enter("!press AddToCart0");
+			Assert.Equal(forSale.Name, GameObject.Find("CartSlot0").GetComponent<ItemDisplay>().GameItem.Name);
+			Assert.Equal("1", GameObject.Find("CartSlot0Count").GetComponent<TMPro.TextMeshProUGUI>().text);
+			Assert.Equal((cash - forSale.Price, forSale.Price), (GlobalProperties.Get("Cash", 0), GlobalProperties.Get("ShoppingCart", 0)));
+			Assert.True(Active("PayButtonGlow"));
+
+			Enter("!press ReturnItem0");
+			Assert.Equal((cash, 0, false), (GlobalProperties.Get("Cash", 0), GlobalProperties.Get("ShoppingCart", 0), Active("PayButtonGlow")));
+
+			Enter("!press AddToCart0");
+			int had = Inventory("PlayerInventory").NumItem(forSale);
+			Enter("!press PayButton");
+			Assert.Equal(had + 1, Inventory("PlayerInventory").NumItem(forSale));
+			Assert.Empty(Inventory("ShoppingCartInventory").Items);
+			Assert.Equal((cash - forSale.Price, 0, false), (GlobalProperties.Get("Cash", 0), GlobalProperties.Get("ShoppingCart", 0), Active("PayButtonGlow")));
+			Assert.Equal(2, GameTimeService.Instance.MinorPeriod);
+		}
+
+		[Fact]
+		public void ThePadFillsTheCartAndAPageChangeMovesTheCartsHighlightBackToItsFirstSlot()
+		{
+			ControllerSelector.instance.useController = true;
+			Enter("!press ShopPadButton");
+			Press("ActionTopButton");
+			Press("RightButton");
+			Press("ActionTopButton");
+			bool Selected(int slot) => GameObject.Find("CartSlot" + slot).transform.Find("CartSlot" + slot + "Selected").gameObject.activeSelf;
+			Assert.Equal((false, true), (Selected(0), Selected(1)));
+
+			Press("RightNavigation");
+			Assert.Equal((true, false), (Selected(0), Selected(1)));
+		}
 	}
 }
