@@ -37,6 +37,7 @@ namespace Host
 			root.SetActive(true);
 		}
 
+		/// <summary>A panel hidden while another activity runs, and shown only while its own runs if asked.</summary>
 		static ActivityPanel ActivityPanel(GameObject parent, string name, string activity, bool showOnlyIfStarted)
 		{
 			var panel = Child<ActivityPanel>(parent, name);
