@@ -1,3 +1,4 @@
+using System.Linq;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
 using PRIBEVAN;
@@ -71,6 +72,25 @@ namespace Game.Tests
 			Assert.Empty(Inventory("ShoppingCartInventory").Items);
 			Assert.Equal((cash - forSale.Price, 0, false), (GlobalProperties.Get("Cash", 0), GlobalProperties.Get("ShoppingCart", 0), Active("PayButtonGlow")));
 			Assert.Equal(2, GameTimeService.Instance.MinorPeriod);
+		}
+
+		[Fact]
+		public void TheCartTakesFourKindsOfItemAtMostButMoreOfAKindItHolds()
+		{
+			var cart = Inventory("ShoppingCartInventory");
+			string ForSale(int slot) => GameObject.Find("ShopSlot" + slot).GetComponent<ItemDisplay>().GameItem.Name;
+			Enter("set Cash 100");
+			for (int i = 0; i < 4; i++) Enter("!press AddToCart" + i);
+			Enter("!press ShopListNextButton");
+			string fifth = ForSale(0);
+			Enter("!press AddToCart0");
+			Assert.Equal((4, false, 100 - cart.Items.Sum(item => item.Price)), (cart.GetInventoryItemCount().Count, cart.HaveItem(fifth), GlobalProperties.Get("Cash", 0)));
+
+			Enter("!press ShopListPreviousButton");
+			int held = Enumerable.Range(0, 4).First(slot => cart.HaveItem(ForSale(slot)));
+			string more = ForSale(held);
+			Enter("!press AddToCart" + held);
+			Assert.Equal(2, cart.NumItem(more));
 		}
 
 		[Fact]
