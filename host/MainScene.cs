@@ -226,6 +226,7 @@ namespace Host
 			BuildTime();
 			BuildChild();
 			BuildDialogue();
+			BuildActivityUI();
 		}
 
 		/// <summary>One of the child's mood states, with the evaluator of its strength.</summary>
