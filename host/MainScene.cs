@@ -127,8 +127,9 @@ namespace Host
 		/// <summary>
 		/// The game itself: its services, the child with one state per mood, the panels and the
 		/// art root the rooms load under, the end of the day (the day transition that the bed's
-		/// lamp fires runs the end-of-day logic with its autosave, then rolls the calendar), and
-		/// the in-game menu's end of the day and ways back to the menu and out.
+		/// lamp fires runs the end-of-day logic with its autosave, then rolls the calendar), the
+		/// debug day menu the game starts in (its dropdown lists the shipped day configs by day),
+		/// and the in-game menu's end of the day and ways back to the menu and out.
 		/// </summary>
 		void BuildMain()
 		{
@@ -137,7 +138,7 @@ namespace Host
 			camera.orthographic = true;
 
 			var services = new GameObject("GameServices");
-			services.AddComponent<GameManager>();
+			Set(services.AddComponent<GameManager>(), "_startInMenu", true);
 			services.AddComponent<GameTimeService>();
 			services.AddComponent<ActivityService>();
 			services.AddComponent<NavigationService>();
@@ -207,7 +208,10 @@ namespace Host
 
 			var testStart = new GameObject("TestStart").AddComponent<TestStart>();
 			testStart.CanvasGroup = testStart.gameObject.AddComponent<CanvasGroup>();
-			Set(testStart, "_dropdown", Child<Dropdown>(testStart.gameObject, "DayDropdown"));
+			var days = Child<Dropdown>(testStart.gameObject, "DayDropdown");
+			days.AddOptions(ShippedRules("IDayConfig").OrderBy(rule => (int)rule.Value["Day"]).Select(rule => rule.Name).ToList());
+			days.onValueChanged.AddListener(testStart.OnDropdownUpdates);
+			Set(testStart, "_dropdown", days);
 			testStart.StartButton = MenuButton(testStart.gameObject, "TestStartButton", testStart.StartPress);
 			testStart.ContinueButton = MenuButton(testStart.gameObject, "TestContinueButton", testStart.ContinuePress);
 

@@ -18,7 +18,7 @@ namespace Game.Tests
 			Assert.Contains("Changing to day 3", Enter("changeday 3"));
 			Assert.Equal(3, GameTimeService.Instance.Day);
 			Assert.Contains("Unable to parse x to integer", Enter("changeday x"));
-			Assert.Contains("Can't find dayconfig with day value 99, closest day is 8", Enter("changeday 99"));
+			Assert.Contains("Can't find dayconfig with day value 50, closest day is 8", Enter("changeday 50"));
 			Assert.Contains("Changing to day 2", Enter("previousday"));
 			Assert.Contains("Changing to day 3", Enter("nextday"));
 

@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
+using Lantaro.MyChild;
+using Lantaro.MyChild.Model;
 using PRIBEVAN;
+using PRIBEVAN.GameTime;
 using UnityEngine;
 using Xunit;
 
@@ -10,7 +13,7 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class DebugOptionsTests : Gameplay
 	{
-		public DebugOptionsTests() => Boot("!press NewGameButton", "!press KlausButton");
+		public DebugOptionsTests() => NewGame();
 
 		[Fact]
 		public void OptionsChangeTheRunningGame()
@@ -32,6 +35,53 @@ namespace Game.Tests
 			Assert.False(Dialogue.Instance.IsRunning);
 			Enter("!option ClearAllMandatoryActivities");
 			Assert.Empty(ActivityService.Instance.CurrentMandatoryActivities);
+		}
+
+		[Fact]
+		public void TheOptionsOnTimeDaysTraitsItemsAndLosingRunOnTheShippedData()
+		{
+			Enter("!option ClearAllMandatoryActivities");
+			var periods = new List<TimeOfDayPeriod>();
+			while (GameTimeService.Instance.PeriodOfDay != TimeOfDayPeriod.Night && periods.Count < 20)
+			{
+				Assert.DoesNotContain("Exception", Enter("!option ProgressTime"));
+				periods.Add(GameTimeService.Instance.PeriodOfDay);
+			}
+			Assert.Equal(new[] { TimeOfDayPeriod.Morning, TimeOfDayPeriod.Noon, TimeOfDayPeriod.Afternoon, TimeOfDayPeriod.Evening, TimeOfDayPeriod.Night }, periods.Distinct());
+
+			var mood = PRIBEVAN.Game.Find<Character>().MoodMatrix;
+			Enter("!option AddSadBuff");
+			Enter("!option AddAnxietyBuff");
+			Assert.True(mood.HasTraitOrTraitWithLabel("BackpackRuined") && mood.HasTraitOrTraitWithLabel("CrisisHunger"));
+			Enter("!option RemoveSadBuff");
+			Assert.False(mood.HasTraitOrTraitWithLabel("BackpackRuined"));
+
+			Enter("!option PickupItem FlowerBouquet2");
+			Enter("!option GivePickupItem");
+			Assert.True(GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory").HaveItem("PressedFlower2"));
+
+			Enter("!option SpecialDay May17th");
+			Enter("!option ChangeToSpecialDay");
+			Assert.Equal(304, GameTimeService.Instance.Day);
+			Assert.Equal("Eat", ActivityService.Instance.GetNextMandatoryActivity());
+
+			Assert.Contains("Mother, who are these people?", Enter("!option LoseGame"));
+		}
+
+		[Fact]
+		public void HopeLostToACrisisPlaysTheLostGameDialogueAndEndsTheGame()
+		{
+			GlobalProperties.Set("StomachFull", 0f);
+			var starving = GameRules<MyChildRules>.Get<CrisisCondition>("CrisisStarving");
+			for (int day = 0; day < 8; day++) starving.Enter();
+
+			string said = Enter("!option ProgressTime");
+			Assert.True(GlobalProperties.Get<bool>("IsHopeLoseGame"));
+			Assert.Contains("Mother, who are these people?", said);
+			Enter("!press Continue");
+			Enter("!press Continue");
+
+			Assert.True(GameObject.Find("CompletedGamePanel").GetComponent<BasicPanel>().TargetState);
 		}
 
 		[Fact]

@@ -46,13 +46,34 @@ namespace Game.Tests
 			Assert.Equal("Karin", GlobalProperties.Get<string>("ChosenCharacter", null));
 		}
 
-		[Fact]
-		public void TheStartDayButtonStartsANewGameOnItsDay()
+		[Theory]
+		[InlineData("StartDayButton", 2, "FirstChapter")]
+		[InlineData("TestCaseButton", 443, "SpecialDays")]
+		public void TheDebugStartersStartANewGameOnTheirDay(string button, int day, string chapter)
 		{
-			Boot("!press StartDayButton");
+			Boot("!press " + button);
 
 			Assert.True(ServiceManager.Instance.FinishedPulse);
-			Assert.Equal(2, GlobalProperties.Get("Day", 0));
+			Assert.Equal(day, GlobalProperties.Get("Day", 0));
+			Assert.Equal(chapter, GlobalProperties.Get<string>("Chapter", null));
+			Assert.Equal("Eat", ActivityService.Instance.GetNextMandatoryActivity());
+		}
+
+		[Fact]
+		public void TheDayMenuTheGameStartsInStartsTheChosenDay()
+		{
+			NewGame();
+			var menu = UnityEngine.Object.FindObjectOfType<TestStart>();
+			Assert.True(menu.gameObject.activeSelf);
+
+			var days = menu.GetComponentInChildren<UnityEngine.UI.Dropdown>();
+			days.value = days.options.FindIndex(option => option.text == "DayConfig_3");
+			Host.Enter("!press TestContinueButton");
+
+			Assert.Equal(3, GameTimeService.Instance.Day);
+			Assert.Equal("SecondChapter", GlobalProperties.Get<string>("Chapter", null));
+			Assert.Equal("Eat", ActivityService.Instance.GetNextMandatoryActivity());
+			Assert.False(menu.gameObject.activeSelf);
 		}
 	}
 }

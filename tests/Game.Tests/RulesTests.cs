@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
 using PRIBEVAN;
+using PRIBEVAN.GameTime;
 using PRIBEVAN.Storage;
 using Xunit;
 
@@ -46,6 +48,35 @@ namespace Game.Tests
             Assert.True(GlobalProperties.Evaluate(waitForFull.Name, waitForFull));
             GlobalProperties.Set("StomachFull", 0.2f);
             Assert.False(GlobalProperties.Evaluate(waitForFull.Name, waitForFull));
+        }
+
+        [Fact]
+        public void EveryShippedDayCanBeReachedAndLivedThroughAndWhatItemsMakeIsAnItem()
+        {
+            var days = GameRules.Get<IDayConfig>();
+            foreach (var special in Enum.GetValues<SROptions.SROptions_SpecialDays>())
+            {
+                Assert.Contains(days, day => day.Day == (int)special);
+            }
+            Assert.Contains(days, day => day.Day == 443);
+            foreach (var day in days)
+            {
+                Assert.Contains(GameRules.Get<Chapter>(), chapter => chapter.Includes(day.Day));
+                foreach (var period in GameRules<MyChildRules>.Get<IMajorTimePeriod>().Select(p => p.MajorPeriod))
+                {
+                    Assert.True(day.MandatoryActivites.ContainsKey(period) || period == TimeOfDayPeriod.EveningOvertime && !day.OvertimeEnabled, day.Name + " " + period);
+                }
+            }
+
+            foreach (var pickUp in GameRules<MyChildRules>.GetAs<GameItem, PickUpItem>())
+            {
+                Assert.True(GameRules<MyChildRules>.Contains<GameItem>(pickUp.Creates), pickUp.Name);
+            }
+            foreach (var crafting in GameRules<MyChildRules>.GetAs<GameItem, CraftingItem>())
+            {
+                Assert.True(GameRules<MyChildRules>.Contains<GameItem>(crafting.Creates), crafting.Name);
+                Assert.True(crafting.GetTotalSteps() > 0, crafting.Name);
+            }
         }
 
         [Fact]

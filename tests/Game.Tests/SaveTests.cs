@@ -10,17 +10,19 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>The autosave at the end of a day, continuing it, and setting aside a bad one.</summary>
+	/// <summary>The autosave at the end of a day, continuing it with the crafting begun, and setting aside a bad one.</summary>
 	[Collection("Engine")]
 	public class SaveTests : Gameplay
 	{
 		static GameInventory Player => GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory");
 
 		[Fact]
-		public void ContinuingTheAutosaveRestoresInventoriesPagesAndProperties()
+		public void ContinuingTheAutosaveRestoresInventoriesCraftingPagesAndProperties()
 		{
 			var host = Boot("!press NewGameButton", "!press ChildRightButton", "!press KarinButton");
 			Player.AddItem("Doll", 2);
+			Player.AddItem("PineconeCraftingItem");
+			((CraftingItem)Player.GetItem("PineconeCraftingItem")).IncrementProgress();
 			GameRules<MyChildRules>.GetAs<PageRule, HistoricalBook>("Lebensborn_Child").Unlock(true);
 			GlobalProperties.Set("Authoritative", 3f);
 			host.Enter("!press EndDayButton");
@@ -35,6 +37,7 @@ namespace Game.Tests
 			Assert.Equal("Karin", GlobalProperties.Get<string>("ChosenCharacter", null));
 			Assert.Equal(3f, GlobalProperties.Get("Authoritative", 0f));
 			Assert.Equal(dolls, Player.NumItem("Doll"));
+			Assert.Equal(1, ((CraftingItem)Player.GetItem("PineconeCraftingItem")).Progress);
 			Assert.True(GameRules<MyChildRules>.GetAs<PageRule, HistoricalBook>("Lebensborn_Child").IsUnlocked);
 		}
 
