@@ -59,14 +59,20 @@ namespace Game.Tests
                 Assert.Contains(days, day => day.Day == (int)special);
             }
             Assert.Contains(days, day => day.Day == 443);
+            var errors = new List<string>();
+            UnityEngine.Application.LogCallback log = (text, trace, type) => { if (type == UnityEngine.LogType.Error) errors.Add(text); };
+            UnityEngine.Application.logMessageReceived += log;
             foreach (var day in days)
             {
+                DayConfigValidator.ValidateDay((DayConfig)day);
                 Assert.Contains(GameRules.Get<Chapter>(), chapter => chapter.Includes(day.Day));
                 foreach (var period in GameRules<MyChildRules>.Get<IMajorTimePeriod>().Select(p => p.MajorPeriod))
                 {
                     Assert.True(day.MandatoryActivites.ContainsKey(period) || period == TimeOfDayPeriod.EveningOvertime && !day.OvertimeEnabled, day.Name + " " + period);
                 }
             }
+            UnityEngine.Application.logMessageReceived -= log;
+            Assert.Empty(errors);
 
             foreach (var pickUp in GameRules<MyChildRules>.GetAs<GameItem, PickUpItem>())
             {
