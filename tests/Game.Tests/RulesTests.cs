@@ -51,7 +51,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EveryShippedDayCanBeReachedAndLivedThroughAndWhatItemsMakeIsAnItem()
+        public void EveryShippedDayCanBeReachedLivedThroughAndEndedAndWhatItemsMakeIsAnItem()
         {
             var days = GameRules.Get<IDayConfig>();
             foreach (var special in Enum.GetValues<SROptions.SROptions_SpecialDays>())
@@ -73,6 +73,11 @@ namespace Game.Tests
             }
             UnityEngine.Application.logMessageReceived -= log;
             Assert.Empty(errors);
+            foreach (var chapter in GameRules.Get<Chapter>())
+            {
+                Assert.Equal(3, chapter.UserChoices.Count);
+                Assert.All(new[] { 1, 2, 3 }, choice => Assert.True(GameRules<MyChildRules>.Contains<GameStat>(chapter.Name + "_" + choice + "_GameStat"), chapter.Name));
+            }
 
             foreach (var pickUp in GameRules<MyChildRules>.GetAs<GameItem, PickUpItem>())
             {
