@@ -74,6 +74,7 @@ namespace Game.Tests
 			GlobalProperties.Set("StomachFull", 0f);
 			var starving = GameRules<MyChildRules>.Get<CrisisCondition>("CrisisStarving");
 			for (int day = 0; day < 8; day++) starving.Enter();
+			Assert.True(PRIBEVAN.Game.Find<Character>().MoodMatrix.HasTraitOrTraitWithLabel("CrisisHunger"));
 
 			string said = Enter("!option ProgressTime");
 			Assert.True(GlobalProperties.Get<bool>("IsHopeLoseGame"));
