@@ -48,7 +48,8 @@ namespace Host
 				{
 					var screen = new GameObject(scene, typeof(RectTransform), typeof(CanvasGroup));
 					screen.transform.SetParent(canvas.transform);
-					screen.AddComponent<MultiScenePanel>();
+					var room = screen.AddComponent<MultiScenePanel>();
+					if (scene == "Lake") BuildJoystick(room);
 				});
 			}
 
@@ -106,11 +107,134 @@ namespace Host
 			Set(leave, "targetObject", leaveButton.gameObject);
 
 			new GameObject("ActivityManager").AddComponent<ActivityManager>().dialogInputButton = "Enter";
+			BuildPadControls(canvas, panel, leaveButton);
 
 			BuildPages();
 			BuildBook<DiaryPageLoader, PhotoDrawingAlbum>("PhotoAlbum");
 			BuildBook<HistoricalPageLoader, ReadDiary>("Diary");
 			BuildChapterEnd();
+			BuildCredits();
+		}
+
+		/// <summary>
+		/// What the pad does in the rooms: the shoulder buttons cycle the five home rooms (the
+		/// controller is a child of the rooms' canvas, so it wakes when the game has loaded, as the
+		/// canvas wakes its children then), with the hint that shows in those rooms only; Escape
+		/// goes home from Outside and, from the places outside with an activity of their own, back
+		/// Outside; the in-game device button switches between the mouse and the pad; a touch
+		/// joystick in the lake, live while the lake shows; and the bookshelf whose presses spawn
+		/// books.
+		/// </summary>
+		static void BuildPadControls(CanvasPanel canvas, GameObject panel, Button leaveButton)
+		{
+			Button RoomButton(string activity) => panel.transform.Find(activity).GetComponent<Button>();
+			var movement = new GameObject("RoomMovement");
+			movement.SetActive(false);
+			movement.transform.SetParent(canvas.transform);
+			Set(movement.AddComponent<RoomMovementController>(), "_navigationButtons", new[] { "GoToWorkroom", "GoToKitchen", "GoToBathroom", "GoToBedroom", "GoToLivingroom" }
+				.Select(activity => RoomButton(activity).GetComponent<NavigationButton>()).ToList());
+			Set(new GameObject("RoomMovementHint").AddComponent<PlaceEnabler>(), "_activeRoomLocation",
+				RoomLocation.WorkRoom | RoomLocation.Kitchen | RoomLocation.Bathroom | RoomLocation.Bedroom | RoomLocation.LivingRoom);
+
+			var home = PadButton("GoHomeFromOutside", ActivityButtonSelection.RightButton, new UnityEvent(), RoomButton("GoToLivingroom"));
+			var outside = home.gameObject.AddComponent<GoBackFromOutside>();
+			Set(outside, "_onOutside", Event(home.ActivateListener));
+			Set(outside, "_notOutside", Event(home.DeactivateListener));
+
+			var back = new GameObject("GoBackSubRoom");
+			back.SetActive(false);
+			var goBack = back.AddComponent<GoBackSubRoom>();
+			var leave = PadButton("GoBackOutside", ActivityButtonSelection.RightButton, Event(goBack.GoBack), null);
+			leave.transform.SetParent(back.transform);
+			Set(goBack, "_onEnabled", Event(leave.ActivateListener));
+			Set(goBack, "_onDisabled", Event(leave.DeactivateListener));
+			Set(goBack, "_goBackButton", leaveButton);
+			var shop = new GameObject("GoBackFromShop").AddComponent<GoBackFromShop>();
+			back.transform.SetParent(shop.transform);
+			Set(shop, "_onShop", Event(() => back.SetActive(true)));
+			Set(shop, "_notShop", Event(() => back.SetActive(false)));
+
+			var device = new GameObject("ControllerManager");
+			device.SetActive(false);
+			var manager = device.AddComponent<ControllerManager>();
+			Set(manager, "_onControllerActive", new UnityEvent());
+			Set(manager, "_onMouseActive", new UnityEvent());
+			Set(manager, "_mouseImage", new GameObject("MouseIcon"));
+			Set(manager, "_controllerImage", new GameObject("ControllerIcon"));
+			device.SetActive(true);
+			MenuButton(device, "ControllerButton", manager.CheckController, manager.ChangeController);
+
+			var shelf = new GameObject("Bookshelf", typeof(RectTransform));
+			var books = shelf.AddComponent<BookInstantiater>();
+			var templates = new GameObject("BookTemplates");
+			templates.SetActive(false);
+			Set(books, "_spawnables", Enumerable.Range(0, 2).Select(i =>
+			{
+				var book = Child<BookDestroyer>(templates, "FallingBook" + i);
+				book.particleSystem = book.gameObject.AddComponent<ParticleSystem>();
+				return book.gameObject;
+			}).ToList());
+			MenuButton(shelf, "BookshelfButton", books.SpawnNewStuff);
+		}
+
+		/// <summary>The lake's touch joystick, live while the lake shows.</summary>
+		static void BuildJoystick(MultiScenePanel lake)
+		{
+			lake.gameObject.AddComponent<Canvas>();
+			var joystick = new GameObject("Joystick", typeof(RectTransform), typeof(CanvasGroup));
+			joystick.SetActive(false);
+			joystick.transform.SetParent(lake.transform);
+			var stick = joystick.AddComponent<VirtualJoystick>();
+			var background = new GameObject("Background", typeof(RectTransform)).GetComponent<RectTransform>();
+			background.SetParent(joystick.transform);
+			background.sizeDelta = new Vector2(200, 200);
+			var handle = new GameObject("Handle", typeof(RectTransform)).GetComponent<RectTransform>();
+			handle.SetParent(background);
+			Set(stick, "background", background);
+			Set(stick, "handle", handle);
+			joystick.SetActive(true);
+			lake.OnEnabled = Event(stick.ActivateJoystick);
+			lake.OnDisabled = Event(stick.DeactivateJoystick);
+		}
+
+		/// <summary>A pad button's listener that runs the action and clicks the button, set up before it wakes.</summary>
+		static BasicStartActivity PadButton(string name, ActivityButtonSelection selection, UnityEvent action, Button button)
+		{
+			var go = new GameObject(name);
+			go.SetActive(false);
+			var pad = go.AddComponent<BasicStartActivity>();
+			Set(pad, "_activityButtonSelection", selection);
+			Set(pad, "_action", action);
+			Set(pad, "_activityButton", button);
+			go.SetActive(true);
+			return pad;
+		}
+
+		static UnityEvent Event(UnityAction action)
+		{
+			var e = new UnityEvent();
+			e.AddListener(action);
+			return e;
+		}
+
+		/// <summary>
+		/// The end credits panel that the debug option ShowCredits shows, with its roll: the
+		/// pre-credits slide, the scrolling credits text and the point it scrolls to.
+		/// </summary>
+		static void BuildCredits()
+		{
+			var panel = new GameObject("EndCredits", typeof(RectTransform), typeof(CanvasGroup));
+			panel.GetComponent<CanvasGroup>().alpha = 0;
+			panel.AddComponent<BasicPanel>();
+			var credits = panel.AddComponent<CreditsTween>();
+			credits.PreCreditsCanvasGroup = Child<CanvasGroup>(panel, "PreCredits");
+			var scroll = new GameObject("Scroll", typeof(RectTransform), typeof(CanvasGroup));
+			scroll.transform.SetParent(panel.transform);
+			credits.ScrollCanvasGroup = scroll.GetComponent<CanvasGroup>();
+			credits.ScrollContainer = scroll.GetComponent<RectTransform>();
+			credits.ScrollTarget = new GameObject("ScrollTarget", typeof(RectTransform)).GetComponent<RectTransform>();
+			credits.ScrollTarget.SetParent(panel.transform);
+			Set(credits, "TextMeshProComponent", Child<TextMeshProUGUI>(scroll, "CreditsText"));
 		}
 
 		/// <summary>

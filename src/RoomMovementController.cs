@@ -72,7 +72,7 @@ public class RoomMovementController : MonoBehaviour
         if (_player.GetButtonDown("LeftNavigation"))
         {
             bool finishLoop = true;
-            int tempRoomIndex = 0;
+            int tempRoomIndex = _navigationButtons.Count - 1;
             if (_currentRoom != 0)
                 tempRoomIndex = _currentRoom - 1;
 
@@ -93,13 +93,13 @@ public class RoomMovementController : MonoBehaviour
                 }
 
 
-                // Going left, the wrap to the last room is checked at once, so that room can be
-                // tested twice in one pass.
+                // Going left, the wrap to the last room is checked at once, unless a room was
+                // already found.
                 tempRoomIndex -= 1;
                 if (tempRoomIndex < 0)
                 {
                     tempRoomIndex = _navigationButtons.Count - 1;
-                    if (_navigationButtons[tempRoomIndex].CurrentState())
+                    if (finishLoop && _navigationButtons[tempRoomIndex].CurrentState())
                     {
                         _navigationButtons[tempRoomIndex].Run();
 

@@ -99,5 +99,79 @@ namespace Game.Tests
 			host.Settle();
 			Assert.Equal("SchoolRoad", Place);
 		}
+
+		[Fact]
+		public void TheDeviceButtonHandsOverToThePadWhoseShoulderButtonsCycleTheHomeRooms()
+		{
+			var host = NewGame();
+			Assert.NotNull(GameObject.Find("MouseIcon"));
+			host.Enter("!press ControllerButton");
+			Assert.True(ControllerSelector.instance.useController);
+			Assert.NotNull(GameObject.Find("ControllerIcon"));
+			Assert.Null(GameObject.Find("MouseIcon"));
+
+			void Shoulder(string button)
+			{
+				ControllerInputTests.Press(button);
+				host.Settle();
+			}
+			Shoulder("RightNavigation");
+			Assert.Equal("Workroom", Place);
+			Shoulder("RightNavigation");
+			Assert.Equal("Kitchen", Place);
+			Shoulder("LeftNavigation");
+			Assert.Equal("Workroom", Place);
+			Shoulder("LeftNavigation");
+			Assert.Equal("LivingRoom", Place);
+		}
+
+		[Fact]
+		public void ThePadsEscapeTakesAPlaceOutsideBackOutsideAndOutsideBackHomeWhereTheShoulderHintShows()
+		{
+			var host = NewGame();
+			ControllerSelector.instance.useController = true;
+			Assert.NotNull(GameObject.Find("RoomMovementHint"));
+			host.Enter("!press GoToOutside");
+			host.Enter("!press GoToForest");
+			Assert.Equal("Forest", Place);
+			Assert.Null(GameObject.Find("RoomMovementHint"));
+
+			host.Enter("!press OpenPhotoAlbumButton");
+			ControllerInputTests.Press("Escape");
+			host.Settle();
+			Assert.Equal("Outside", Place);
+			Assert.False(ActivityManager.instance.currentActivity.active);
+			ControllerInputTests.Press("Escape");
+			host.Settle();
+			Assert.Equal("LivingRoom", Place);
+			Assert.NotNull(GameObject.Find("RoomMovementHint"));
+		}
+
+		[Fact]
+		public void TheLakesJoystickAppearsWhereTheTouchGoesDownAndReportsTheDragWithinItsRadius()
+		{
+			var host = NewGame();
+			host.Enter("!press GoToOutside");
+			host.Enter("!press GoToLake");
+			var joystick = GameObject.Find("Joystick");
+			var reported = new System.Collections.Generic.List<Vector3>();
+			joystick.GetComponent<VirtualJoystick>().JoystickInputEvent.AddListener(reported.Add);
+
+			Input.mousePosition = new Vector3(500, 300, 0);
+			Input.SetMouseButton(0, true);
+			EngineLoop.Step();
+			Assert.Equal(1, joystick.GetComponent<CanvasGroup>().alpha);
+			Input.mousePosition = new Vector3(550, 300, 0);
+			EngineLoop.Step();
+			Input.mousePosition = new Vector3(800, 300, 0);
+			EngineLoop.Step();
+			Assert.Equal(new[] { new Vector3(0.5f, 0, 0), new Vector3(1, 0, 0) }, reported.Skip(1));
+			Assert.Equal(new Vector2(100, 0), joystick.transform.Find("Background/Handle").GetComponent<RectTransform>().anchoredPosition);
+
+			Input.SetMouseButton(0, false);
+			EngineLoop.Step();
+			Assert.Equal(0, joystick.GetComponent<CanvasGroup>().alpha);
+			Assert.False(joystick.GetComponent<VirtualJoystick>().IsMovingJoystick);
+		}
 	}
 }
