@@ -225,6 +225,7 @@ namespace Host
 		{
 			var panel = new GameObject("EndCredits", typeof(RectTransform), typeof(CanvasGroup));
 			panel.GetComponent<CanvasGroup>().alpha = 0;
+			panel.GetComponent<RectTransform>().sizeDelta = new Vector2(1920, 1080);
 			panel.AddComponent<BasicPanel>();
 			var credits = panel.AddComponent<CreditsTween>();
 			credits.PreCreditsCanvasGroup = Child<CanvasGroup>(panel, "PreCredits");

@@ -124,5 +124,21 @@ namespace Game.Tests
 			ControllerInputTests.Press("RightButton");
 			Assert.Equal(0, album.Index);
 		}
+
+		[Fact]
+		public void TheBookshelfDropsTheSameBookThreePressesRunningAndABookLosesItsDestroyerOnceItsFallAndSparklesEnd()
+		{
+			var host = NewGame();
+			for (int i = 0; i < 3; i++) host.Enter("!press BookshelfButton");
+			var books = GameObject.Find("Bookshelf").GetComponentsInChildren<BookDestroyer>();
+			Assert.Equal(3, books.Length);
+			Assert.Single(books.Select(b => b.name).Distinct());
+
+			host.Settle();
+			Assert.Equal(3, GameObject.Find("Bookshelf").GetComponentsInChildren<BookDestroyer>().Length);
+			books[0].FinishedAnim();
+			host.Settle();
+			Assert.Equal(2, GameObject.Find("Bookshelf").GetComponentsInChildren<BookDestroyer>().Length);
+		}
 	}
 }

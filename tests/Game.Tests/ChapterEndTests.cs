@@ -38,5 +38,22 @@ namespace Game.Tests
 			Assert.Equal(70f, stats["FirstChapter.Supportive"]);
 			Assert.Equal(20f, stats["FirstChapter.Protective"]);
 		}
+
+		[Fact]
+		public void TheShowCreditsOptionShowsTheEndCreditsWhoseRollScrollsThemUpAndFadesThemOut()
+		{
+			NewGame();
+			Enter("!option ShowCredits");
+			var panel = PRIBEVAN.Game.Find<AbstractNamedPanel>("EndCredits");
+			Assert.Equal(1, panel.CanvasGroup.alpha);
+
+			var credits = panel.GetComponent<CreditsTween>();
+			credits.StartTween();
+			Host.Settle();
+			Assert.Equal(540, credits.ScrollTarget.anchoredPosition.y);
+			Assert.Equal(credits.ScrollTarget.position, credits.ScrollContainer.position);
+			Assert.Equal(0, credits.PreCreditsCanvasGroup.alpha);
+			Assert.Equal(0, credits.ScrollCanvasGroup.alpha);
+		}
 	}
 }
