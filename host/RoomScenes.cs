@@ -14,8 +14,9 @@ namespace Host
 	/// screen of the canvas), a room button for each room's activity with its glow for the path
 	/// hint, the pad's spots for a room's sub-rooms, the way out of a sub-room,
 	/// the activity manager that hands the pad to an activity's screen, the page spawner with the
-	/// page prefabs, and the two books. Every button is named so "!press NAME" presses it. Also
-	/// the contents of the chapter summary that MainScene builds.
+	/// page prefabs, the two books, the pad's controls in the rooms and the end credits. Every
+	/// button is named so "!press NAME" presses it. Also the contents of the chapter summary that
+	/// MainScene builds.
 	/// </summary>
 	public partial class GameHost
 	{
@@ -121,9 +122,8 @@ namespace Host
 		/// controller is a child of the rooms' canvas, so it wakes when the game has loaded, as the
 		/// canvas wakes its children then), with the hint that shows in those rooms only; Escape
 		/// goes home from Outside and, from the places outside with an activity of their own, back
-		/// Outside; the in-game device button switches between the mouse and the pad; a touch
-		/// joystick in the lake, live while the lake shows; and the bookshelf whose presses spawn
-		/// books.
+		/// Outside; the in-game device button switches between the mouse and the pad; and the
+		/// bookshelf whose presses drop books.
 		/// </summary>
 		static void BuildPadControls(CanvasPanel canvas, GameObject panel, Button leaveButton)
 		{
