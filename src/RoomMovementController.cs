@@ -116,16 +116,16 @@ public class RoomMovementController : MonoBehaviour
     {
         switch (roomName)
         {
-            case "WorkRoom":
+            case "Workroom":
                 _currentRoom = 0;
                 break;
             case "Kitchen":
                 _currentRoom = 1;
                 break;
-            case "BathRoom":
+            case "Bathroom":
                 _currentRoom = 2;
                 break;
-            case "BedRoom":
+            case "Bedroom":
                 _currentRoom = 3;
                 break;
             case "LivingRoom":

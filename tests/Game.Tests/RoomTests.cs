@@ -126,6 +126,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AContinuedGameSavedInTheBedroomCyclesOnFromTheBedroom()
+		{
+			var host = NewGame();
+			host.Enter("!press GoToBedroom");
+			host.Enter("!press EndDayButton");
+			CloseSession();
+			host = Boot("!press ContinueButton");
+			Assert.Equal("Bedroom", Place);
+
+			ControllerSelector.instance.useController = true;
+			ControllerInputTests.Press("RightNavigation");
+			host.Settle();
+			Assert.Equal("LivingRoom", Place);
+		}
+
+		[Fact]
 		public void ThePadsEscapeTakesAPlaceOutsideBackOutsideAndOutsideBackHomeWhereTheShoulderHintShows()
 		{
 			var host = NewGame();
