@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
 using PRIBEVAN;
 using PRIBEVAN.Commands;
+using PRIBEVAN.Events;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -9,7 +11,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>The forest's swing, pushed by swipes.</summary>
+	/// <summary>The forest and the lake: foraging, the swing, pinecones, feeding animals, findable drawings, leaves, the boat and skipping stones.</summary>
 	[Collection("Engine")]
 	public class OutdoorsTests : MiniGameFixture
 	{
@@ -82,6 +84,197 @@ namespace Game.Tests
 			rb.transform.localRotation = Quaternion.identity;
 			SwipeRight();
 			Assert.Equal(comfort + 0.1f, GlobalProperties.Get<float>("Comfort"), 3);
+		}
+
+		static GameInventory Player => GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory", false);
+
+		/// <summary>The load pulse a room's panels get when the game has loaded.</summary>
+		static void Loaded(Component panel) => MessageManager.GetDispatcherStatic<GameLoaded>().Dispatch(panel.gameObject);
+
+		static Button Pressable(string name, UnityEngine.Events.UnityAction onClick)
+		{
+			var button = Add<Button>(name);
+			button.onClick.AddListener(onClick);
+			return button;
+		}
+
+		[Fact]
+		public void ShakingTheTreeDropsAPineconeAndCollectingItAddsItOncePerSeason()
+		{
+			var go = new GameObject("PineconePanel", typeof(CanvasGroup));
+			go.SetActive(false);
+			var panel = go.AddComponent<PineconeActivityPanel>();
+			var pinecone = new GameObject("Pinecone");
+			pinecone.AddComponent<Button>();
+			pinecone.transform.SetParent(go.transform);
+			Set(panel, "_pineconeObject", pinecone);
+			Set(panel, "_treeObject", new GameObject("Tree"));
+			Set(panel, "backgroundTransform", Add<Transform>("Background"));
+			var spots = new List<Transform>();
+			for (var i = 0; i < 4; i++)
+			{
+				spots.Add(Add<Transform>("Spot" + i));
+				spots[i].position = new Vector3(100 * (i + 1), 0, 0);
+			}
+			Set(panel, "_tweenTransforms", spots);
+			go.SetActive(true);
+			EngineLoop.Step();
+			Loaded(panel);
+			EngineLoop.RunUntilIdle(1f);
+			Assert.True(panel.TargetState);
+
+			panel.ShakeTree();
+			Assert.False(pinecone.GetComponent<Button>().interactable);
+			EngineLoop.RunUntilIdle(5f);
+			Assert.True(pinecone.GetComponent<Button>().interactable);
+			Assert.Equal(spots[1].position, pinecone.transform.position);
+
+			panel.CollectPinecone();
+			EngineLoop.RunUntilIdle(5f);
+			Assert.True(Player.HaveItem("PineconeCraftingItem"));
+			Assert.Equal("Summer", GlobalProperties.Get<string>("LastPineconeCollectedSeason"));
+			Assert.False(panel.TargetState);
+			Loaded(panel);
+			Assert.False(panel.TargetState);
+		}
+
+		/// <summary>A feeding panel with its button, as the forest holds one for each animal.</summary>
+		static T Feeding<T>(string name, Animal animal, string item) where T : AnimalActivityController
+		{
+			var go = new GameObject(name, typeof(CanvasGroup));
+			go.SetActive(false);
+			var feeding = go.AddComponent<T>();
+			Set(feeding, "_animalSpawnDayProperty", "DaySpawned" + animal);
+			Set(feeding, "_animal", animal);
+			Set(feeding, "_itemName", item);
+			Set(feeding, "motionValue", "Happy");
+			Set(feeding, "_activityButton", Pressable(name + "Button", feeding.RunActivity));
+			go.SetActive(true);
+			EngineLoop.Step();
+			Loaded(feeding);
+			return feeding;
+		}
+
+		[Fact]
+		public void AnAnimalShowsOnItsSpawnDayAndFeedingItTakesTimeAndGivesItsDrawing()
+		{
+			var fox = Feeding<AnimalActivityController>("Fox", Animal.Fox, "FoxImage");
+			Set(fox, "_delay", 1f);
+			Set(fox, "_animalIdle", Add<CanvasGroup>("FoxIdle"));
+			var eating = Add<CanvasGroup>("FoxEating");
+			eating.alpha = 0;
+			Set(fox, "_animalEating", eating);
+			Assert.False(fox.TargetState);
+			foreach (var fed in new[] { "SquirrelImage", "DucksImage", "HeronImage" }) Player.AddItem(fed);
+			AnimalService.Instance.TrySpawnAnimal();
+			Assert.True(fox.TargetState);
+			var minor = GameTimeService.Instance.MinorPeriod;
+
+			var button = (Button)typeof(AnimalActivityController).GetField("_activityButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(fox);
+			button.onClick.Invoke();
+			Assert.Equal(minor + 1, GameTimeService.Instance.MinorPeriod);
+			Assert.False(button.enabled);
+			EngineLoop.RunUntilIdle(10f);
+			Assert.True(Player.HaveItem("FoxImage"));
+			Assert.Equal("Happy", GlobalProperties.Get<string>("Motion"));
+			Assert.False(fox.TargetState);
+		}
+
+		[Fact]
+		public void FeedingTheDucksHidesTheActivitiesUntilTheyHaveEatenAndGivesTheirDrawing()
+		{
+			GlobalProperties.Set("DaySpawnedDucks", GameTimeService.Instance.Day);
+			var ducks = Feeding<DucksActivityController>("Ducks", Animal.Ducks, "DucksImage");
+			Assert.True(ducks.TargetState);
+			var all = Add<BasicPanel>("AllActivities");
+			Set(ducks, "_allActivitiesPanel", all);
+			foreach (var list in new[] { "_duck1Images", "_duck2Images" })
+			{
+				var frames = new List<CanvasGroup> { Add<CanvasGroup>("Frame0"), Add<CanvasGroup>("Frame1"), Add<CanvasGroup>("Frame2") };
+				frames[1].alpha = frames[2].alpha = 0;
+				Set(ducks, list, frames);
+			}
+
+			ducks.RunActivity();
+			EngineLoop.Step();
+			Assert.False(all.TargetState);
+			EngineLoop.RunUntilIdle(15f);
+			Assert.True(all.TargetState);
+			Assert.True(Player.HaveItem("DucksImage"));
+			Assert.Equal("Happy", GlobalProperties.Get<string>("Motion"));
+			Assert.False(ducks.TargetState);
+		}
+
+		[Fact]
+		public void ThrowingLeavesShakesThePileAndTheButtonComesBackAfterTheChildReacts()
+		{
+			var go = new GameObject("Leaves");
+			go.SetActive(false);
+			var leaves = go.AddComponent<LeavesActivity>();
+			Set(leaves, "_particlesCommand", Add<ParticlesCommand>("LeavesParticles"));
+			Set(leaves, "_happyLive2DCommand", Add<Live2DCommand>("Happy"));
+			var button = Pressable("ThrowLeaves", leaves.StartActivity);
+			Set(leaves, "_startActivityButton", button);
+			var shake = Add<Animator>("LeavesButton");
+			Set(leaves, "leavesButtonAnim", shake);
+			go.SetActive(true);
+
+			button.onClick.Invoke();
+			Assert.False(button.enabled);
+			Assert.True(shake.GetBool("ShakeLeaves"));
+			Assert.Contains("ThrowLeaves", ActivityService.Instance.GetActivityLogInCurrentPeriod());
+			EngineLoop.RunUntilIdle(5f);
+			Assert.True(button.enabled);
+		}
+
+		[Fact]
+		public void TheBoatSailsWhenItsActivityRunsAndComesBackToTheShore()
+		{
+			var boat = Add<Transform>("WoodBoat");
+			var go = new GameObject("BoatTween");
+			go.SetActive(false);
+			var sail = go.AddComponent<TweenBoat>();
+			Set(sail, "target", boat);
+			var far = Add<Transform>("FarShore");
+			far.position = new Vector3(300, 0, 0);
+			Set(sail, "animationTarget", far);
+			Set(sail, "duration", 2f);
+			go.SetActive(true);
+			var tweens = Add<TweenCommand>("SailBoat");
+			tweens.TweensToFire = new List<AbstractTween> { sail };
+			var onRun = Create<ActivityRunHandler>("OnPlayWithBoat", h =>
+			{
+				Set(h, "_activityName", "PlayWithWoodBoat");
+				Set(h, "Command", new List<CommandBehaviour> { tweens });
+			});
+			EngineLoop.Step();
+			var minor = GameTimeService.Instance.MinorPeriod;
+
+			var button = Add<ActivityButton>("PlayWithBoat");
+			Set(button, "activities", new List<string> { "PlayWithWoodBoat" });
+			button.Run();
+			Assert.Equal(minor + 1, GameTimeService.Instance.MinorPeriod);
+			EngineLoop.RunFrames(30);
+			Assert.InRange(boat.position.x, 1, 299);
+			EngineLoop.RunUntilIdle(5f);
+			Assert.Equal(Vector3.zero, boat.position);
+		}
+
+		[Fact]
+		public void AThrowCountsAsStoneSkippingWhenItsAnimationEnds()
+		{
+			var stones = Add<SkippingStonesActivityController>("SkippingStones");
+			var ripples = new List<Animator> { Add<Animator>("Ripple0"), Add<Animator>("Ripple1") };
+			var rock = Add<RockAnimationEventHandler>("Rock");
+			Set(rock, "_waterRipples", ripples);
+			Set(rock, "_activityController", stones);
+			var minor = GameTimeService.Instance.MinorPeriod;
+
+			rock.PlayRipple(1);
+			Assert.True(ripples[1].GetBool("Ripple"));
+			Assert.False(ripples[0].GetBool("Ripple"));
+			rock.OnThrowEnded();
+			Assert.Equal(minor + 1, GameTimeService.Instance.MinorPeriod);
 		}
 	}
 }
