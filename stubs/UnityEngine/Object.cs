@@ -119,7 +119,7 @@ namespace UnityEngine
             {
                 var v = f.GetValue(comp);
                 if (v is Object o) { if (map.TryGetValue(o, out var n)) f.SetValue(comp, n); }
-                else if (v is Events.UnityEventBase ev) f.SetValue(comp, ev.CloneEvent());
+                else if (v is Events.UnityEventBase ev) f.SetValue(comp, ev.CloneEvent(map));
                 else if (v is Array arr && typeof(Object).IsAssignableFrom(f.FieldType.GetElementType()))
                 {
                     var copy = (Array)arr.Clone();

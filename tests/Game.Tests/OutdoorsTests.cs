@@ -261,6 +261,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheBoatLeftInTheForestSailsAwayAndStaysGone()
+		{
+			GlobalProperties.Set("IsBoatInForest", true);
+			var boat = Add<Transform>("ForestBoat");
+			var go = new GameObject("ForestBoatTween");
+			go.SetActive(false);
+			var sail = go.AddComponent<TweenBoatInForest>();
+			Set(sail, "target", boat);
+			var stream = Add<Transform>("Stream");
+			stream.position = new Vector3(0, -200, 0);
+			Set(sail, "animationTarget", stream);
+			Set(sail, "duration", 1f);
+			go.SetActive(true);
+			var tweens = Add<TweenCommand>("SailAway");
+			tweens.TweensToFire = new List<AbstractTween> { sail };
+
+			tweens.Run();
+			EngineLoop.RunUntilIdle(5f);
+			Assert.Equal(stream.position, boat.position);
+			Assert.False(GlobalProperties.Get<bool>("IsBoatInForest"));
+		}
+
+		[Fact]
 		public void AThrowCountsAsStoneSkippingWhenItsAnimationEnds()
 		{
 			var stones = Add<SkippingStonesActivityController>("SkippingStones");
@@ -275,6 +298,56 @@ namespace Game.Tests
 			Assert.False(ripples[0].GetBool("Ripple"));
 			rock.OnThrowEnded();
 			Assert.Equal(minor + 1, GameTimeService.Instance.MinorPeriod);
+		}
+
+		[Fact]
+		public void ASpawnedDrawingFoundInTheForestIsShownUpCloseAndKept()
+		{
+			var unbuilt = new GameObject("Unbuilt");
+			unbuilt.SetActive(false);
+			var prefab = new GameObject("FindableDrawingContainer", typeof(RectTransform), typeof(Image), typeof(Button));
+			prefab.transform.SetParent(unbuilt.transform);
+			var upClose = new GameObject("UpClose", typeof(RectTransform), typeof(Image), typeof(Button));
+			upClose.transform.SetParent(prefab.transform);
+			var hookup = upClose.AddComponent<FindableDrawingHookup>();
+			var container = prefab.AddComponent<FindableDrawingContainer>();
+			container.UpCloseContainer = (RectTransform)upClose.transform;
+			var display = prefab.AddComponent<ItemDisplay>();
+			display.OnItemUpdated = new GameItemEvent();
+			display.OnItemRemoved = new UnityEngine.Events.UnityEvent();
+			display.OnItemUpdated.AddListener(hookup.OnGameItemUpdated);
+			prefab.GetComponent<Button>().onClick.AddListener(hookup.DisableNavigationWhileShowing);
+			prefab.GetComponent<Button>().onClick.AddListener(hookup.AddToInventory);
+			foreach (UnityEngine.Events.UnityAction close in new UnityEngine.Events.UnityAction[] { hookup.RunDrawingDialogue, hookup.ReenableNavigation, container.DestroySelf })
+				upClose.GetComponent<Button>().onClick.AddListener(close);
+			Resources.Register("Prefabs/SpawnableItems/FindableDrawingContainer", prefab);
+
+			var forest = new GameObject("Forest", typeof(RectTransform));
+			var spawns = new GameObject("ForestSpawns", typeof(RectTransform));
+			spawns.transform.SetParent(forest.transform);
+			var spot = new GameObject("DrawingSpot", typeof(RectTransform));
+			spot.transform.SetParent(spawns.transform);
+			forest.SetActive(false);
+			Set(spawns.AddComponent<SpawnItemContainer>(), "_navigation", "Forest");
+			var placement = spot.AddComponent<SpawnablePlacement>();
+			Set(placement, "_name", "ForestDrawingSpot");
+			Set(placement, "spawnableTypes", new List<ItemType> { ItemType.FindableDrawing });
+			forest.SetActive(true);
+			EngineLoop.Step();
+			Assert.True(ActivityService.Instance.FoundAndRunMacro("spawn FindableDrawing1 ForestDrawingSpot"));
+			EngineLoop.Step();
+			var drawing = Object.FindObjectOfType<FindableDrawingContainer>();
+			var shown = drawing.UpCloseContainer.GetComponent<Image>();
+			Assert.Same(forest.transform, shown.transform.parent);
+			Assert.Equal("Findable1Color", shown.sprite.name);
+
+			drawing.GetComponent<Button>().onClick.Invoke();
+			Assert.True(Player.HaveItem("FindableDrawing1"));
+			Assert.False(ActivityService.Instance.CanRunActivity("Eat", false));
+			shown.GetComponent<Button>().onClick.Invoke();
+			EngineLoop.Step();
+			Assert.True(ActivityService.Instance.CanRunActivity("Eat", false));
+			Assert.True(drawing == null && shown == null);
 		}
 	}
 }

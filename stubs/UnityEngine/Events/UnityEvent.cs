@@ -21,11 +21,11 @@ namespace UnityEngine.Events
         protected void Remove(Delegate d) => _listeners.Remove(d);
         protected Delegate[] Snapshot() => _listeners.ToArray();
 
-        /// <summary>A copy for an instantiated object: same listeners, its own list.</summary>
-        internal UnityEventBase CloneEvent()
+        /// <summary>A copy for an instantiated object: its own list, with listeners on the original's objects moved to their copies.</summary>
+        internal UnityEventBase CloneEvent(Dictionary<Object, Object> map)
         {
             var copy = (UnityEventBase)MemberwiseClone();
-            copy._listeners = new List<Delegate>(_listeners);
+            copy._listeners = _listeners.ConvertAll(d => d.Target is Object o && map.TryGetValue(o, out var n) ? Delegate.CreateDelegate(d.GetType(), n, d.Method) : d);
             return copy;
         }
     }
