@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
 using PRIBEVAN;
@@ -86,6 +87,56 @@ namespace Game.Tests
 			Assert.True(bakeFood.GetActionCrafting());
 			Assert.False(bakeFood.GetActionCrafting());
 			Assert.Equal(1, baked);
+		}
+
+		[Fact]
+		public void OnTheCraftScreenThePadChoosesWithEnterAndTheNextEnterCraftsThroughTheTapGoal()
+		{
+			if (ActivityManager.instance == null) Add<ActivityManager>("ActivityManager");
+			ControllerSelector.instance.useController = true;
+			EnterSubRoom("Workroom");
+			Player.AddItem("NewspaperCraftingItem");
+			var craft = Add<ActivityCraft>("Craft");
+			Set(craft, "_activityName", "Craft");
+			Set(craft, "_imageReplacementProgress", Progress());
+			var screen = Create<CraftActivity>("CraftActivity", c =>
+			{
+				Set(c, "_onEnabled", new UnityEngine.Events.UnityEvent());
+				Set(c, "_onDisabled", new UnityEngine.Events.UnityEvent());
+			});
+			foreach (var (field, onClick) in new (string, UnityEngine.Events.UnityAction)[] {
+				("_leftArrow", null), ("_rightArrow", null),
+				("_chooseCraft", () => craft.UpdateGameItem(Player.GetItem("NewspaperCraftingItem"))),
+				("_craftButton", craft.UpdateCfartingStatus) })
+			{
+				var button = Add<Button>(field);
+				if (onClick != null) button.onClick.AddListener(onClick);
+				Set(screen, field, button);
+			}
+			var tap = Create<GoalActivityCommand>("TapGoal", goal =>
+			{
+				Set(goal, "_runCommand", "TapOnObject");
+				Set(goal, "_hitTestAgainstObject", new GameObject("Paper", typeof(RectTransform)));
+				foreach (var list in new[] { "ProcEvent", "SuccessRestriction", "FailureRestriction" }) Set(goal, list, new List<string>());
+				Set(goal, "FailedProcCommand", new List<PRIBEVAN.Commands.CommandBehaviour>());
+			});
+			EngineLoop.Step();
+			screen.ActivateActivity();
+			tap.Run();
+			var minor = GameTimeService.Instance.MinorPeriod;
+
+			var pad = Rewired.ReInput.players.GetPlayer(0);
+			pad.SetButton("Enter", true);
+			EngineLoop.Step();
+			pad.SetButton("Enter", false);
+			Assert.True(Player.HaveItem("NewspaperCraftingItem"));
+			pad.SetButton("Enter", true);
+			EngineLoop.Step();
+			pad.SetButton("Enter", false);
+			EngineLoop.Step();
+			Assert.Equal(minor + 1, GameTimeService.Instance.MinorPeriod);
+			Assert.False(Player.HaveItem("NewspaperCraftingItem"));
+			Assert.True(Player.HaveItem("PaperHat"));
 		}
 	}
 }
