@@ -136,10 +136,13 @@ namespace Game.Tests
 			Assert.False(panel.TargetState);
 			Loaded(panel);
 			Assert.False(panel.TargetState);
+			GlobalProperties.Set("Season", Season.Autumn);
+			Loaded(panel);
+			Assert.True(panel.TargetState);
 		}
 
 		/// <summary>A feeding panel with its button, as the forest holds one for each animal.</summary>
-		static T Feeding<T>(string name, Animal animal, string item) where T : AnimalActivityController
+		static (T, Button) Feeding<T>(string name, Animal animal, string item) where T : AnimalActivityController
 		{
 			var go = new GameObject(name, typeof(CanvasGroup));
 			go.SetActive(false);
@@ -148,17 +151,18 @@ namespace Game.Tests
 			Set(feeding, "_animal", animal);
 			Set(feeding, "_itemName", item);
 			Set(feeding, "motionValue", "Happy");
-			Set(feeding, "_activityButton", Pressable(name + "Button", feeding.RunActivity));
+			var button = Pressable(name + "Button", feeding.RunActivity);
+			Set(feeding, "_activityButton", button);
 			go.SetActive(true);
 			EngineLoop.Step();
 			Loaded(feeding);
-			return feeding;
+			return (feeding, button);
 		}
 
 		[Fact]
 		public void AnAnimalShowsOnItsSpawnDayAndFeedingItTakesTimeAndGivesItsDrawing()
 		{
-			var fox = Feeding<AnimalActivityController>("Fox", Animal.Fox, "FoxImage");
+			var (fox, button) = Feeding<AnimalActivityController>("Fox", Animal.Fox, "FoxImage");
 			Set(fox, "_delay", 1f);
 			Set(fox, "_animalIdle", Add<CanvasGroup>("FoxIdle"));
 			var eating = Add<CanvasGroup>("FoxEating");
@@ -170,7 +174,6 @@ namespace Game.Tests
 			Assert.True(fox.TargetState);
 			var minor = GameTimeService.Instance.MinorPeriod;
 
-			var button = (Button)typeof(AnimalActivityController).GetField("_activityButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(fox);
 			button.onClick.Invoke();
 			Assert.Equal(minor + 1, GameTimeService.Instance.MinorPeriod);
 			Assert.False(button.enabled);
@@ -184,7 +187,7 @@ namespace Game.Tests
 		public void FeedingTheDucksHidesTheActivitiesUntilTheyHaveEatenAndGivesTheirDrawing()
 		{
 			GlobalProperties.Set("DaySpawnedDucks", GameTimeService.Instance.Day);
-			var ducks = Feeding<DucksActivityController>("Ducks", Animal.Ducks, "DucksImage");
+			var (ducks, button) = Feeding<DucksActivityController>("Ducks", Animal.Ducks, "DucksImage");
 			Assert.True(ducks.TargetState);
 			var all = Add<BasicPanel>("AllActivities");
 			Set(ducks, "_allActivitiesPanel", all);
@@ -195,7 +198,7 @@ namespace Game.Tests
 				Set(ducks, list, frames);
 			}
 
-			ducks.RunActivity();
+			button.onClick.Invoke();
 			EngineLoop.Step();
 			Assert.False(all.TargetState);
 			EngineLoop.RunUntilIdle(15f);
