@@ -104,11 +104,11 @@ namespace Game.Tests
 			var go = new GameObject("PineconePanel", typeof(CanvasGroup));
 			go.SetActive(false);
 			var panel = go.AddComponent<PineconeActivityPanel>();
-			var pinecone = new GameObject("Pinecone");
-			pinecone.AddComponent<Button>();
+			var pinecone = Pressable("Pinecone", panel.CollectPinecone);
 			pinecone.transform.SetParent(go.transform);
-			Set(panel, "_pineconeObject", pinecone);
-			Set(panel, "_treeObject", new GameObject("Tree"));
+			Set(panel, "_pineconeObject", pinecone.gameObject);
+			var tree = Pressable("Tree", panel.ShakeTree);
+			Set(panel, "_treeObject", tree.gameObject);
 			Set(panel, "backgroundTransform", Add<Transform>("Background"));
 			var spots = new List<Transform>();
 			for (var i = 0; i < 4; i++)
@@ -123,13 +123,13 @@ namespace Game.Tests
 			EngineLoop.RunUntilIdle(1f);
 			Assert.True(panel.TargetState);
 
-			panel.ShakeTree();
-			Assert.False(pinecone.GetComponent<Button>().interactable);
+			tree.onClick.Invoke();
+			Assert.False(pinecone.interactable);
 			EngineLoop.RunUntilIdle(5f);
-			Assert.True(pinecone.GetComponent<Button>().interactable);
+			Assert.True(pinecone.interactable);
 			Assert.Equal(spots[1].position, pinecone.transform.position);
 
-			panel.CollectPinecone();
+			pinecone.onClick.Invoke();
 			EngineLoop.RunUntilIdle(5f);
 			Assert.True(Player.HaveItem("PineconeCraftingItem"));
 			Assert.Equal("Summer", GlobalProperties.Get<string>("LastPineconeCollectedSeason"));
