@@ -1,14 +1,17 @@
 using System;
+using System.Collections.Generic;
 using Lantaro.MyChild;
+using Lantaro.MyChild.Model;
 using PRIBEVAN;
 using Rewired;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>Play with the ball, and the workday's end: go home or work overtime, chosen with the pad.</summary>
+	/// <summary>The mini-games at home: ball, play, sink and tub, bedtime, drawing and the workday, driven with the pad as the rooms wire them.</summary>
 	[Collection("Engine")]
 	public class HomeActivityTests : MiniGameFixture
 	{
@@ -18,6 +21,169 @@ namespace Game.Tests
 			pad.SetButton(button, true);
 			EngineLoop.Step();
 			pad.SetButton(button, false);
+		}
+
+		/// <summary>Holds the stick on an axis for one frame.</summary>
+		static void Stick(string axis, float value)
+		{
+			var pad = ReInput.players.GetPlayer(0);
+			pad.SetAxis(axis, value);
+			EngineLoop.Step();
+			pad.SetAxis(axis, 0f);
+		}
+
+		/// <summary>A room's button for the activity, whose valid press runs the scene's command.</summary>
+		static ActivityButton RoomButton(string activity, UnityAction onValidPress)
+		{
+			var button = Add<ActivityButton>(activity + "Button");
+			Set(button, "activities", new List<string> { activity });
+			Set(button, "_button", button.gameObject.AddComponent<Button>());
+			button.OnValidPress = new UnityEvent();
+			button.OnValidPress.AddListener(onValidPress);
+			return button;
+		}
+
+		/// <summary>A pad driver of the room, set up by setup, with the sub-room entered and the pad in use.</summary>
+		static T PadDriver<T>(string room, Action<T> setup) where T : ActivityController
+		{
+			if (ActivityManager.instance == null) Add<ActivityManager>("ActivityManager");
+			ControllerSelector.instance.useController = true;
+			EnterSubRoom(room);
+			return Create<T>(typeof(T).Name, driver =>
+			{
+				Set(driver, "_onEnabled", new UnityEvent());
+				Set(driver, "_onDisabled", new UnityEvent());
+				setup(driver);
+			});
+		}
+
+		[Fact]
+		public void EnterThrowsTheBallThroughTheLivingRoomsBallButtonForAnHour()
+		{
+			var minor = GameTimeService.Instance.MinorPeriod;
+			var ball = Add<Button>("Ball");
+			var play = RoomButton("PlayWithBall", () => { });
+			ball.onClick.AddListener(play.Run);
+			var controller = PadDriver<PlayWithBallController>("Livingroom", c => Set(c, "_ballButton", ball));
+
+			Press("Enter");
+			Assert.Equal(minor, GameTimeService.Instance.MinorPeriod);
+			controller.ActivateActivity();
+			Press("Enter");
+			Assert.Equal(minor + 1, GameTimeService.Instance.MinorPeriod);
+			Assert.Equal("PlayWithBall", GlobalProperties.Get<string>("LastActivity"));
+		}
+
+		[Fact]
+		public void PlayingWithTheChildStartsItsPlayOnlyWhileTimeIsLeft()
+		{
+			var started = 0;
+			GameEventService.AddListener("Generic_Day_001@PlayerStartedPlayGeneric", () => started++);
+			var play = Add<PlayWithChildActivity>("PlayWithChild");
+			play.Run();
+			Assert.Equal(1, started);
+
+			GameTimeService.Instance.UpdateMinorPeriod(GameRules<MyChildRules>.Get<IMajorTimePeriod>("MorningTimePeriod").NumMinorPeriods + 1);
+			play.Run();
+			Assert.Equal(1, started);
+		}
+
+		[Fact]
+		public void AtTheSinkWashingCleansTheFaceForAnHourAndTheCombDraggedWithTheStickCombsTheHair()
+		{
+			GlobalProperties.Set("CleanlinessFace", 0.5f);
+			var minor = GameTimeService.Instance.MinorPeriod;
+			var wash = Add<CleanSinkActivity>("CleanSink");
+			RoomButton("WashSink", wash.Run).Run();
+			Assert.Equal(0.53f, GlobalProperties.Get<float>("CleanlinessFace"), 3);
+			Assert.Equal(minor + 1, GameTimeService.Instance.MinorPeriod);
+
+			var comb = Add<RectTransform>("Comb");
+			var combing = RoomButton("CombHair", Add<ActivityComb>("ActivityComb").CombHair);
+			var sink = PadDriver<SinkActivities>("Sink", s =>
+			{
+				Set(s, "_combObject", comb);
+				Set(s, "_scarfObject", Add<RectTransform>("Scarf"));
+				Set(s, "_speed", 300f);
+				foreach (var name in new[] { "_onCombStartDrag", "_onScarfStartDrag", "_onScarfEndDrag" }) Set(s, name, new UnityEvent());
+				var end = new UnityEvent();
+				end.AddListener(combing.Run);
+				Set(s, "_onCombEndDrag", end);
+			});
+			GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory", false).AddItem("Glasses");
+			sink.SelectComb();
+			Stick("UIHorizontal", 1f);
+			Stick("UIVertical", -0.5f);
+			Assert.Equal(10f, comb.anchoredPosition.x, 3);
+			Assert.Equal(-5f, comb.anchoredPosition.y, 3);
+			Press("ActionTopButton");
+			Assert.False(sink.active);
+			Assert.Equal("HairVariety4", GlobalProperties.Get<string>("LastHairStyleEquipped", null));
+			Stick("UIHorizontal", 1f);
+			Assert.Equal(10f, comb.anchoredPosition.x, 3);
+		}
+
+		[Fact]
+		public void InTheTubTheSpongeDraggedWithTheStickWashesFaceAndBodyWhenTheBathEnds()
+		{
+			GlobalProperties.Set("CleanlinessFace", 0.5f);
+			GlobalProperties.Set("CleanlinessBody", 0.2f);
+			var minor = GameTimeService.Instance.MinorPeriod;
+			var wash = Add<CleanTubActivity>("CleanTub");
+			var sponge = Add<RectTransform>("Sponge");
+			var bath = PadDriver<BathKid>("Tub", b =>
+			{
+				Set(b, "_spongeObject", sponge);
+				Set(b, "_bandageObject", Add<RectTransform>("Bandage"));
+				Set(b, "_speed", 150f);
+				foreach (var name in new[] { "_onSpongeStartDrag", "_onBandageStartDrag", "_onBandageEndDrag" }) Set(b, name, new UnityEvent());
+				var end = new UnityEvent();
+				end.AddListener(wash.Run);
+				end.AddListener(() => ActivityService.Instance.StopActivity("WashTub"));
+				Set(b, "_onSpongeEndDrag", end);
+			});
+			ActivityService.Instance.StartActivity("WashTub");
+			bath.ActivateActivity();
+			bath.SelectSponge();
+			Stick("UIVertical", 1f);
+			Assert.Equal(5f, sponge.anchoredPosition.y, 3);
+			Press("ActionTopButton");
+
+			Assert.Equal(0.56f, GlobalProperties.Get<float>("CleanlinessFace"), 3);
+			Assert.Equal(0.26f, GlobalProperties.Get<float>("CleanlinessBody"), 3);
+			Assert.Equal(minor + 1, GameTimeService.Instance.MinorPeriod);
+			Assert.False(GlobalProperties.Get<bool>("IsOnGoingActivity"));
+		}
+
+		[Fact]
+		public void AtBedtimeTheBedThenTheLampLightUpWhileGettingIntoBedIsAllowed()
+		{
+			var bed = new GameObject("BedButton");
+			var lamp = new GameObject("LampButton");
+			bed.SetActive(false);
+			lamp.SetActive(false);
+			ActivityRestrictionsHandler Restriction(string name)
+			{
+				var handler = Add<ActivityRestrictionsHandler>(name);
+				Set(handler, "activityRule", "GetInBed");
+				return handler;
+			}
+			var sleep = PadDriver<Sleep>("Bed", s =>
+			{
+				Set(s, "_bedActivityRestriction", Restriction("BedRestriction"));
+				Set(s, "_lampActivityRestriction", Restriction("LampRestriction"));
+				Set(s, "_bedButton", bed);
+				Set(s, "_lampButton", lamp);
+			});
+			GameTimeService.Instance.UpdatePeriod(PRIBEVAN.GameTime.TimeOfDayPeriod.Evening, 1);
+
+			sleep.ActivateActivity();
+			Assert.True(bed.activeSelf);
+			sleep.CheckLamp();
+			Assert.False(bed.activeSelf);
+			Assert.True(lamp.activeSelf);
+			sleep.CheckSleep();
+			Assert.False(lamp.activeSelf);
 		}
 
 		[Fact]
