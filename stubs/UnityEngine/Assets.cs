@@ -1,4 +1,4 @@
-// Stand-ins for the UnityEngine asset types (textures, sprites, materials, shaders, audio clips): they hold their values, nothing is drawn or played.
+// Stand-ins for the UnityEngine asset types (textures, sprites, materials, shaders, audio clips): they hold their values (a Texture2D its pixels), nothing is drawn or played.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -13,6 +13,18 @@ namespace UnityEngine
     {
         public Texture2D() { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        Color[] _pixels;
+        Color[] Pixels => _pixels ??= new Color[width * height];
+        /// <summary>Copies the <paramref name="source"/> pixels of RenderTexture.active to (destX, destY).</summary>
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+            var from = RenderTexture.active;
+            for (int y = 0; y < (int)source.height; y++)
+                for (int x = 0; x < (int)source.width; x++)
+                    Pixels[(destY + y) * width + destX + x] = from.Pixels[((int)source.y + y) * from.width + (int)source.x + x];
+        }
+        public Color[] GetPixels() => (Color[])Pixels.Clone();
+        public void Apply() { }
     }
 
     public sealed class Sprite : Object

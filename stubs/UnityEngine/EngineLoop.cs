@@ -9,7 +9,8 @@ using UnityEngine.SceneManagement;
 namespace UnityEngine
 {
     /// <summary>
-    /// Runs frames: Start for new behaviours, FixedUpdate, Update, coroutines, Invokes, LateUpdate,
+    /// Runs frames: Start for new behaviours, FixedUpdate, Update, coroutines, Invokes, LateUpdate, OnPostRender
+    /// of the scripts beside each enabled camera (its target texture active),
     /// end-of-frame coroutines, deferred Destroy, then pending scene loads. Time is game time advanced here.
     /// </summary>
     public static class EngineLoop
@@ -41,6 +42,14 @@ namespace UnityEngine
                 if (e.Owner) CallByName(e.Owner, e.Method, null); else _invokes.Remove(e);
             }
             CallAll("LateUpdate");
+            foreach (var mb in _behaviours.Where(b => Find(b.GetType(), "OnPostRender", false) != null).ToArray())
+            {
+                var camera = mb.GetComponent<Camera>();
+                if (!mb._started || !mb._enabledCalled || mb._destroyed || !camera || !camera.enabled) continue;
+                RenderTexture.active = camera.targetTexture;
+                Send(mb, "OnPostRender");
+                RenderTexture.active = null;
+            }
             Resume(c => c._wait is WaitForEndOfFrame);
             foreach (var d in _destroys.ToArray())
                 if (d.due <= Time.time) { _destroys.Remove(d); Object.DestroyNow(d.obj); }

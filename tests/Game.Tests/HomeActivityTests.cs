@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
 using PRIBEVAN;
+using PRIBEVAN.Commands;
 using Rewired;
 using UnityEngine;
 using UnityEngine.Events;
@@ -212,6 +213,71 @@ namespace Game.Tests
 			Assert.False(area.activeSelf);
 			Assert.True(counter.ballInactive.activeSelf);
 			Assert.True(GlobalProperties.Get<bool>("Today/HasPlayedBall", false));
+			Assert.Equal(1, finished);
+		}
+
+		/// <summary>The drawing's scratch card: its camera renders the erased mask, which its progress reads.</summary>
+		static PaintCard ScratchCard(UnityAction onFinished)
+		{
+			var target = Add<RectTransform>("ScratchArea");
+			target.sizeDelta = new Vector2(200f, 200f);
+			return Create<PaintCard>("ScratchCard", card =>
+			{
+				card.gameObject.AddComponent<Camera>();
+				card.EraseProgress = card.gameObject.AddComponent<EraseProgress>();
+				card.Eraser = new Material(Shader.Find("Eraser")) { mainTexture = new Texture2D(64, 64) };
+				card.Progress = new Material(Shader.Find("Progress"));
+				card.ScratchSurface = new Material(Shader.Find("ScratchSurface"));
+				card.ScratchSurfaceImageSource = Add<Image>("ScratchSurface");
+				card.BasicPanel = Add<CanvasGroup>("DrawingPanel").gameObject.AddComponent<BasicPanel>();
+				card.targetTransform = target;
+				card.OnFinishedErasing = new UnityEvent();
+				card.OnFinishedErasing.AddListener(onFinished);
+			});
+		}
+
+		[Fact]
+		public void DrawingColoursADrawingAtTheBedForAnHourAndTheStarScratchesItUntilItCanBeFinished()
+		{
+			var picture = new Texture2D(256, 256);
+			Resources.Register("Art/Drawings/Drawing1", picture);
+			var minor = GameTimeService.Instance.MinorPeriod;
+			var finish = Add<Button>("FinishDrawing");
+			finish.gameObject.SetActive(false);
+			var finished = 0;
+			finish.onClick.AddListener(() => finished++);
+			var card = ScratchCard(() => finish.gameObject.SetActive(true));
+			var drawing = Add<ActivityDrawing>("ActivityDrawing");
+			drawing.gameObjectComand = Add<GameObjectCommand>("ShowDrawing");
+			drawing.uiCommandColor = Add<UICommand>("ShowColour");
+			drawing.navigationCommand = Add<NavigationCommand>("LockNavigation");
+			drawing.colorImage = Add<Image>("Colour");
+			drawing.paintCard = card;
+			RoomButton("Draw", drawing.Run).Run();
+			Assert.Equal(minor + 1, GameTimeService.Instance.MinorPeriod);
+			Assert.True(((DrawingItem)GameRules<MyChildRules>.Get<GameInventory>("DrawingsInventory").GetItem("Drawing1")).isColored);
+			Assert.Same(picture, card.ScratchSurface.mainTexture);
+
+			var star = Add<RectTransform>("Star");
+			var draw = PadDriver<DrawActivity>("Bed", d =>
+			{
+				Set(d, "_starObject", star);
+				Set(d, "_scratchCard", card);
+				Set(d, "_finishDrawButton", finish);
+			});
+			draw.ActivateActivity();
+			EngineLoop.RunFrames(2);
+			Assert.Equal(0.25f, card.EraseProgress.GetProgress(), 2);
+			foreach (var (axis, value, frames) in new[] { ("UIHorizontal", -1f, 6), ("UIVertical", -1f, 6), ("UIHorizontal", 1f, 12) })
+			{
+				for (var frame = 0; frame < frames; frame++) Stick(axis, value);
+			}
+			Assert.InRange(card.EraseProgress.GetProgress(), 0.6f, card.EraseThreshold);
+			Press("Enter");
+			Assert.Equal(0, finished);
+			for (var frame = 0; frame < 12; frame++) Stick("UIVertical", 1f);
+			Assert.True(finish.gameObject.activeSelf);
+			Press("Enter");
 			Assert.Equal(1, finished);
 		}
 
