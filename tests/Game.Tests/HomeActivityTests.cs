@@ -281,6 +281,62 @@ namespace Game.Tests
 			Assert.Equal(1, finished);
 		}
 
+		[Fact]
+		public void TheWorkdaySpendsTheDayUntilTheAfternoonAndGoingHomeLocksTheWorkroom()
+		{
+			EnterSubRoom("Workroom");
+			var clock = Create<Clock>("Clock", c =>
+			{
+				c.TimeUnitImages_Glows = new[] { Add<Image>("Glow0"), Add<Image>("Glow1") };
+				c.TimeUnitImages_Unused = new[] { Add<Image>("Unit0"), Add<Image>("Unit1") };
+			});
+			var clockObject = new GameObject("WorkClock");
+			clockObject.transform.position = new Vector3(8f, 4f, 0f);
+			clockObject.SetActive(false);
+			var choices = Add<CanvasGroup>("WorkChoices").gameObject.AddComponent<BasicPanel>();
+			Add<CanvasGroup>("ClockContainer").gameObject.AddComponent<BasicPanel>();
+			var lockWork = Add<NavigationCommand>("LockWork");
+			Set(lockWork, "navigation", "Workroom");
+			Set(lockWork, "_runCommand", "Lock");
+			var canvas = Add<CanvasGroup>("WorkCanvas");
+			var bottomPanel = 0;
+			GameEventService.AddListener("UIPanel/HideBottomPanel", () => bottomPanel--);
+			GameEventService.AddListener("UIPanel/ShowBottomPanel", () => bottomPanel++);
+			var work = Create<WorkActivityHandler>("WorkActivityHandler", w =>
+			{
+				w.clock = clock;
+				Set(w, "_lockWork", lockWork);
+				Set(w, "_clockObject", clockObject);
+				Set(w, "middleTargetTransform", Add<Transform>("Middle"));
+				Set(w, "choicesPanel", choices);
+				foreach (var (field, name) in new[] { ("_hideBottomPanel", "UIPanel/HideBottomPanel"), ("_showBottomPanel", "UIPanel/ShowBottomPanel") })
+				{
+					var command = Add<EventCommand>(field);
+					Set(command, "_eventName", name);
+					Set(w, field, command);
+				}
+				Set(w, "_leftRightNavButtons", new GameObject("LeftRight"));
+				Set(w, "_activityCanvasGroup", canvas);
+			});
+
+			work.StartActivity();
+			EngineLoop.RunFrames(180);
+			Assert.Equal(PRIBEVAN.GameTime.TimeOfDayPeriod.Afternoon, GameTimeService.Instance.PeriodOfDay);
+			Assert.Equal(1, GameTimeService.Instance.MinorPeriod);
+			Assert.Equal("Work", GlobalProperties.Get<string>("LastActivity"));
+			Assert.True(choices.TargetState);
+			Assert.Equal(Vector3.zero, clockObject.transform.position);
+			Assert.Equal(-1, bottomPanel);
+
+			work.GoHome();
+			EngineLoop.RunFrames(40);
+			Assert.False(clockObject.activeSelf);
+			Assert.Equal(new Vector3(8f, 4f, 0f), clockObject.transform.position);
+			Assert.Equal(0, bottomPanel);
+			Assert.Equal(0f, canvas.alpha);
+			Assert.False(((ILockable)GameRules<MyChildRules>.Get<INavigation>("Workroom")).IsUnlocked());
+		}
+
 		[Theory]
 		[InlineData(1f, 2)]
 		[InlineData(2f, 3)]
