@@ -16,7 +16,7 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class HomeActivityTests : MiniGameFixture
 	{
-		static void Press(string button)
+		internal static void Press(string button)
 		{
 			var pad = ReInput.players.GetPlayer(0);
 			pad.SetButton(button, true);
@@ -25,7 +25,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>Holds the stick on an axis for one frame.</summary>
-		static void Stick(string axis, float value)
+		internal static void Stick(string axis, float value)
 		{
 			var pad = ReInput.players.GetPlayer(0);
 			pad.SetAxis(axis, value);
@@ -45,7 +45,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>A pad driver of the room, set up by setup, with the sub-room entered and the pad in use.</summary>
-		static T PadDriver<T>(string room, Action<T> setup) where T : ActivityController
+		internal static T PadDriver<T>(string room, Action<T> setup) where T : ActivityController
 		{
 			if (ActivityManager.instance == null) Add<ActivityManager>("ActivityManager");
 			ControllerSelector.instance.useController = true;
@@ -217,7 +217,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>The drawing's scratch card: its camera renders the erased mask, which its progress reads.</summary>
-		static PaintCard ScratchCard(UnityAction onFinished)
+		internal static PaintCard ScratchCard(UnityAction onFinished)
 		{
 			var target = Add<RectTransform>("ScratchArea");
 			target.sizeDelta = new Vector2(200f, 200f);
