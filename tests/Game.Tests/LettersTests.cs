@@ -155,5 +155,96 @@ namespace Game.Tests
 			Assert.Equal("Newspaper", spawner.GetComponentInChildren<WorkroomCloseupInfo>().TitleText.text);
 			Assert.Equal(1, GlobalProperties.Get("NewspaperCraftingPieces", 0));
 		}
+
+		[Fact]
+		public void EnterWritesTheReplyLineByLineAndSendsItOnceWrittenRunningTheLettersMacros()
+		{
+			var lines = Create<WriteLines>("WriteLines", w =>
+			{
+				w.TextField = Add<TextMeshProUGUI>("Reply");
+				w.FinishedWriting = new UnityEvent();
+			});
+			var send = Add<Button>("SendLetter");
+			send.gameObject.SetActive(false);
+			send.onClick.AddListener(lines.SendLetter);
+			lines.FinishedWriting.AddListener(() => send.gameObject.SetActive(true));
+			var clicks = 0;
+			var clickLetter = Add<Button>("ClickLetter");
+			clickLetter.onClick.AddListener(() => clicks++);
+			var write = Add<Button>("WriteLine");
+			write.onClick.AddListener(lines.WriteLine);
+			var reveal = HomeActivityTests.PadDriver<RevealNewspaperController>("Workroom", r =>
+			{
+				Set(r, "_writeLinesButton", write);
+				Set(r, "_clickLetterButton", clickLetter);
+				Set(r, "_sendLetterButton", send);
+			});
+			lines.UpdateGameItem(Document("LetterFromSchool"));
+			lines.SetupLines();
+			reveal.ActivateActivity();
+			reveal.StopRevealing();
+			reveal.StartWritting();
+
+			HomeActivityTests.Press("Enter");
+			Assert.Equal(1, clicks);
+			Assert.Equal(1, lines.TextField.maxVisibleLines);
+			Assert.True(send.gameObject.activeSelf);
+			Assert.Equal(0f, GlobalProperties.Get("Hopeful", 0f));
+			HomeActivityTests.Press("Enter");
+			Assert.Equal(0.1f, GlobalProperties.Get("Hopeful", 0f), 3);
+			Assert.Equal(1, lines.TextField.maxVisibleLines);
+			Assert.Equal(1, clicks);
+		}
+
+		[Fact]
+		public void MothersPackageShowsWhenItArrivesAndItsOpenedContentFadesAway()
+		{
+			var unopened = Add<Image>("Unopened");
+			var opened = Add<CanvasGroup>("Opened");
+			var package = Create<PackageController>("Package", p =>
+			{
+				Set(p, "_unopenedPackageImage", unopened);
+				Set(p, "_openedPackageCanvasGroup", opened);
+			});
+			package.gameObject.Broadcast<GameLoaded>();
+			Assert.False(unopened.enabled);
+
+			ActivityService.Instance.FoundAndRunMacro("set HasMothersPackage true");
+			Assert.True(unopened.enabled);
+			ActivityService.Instance.FoundAndRunMacro("set HasOpenedMothersPackage true");
+			Assert.Equal(1f, opened.alpha);
+			Assert.True(opened.interactable);
+			EngineLoop.RunFrames(60);
+			Assert.Equal(0f, opened.alpha, 3);
+		}
+
+		[Fact]
+		public void ThePicturesArePagedFourAtATimeAndTheChosenOneIsShownClose()
+		{
+			var album = GameRules<MyChildRules>.Get<GameInventory>("PicturesInventory", false);
+			foreach (var photo in new[] { "Photo2", "Photo3", "Photo4", "Photo5" }) album.AddItem(photo);
+			var go = new GameObject("Pictures");
+			go.SetActive(false);
+			var pictures = go.AddComponent<PicturesHandler>();
+			pictures.pictures = new GameObject[4];
+			for (var slot = 0; slot < 4; slot++) pictures.pictures[slot] = Add<Image>("Picture" + slot).gameObject;
+			pictures.pictureCloseUp = Add<Image>("PictureCloseUp");
+			pictures.gameObject.SetActive(true);
+
+			Assert.All(pictures.pictures, slot => Assert.True(slot.activeSelf));
+			pictures.RightShift();
+			Assert.Equal(4, pictures.currentIndex);
+			Assert.Equal(new[] { true, false, false, false }, System.Array.ConvertAll(pictures.pictures, slot => slot.activeSelf));
+			var last = pictures.pictures[0].GetComponent<Image>();
+			Assert.Equal("Photo5", last.sprite.name);
+			pictures.RightShift();
+			Assert.Equal(4, pictures.currentIndex);
+
+			pictures.SetCloseUpImage(last);
+			Assert.Same(last.sprite, pictures.pictureCloseUp.sprite);
+			pictures.LeftShift();
+			Assert.Equal(0, pictures.currentIndex);
+			Assert.All(pictures.pictures, slot => Assert.True(slot.activeSelf));
+		}
 	}
 }
