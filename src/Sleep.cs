@@ -26,12 +26,11 @@ public class Sleep : ActivityController
 
 
     /// <summary>
-    /// Checks the bed restriction, not the lamp one, before moving the highlight to the lamp
-    /// button.
+    /// Moves the highlight to the lamp button once the lamp restriction allows it.
     /// </summary>
     public void CheckLamp()
     {
-        if (_bedActivityRestriction.CanRun())
+        if (_lampActivityRestriction.CanRun())
         {
             _bedButton.SetActive(false);
             _lampButton.SetActive(true);

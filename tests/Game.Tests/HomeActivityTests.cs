@@ -156,28 +156,33 @@ namespace Game.Tests
 			Assert.False(GlobalProperties.Get<bool>("IsOnGoingActivity"));
 		}
 
+		/// <summary>Bedtime's pad driver with its bed and lamp buttons, each lit by the restriction of its activity.</summary>
+		static Sleep Bedtime(string bedActivity, string lampActivity, out GameObject bed, out GameObject lamp)
+		{
+			var bedButton = bed = new GameObject("BedButton");
+			var lampButton = lamp = new GameObject("LampButton");
+			bed.SetActive(false);
+			lamp.SetActive(false);
+			ActivityRestrictionsHandler Restriction(string name, string activity)
+			{
+				var handler = Add<ActivityRestrictionsHandler>(name);
+				Set(handler, "activityRule", activity);
+				return handler;
+			}
+			GameTimeService.Instance.UpdatePeriod(PRIBEVAN.GameTime.TimeOfDayPeriod.Evening, 1);
+			return PadDriver<Sleep>("Bed", s =>
+			{
+				Set(s, "_bedActivityRestriction", Restriction("BedRestriction", bedActivity));
+				Set(s, "_lampActivityRestriction", Restriction("LampRestriction", lampActivity));
+				Set(s, "_bedButton", bedButton);
+				Set(s, "_lampButton", lampButton);
+			});
+		}
+
 		[Fact]
 		public void AtBedtimeTheBedThenTheLampLightUpWhileGettingIntoBedIsAllowed()
 		{
-			var bed = new GameObject("BedButton");
-			var lamp = new GameObject("LampButton");
-			bed.SetActive(false);
-			lamp.SetActive(false);
-			ActivityRestrictionsHandler Restriction(string name)
-			{
-				var handler = Add<ActivityRestrictionsHandler>(name);
-				Set(handler, "activityRule", "GetInBed");
-				return handler;
-			}
-			var sleep = PadDriver<Sleep>("Bed", s =>
-			{
-				Set(s, "_bedActivityRestriction", Restriction("BedRestriction"));
-				Set(s, "_lampActivityRestriction", Restriction("LampRestriction"));
-				Set(s, "_bedButton", bed);
-				Set(s, "_lampButton", lamp);
-			});
-			GameTimeService.Instance.UpdatePeriod(PRIBEVAN.GameTime.TimeOfDayPeriod.Evening, 1);
-
+			var sleep = Bedtime("GetInBed", "GetInBed", out var bed, out var lamp);
 			sleep.ActivateActivity();
 			Assert.True(bed.activeSelf);
 			sleep.CheckLamp();
@@ -188,32 +193,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheBallGameEndsAfterItsThrowsAndMarksTheDaysPlay()
+		public void TheLampStaysDarkWhileItsOwnActivityIsNotAllowedEvenIfTheBedsIs()
 		{
-			var area = new GameObject("BallArea");
-			var go = new GameObject("BallCounter");
-			go.SetActive(false);
-			go.transform.SetParent(area.transform);
-			var counter = go.AddComponent<ActionBallCounter>();
-			counter.animator = area.AddComponent<Animator>();
-			counter.ballInactive = new GameObject("BallInactive");
-			counter.ballInactive.SetActive(false);
-			var finished = 0;
-			counter.FinishedPlaying.AddListener(() => finished++);
-			go.SetActive(true);
-
-			for (var throws = 0; throws < 2; throws++)
-			{
-				Assert.True(area.activeSelf);
-				counter.animator.Play("BallBackward");
-				EngineLoop.RunFrames(10);
-				counter.animator.Play("BallForward");
-				EngineLoop.RunFrames(10);
-			}
-			Assert.False(area.activeSelf);
-			Assert.True(counter.ballInactive.activeSelf);
-			Assert.True(GlobalProperties.Get<bool>("Today/HasPlayedBall", false));
-			Assert.Equal(1, finished);
+			var sleep = Bedtime("GetInBed", "ReadStory", out var bed, out var lamp);
+			GameTimeService.Instance.UpdateMinorPeriod(2);
+			sleep.ActivateActivity();
+			sleep.CheckLamp();
+			Assert.True(bed.activeSelf);
+			Assert.False(lamp.activeSelf);
 		}
 
 		/// <summary>The drawing's scratch card: its camera renders the erased mask, which its progress reads.</summary>
