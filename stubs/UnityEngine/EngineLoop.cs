@@ -46,9 +46,10 @@ namespace UnityEngine
             {
                 var camera = mb.GetComponent<Camera>();
                 if (!mb._started || !mb._enabledCalled || mb._destroyed || !camera || !camera.enabled) continue;
+                var previous = RenderTexture.active;
                 RenderTexture.active = camera.targetTexture;
                 Send(mb, "OnPostRender");
-                RenderTexture.active = null;
+                RenderTexture.active = previous;
             }
             Resume(c => c._wait is WaitForEndOfFrame);
             foreach (var d in _destroys.ToArray())
