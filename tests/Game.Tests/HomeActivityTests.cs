@@ -269,6 +269,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheMouseHeldAndDraggedAcrossTheCardErasesTheWholeLineBetweenItsPositions()
+		{
+			var card = ScratchCard(() => { });
+			card.Eraser.mainTexture = new Texture2D(16, 16);
+			card.targetTransform.position = new Vector3(100f, 100f, 0f);
+			card.SetScratchSurfaceTexture(new Texture2D(256, 256));
+			card.ResetProgress();
+
+			Input.mousePosition = new Vector3(50f, 100f, 0f);
+			Input.SetMouseButton(0, true);
+			EngineLoop.Step();
+			EngineLoop.Step();
+			var hole = card.EraseProgress.GetProgress();
+			Input.mousePosition = new Vector3(150f, 100f, 0f);
+			EngineLoop.Step();
+			Input.SetMouseButton(0, false);
+			EngineLoop.Step();
+			Assert.Equal(0.125f * 0.125f, hole, 3);
+			Assert.Equal(0.625f * 0.125f, card.EraseProgress.GetProgress(), 2);
+			Assert.False(card.IsScratching);
+		}
+
+		[Fact]
 		public void TheWorkdaySpendsTheDayUntilTheAfternoonAndGoingHomeLocksTheWorkroom()
 		{
 			EnterSubRoom("Workroom");
