@@ -266,6 +266,7 @@ namespace Game.Tests
 			Assert.True(finish.gameObject.activeSelf);
 			Press("Enter");
 			Assert.Equal(1, finished);
+			Assert.Equal("BedroomBed", GameTimeService.Instance.Place);
 		}
 
 		[Fact]
