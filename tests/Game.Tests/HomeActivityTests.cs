@@ -83,6 +83,8 @@ namespace Game.Tests
 			var play = Add<PlayWithChildActivity>("PlayWithChild");
 			play.Run();
 			Assert.Equal(1, started);
+			Host.Settle();
+			Assert.Contains("> Can we play hide and seek, mother?", Output.ToString());
 
 			GameTimeService.Instance.UpdateMinorPeriod(GameRules<MyChildRules>.Get<IMajorTimePeriod>("MorningTimePeriod").NumMinorPeriods + 1);
 			play.Run();
