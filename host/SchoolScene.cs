@@ -3,6 +3,7 @@ using Lantaro.MyChild.School;
 using PRIBEVAN;
 using TMPro;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace Host
@@ -36,6 +37,25 @@ namespace Host
 			var menus = BuildSchoolMenus(root);
 			root.SetActive(true);
 			menus.OpenPrimaryMenu();
+			SceneManager.sceneLoaded += (scene, mode) => BuildSchoolParts(scene);
+		}
+
+		/// <summary>
+		/// The school edition's parts of the game's scenes: the "Loading" scene the school menus go
+		/// to the game with holds the game menu, which covers the school menus and has the way back
+		/// to them; a game's in-game menu shows them as its overlay.
+		/// </summary>
+		static void BuildSchoolParts(Scene scene)
+		{
+			var root = scene.GetRootGameObjects();
+			if (scene.name == "Loading")
+			{
+				SchoolMenuManager.HideSchoolMenuIngame();
+				var back = Child<BackToSchool>(root[0], "BackToSchool");
+				MenuButton(back.gameObject, "BackToSchoolButton", back.GoBackToSchoolMenu);
+			}
+			else if (scene.name == "Main")
+				MenuButton(root.First(go => go.name == "InGameMenu"), "SchoolMenuButton", SchoolMenuManager.ShowSchoolMenuIngame);
 		}
 
 		/// <summary>
@@ -118,6 +138,8 @@ namespace Host
 			MenuButton(loggedIn.gameObject, "SchoolCommentsButton", () => menus.OpenMenu(comments.name), comments.LoadAndPopulateComments);
 			MenuButton(loggedIn.gameObject, "SchoolClassButton", toRegister, register.LoadAllGroups);
 			MenuButton(loggedIn.gameObject, "SchoolLogoutButton", login.Logout);
+			MenuButton(loggedIn.gameObject, "SchoolPlayButton", menus.GoToGame_WithLogin);
+			MenuButton(login.gameObject, "SchoolSkipLoginButton", menus.GoToGame_SkipLogin);
 			MenuButton(chat.gameObject, "ChatBackButton", toLoggedIn);
 			MenuButton(comments.gameObject, "CommentsBackButton", comments.FinishedWithComment, toLoggedIn);
 			Set(register, "_continueButton", MenuButton(register.gameObject, "RegisterContinueButton", register.StoreUserOptions, toLoggedIn));
@@ -145,14 +167,18 @@ namespace Host
 		}
 
 		/// <summary>
-		/// Shows the player the open school menu when it changes: its texts (a row's texts on one
-		/// line), the chosen options and the typed input.
+		/// Shows the player the open school menu when it changes or shows again: its texts (a row's
+		/// texts on one line), the chosen options and the typed input.
 		/// </summary>
 		void ShowSchool()
 		{
 			var menus = Object.FindObjectOfType<SchoolMenuManager>();
 			var menu = menus?.GetComponentsInChildren<Menu>().FirstOrDefault(m => m.TargetState);
-			if (menu == null) return;
+			if (menu == null)
+			{
+				_shownSchool = null;
+				return;
+			}
 			var parts = menu.GetComponentsInChildren<Component>().Select(part => part switch
 			{
 				TMP_Text text => (part.transform.parent, text.text),
@@ -175,6 +201,23 @@ namespace Host
 			if (field is InputField input) input.text = text;
 			else if (field is TMP_InputField tmpInput) tmpInput.text = text;
 			else _out.WriteLine($"no input field called {words[0]} to type in");
+		}
+
+		/// <summary>
+		/// "!choose NAME OPTION": the player chooses the option with that text in the dropdown called
+		/// NAME, which tells its listeners as a click on the option does.
+		/// </summary>
+		void Choose(string line)
+		{
+			var words = line.Split(' ', 2);
+			string text = words.Length > 1 ? words[1] : "";
+			var dropdown = Object.FindObjectsOfType<Selectable>(true).FirstOrDefault(s => s.name == words[0] && s.gameObject.activeInHierarchy && s.IsInteractable() && (s is Dropdown || s is TMP_Dropdown));
+			var options = dropdown is Dropdown uiDropdown ? uiDropdown.options.Select(o => o.text) : (dropdown as TMP_Dropdown)?.options.Select(o => o.text);
+			int index = options?.ToList().IndexOf(text) ?? -1;
+			if (dropdown == null) _out.WriteLine($"no dropdown called {words[0]} to choose in");
+			else if (index < 0) _out.WriteLine($"no option {text} in {words[0]}");
+			else if (dropdown is Dropdown chosen) chosen.value = index;
+			else ((TMP_Dropdown)dropdown).value = index;
 		}
 	}
 }

@@ -66,8 +66,7 @@ namespace Game.Tests
 			var menu = UnityEngine.Object.FindObjectOfType<TestStart>();
 			Assert.True(menu.gameObject.activeSelf);
 
-			var days = menu.GetComponentInChildren<UnityEngine.UI.Dropdown>();
-			days.value = days.options.FindIndex(option => option.text == "DayConfig_3");
+			Host.Enter("!choose DayDropdown DayConfig_3");
 			Host.Enter("!press TestContinueButton");
 
 			Assert.Equal(3, GameTimeService.Instance.Day);

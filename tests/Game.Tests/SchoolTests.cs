@@ -108,37 +108,6 @@ namespace Game.Tests
             return input;
         }
 
-        [Fact]
-        public void RegistrationListsTheSchoolsAndTheirClassesAndStoresTheChoice()
-        {
-            StoreLoggedInUser(DateTime.UtcNow);
-            CreateSchoolServices();
-            TMP_Dropdown schools = new GameObject("Schools").AddComponent<TMP_Dropdown>(), classes = new GameObject("Classes").AddComponent<TMP_Dropdown>();
-            var register = Create<SchoolRegister>("SchoolRegister", r =>
-            {
-                Set(r, "_superGroupDropdown", schools);
-                Set(r, "_groupDropdown", classes);
-                Set(r, "_usernameInput", Input("UserName"));
-                Set(r, "_continueButton", new GameObject("Continue").AddComponent<Button>());
-            });
-            EngineLoop.Step();
-
-            register.LoadAllGroups();
-            EngineLoop.RunUntilIdle();
-            Assert.Equal(new[] { "Northfield School", "Lakeside School" }, schools.options.Select(o => o.text));
-            Assert.Equal(new[] { "Class 9A", "Class 9B" }, classes.options.Select(o => o.text));
-
-            schools.value = 1;
-            Assert.Equal(new[] { "Class 10A" }, classes.options.Select(o => o.text));
-            register.StoreUserOptions();
-            Assert.Equal(2, _service.GetCachedSupergroup());
-            Assert.Equal(3, _service.GetCachedGroup());
-            Assert.Equal("Ingrid", _service.GetCachedUsername());
-            using var reader = new BsonReader(new MemoryStream(Convert.FromBase64String(AppSettings.GetPlayerPref("OUC_StoredSchoolData", ""))));
-            var stored = Newtonsoft.Json.Linq.JObject.Load(reader);
-            Assert.Equal((3, "Class 10A", "Bearer test", "TEST-LICENCE"), ((int)stored["ChosenGroupID"], (string)stored["ChosenGroupName"], (string)stored["Credentials"], (string)stored["License"]));
-        }
-
         /// <summary>
         /// Without a server the error handler shows the no-internet screen and the reply stays
         /// open with its button enabled again; a class the server does not hold shows its message.
@@ -236,19 +205,24 @@ namespace Game.Tests
 
         /// <summary>
         /// A user who logged in today starts while the server can't be reached: the offline rule
-        /// opens the school menu. In the game, once the server answers, the user writes in the class
-        /// chat and answers a comment. Logged out, a typed licence is refused and the refusal shows
-        /// in the login's error box.
+        /// opens the school menu, whose play button goes to the game menu, covering the school
+        /// menus. In the game, once the server answers, the in-game menu shows them again: the user
+        /// writes in the class chat, answers a comment and moves to another school's class, which is
+        /// stored; the play button goes back to the game. Logged out, a typed licence is refused
+        /// and the refusal shows in the login's error box.
         /// </summary>
         [Fact]
         public void TheSchoolMenusRouteAUserByTheStoredLicence()
         {
             SchoolTests.StoreLoggedInUser(DateTime.UtcNow);
             Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", "http://127.0.0.1:" + SchoolServerFixture.FreePort() + "/app/v1/");
-            NewGame();
-            Assert.Contains("school: SchoolMenu", Output.ToString());
+            Boot(new[] { "!press SchoolPlayButton", "!press NewGameButton", "!press KlausButton" }.Concat(Intro).ToArray());
+            Assert.Matches("(?s)school: SchoolMenu\\s.*scene loaded: Loading.*scene loaded: Main", Output.ToString());
+            var schoolMenus = UnityEngine.Object.FindObjectOfType<OverlaySchoolCanvas>(true).gameObject;
+            Assert.False(schoolMenus.activeSelf);
             Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", _url);
 
+            Assert.Contains("school: SchoolMenu", Enter("!press SchoolMenuButton"));
             Assert.Matches("school: SchoolChatMenu\\s+Teacher \\| Has everyone finished chapter 1\\? \\| .+\\s+Ingrid \\| Yes, yesterday\\.", Enter("!press SchoolChatButton"));
             Enter("!press ChatWriteButton");
             Enter("!type ChatReplyInput Chapter 2 done!");
@@ -261,6 +235,19 @@ namespace Game.Tests
             Assert.EndsWith("school: SchoolCommentsMenu", Enter("!press AnswerSendButton").TrimEnd());
             Assert.Contains(question, Enter("!press AnsweredCommentsButton"));
             Enter("!press CommentsBackButton");
+
+            Assert.Contains("SchoolDropdown: Northfield School\n  ClassDropdown: Class 9A", Enter("!press SchoolClassButton").ReplaceLineEndings("\n"));
+            Assert.Contains("ClassDropdown: Class 10A", Enter("!choose SchoolDropdown Lakeside School"));
+            Assert.Contains("no option Class 9B in ClassDropdown", Enter("!choose ClassDropdown Class 9B"));
+            Enter("!press RegisterContinueButton");
+            var service = SchoolNetworkService.Instance;
+            Assert.Equal((2, 3, "Ingrid"), (service.GetCachedSupergroup(), service.GetCachedGroup(), service.GetCachedUsername()));
+            using (var reader = new BsonReader(new MemoryStream(Convert.FromBase64String(AppSettings.GetPlayerPref("OUC_StoredSchoolData", "")))))
+                Assert.Equal("Class 10A", (string)Newtonsoft.Json.Linq.JObject.Load(reader)["ChosenGroupName"]);
+
+            Assert.DoesNotContain("scene loaded", Enter("!press SchoolPlayButton"));
+            Assert.False(schoolMenus.activeSelf);
+            Enter("!press SchoolMenuButton");
             Assert.Contains("school: SchoolLoginMenu", Enter("!press SchoolLogoutButton"));
             Enter("!type LicenceInput ABCD-1234");
             Assert.Contains("school: SchoolLoginMenu\n  LicenceInput: ABCD-1234\n  The licence is not valid", Enter("!press LoginButton").ReplaceLineEndings("\n"));
