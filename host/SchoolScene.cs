@@ -52,6 +52,7 @@ namespace Host
 			{
 				SchoolMenuManager.HideSchoolMenuIngame();
 				var back = Child<BackToSchool>(root[0], "BackToSchool");
+				back.transform.SetParent(null);
 				MenuButton(back.gameObject, "BackToSchoolButton", back.GoBackToSchoolMenu);
 			}
 			else if (scene.name == "Main")
@@ -61,7 +62,9 @@ namespace Host
 		/// <summary>
 		/// The school menus on their overlay canvas, each a menu of the school menu manager: the
 		/// licence login with its error box, the choice of school, class and user name, the logged-in
-		/// menu, the class chat with its reply box and the teacher's comments with the answer box.
+		/// menu, the class chat with its reply box and the teacher's comments with the answer box;
+		/// the logged-in menu plays the game (going to it, or back to it in a game), as the login
+		/// does without a licence (the chapter end then sends no statistics).
 		/// </summary>
 		static SchoolMenuManager BuildSchoolMenus(GameObject root)
 		{
