@@ -174,8 +174,10 @@ namespace Host
 			Panel<LoadingPanel>("LoadingPanel");
 
 			var savescreen = Panel<DayToDayPanel>("Savescreen");
+			savescreen.DisableInstant();
 			var preDay = Child<PreDayLogic>(savescreen.gameObject, "PreDayLogic");
 			var summary = Panel<ChapterSummaryPanel>("ChapterSummaryPanel");
+			summary.DisableInstant();
 			Set(summary, "_chapterTitle", Child<TMPro.TextMeshProUGUI>(summary.gameObject, "Title"));
 			var feedback = Child<FeedbackPanel>(summary.gameObject, "FeedbackPanel");
 			Set(feedback, "_gridObject", Child<Transform>(feedback.gameObject, "Questions"));

@@ -47,6 +47,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void EndingASpecialDaySkipsToTheNextOneInTheSeasonOfItsDate()
+		{
+			var days = Object.FindObjectOfType<TestStart>().GetComponentInChildren<Dropdown>();
+			days.value = days.options.FindIndex(option => option.text == "DayConfig_159");
+			Host.Enter("!press TestContinueButton");
+			Assert.Equal("Winter", GlobalProperties.Get<string>("Season", null));
+
+			foreach (var (day, season) in new[] { (297, "Spring"), (304, "Spring"), (317, "Spring"), (443, "Autumn") })
+			{
+				Host.Enter("!press EndDayButton");
+				Assert.Equal((day, season), (GameTimeService.Instance.Day, GlobalProperties.Get<string>("Season", null)));
+				Assert.Equal("Eat", ActivityService.Instance.GetNextMandatoryActivity());
+			}
+		}
+
+		[Fact]
 		public void TheClocksTheCalendarAndTheLightingFollowAPeriodAndADayChange()
 		{
 			var clock = Object.FindObjectOfType<Clock>();
