@@ -20,7 +20,7 @@ namespace Game.Tests
 		public void AMacroOfEachFamilyChangesWhatItNames()
 		{
 			var player = GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory");
-			foreach (var line in new[] { "set Cash 5", "add item Doll", "remove item Porridge", "lock Kitchen", "major Noon", "spawn Doll DisplayLivingRoom" })
+			foreach (var line in new[] { "set Cash 5", "add item Doll", "remove item Porridge", "lock Kitchen", "major Noon", "spawn Doll DisplayLivingRoom", "add promise ReadStory" })
 			{
 				Assert.True(Activities.FoundAndRunMacro(line), line);
 			}
@@ -31,6 +31,7 @@ namespace Game.Tests
 			Assert.False(GameRules<MyChildRules>.Get<INavigation>("Kitchen").IsUnlocked());
 			Assert.Equal(TimeOfDayPeriod.Noon, GameTimeService.Instance.PeriodOfDay);
 			Assert.Equal("Doll", SpawnService.Instance.GetReservedItemForSpawnablePlacement("DisplayLivingRoom"));
+			Assert.Equal("ReadStory", Assert.Single(Activities.CurrentPromisActivities).Name);
 
 			Activities.FoundAndRunMacro("despawn DisplayLivingRoom");
 			Host.Settle();

@@ -43,7 +43,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheSwingTakesAPushOnlyInItsWindowAndAddsComfortForTheFirstPushes()
+		public void TheSwingShowsItsTutorialTakesAPushOnlyInItsWindowAndAddsComfortForTheFirstPushes()
 		{
 			var go = new GameObject("Swing");
 			go.SetActive(false);
@@ -69,6 +69,9 @@ namespace Game.Tests
 			var comfort = GlobalProperties.Get<float>("Comfort");
 
 			swing.StartActivity();
+			EngineLoop.Step();
+			Assert.Contains("[UpperPanel] Push the child on the swing. | Swing", Output.ToString());
+			Assert.True(GlobalProperties.Get<bool>("HasTutorialRemasterSwingRan"));
 			SwipeRight();
 			Assert.Equal(comfort + 0.05f, GlobalProperties.Get<float>("Comfort"), 3);
 			SwipeRight();
@@ -304,7 +307,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ASpawnedDrawingFoundInTheForestIsShownUpCloseAndKept()
+		public void ASpawnedDrawingFoundInTheForestIsShownUpCloseKeptAndTalkedAbout()
 		{
 			var unbuilt = new GameObject("Unbuilt");
 			unbuilt.SetActive(false);
@@ -321,7 +324,7 @@ namespace Game.Tests
 			display.OnItemUpdated.AddListener(hookup.OnGameItemUpdated);
 			prefab.GetComponent<Button>().onClick.AddListener(hookup.DisableNavigationWhileShowing);
 			prefab.GetComponent<Button>().onClick.AddListener(hookup.AddToInventory);
-			foreach (UnityEngine.Events.UnityAction close in new UnityEngine.Events.UnityAction[] { hookup.RunDrawingDialogue, hookup.ReenableNavigation, container.DestroySelf })
+			foreach (UnityEngine.Events.UnityAction close in new UnityEngine.Events.UnityAction[] { hookup.ReenableNavigation, hookup.RunDrawingDialogue, container.DestroySelf })
 				upClose.GetComponent<Button>().onClick.AddListener(close);
 			Resources.Register("Prefabs/SpawnableItems/FindableDrawingContainer", prefab);
 
@@ -348,7 +351,9 @@ namespace Game.Tests
 			Assert.True(Player.HaveItem("FindableDrawing1"));
 			Assert.False(ActivityService.Instance.CanRunActivity("Eat", false));
 			shown.GetComponent<Button>().onClick.Invoke();
-			EngineLoop.Step();
+			Host.Settle();
+			Assert.Contains("> Look, mother! Somebody drew this and left it here.", Output.ToString());
+			Host.Enter("!press Continue");
 			Assert.True(ActivityService.Instance.CanRunActivity("Eat", false));
 			Assert.True(drawing == null && shown == null);
 		}

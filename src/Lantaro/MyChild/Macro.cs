@@ -377,6 +377,10 @@ namespace Lantaro.MyChild
 						ActivityService.Instance.AddDialogue( additionalDialaogueName );
 						break;
 
+					case "promise":
+						ActivityService.Instance.AddPromise( args [ 2 ] );
+						break;
+
 					case "historical":
 						string bookName = args [ 2 ];
 
