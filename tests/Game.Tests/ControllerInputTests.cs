@@ -1,19 +1,13 @@
-using System.Collections.Generic;
-using System.Reflection;
 using Rewired;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Gamepad menus driven through Rewired's player 0.</summary>
+    /// <summary>The menus of the start driven through Rewired's player 0.</summary>
     [Collection("Engine")]
-    public class ControllerInputTests
+    public class ControllerInputTests : Gameplay
     {
-        internal static void Set(object target, string field, object value) =>
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-
         internal static void Press(string action)
         {
             var player = ReInput.players.GetPlayer(0);
@@ -23,47 +17,38 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheMainMenuMovesItsHighlightAndClicksTheChosenButton()
+        public void APadUserMovesThroughTheMainMenuAndTheNewGamePromptAndStartsAGame()
         {
-            EngineLoop.Reset();
-            new GameObject("Selector").AddComponent<ControllerSelector>().useController = true;
-            var glows = new List<GameObject>();
-            var clicked = new List<int>();
-            var buttons = new List<MainMenuButtonController>();
-            var menuObject = new GameObject("Menu");
-            for (int i = 0; i < 3; i++)
+            var host = NewGame();
+            host.Enter("!press EndDayButton");
+            host.Enter("!press BackToMenuButton");
+            host.Enter("!press MenuControllerButton");
+            static bool Glows(string button) => GameObject.Find(button + "Glow") != null;
+            static bool Shown(string menu) => GameObject.Find(menu).GetComponent<CanvasGroup>().alpha == 1;
+            void Choose(string action)
             {
-                var b = new GameObject("Item" + i);
-                b.transform.SetParent(menuObject.transform);
-                var glow = new GameObject("Glow" + i);
-                glow.SetActive(false);
-                var button = b.AddComponent<Button>();
-                int n = i;
-                button.onClick.AddListener(() => clicked.Add(n));
-                var item = b.AddComponent<MainMenuButtonController>();
-                Set(item, "_glowEffect", glow);
-                Set(item, "_menuButton", button);
-                glows.Add(glow);
-                buttons.Add(item);
+                Press(action);
+                host.Settle();
             }
-            var menu = menuObject.AddComponent<MainMenuController>();
-            Set(menu, "_mainMenuButtons", buttons);
-            EngineLoop.Step();
 
-            menu.ActivateController();
-            Assert.True(glows[0].activeSelf);
-            EngineLoop.Step();
-            Press("DownButton");
-            Press("DownButton");
-            Press("UpButton");
-            Assert.False(glows[0].activeSelf);
-            Assert.True(glows[1].activeSelf);
+            Choose("DownButton");
+            Assert.Equal((true, false), (Glows("ContinueButton"), Glows("NewGameButton")));
+            Choose("UpButton");
+            Choose("Enter");
+            Assert.True(Shown("EraseMenu"));
+            Choose("RightButton");
+            Assert.False(Glows("EraseConfirmButton"));
+            Choose("Enter");
+            Assert.True(Shown("MainMenu") && Glows("NewGameButton"));
 
-            Press("Enter");
-            Assert.Equal(new[] { 1 }, clicked);
-            Assert.False(glows[1].activeSelf);
-            Press("Enter");
-            Assert.Equal(new[] { 1 }, clicked);
+            Choose("Enter");
+            Choose("Enter");
+            Assert.True(Shown("ChildMenu"));
+            Output.GetStringBuilder().Clear();
+            Choose("Enter");
+            Assert.Contains("scene loaded: Main", Output.ToString());
+            foreach (var line in Intro) host.Enter(line);
+            Assert.Equal(1, PRIBEVAN.GameTimeService.Instance.Day);
         }
     }
 }
