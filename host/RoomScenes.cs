@@ -12,7 +12,8 @@ namespace Host
 	/// <summary>
 	/// The rooms and the books in "Main": the screens that follow "Place" (each room scene is one
 	/// screen of the canvas), a room button for each room's activity with its glow for the path
-	/// hint, the pad's spots for a room's sub-rooms, the way out of a sub-room,
+	/// hint, the pad's spots for a room's sub-rooms, the pad screens of the forest and the shop
+	/// that take the pad as they show, the way out of a sub-room,
 	/// the activity manager that hands the pad to an activity's screen, the page spawner with the
 	/// page prefabs, the two books, the pad's controls in the rooms and the end credits. Every
 	/// button is named so "!press NAME" presses it. Also the contents of the chapter summary that
@@ -51,6 +52,8 @@ namespace Host
 					screen.transform.SetParent(canvas.transform);
 					var room = screen.AddComponent<MultiScenePanel>();
 					if (scene == "Lake") BuildJoystick(room);
+					if (scene == "Forest") TakesThePad(room, BuildForestItems(room));
+					if (scene == "OutsideStore") TakesThePad(room, Object.FindObjectOfType<ShopItems>(true));
 				});
 			}
 
@@ -195,6 +198,42 @@ namespace Host
 			joystick.SetActive(true);
 			lake.OnEnabled = Event(stick.ActivateJoystick);
 			lake.OnDisabled = Event(stick.DeactivateJoystick);
+		}
+
+		/// <summary>
+		/// A place's pad screen takes the pad as the place shows: the way back from the places
+		/// outside (GoBackSubRoom) ends the current activity before it leaves.
+		/// </summary>
+		static void TakesThePad(MultiScenePanel place, ActivityController screen)
+		{
+			place.OnEnabled ??= new UnityEvent();
+			place.OnEnabled.AddListener(screen.ActivateActivity);
+		}
+
+		/// <summary>
+		/// The forest's pad screen: a spot for each of the forest's activities, whose prompt the
+		/// shoulder buttons move and whose top button clicks the button the spot holds.
+		/// </summary>
+		static ForestItems BuildForestItems(MultiScenePanel forest)
+		{
+			var go = new GameObject("ForestItems");
+			go.SetActive(false);
+			go.transform.SetParent(forest.transform);
+			var screen = go.AddComponent<ForestItems>();
+			Set(screen, "_onEnabled", new UnityEvent());
+			Set(screen, "_onDisabled", new UnityEvent());
+			Set(screen, "_forestItems", ShippedRules("Activity").Where(rule => (string)rule.Value["$type"] == "Activity" && (string)rule.Value["Navigation"] == "Forest").Select(rule =>
+			{
+				var item = Child<ForestItem>(go, rule.Name + "Spot");
+				var prompt = Marker(item.gameObject, rule.Name + "Prompt");
+				var pick = PadButton(rule.Name + "Pick", ActivityButtonSelection.UpButton, Event(item.GetItem), null);
+				pick.transform.SetParent(prompt.transform);
+				Set(item, "_activityButton", prompt);
+				Set(item, "_basicStartActivity", pick);
+				return item;
+			}).ToList());
+			go.SetActive(true);
+			return screen;
 		}
 
 		/// <summary>A pad button's listener that runs the action and clicks the button, set up before it wakes.</summary>

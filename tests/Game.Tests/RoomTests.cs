@@ -142,7 +142,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ThePadsEscapeTakesAPlaceOutsideBackOutsideAndOutsideBackHomeWhereTheShoulderHintShows()
+		public void ThePadsEscapeEndsThePadScreenAPlaceOutsideOpenedAsItShowedAndGoesBackOutsideThenHome()
 		{
 			var host = NewGame();
 			ControllerSelector.instance.useController = true;
@@ -151,15 +151,20 @@ namespace Game.Tests
 			host.Enter("!press GoToForest");
 			Assert.Equal("Forest", Place);
 			Assert.Null(GameObject.Find("RoomMovementHint"));
+			Assert.IsType<ForestItems>(ActivityManager.instance.currentActivity);
 
-			host.Enter("!press OpenPhotoAlbumButton");
-			ControllerInputTests.Press("Escape");
-			host.Settle();
-			Assert.Equal("Outside", Place);
+			void Escape(string to)
+			{
+				ControllerInputTests.Press("Escape");
+				host.Settle();
+				Assert.Equal(to, Place);
+			}
+			Escape("Outside");
 			Assert.False(ActivityManager.instance.currentActivity.active);
-			ControllerInputTests.Press("Escape");
-			host.Settle();
-			Assert.Equal("LivingRoom", Place);
+			host.Enter("!press GoToShop");
+			Assert.True(ActivityManager.instance.currentActivity is ShopItems { active: true });
+			Escape("Outside");
+			Escape("LivingRoom");
 			Assert.NotNull(GameObject.Find("RoomMovementHint"));
 		}
 
