@@ -1,4 +1,5 @@
 using System.Collections;
+using Lantaro.MyChild;
 using PRIBEVAN.Events;
 using UnityEngine;
 
@@ -7,7 +8,8 @@ namespace PRIBEVAN
     /// <summary>
     /// Holds the session's load state: IsLoaded once the game-loaded pulse has gone out,
     /// FinishedPulse once the loader has pulsed every property after it. Closing a session runs
-    /// the reset hooks around the unloading of the session's scenes.
+    /// the reset hooks around the unloading of the session's scenes. Outside a game the shipped
+    /// rules are loaded, for the menus and boot steps that read them (languages, chapters).
     /// </summary>
     public class ServiceManager : Singleton<ServiceManager>
     {
@@ -21,6 +23,12 @@ namespace PRIBEVAN
         /// True from the game-loaded pulse until the session closes.
         /// </summary>
         public new bool IsLoaded { get; internal set; }
+
+        protected override void OnAwake()
+        {
+            base.OnAwake();
+            LoadShippedRules();
+        }
 
         /// <summary>
         /// PreGameReset on every managed behaviour (active or not), then the session's scenes are
@@ -43,6 +51,18 @@ namespace PRIBEVAN
             {
                 behaviour.GameReset(true);
             }
+            LoadShippedRules();
+        }
+
+        /// <summary>
+        /// The shipped rules and properties that a game's reset clears, in the game loader's order
+        /// (the game's rules read the properties); a game loads its own over them.
+        /// </summary>
+        private static void LoadShippedRules()
+        {
+            FrameworkRules.Instance.LoadAllRules();
+            GlobalProperties.Instance.LoadAllRules();
+            MyChildRules.Instance.LoadAllRules();
         }
     }
 }

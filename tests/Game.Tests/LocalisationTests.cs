@@ -131,24 +131,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AtBootAMissingLanguageMustBeDownloadedBeforeTheBootGoesOn()
+        public void AtBootAMissingLanguageMustBeDownloadedBeforeTheMenuOpens()
         {
             _server = new ContentServer(Bundle("German", "{\"Time_Day_Monday\": \"Montag\"}"));
             PlayerPrefs.SetString("Language", "German");
-            LocalisationService.SelectDefaultPlayerPrefsEntry();
-            var check = Create<CheckForUpdateToChosenLanguage>("CheckForUpdate");
-            var download = Create<Lantaro.MyChild.DownloadUpdateForLanguage>("DownloadUpdate");
+            PlayerPrefs.Save();
+            var output = new StringWriter();
+            var host = new Host.GameHost(output);
+            host.Boot();
+            host.Enter("!press FirstBootCloseButton");
+            Assert.DoesNotContain("main menu", output.ToString());
+            host.Enter("!press UpdateSkipButton");
+            Assert.Contains("no active button called UpdateSkipButton", output.ToString());
 
-            check.StartSequence();
-            EngineLoop.RunUntilIdle();
-            Assert.True(AssetBundleService.Instance.IsUpdateAvailable(LocalisationService.Instance.LanguageRule));
-            Assert.True(ModalService.Instance.IsShowingAnyScreen());
-            Assert.False(check.IsFinished);
-
-            download.DownloadUpdateForChosenLanguage();
-            EngineLoop.RunUntilIdle();
-            Assert.True(check.IsFinished);
-            Assert.False(ModalService.Instance.IsShowingAnyScreen());
+            host.Enter("!press UpdateDownloadButton");
+            Assert.Contains("main menu", output.ToString());
             Assert.False(AssetBundleService.Instance.IsUpdateAvailable(LocalisationService.Instance.LanguageRule));
             Assert.Equal("Montag", LocalisationService.GetText("Time_Day_Monday"));
         }

@@ -31,12 +31,14 @@ namespace Game.Tests
 		[Fact]
 		public void BackToTheMenuClearsTheGameSoANewOneCanStart()
 		{
-			var host = Boot("!press NewGameButton", "!press KlausButton", "!press EndDayButton", "!press BackToMenuButton");
+			var host = Boot("!press NewGameButton", "!press KlausButton", "!press EndDayButton");
+			Assert.Equal(2, GlobalProperties.Get("Day", 0));
+			host.Enter("!press BackToMenuButton");
 
 			Assert.False(SceneManager.GetSceneByName("Main").isLoaded);
 			Assert.False(ServiceManager.Instance.FinishedPulse);
-			Assert.False(GlobalProperties.Contains("Day"));
-			Assert.False(GameRules<MyChildRules>.Instance.Initialised);
+			Assert.Equal(1, GlobalProperties.Get("Day", 0));
+			Assert.True(GameRules<MyChildRules>.Instance.Initialised);
 
 			host.Enter("!press NewGameButton");
 			host.Enter("!press EraseConfirmButton");

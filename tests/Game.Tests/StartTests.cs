@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -8,9 +9,9 @@ namespace Game.Tests
 {
 	/// <summary>The start: splash, boot sequence and main menu, as a user runs it.</summary>
 	[Collection("Engine")]
-	public class StartTests : SceneTest
+	public class StartTests : Gameplay
 	{
-		static string Boot(params string[] lines)
+		static string Start(params string[] lines)
 		{
 			var output = new StringWriter();
 			var host = new GameHost(output);
@@ -22,16 +23,16 @@ namespace Game.Tests
 		[Fact]
 		public void AFirstBootWaitsForItsPanelAndASecondBootGoesStraightToTheMainMenu()
 		{
-			string first = Boot();
+			string first = Start();
 			Assert.Contains("scene loaded: Bootup", first);
 			Assert.DoesNotContain("main menu", first);
 			Assert.False(PlayerPrefs.HasKey(GameHost.FirstBootEntry));
 
-			first = Boot("!press FirstBootCloseButton");
+			first = Start("!press FirstBootCloseButton");
 			Assert.Contains("main menu", first);
 			Assert.Equal(1, PlayerPrefs.GetInt(GameHost.FirstBootEntry));
 
-			string second = Boot();
+			string second = Start();
 			Assert.Contains("main menu", second);
 			Assert.Equal("v1.0.0 ", GameObject.Find("BuildVersion").GetComponent<TMPro.TextMeshProUGUI>().text);
 			Assert.Equal(Application.version, GameObject.Find("Version").GetComponent<TMPro.TextMeshProUGUI>().text);
@@ -39,9 +40,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheBootLoadsTheRulesAndTheStoredLanguageForTheMenuAndTheGame()
+		{
+			PlayerPrefs.SetString("Language", "Norwegian");
+			PlayerPrefs.Save();
+			NewGame();
+
+			string boot = Output.ToString();
+			boot = boot.Substring(0, boot.IndexOf("main menu"));
+			Assert.DoesNotContain("[Error]", boot);
+			Assert.DoesNotContain("[Exception]", boot);
+			var titles = UnityEngine.Object.FindObjectsOfType<TMPro.TextMeshProUGUI>(true).Where(t => t.name == "Title").Select(t => t.text).ToList();
+			Assert.Contains("Sommer", titles);
+			Assert.Contains("Spesielle dager", titles);
+			Assert.Contains("> God morgen, mor.", Output.ToString());
+		}
+
+		[Fact]
 		public void ATypedLineIsAnsweredByTheGamesConsole()
 		{
-			Assert.Contains("quit \tQuits the application.", Boot("help"));
+			Assert.Contains("quit \tQuits the application.", Start("help"));
 		}
 	}
 }
