@@ -40,13 +40,13 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheBootLoadsTheRulesAndTheStoredLanguageForTheMenuAndTheGame()
+		public void TheLanguagePickedAtTheFirstBootIsLoadedAtTheNextForTheMenuAndTheGame()
 		{
-			PlayerPrefs.SetString("Language", "Norwegian");
-			PlayerPrefs.Save();
+			Assert.Contains("main menu", Start("!press FirstBootLanguageRightButton", "!press FirstBootCloseButton"));
 			NewGame();
 
 			string boot = Output.ToString();
+			boot = boot.Substring(boot.IndexOf("scene loaded: Splash"));
 			boot = boot.Substring(0, boot.IndexOf("main menu"));
 			Assert.DoesNotContain("[Error]", boot);
 			Assert.DoesNotContain("[Exception]", boot);
