@@ -32,7 +32,8 @@ namespace PRIBEVAN
 
         /// <summary>
         /// PreGameReset on every managed behaviour (active or not), then the session's scenes are
-        /// unloaded, then PostGameReset on every managed behaviour left, a frame later.
+        /// unloaded, then PostGameReset on every managed behaviour left, a frame later, and the
+        /// shipped rules again.
         /// </summary>
         internal IEnumerator CloseSession()
         {
