@@ -16,6 +16,18 @@ namespace Game.Tests
 
 		static ActivityService Activities => ActivityService.Instance;
 
+		/// <summary>The hide-and-seek events pick the hiding place and play the child's lines, fired from the console.</summary>
+		[Fact]
+		public void HideAndSeekStartsAndStopsWithTheChildsLines()
+		{
+			Assert.Contains("> Count to ten, mother! No peeking!", Enter("fire HideAndSeekStart"));
+			Assert.Equal("LivingRoom", GlobalProperties.Get<string>("HideAndSeekNavigation"));
+			Enter("!press Continue");
+
+			Assert.Contains("> You found me!", Enter("fire HideAndSeekStop"));
+			Assert.Equal("", GlobalProperties.Get<string>("HideAndSeekNavigation"));
+		}
+
 		[Fact]
 		public void AMacroOfEachFamilyChangesWhatItNames()
 		{
