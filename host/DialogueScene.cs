@@ -11,9 +11,10 @@ namespace Host
 {
 	/// <summary>
 	/// The dialogue in "Main": the runner, the panel with its speech part (the line and the
-	/// "Continue" button) and its options part (the buttons "Option0" to "Option3"), the mail
-	/// panel with its "CloseMailButton", the mail icon "MailIcon" that reads the next mail, and the
-	/// note panel's icons. The player answers with "!press Continue" and "!press Option0"; each
+	/// "Continue" button), its options part (the buttons "Option0" to "Option3"), its answer
+	/// controller and bubbles, the "ShowDialogueButton" that hides and shows the panel while a
+	/// dialogue runs, the mail panel with its "CloseMailButton" (the pad's Enter presses it too),
+	/// the mail icon "MailIcon" that reads the next mail, and the note panel's icons. The player answers with "!press Continue" and "!press Option0"; each
 	/// notification is printed as it appears, after the name of its panel.
 	/// </summary>
 	public partial class GameHost
@@ -75,13 +76,31 @@ namespace Host
 			Set(panel, "_otherOptionsPanel", options);
 			Set(panel, "_text", text);
 
+			var marker = Part(panel, "ButtonSelected");
+			var controller = Part(panel, "DialogController");
+			controller.SetActive(false);
+			var answers = controller.AddComponent<DialogController>();
+			Set(answers, "_multipleAnswerButtons", options.GetComponentsInChildren<UnityEngine.UI.Button>().ToList());
+			Set(answers, "_singleAnswer", speech.GetComponentInChildren<UnityEngine.UI.Button>());
+			Set(answers, "_buttonSelected", marker);
+			controller.SetActive(true);
+			Part(panel, "Bubbles").AddComponent<BubbleDialogController>();
+			var showDialogue = Panel<BasicPanel>("ShowDialoguePanel");
+			showDialogue.DisableInstant();
+			var show = Child<DialogueButton>(showDialogue.gameObject, "ShowDialogueButton");
+			Set(show, "_button", show.gameObject.AddComponent<UnityEngine.UI.Button>());
+			Set(show, "_panel", showDialogue);
+			Set(show, "_dialoguePanel", panel);
+			show.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(show.Run);
+
 			var dialogue = new GameObject("Dialogue");
 			dialogue.AddComponent<Dialogue>();
 			Set(dialogue.AddComponent<DialogueImplementation>(), "_panel", panel);
 			dialogue.AddComponent<SetDialogueTextDelayFromProperties>();
 			var mail = Panel<MailModalPanel>("MailPanel");
 			FillParts(mail);
-			MenuButton(mail.gameObject, "CloseMailButton", mail.CloseMail);
+			var closeMail = MenuButton(mail.gameObject, "CloseMailButton", mail.CloseMail);
+			Set(mail.gameObject.AddComponent<NotificationController>(), "_notificationButton", closeMail);
 			var readMail = Child<EventCommand>(dialogue, "ReadMail");
 			Set(readMail, "_eventName", "ReadMail");
 			MenuButton(dialogue, "MailIcon", readMail.Run);

@@ -138,5 +138,56 @@ namespace Game.Tests
             Continue();
             Assert.Equal(new[] { "Faults@Start" }, _completed);
         }
+
+        [Fact]
+        public void MovingADialogueFileRenamesItInTheAutomaticDialogueEvents()
+        {
+            var serializer = PRIBEVAN.Storage.DataSerializationManager.Instance.GetSerializer();
+            const string Location = "Lantaro/MyChild/FrameworkRules/GameEventRules";
+            serializer.Serialize(new Dictionary<string, IGameEvent>
+            {
+                ["Old@Start"] = new DialogueGameEvent { Name = "Old@Start", File = "Dialogue/Old", Sequence = "Start" },
+                ["Other@Start"] = new DialogueGameEvent { Name = "Other@Start", File = "Dialogue/Other", Sequence = "Start" }
+            }, "AutomaticDialogueEvents", Location);
+
+            Assert.True(new YarnDialoguePostProcessor().OnMove("Assets/Resources/Dialogue/Old.json", "Assets/Resources/Dialogue/New.json"));
+
+            var events = serializer.Deserialize<Dictionary<string, IGameEvent>>("AutomaticDialogueEvents", Location);
+            Assert.Equal("Dialogue/New", ((DialogueGameEvent)events["Old@Start"]).File);
+            Assert.Equal("Dialogue/Other", ((DialogueGameEvent)events["Other@Start"]).File);
+        }
+    }
+
+    /// <summary>The dialogue's panel and texts in the running game, from the program.</summary>
+    [Collection("Engine")]
+    public class GameDialogueTests : Gameplay
+    {
+        [Fact]
+        public void TheShowDialogueButtonHidesAndShowsThePanelOnlyWhileADialogueRuns()
+        {
+            Boot("!press NewGameButton", "!press KlausButton");
+            var panel = UnityEngine.Object.FindObjectOfType<DialoguePanel>();
+            var buttonPanel = UnityEngine.Object.FindObjectsOfType<BasicPanel>().Single(p => p.name == "ShowDialoguePanel");
+            Assert.True(buttonPanel.TargetState);
+            Assert.False(UnityEngine.Object.FindObjectOfType<DialogController>().transform.parent.Find("ButtonSelected").gameObject.activeSelf);
+
+            Enter("!press ShowDialogueButton");
+            Assert.False(panel.TargetState);
+            Enter("!press ShowDialogueButton");
+            Assert.True(panel.TargetState);
+
+            foreach (var line in Intro) Enter(line);
+            Assert.False(buttonPanel.TargetState);
+        }
+
+        [Fact]
+        public void TheChildsNameInANoteIsTheContextualLineWhoseConditionHolds()
+        {
+            NewGame();
+            Enter("!option Note GoneToSchool");
+            Assert.Contains("[NotePanel] Klaus has gone to school.", Enter("!option RunNoteNotification"));
+            Enter("child Karin");
+            Assert.Contains("[NotePanel] Karin has gone to school.", Enter("!option RunNoteNotification"));
+        }
     }
 }

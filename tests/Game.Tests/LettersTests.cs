@@ -157,6 +157,44 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void EnterOpensTheNewspaperOnlyWhileItsActivityIsActive()
+		{
+			var spawner = CloseupSpawner();
+			spawner.UpdateActiveGameitem(Document("Newspaper"));
+			var button = Add<Button>("Newspaper");
+			button.onClick.AddListener(spawner.SpawnDocument);
+			var newspaper = HomeActivityTests.PadDriver<NewspaperController>("Workroom", n => Set(n, "_newspaperButton", button));
+
+			HomeActivityTests.Press("Enter");
+			Assert.Null(spawner.GetComponentInChildren<WorkroomCloseupInfo>());
+			newspaper.ActivateActivity();
+			HomeActivityTests.Press("Enter");
+			Assert.Equal("Newspaper", spawner.GetComponentInChildren<WorkroomCloseupInfo>().TitleText.text);
+		}
+
+		[Fact]
+		public void TheMailPileGrowsWithTheLettersInTheDocuments()
+		{
+			var documents = GameRules<MyChildRules>.Get<GameInventory>("DocumentsInventory", false);
+			var top = Add<Image>("Top");
+			var under = new[] { Add<Image>("Under0"), Add<Image>("Under1"), Add<Image>("Under2") };
+			Create<MailGraphicsController>("Mail", m =>
+			{
+				Set(m, "_topLevelItem", top);
+				Set(m, "_underpapers", under);
+			});
+			EngineLoop.Step();
+			Assert.True(top.enabled);
+			Assert.All(under, image => Assert.False(image.enabled));
+
+			documents.AddItem("LetterFromSchool");
+			documents.AddItem("Newspaper");
+			Assert.Equal(new[] { true, false, false }, System.Array.ConvertAll(under, image => image.enabled));
+			documents.RemoveAllItems();
+			Assert.False(top.enabled);
+		}
+
+		[Fact]
 		public void EnterWritesTheReplyLineByLineAndSendsItOnceWrittenRunningTheLettersMacros()
 		{
 			var lines = Create<WriteLines>("WriteLines", w =>

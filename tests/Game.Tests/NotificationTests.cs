@@ -71,7 +71,7 @@ namespace Game.Tests
         }
     }
 
-    /// <summary>Notes, tutorials and mail the game names, shown in the running game from the program.</summary>
+    /// <summary>Notes, tutorials, memories, alerts, prompts and mail the game names, shown in the running game from the program.</summary>
     [Collection("Engine")]
     public class GameNotificationTests : Gameplay
     {
@@ -108,8 +108,18 @@ namespace Game.Tests
 
             Assert.Contains("[MailPanel] Work | You got the job.", Enter("queue queue Mail GotJob"));
             Assert.True(GlobalProperties.Get<bool>("HasMothersPackage"));
-            Enter("!press CloseMailButton");
+            HomeActivityTests.Press("Enter");
+            Enter("");
             Assert.False(mail.HasActivateNotification);
+        }
+
+        [Fact]
+        public void AMemoryAnOutOfResourceAndAnActivityPromptQueuedFromTheConsoleAreShownOnTheUpperPanel()
+        {
+            Assert.Contains("[UpperPanel] You remember something. | Memory", Enter("queue queue Memory Remember"));
+            Assert.Contains("[UpperPanel] You don't have enough money. | Out of money", Enter("queue queue OutOfResource Money"));
+            Assert.Contains("[UpperPanel] Let's play with the ball.", Enter("queue queue ActivityPrompt PlayWithBall"));
+            Assert.False(PRIBEVAN.Game.Find<UpperPanel>().HasActivateNotification);
         }
     }
 }
