@@ -78,6 +78,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheSmokeTestAddsToStat28OnceTheSaveHasLoaded()
+        {
+            new GameObject("AchievementTest").AddComponent<AchievementTest>();
+            EngineLoop.RunFrames(2);
+            Assert.Equal(0, Unlocks(Achievements.TAACH_28));
+            TAFileUtils.Instance.Load();
+            EngineLoop.RunFrames(2);
+            Assert.Equal(1, Unlocks(Achievements.TAACH_28));
+        }
+
+        [Fact]
         public void TwoDistinctActivitiesReachTheActivitiesStatCountingSavedOnes()
         {
             TAFileUtils.Instance.Load();

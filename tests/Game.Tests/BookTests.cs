@@ -141,4 +141,23 @@ namespace Game.Tests
 			Assert.Equal(2, GameObject.Find("Bookshelf").GetComponentsInChildren<BookDestroyer>().Length);
 		}
 	}
+
+	/// <summary>J20: a grouped navigation locks and unlocks its rooms together.</summary>
+	[Collection("Engine")]
+	public class GroupedNavigationTests : Gameplay
+	{
+		[Fact]
+		public void LockingAGroupLocksEachOfItsRoomsAndUnlockingItOpensThemAgain()
+		{
+			NewGame();
+			var group = GameRules<MyChildRules>.GetAs<INavigation, GroupedNavigation>("HideAndSeek");
+			Enter("lock HideAndSeek");
+			Assert.Equal(new[] { "Livingroom", "Bedroom", "Kitchen" }, group.Navigations.Where(room => !room.IsUnlocked()).Select(room => room.Name));
+			Assert.False(group.IsUnlocked());
+
+			Enter("unlock HideAndSeek");
+			Assert.True(group.IsUnlocked());
+			Assert.True(GameRules<MyChildRules>.Get<INavigation>("Kitchen").IsUnlocked());
+		}
+	}
 }
