@@ -12,8 +12,8 @@ namespace Host
 		/// The settings menu of the boot scene, worked by the pad: the music and effect sliders
 		/// that set the volumes, the language row (browses the languages), the input device row
 		/// (left the mouse, right the pad), confirm (keeps the volumes and the language)
-		/// and exit (puts back the language kept on opening). The pad reaches it by
-		/// MenuControllerKey.Settings.
+		/// and exit (puts back the language kept on opening, and waits for it to load). The pad
+		/// reaches it by MenuControllerKey.Settings.
 		/// </summary>
 		public SettingsController BuildSettings()
 		{
@@ -45,7 +45,9 @@ namespace Host
 			selection._buttonGlow.transform.SetParent(go.transform);
 			Set(selection, "_languageHandler", language);
 			Set(settings, "_confirmButton", selection._confirmButton);
-			Set(settings, "_exitButton", SettingsButton(go, "SettingsExitButton", language.ResetToLastStoredLanguage));
+			var reset = go.AddComponent<ResetLanguageAndWaitForCompletion>();
+			Set(reset, "_languageHandlerToReset", language);
+			Set(settings, "_exitButton", SettingsButton(go, "SettingsExitButton", reset.ResetAndWait));
 			Set(settings, "_pointer", Child<Image>(go, "SettingsPointer"));
 			var onActivate = new UnityEngine.Events.UnityEvent();
 			onActivate.AddListener(language.StoreCurrentLanguage);

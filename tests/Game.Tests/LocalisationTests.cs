@@ -215,4 +215,33 @@ namespace Game.Tests
             public void Dispose() => _listener.Close();
         }
     }
+
+    /// <summary>The menu's texts in the running start.</summary>
+    [Collection("Engine")]
+    public class MenuTextTests : Gameplay
+    {
+        [Fact]
+        public void TheMenuTextsFollowTheLanguageBrowsedInTheSettingsRightToLeftForArabicAndExitPutsItBack()
+        {
+            Boot();
+            var label = GameObject.Find("MenuCanvas/MenuManager/MainMenu/NewGameButton/Label").GetComponent<TextMeshProUGUI>();
+            var title = UnityEngine.Object.FindObjectOfType<TextMeshProGameData>().GetComponent<TextMeshProUGUI>();
+            var version = GameObject.Find("Version").GetComponent<TextMeshProUGUI>();
+            Assert.Equal("New game", label.text);
+            version.fontStyle = FontStyles.Bold;
+
+            ControllerSelector.instance.useController = true;
+            NavigationManager.instance.ActivateController(MenuControllerKey.Settings);
+            Host.Enter("!press SettingsLanguageLeftButton");
+            Assert.Equal("لعبة جديدة", label.text);
+            Assert.True(label.isRightToLeftText);
+            Assert.True(title.isRightToLeftText);
+            Assert.Equal(FontStyles.Normal, version.fontStyle);
+
+            Host.Enter("!press SettingsExitButton");
+            Assert.Equal("New game", label.text);
+            Assert.False(label.isRightToLeftText);
+            Assert.False(title.isRightToLeftText);
+        }
+    }
 }

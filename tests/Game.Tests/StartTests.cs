@@ -37,6 +37,7 @@ namespace Game.Tests
 			Assert.Equal("v1.0.0 ", GameObject.Find("BuildVersion").GetComponent<TMPro.TextMeshProUGUI>().text);
 			Assert.Equal(Application.version, GameObject.Find("Version").GetComponent<TMPro.TextMeshProUGUI>().text);
 			Assert.Contains("\"Windowed\": true", File.ReadAllText(Path.Combine(_dataDir, "GameSettings.json")));
+			Assert.Equal(0f, GameObject.Find("SplashPanel").GetComponent<CanvasGroup>().alpha);
 		}
 
 		[Fact]
@@ -54,6 +55,15 @@ namespace Game.Tests
 			Assert.Contains("Sommer", titles);
 			Assert.Contains("Spesielle dager", titles);
 			Assert.Contains("> God morgen, mor.", Output.ToString());
+		}
+
+		[Fact]
+		public void TheInGameMenusQuitEndsTheProgram()
+		{
+			NewGame();
+			Assert.False(Host.HasQuit);
+			Enter("!press QuitGameButton");
+			Assert.True(Host.HasQuit);
 		}
 
 		[Fact]
