@@ -55,6 +55,21 @@ namespace Game.Tests
 			pad.SetButton("Enter", false);
 			Assert.True(standard.enabled);
 			Assert.Equal("RedClothes", GlobalProperties.Get<string>("LastClothingEquipped", null));
+
+			var player = GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory", false);
+			var clothes = Add<ActivityClothes>("Clothes");
+			clothes.UpdateGameItem(player.GetItem("StandardClothes"));
+			var button = Add<ActivityButton>("ChangeClothesButton");
+			Set(button, "activities", new System.Collections.Generic.List<string> { "ChangeClothes" });
+			button.OnValidPress = new UnityEvent();
+			button.OnValidPress.AddListener(clothes.ChangeClothes);
+			button.Run();
+			Assert.Equal("StandardClothes", GlobalProperties.Get<string>("LastClothingEquipped", null));
+
+			player.AddItem("Scarf");
+			GlobalProperties.Set("Season", Season.Autumn);
+			EngineLoop.RunFrames(20);
+			Assert.Equal(1f, Live2DManager.Instance.Live2DController.GetModel().Params["PARAM_SCARF"]);
 		}
 
 		[Fact]
@@ -70,6 +85,8 @@ namespace Game.Tests
 			Assert.Equal("HairVariety4", GlobalProperties.Get<string>("LastHairStyleEquipped", null));
 			comb.CombHair();
 			Assert.Equal("NormalHair", GlobalProperties.Get<string>("LastHairStyleEquipped", null));
+			var model = Live2DManager.Instance.Live2DController.GetModel();
+			Assert.Equal((0f, true), (model.Params["PARAM_HAIR04"], model.HairPhysics));
 		}
 	}
 }
