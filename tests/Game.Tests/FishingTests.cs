@@ -14,7 +14,7 @@ using RewardType = FishingActivityController.FishingRewardType;
 
 namespace Game.Tests
 {
-	/// <summary>The lake's fishing game: catch progress, the weighted loot and the treasure block.</summary>
+	/// <summary>The lake's fishing game: catch progress, the floater's splash, the weighted loot, the treasure block and the rod on the pad's stick.</summary>
 	[Collection("Engine")]
 	public class FishingTests : MiniGameFixture
 	{
@@ -57,6 +57,9 @@ namespace Game.Tests
 			Set(lake, "_floaterAnimator", Child<Animator>(canvas, "FloaterAnimator"));
 			Set(lake, "_onFinishFishing", new UnityEvent());
 			Set(lake, "_lootList", loot);
+			lake.waterEffect = new GameObject("WaterSplash");
+			foreach (var ring in new[] { "Ring", "Splash" }) Child<CanvasGroup>(lake.waterEffect.transform, ring);
+			Set(((GameObject)Get(lake, "_floater")).AddComponent<FloaterRippleAnimation>(), "_fishingActivityController", lake);
 			go.SetActive(true);
 			EngineLoop.Step();
 			return lake;
@@ -83,6 +86,9 @@ namespace Game.Tests
 
 			EngineLoop.Step();
 			Assert.True(lake.CatchingProgress > 0);
+			var floater = ((GameObject)Get(lake, "_floater")).transform;
+			floater.GetComponent<FloaterRippleAnimation>().PlayRippleAnimation();
+			Assert.Equal(floater.position, lake.transform.GetChild(0).position);
 			EngineLoop.RunFrames(120);
 			EngineLoop.RunUntilIdle(10f);
 
@@ -91,6 +97,7 @@ namespace Game.Tests
 			Assert.Contains(fished, new[] { "Doll", "Flowers", "Glasses" });
 			Assert.Equal(fished != "Flowers", player.HaveItem(fished));
 			Assert.Equal(0, lake.CatchingProgress);
+			Assert.Equal(0, lake.transform.childCount);
 			Assert.Equal(caught + 1, TAFileUtils.Instance.GetInt("TAFishingAchievement", 0));
 			Assert.Equal(minor + 1, GameTimeService.Instance.MinorPeriod);
 		}
@@ -160,7 +167,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheLineSpansFromTheRodToTheFloaterWhileTheJoystickMovesThem()
+		public void TheLineSpansFromTheRodToTheFloaterWhileThePadsStickMovesThem()
 		{
 			var lake = Lake(new List<Reward> { Loot("Doll", RewardType.Fish, 1) });
 			var lineObject = (GameObject)Get(lake, "_fishingLine");
@@ -172,14 +179,19 @@ namespace Game.Tests
 			lake.MaxPositionX.localPosition = new Vector3(500, 0, 0);
 			lake.MaxPositionY.localPosition = new Vector3(0, 500, 0);
 			lake.MinPositionY.localPosition = new Vector3(0, -500, 0);
+			lake.TIME_REQUIRED_CATCH = 100f;
+			var stick = HomeActivityTests.PadDriver<FishingActivity>("Lake", f => Set(f, "_fishingActivityController", lake));
 			lake.StartActivity();
+			stick.ActivateActivity();
 
 			var start = line.endPoint.position;
-			for (var i = 0; i < 10; i++)
-			{
-				lake.HandleJoystickMovement(new Vector3(1, 1, 0));
-				EngineLoop.Step();
-			}
+			var pad = Rewired.ReInput.players.GetPlayer(0);
+			pad.SetAxis("UIHorizontal", 1f);
+			pad.SetAxis("UIVertical", 1f);
+			EngineLoop.RunFrames(10);
+			pad.SetAxis("UIHorizontal", 0f);
+			pad.SetAxis("UIVertical", 0f);
+			EngineLoop.RunFrames(15);
 			Vector3 a = line.startPoint.position, b = line.endPoint.position;
 			Assert.NotEqual(start, b);
 			Assert.True(Vector3.Distance(a, b) > 1);
