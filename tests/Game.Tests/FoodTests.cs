@@ -95,7 +95,20 @@ namespace Game.Tests
 			if (ActivityManager.instance == null) Add<ActivityManager>("ActivityManager");
 			ControllerSelector.instance.useController = true;
 			EnterSubRoom("Workroom");
-			Player.AddItem("NewspaperCraftingItem");
+			var emptyBox = Add<Button>("EmptyPaperBoxButton");
+			emptyBox.gameObject.SetActive(false);
+			var box = Create<PaperBox>("PaperBox", b =>
+			{
+				Set(b, "_newspaperProgressSprites", new List<Sprite>());
+				Set(b, "_emptyPaperBoxButton", emptyBox.gameObject);
+				Set(b, "_paperBoxGlow", new GameObject("PaperBoxGlow"));
+			});
+			emptyBox.onClick.AddListener(box.EmptyPaperBox);
+			EngineLoop.Step();
+			GlobalProperties.Set("NewspaperCraftingPieces", 3);
+			Assert.True(emptyBox.gameObject.activeSelf);
+			emptyBox.onClick.Invoke();
+			Assert.False(emptyBox.gameObject.activeSelf);
 			var craft = Add<ActivityCraft>("Craft");
 			Set(craft, "_activityName", "Craft");
 			Set(craft, "_imageReplacementProgress", Progress());
