@@ -144,6 +144,27 @@ namespace Game.Tests
 			Assert.True(panel.TargetState);
 		}
 
+		[Fact]
+		public void TheSwingsPartShowsOnceAllowedAndPickingItUpKeepsItAndHidesIt()
+		{
+			var go = new GameObject("SwingPartPanel", typeof(CanvasGroup));
+			go.SetActive(false);
+			var panel = go.AddComponent<ConditionalPanel>();
+			Set(panel, "_propertyName", "CanPickupSwingCraftingItem");
+			Set(panel, "_condition", ConditionalOperator.Equal);
+			Set(panel, "_is", new GamePropertyConditionalValue { Value = "true" });
+			var part = Pressable("SwingPart", go.AddComponent<PickUpSwing>().PickUp);
+			go.SetActive(true);
+			EngineLoop.RunFrames(2);
+			Assert.False(panel.TargetState);
+
+			Enter("set CanPickupSwingCraftingItem true");
+			Assert.True(panel.TargetState);
+			part.onClick.Invoke();
+			Assert.True(Player.HaveItem("SwingCraftingItem"));
+			Assert.False(panel.TargetState);
+		}
+
 		/// <summary>A feeding panel with its button, as the forest holds one for each animal.</summary>
 		static (T, Button) Feeding<T>(string name, Animal animal, string item) where T : AnimalActivityController
 		{
