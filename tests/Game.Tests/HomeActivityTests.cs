@@ -59,11 +59,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void EnterThrowsTheBallThroughTheLivingRoomsBallButtonForAnHour()
+		public void EnterThrowsTheBallThroughTheLivingRoomsBallButtonForAnHourAndTwoCatchesEndThePlay()
 		{
 			var minor = GameTimeService.Instance.MinorPeriod;
 			var ball = Add<Button>("Ball");
-			var play = RoomButton("PlayWithBall", () => { });
+			var throwing = new GameObject("BallThrowing");
+			throwing.SetActive(false);
+			var animator = throwing.AddComponent<Animator>();
+			var sounds = throwing.AddComponent<BallAudio>();
+			Set(sounds, "_audioBallThrow", "SFX/BallThrow");
+			var counter = new GameObject("BallCounter").AddComponent<ActionBallCounter>();
+			counter.transform.SetParent(throwing.transform);
+			counter.animator = animator;
+			counter.ballInactive = ball.gameObject;
+			var play = RoomButton("PlayWithBall", () => { ball.gameObject.SetActive(false); throwing.SetActive(true); });
 			ball.onClick.AddListener(play.Run);
 			var controller = PadDriver<PlayWithBallController>("Livingroom", c => Set(c, "_ballButton", ball));
 
@@ -73,6 +82,18 @@ namespace Game.Tests
 			Press("Enter");
 			Assert.Equal(minor + 1, GameTimeService.Instance.MinorPeriod);
 			Assert.Equal("PlayWithBall", GlobalProperties.Get<string>("LastActivity"));
+
+			for (var i = 0; i < 2; i++)
+			{
+				animator.Play("BallForward");
+				sounds.AudioBallThrow();
+				EngineLoop.RunFrames(10);
+				animator.Play("BallBackward");
+				EngineLoop.RunFrames(10);
+			}
+			Assert.True(ball.gameObject.activeSelf && !throwing.activeSelf);
+			Assert.False(GameManager.IsBallBeingPlayedWith());
+			Assert.Contains(new KeyValuePair<string, Fabric.EventAction>("SFX/BallThrow", Fabric.EventAction.PlaySound), Fabric.EventManager.Instance.Posted);
 		}
 
 		[Fact]
