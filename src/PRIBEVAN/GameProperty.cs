@@ -107,8 +107,15 @@ namespace PRIBEVAN
             Set(ConvertValue(sum, Type), notify);
         }
 
+        /// <summary>
+        /// Whether the value meets the condition; with no condition a true flag alone meets it.
+        /// </summary>
         public bool Evaluate(GamePropertyCondition condition)
         {
+            if (condition == null)
+            {
+                return Value is bool flag && flag;
+            }
             object other = ConvertValue(condition.Value, Type);
             switch (condition.Operator)
             {

@@ -151,8 +151,7 @@ namespace Game.Tests
 			go.SetActive(false);
 			var panel = go.AddComponent<ConditionalPanel>();
 			Set(panel, "_propertyName", "CanPickupSwingCraftingItem");
-			Set(panel, "_condition", ConditionalOperator.Equal);
-			Set(panel, "_is", new GamePropertyConditionalValue { Value = "true" });
+			Set(panel, "_condition", ConditionalOperator.None);
 			var part = Pressable("SwingPart", go.AddComponent<PickUpSwing>().PickUp);
 			go.SetActive(true);
 			EngineLoop.RunFrames(2);
