@@ -1,0 +1,259 @@
+using System.Collections.Generic;
+using Lantaro.MyChild;
+using Lantaro.MyChild.Model;
+using PRIBEVAN;
+using PRIBEVAN.Commands;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The command handlers, handlers and goal commands a scene's objects hold, run in a game.</summary>
+	[Collection("Engine")]
+	public class CommandTests : MiniGameFixture
+	{
+		static GameInventory Player => GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory", false);
+
+		/// <summary>A command that counts its runs, as a scene's EventRunCommand calls a listener.</summary>
+		static EventRunCommand Counter(string name, List<string> runs)
+		{
+			var command = Add<EventRunCommand>(name);
+			command.EventsOnRun = new UnityEvent();
+			command.EventsOnRun.AddListener(() => runs.Add(name));
+			return command;
+		}
+
+		static int Count(string item) => Player.GetInventoryItemCount().TryGetValue(item, out var count) ? count : 0;
+
+		static GamePropertyConditionalValue Is(string value) => new GamePropertyConditionalValue { Value = value };
+
+		[Fact]
+		public void CommandHandlersRunTheCommandTheirNameChoosesAndTheToggleableOnesBranchOnAProperty()
+		{
+			var item = Create<GameItemCommand>("OatsItem", c =>
+			{
+				Set(c, "_inventory", "PlayerInventory");
+				Set(c, "_gameItem", "Porridge");
+				Set(c, "_runCommand", "GameItem/Remove");
+			});
+			var porridge = Count("Porridge");
+			item.Run();
+			Assert.Equal(porridge - 1, Count("Porridge"));
+			item.UpdateGameItem(GameRules<MyChildRules>.Get<GameItem>("Oats"));
+			item.Run();
+			Assert.Equal(0, Count("Oats"));
+
+			Create<GamePropertyCommand>("Sleep", c =>
+			{
+				Set(c, "_propertyName", "IsSleeping");
+				Set(c, "_boolValue", true);
+				Set(c, "_runCommand", "SetBoolProperty");
+			}).Run();
+			Assert.True(GlobalProperties.Get<bool>("IsSleeping"));
+
+			// While the child sleeps the navigation is off and the toy hidden; awake, both come back.
+			var toy = new GameObject("Toy");
+			var navigation = Create<UIToggleableCommandHandler>("Navigation", c =>
+			{
+				Set(c, "_name", "IsSleeping");
+				Set(c, "_condition", ConditionalOperator.Equal);
+				Set(c, "_is", Is("true"));
+				Set(c, "_runCommand", "UI/DisableNavigationCommand");
+				Set(c, "_falseRunCommand", "UI/EnableNavigationButtons");
+			});
+			var hide = Create<GameObjectExtendedCommand>("HideToy", c =>
+			{
+				Set(c, "_gameObject", toy);
+				Set(c, "_name", "IsSleeping");
+				Set(c, "_condition", ConditionalOperator.Equal);
+				Set(c, "_is", Is("true"));
+				Set(c, "_runCommand", "GameObject/Disable");
+				Set(c, "_falseRunCommand", "GameObject/Enable");
+			});
+			var button = Object.FindObjectOfType<NavigationButton>();
+			navigation.Run();
+			hide.Run();
+			Assert.False(button.CurrentState());
+			Assert.False(toy.activeSelf);
+			GlobalProperties.Set("IsSleeping", false);
+			navigation.Run();
+			hide.Run();
+			Assert.True(button.CurrentState());
+			Assert.True(toy.activeSelf);
+
+			toy.transform.position = new Vector3(5f, 5f, 0f);
+			var reset = Create<GameObjectPositionCommand>("ResetToy", c =>
+			{
+				Set(c, "_gameObject", toy);
+				Set(c, "_runCommand", "GameObject/ResetToStartPosition");
+			});
+			EngineLoop.Step();
+			toy.transform.position = new Vector3(9f, 1f, 0f);
+			reset.Run();
+			Assert.Equal(new Vector3(5f, 5f, 0f), toy.transform.position);
+
+			GameManager.Instance.TryFindDayEvent("Tickled", out var prompt);
+			var prompted = 0;
+			GameEventService.AddListener(prompt, () => prompted++);
+			Create<PromptCommand>("TickledPrompt", c =>
+			{
+				Set(c, "_promptToRun", "Tickled");
+				Set(c, "_runCommand", "Run prompt");
+			}).Run();
+			Host.Settle();
+			Assert.Equal(1, prompted);
+		}
+
+		[Fact]
+		public void CanvasInteractionAndMenuCommandsDoTheirWorkWhenRun()
+		{
+			var group = Add<CanvasGroup>("Overlay");
+			var canvas = Create<CanvasCommand>("FadeOut", c =>
+			{
+				Set(c, "_group", group);
+				Set(c, "_alpha", 0f);
+				Set(c, "_fade", true);
+				Set(c, "_fadeTime", 1f);
+			});
+			canvas.Run();
+			Assert.False(group.interactable);
+			Assert.False(group.blocksRaycasts);
+			EngineLoop.RunFrames(45);
+			Assert.Equal(0f, group.alpha);
+
+			// The child coming back stops a fade-out half way.
+			group.alpha = 1f;
+			canvas.Run();
+			EngineLoop.RunFrames(10);
+			GlobalProperties.Set("ChildAwayState", AwayState.School);
+			GlobalProperties.Set("ChildAwayState", AwayState.Available);
+			EngineLoop.RunFrames(45);
+			Assert.InRange(group.alpha, 0.1f, 0.9f);
+
+			Create<InteractionStateCommand>("Asleep", c => Set(c, "_state", InteractionState.Sleeping)).Run();
+			Assert.Equal(InteractionState.Sleeping, GlobalProperties.Get<InteractionState>("ChildInteractionState"));
+
+			var root = new GameObject("PadMenus");
+			root.SetActive(false);
+			var first = new GameObject("First");
+			first.transform.SetParent(root.transform);
+			first.SetActive(false);
+			var menus = root.AddComponent<MenuManager>();
+			Set(menus, "_firstMenu", first.AddComponent<Menu>());
+			Set(menus, "_menus", new[] { first.GetComponent<Menu>() });
+			root.SetActive(true);
+			EngineLoop.Step();
+			Create<MenuCommand>("Back", c => Set(c, "_manager", menus)).Run();
+			EngineLoop.RunUntilIdle();
+			Assert.Same(first.GetComponent<Menu>(), typeof(MenuManager).GetField("_current", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(menus));
+		}
+
+		[Fact]
+		public void RestrictionAndLogicHandlersRunTheirCommandsOrTheirFalseCommands()
+		{
+			var runs = new List<string>();
+			var ok = Counter("Ok", runs);
+			var no = Counter("No", runs);
+			var commands = new List<CommandBehaviour> { ok };
+			var falseCommands = new List<CommandBehaviour> { no };
+
+			var food = Create<InventoryRestrictionsHandler>("Eat", h =>
+			{
+				Set(h, "Command", commands);
+				Set(h, "FalseCommand", falseCommands);
+				Set(h, "InventoryRule", "PlayerInventory");
+				Set(h, "specificType", ItemType.Food);
+			});
+			var book = Create<HistoricalBookRestrictionsHandler>("OpenHistory", h =>
+			{
+				Set(h, "Command", commands);
+				Set(h, "FalseCommand", falseCommands);
+			});
+			var day = Create<LogicHandler>("DayOne", h =>
+			{
+				Set(h, "Command", commands);
+				Set(h, "FalseCommand", falseCommands);
+				Set(h, "_propertyName", "Day");
+				Set(h, "_condition", ConditionalOperator.Equal);
+				Set(h, "_is", Is("1"));
+			});
+			var oats = Create<InventoryLogicHandler>("Oats", h =>
+			{
+				Set(h, "Command", commands);
+				Set(h, "FalseCommand", falseCommands);
+				Set(h, "_inventory", "PlayerInventory");
+				Set(h, "_inventoryLogic", InventoryLogicHandler.InventoryLogic.HaveSpecificItem);
+				Set(h, "_item", "Oats");
+			});
+			EngineLoop.Step();
+			Assert.Equal(new[] { "Ok" }, runs);
+
+			runs.Clear();
+			food.Run();
+			book.Run();
+			day.Run();
+			Assert.Equal(new[] { "Ok", "No", "Ok" }, runs);
+
+			// Emptied of oats, the inventory tells its logic handler at once.
+			runs.Clear();
+			foreach (var meal in Player.ItemsByType(ItemType.Food)) Player.RemoveItem(meal.Name, false, true);
+			Player.RemoveItem("Oats", false, true);
+			Assert.Equal("No", runs[^1]);
+			runs.Clear();
+			ActivityService.Instance.FoundAndRunMacro("add historical Lebensborn_Child");
+			food.Run();
+			book.Run();
+			Assert.Equal(new[] { "No", "Ok" }, runs);
+
+			// A restriction that can fire is fired instead of the commands.
+			runs.Clear();
+			var restricted = Create<RestrictionsHandler>("Tickle", h =>
+			{
+				Set(h, "Command", commands);
+				Set(h, "RestrictedCommand", falseCommands);
+				h.RestrictionList = new List<string> { "GlobalPrompts@Tickled" };
+			});
+			var fired = 0;
+			GameEventService.AddListener("GlobalPrompts@Tickled", () => fired++);
+			restricted.Run();
+			Assert.Equal(new[] { "No" }, runs);
+			Assert.Equal(1, fired);
+		}
+
+		[Fact]
+		public void EventStartAndRepeatHandlersRunTheirCommandsWhenTheirMomentComes()
+		{
+			var runs = new List<string>();
+			var observed = Create<ObserableEventFiredHandler>("OnNoon", h =>
+			{
+				Set(h, "_eventName", "Time/Noon");
+				Set(h, "Command", new List<CommandBehaviour> { Counter("Noon", runs) });
+			});
+			Create<StartHandler>("OnStart", h => Set(h, "Command", new List<CommandBehaviour> { Counter("Start", runs) }));
+			var third = Create<RepeatActivationDelayHandler>("EveryThird", h =>
+			{
+				Set(h, "_numTimesActivatedBeforeExecuting", 3);
+				Set(h, "_resetCounterAfterExecution", true);
+				Set(h, "Command", new List<CommandBehaviour> { Counter("Third", runs) });
+			});
+			var once = Create<RepeatActivationDelayHandler>("OncePerSecond", h =>
+			{
+				Set(h, "UseTimeRepeatDelay", true);
+				Set(h, "Command", new List<CommandBehaviour> { Counter("Second", runs) });
+			});
+			EngineLoop.Step();
+			Assert.Equal(new[] { "Start" }, runs);
+
+			runs.Clear();
+			GameEventService.Fire("Time/Noon", null);
+			for (var press = 0; press < 6; press++) third.Run();
+			once.Run();
+			once.Run();
+			EngineLoop.RunFrames(31);
+			once.Run();
+			Assert.Equal(new[] { "Noon", "Third", "Third", "Second", "Second" }, runs);
+		}
+	}
+}
