@@ -151,6 +151,62 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ConditionalSpritesFollowTheChosenChildAndLoadTheirArtByPathSpriteOrSheet()
+		{
+			var klaus = Sprite.Create(new Texture2D(1, 1) { name = "Klaus" }, default, default);
+			var karin = Sprite.Create(new Texture2D(1, 1) { name = "Karin" }, default, default);
+			var sheet = ScriptableObject.CreateInstance<ImageSpritesheetReference>();
+			sheet.Sprites = new List<Sprite> { klaus, karin };
+			Resources.Register("UI/ChildSheet", sheet);
+			var active = new List<string>();
+			var loader = Create<ConditionalSpriteLoader>("Portrait", c =>
+			{
+				c.image = c.gameObject.AddComponent<Image>();
+				Set(c, "_propertyName", "ChosenCharacter");
+				Set(c, "_condition", ConditionalOperator.Equal);
+				Set(c, "_conditionalSprites", new List<ConditionalSpriteLoader.ConditionsStuff>
+				{
+					new() { value = Is("Klaus"), resource = "Assets/Art/Resources/UI/KlausPortrait.png" },
+					new() { value = Is("Karin"), resource = "Assets/Art/Resources/UI/KarinPortrait.png" },
+				});
+				var onKlaus = new UnityEvent();
+				onKlaus.AddListener(() => active.Add("Klaus"));
+				var onKarin = new UnityEvent();
+				onKarin.AddListener(() => active.Add("Karin"));
+				Set(c, "_onKlausActive", onKlaus);
+				Set(c, "_onKarinActive", onKarin);
+			});
+			var swapper = Create<ConditionalSpriteSwapper>("Bed", c =>
+			{
+				c.image = c.gameObject.AddComponent<Image>();
+				Set(c, "_propertyName", "ChosenCharacter");
+				Set(c, "_condition", ConditionalOperator.Equal);
+				Set(c, "_conditionalSprites", new List<ConditionalSpriteSwapper.ConditionsSpriteStuff>
+				{
+					new() { value = Is("Klaus"), sprite = klaus },
+					new() { value = Is("Karin"), sprite = karin },
+				});
+			});
+			var sheetSwapper = Create<ConditionalSpriteReferenceSwapper>("Toothbrush", c =>
+			{
+				c.image = c.gameObject.AddComponent<Image>();
+				Set(c, "_propertyName", "ChosenCharacter");
+				Set(c, "_condition", ConditionalOperator.Equal);
+				Set(c, "_conditionalSprites", new List<ConditionalSpriteReferenceSwapper.ConditionsSpriteStuff>
+				{
+					new() { value = Is("Klaus"), resource = "UI/ChildSheet", imageIndex = 0 },
+					new() { value = Is("Karin"), resource = "UI/ChildSheet", imageIndex = 1 },
+				});
+			});
+			EngineLoop.Step();
+			Assert.Equal(new[] { "KlausPortrait", "Klaus", "Klaus" }, new[] { loader.image.sprite.name, swapper.image.sprite.name, sheetSwapper.image.sprite.name });
+
+			GlobalProperties.Set("ChosenCharacter", "Karin");
+			Assert.Equal(new[] { "KarinPortrait", "Karin", "Karin" }, new[] { loader.image.sprite.name, swapper.image.sprite.name, sheetSwapper.image.sprite.name });
+			Assert.Equal(new[] { "Klaus", "Karin" }, active);
+		}
+
+		[Fact]
 		public void RestrictionAndLogicHandlersRunTheirCommandsOrTheirFalseCommands()
 		{
 			var runs = new List<string>();

@@ -51,7 +51,7 @@ namespace Lantaro.MyChild.Model
             _numTimesActivated++;
             // Past the threshold, the count either restarts at 1, the first press of the next
             // cycle, or stays blocked for good. With a threshold of 3 and reset on, presses fire
-            // on the 3rd, 5th and 7th. With reset off, only the 3rd fires.
+            // on the 3rd, 6th and 9th. With reset off, only the 3rd fires.
             if (_numTimesActivated > _numTimesActivatedBeforeExecuting)
             {
                 if (_resetCounterAfterExecution)
