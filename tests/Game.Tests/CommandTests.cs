@@ -29,6 +29,121 @@ namespace Game.Tests
 
 		static GamePropertyConditionalValue Is(string value) => new GamePropertyConditionalValue { Value = value };
 
+		static RectTransform Spot(string name, float x, float y)
+		{
+			var spot = new GameObject(name, typeof(RectTransform)).GetComponent<RectTransform>();
+			spot.position = new Vector3(x, y, 0f);
+			return spot;
+		}
+
+		/// <summary>An activity screen's goal of the given kind, with the lists and events a scene sets.</summary>
+		static GoalActivityCommand Goal(string mode, Component drag, Component target, List<CommandBehaviour> proc, System.Action<GoalActivityCommand> setup = null) =>
+			Create<GoalActivityCommand>(mode + "Screen", g =>
+			{
+				Set(g, "_runCommand", mode);
+				Set(g, "_dragObject", drag.gameObject);
+				Set(g, "_hitTestAgainstObject", target?.gameObject);
+				Set(g, "ProcCommand", proc);
+				Set(g, "FailedProcCommand", new List<CommandBehaviour>());
+				foreach (var list in new[] { "ProcEvent", "SuccessRestriction", "FailureRestriction" }) Set(g, list, new List<string>());
+				foreach (var e in new[] { "OnActivityStarted", "OnActivityEnded", "OnActivityCanceled" }) Set(g, e, new UnityEvent());
+				setup?.Invoke(g);
+			});
+
+		/// <summary>The pointer at x, y, pressed or released if asked, for some frames.</summary>
+		static void Pointer(float x, float y, bool? press = null, int frames = 1)
+		{
+			Input.mousePosition = new Vector3(x, y, 0f);
+			if (press != null) Input.SetMouseButton(0, press.Value);
+			EngineLoop.RunFrames(frames);
+		}
+
+		[Fact]
+		public void DroppedOnItsTargetTheGoalRunsItsCommandsAndDroppedElsewhereItsFailedHandler()
+		{
+			var runs = new List<string>();
+			var spoon = Spot("Spoon", 0f, 0f);
+			var eat = Goal("DragAndDrop", spoon, Spot("Mouth", 100f, 100f), new List<CommandBehaviour> { Counter("Bite", runs) });
+			((UnityEvent)typeof(GoalActivityCommand).GetField("OnActivityCanceled", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(eat)).AddListener(() => runs.Add("Canceled"));
+			Create<GoalFailedHandler>("Spilled", h =>
+			{
+				Set(h, "_goalName", "DragAndDropGoalCommand");
+				Set(h, "Command", new List<CommandBehaviour> { Counter("Spilled", runs) });
+			}, eat.gameObject);
+
+			eat.Run();
+			Pointer(120f, 110f, true);
+			Pointer(120f, 110f, false, 2);
+			Assert.Equal(new Vector3(120f, 110f, 0f), spoon.position);
+			eat.Run();
+			Pointer(400f, 400f, true);
+			Pointer(400f, 400f, false, 2);
+			Assert.Equal(new[] { "Bite", "Canceled", "Spilled" }, runs);
+
+			// Several targets fill over separate drops, each running its own command once.
+			runs.Clear();
+			var serve = Goal("MultiDragAndDrop", spoon, null, new List<CommandBehaviour> { Counter("Served", runs) }, g =>
+				Set(g, "MultiTargetsAndCommands", new List<GoalActivityCommand.TargetAndCommand>
+				{
+					new() { gameobject = Spot("Bowl", 300f, 100f).gameObject, commandBehaviour = Counter("Bowl", runs) },
+					new() { gameobject = Spot("Plate", 500f, 100f).gameObject, commandBehaviour = Counter("Plate", runs) },
+				}));
+			foreach (var x in new[] { 310f, 290f, 510f })
+			{
+				serve.Run();
+				Pointer(x, 100f, true);
+				Pointer(x, 100f, false, 2);
+			}
+			Assert.Equal(new[] { "Bowl", "Served", "Plate", "Served" }, runs);
+		}
+
+		[Fact]
+		public void HeldOverItsTargetTheGoalRunsItsCommandsUntilItsSuccessEventCanFireAndDraggedOverItCountsEachPass()
+		{
+			var runs = new List<string>();
+			var comb = Spot("Comb", 0f, 0f);
+			var hair = Spot("Hair", 100f, 100f);
+			var hold = Goal("DragAndHold", comb, hair, new List<CommandBehaviour> { Counter("Comb", runs) }, g =>
+			{
+				Set(g, "FailedProcCommand", new List<CommandBehaviour> { Counter("Miss", runs) });
+				Set(g, "SuccessRestriction", new List<string> { "GlobalPrompts@Tickled" });
+			});
+			System.Func<bool> combed = () => runs.FindAll(r => r == "Comb").Count >= 3;
+			DialogueService.Instance.restrictions.Add(combed);
+			hold.Run();
+			Pointer(400f, 400f, true, 4);
+			Pointer(100f, 100f, null, 30);
+			DialogueService.Instance.restrictions.Remove(combed);
+			Assert.Equal("Miss", runs[0]);
+			Assert.Equal(3, runs.FindAll(r => r == "Comb").Count);
+			Assert.Equal(new Vector3(100f, 100f, 0f), comb.position);
+
+			runs.Clear();
+			var wipe = Goal("DragOver", comb, hair, new List<CommandBehaviour> { Counter("Wipe", runs) });
+			wipe.Run();
+			foreach (var x in new[] { 100f, 300f, 100f, 300f }) Pointer(x, 100f, null, 4);
+			wipe.Run();
+			foreach (var x in new[] { 100f, 300f }) Pointer(x, 100f, null, 4);
+			Assert.Equal(new[] { "Wipe", "Wipe" }, runs);
+		}
+
+		[Fact]
+		public void ASlidHandleStaysOnItsTrackUntilReleased()
+		{
+			var handle = Spot("Handle", 0f, 0f);
+			var slide = Goal("SlideAndDrop", handle, Spot("TrackEnd", 200f, 0f), new List<CommandBehaviour>(),
+				g => Set(g, "_slideStartObject", Spot("TrackStart", 0f, 0f).gameObject));
+			Input.mousePosition = Vector3.zero;
+			slide.Run();
+			Pointer(150f, 80f, true);
+			Assert.Equal(new Vector3(170f, 0f, 0f), handle.position);
+			Pointer(400f, 0f);
+			Assert.Equal(new Vector3(200f, 0f, 0f), handle.position);
+			Pointer(400f, 0f, false, 2);
+			Pointer(100f, 0f);
+			Assert.Equal(new Vector3(200f, 0f, 0f), handle.position);
+		}
+
 		[Fact]
 		public void CommandHandlersRunTheCommandTheirNameChoosesAndTheToggleableOnesBranchOnAProperty()
 		{
