@@ -59,7 +59,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void DroppedOnItsTargetTheGoalRunsItsCommandsAndDroppedElsewhereItsFailedHandler()
+		public void DroppedOrTappedOnItsTargetTheGoalRunsItsCommandsAndDroppedElsewhereItsFailedHandler()
 		{
 			var runs = new List<string>();
 			var spoon = Spot("Spoon", 0f, 0f);
@@ -79,6 +79,17 @@ namespace Game.Tests
 			Pointer(400f, 400f, true);
 			Pointer(400f, 400f, false, 2);
 			Assert.Equal(new[] { "Bite", "Canceled", "Spilled" }, runs);
+
+			// A tap on the target runs the commands, one beside it not, until the goal is toggled off.
+			runs.Clear();
+			var tap = Goal("TapOnObject", spoon, Spot("Bell", 700f, 100f), new List<CommandBehaviour> { Counter("Ring", runs) });
+			void Tap(float x) { Pointer(x, 100f, true); Pointer(x, 100f, false); }
+			tap.Run();
+			Tap(700f);
+			Tap(900f);
+			tap.Run();
+			Tap(700f);
+			Assert.Equal(new[] { "Ring" }, runs);
 
 			// Several targets fill over separate drops, each running its own command once.
 			runs.Clear();
