@@ -55,6 +55,11 @@ namespace Host
 			startedLoading.CanvasGroup.alpha = 0;
 			Set(loader, "_menuCanvasGroup", canvas);
 			Set(loader, "_startedLoadingPanel", startedLoading);
+			new GameObject("MainMenuOverlay").AddComponent<OverlayMainMenuCanvas>();
+			var overlayHandler = services.AddComponent<MainMenuOverlayHandler>();
+			var startedOrStopped = services.AddComponent<OnGameStartedOrStopped>();
+			Set(startedOrStopped, "OnGameStarted", Event(overlayHandler.HideMainMenuOverlay));
+			Set(startedOrStopped, "OnGameStopped", Event(overlayHandler.ShowMainMenuOverlay));
 			var session = new GameObject("GameSession").AddComponent<StopGameSession>();
 			session.OnPostGameResetEvent.AddListener(() => PRIBEVAN.Game.Instance.GoBackToMenu());
 
@@ -96,6 +101,14 @@ namespace Host
 				Set(info, "_buttonText", Child<TMPro.TextMeshProUGUI>(info.gameObject, "Title"));
 				Set(info, "_calendarMonthText", Child<TMPro.TextMeshProUGUI>(info.gameObject, "Month"));
 				Set(info, "_calendarDateText", Child<TMPro.TextMeshProUGUI>(info.gameObject, "Date"));
+				var saved = fromChapter.gameObject.AddComponent<CanvasGroup>();
+				Set(info, "_canvasGroup", saved);
+				var hasSave = fromChapter.gameObject.AddComponent<HasChapterSaveEvent>();
+				Set(hasSave, "ChapterName", name);
+				hasSave.OnHasChapter = new UnityEvent();
+				hasSave.OnHasChapter.AddListener(() => saved.interactable = true);
+				hasSave.OnDontHaveChapter = new UnityEvent();
+				hasSave.OnDontHaveChapter.AddListener(() => saved.interactable = false);
 				return MenuButton(fromChapter.gameObject, name + "Button", fromChapter.Run, backToMain).GetComponent<MainMenuButtonController>();
 			}).ToList());
 			MenuButton(chapters.gameObject, "ChapterBackButton", backToMain);
@@ -233,6 +246,7 @@ namespace Host
 			BuildChild();
 			BuildDialogue();
 			BuildActivityUI();
+			BuildDisplays();
 		}
 
 		/// <summary>One of the child's mood states, with the evaluator of its strength.</summary>

@@ -5,6 +5,8 @@ using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
 using PRIBEVAN;
 using PRIBEVAN.GameTime;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -33,6 +35,7 @@ namespace Game.Tests
 			Assert.Equal("Summer", GlobalProperties.Get<string>("Season", null));
 			NextDay();
 			Assert.Equal("Autumn", GlobalProperties.Get<string>("Season", null));
+			Assert.Equal(("AutumnGarden", "Autumn"), (GameObject.Find("GardenView").GetComponent<Image>().sprite.name, GameObject.Find("GardenBackdrop").GetComponent<Image>().sprite.name));
 			Assert.Equal(bread, GameRules<MyChildRules>.Get<GameInventory>("ShopInventory").NumItem("Bread"));
 
 			NextDay();

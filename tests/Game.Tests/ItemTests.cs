@@ -47,7 +47,12 @@ namespace Game.Tests
 		public void ADocumentIsDueOnItsDueDayAndBlocksWhatWaitsForNoDueDocuments()
 		{
 			var documents = GameRules<MyChildRules>.GetAs<GameInventory, DocumentInventory>("DocumentsInventory", true);
+			var pile = GameObject.Find("DocumentPile").GetComponent<CanvasGroup>();
+			Assert.Equal((1f, "1"), (pile.alpha, pile.GetComponentInChildren<TMPro.TextMeshProUGUI>().text));
+			documents.RemoveItem(documents.Items[0].Name);
+			Assert.Equal((0f, "0"), (pile.alpha, pile.GetComponentInChildren<TMPro.TextMeshProUGUI>().text));
 			documents.AddItem("LetterFromSchool");
+			Assert.Equal((1f, "1"), (pile.alpha, pile.GetComponentInChildren<TMPro.TextMeshProUGUI>().text));
 			Assert.False(documents.HaveDueDateDocuments());
 			Assert.True(ActivityService.Instance.DoesRestrictionPass("ActivityNoDueDocuments"));
 

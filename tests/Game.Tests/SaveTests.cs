@@ -73,5 +73,26 @@ namespace Game.Tests
 			Assert.False(SaveManifest.HasSave("AutoSave", SaveEntryType.Autosave));
 			Assert.True(SaveManifest.HasSave(LebensbornSaveFile.InvalidSaveLocation, SaveEntryType.Autosave));
 		}
+
+		[Fact]
+		public void AChaptersButtonOpensOnceItIsSavedAndContinuesThatChapterWhileTheMenusOverlayWaitsForTheMenu()
+		{
+			var host = NewGame();
+			var overlay = Singleton<OverlayMainMenuCanvas>.Instance.gameObject;
+			Assert.False(overlay.activeSelf);
+			host.Enter("!press EndDayButton");
+			host.Enter("!press EndDayButton");
+			host.Enter("!press StatisticsContinueButton");
+			host.Enter("!press BackToMenuButton");
+			Assert.True(overlay.activeSelf);
+
+			host.Enter("!press ChaptersButton");
+			Assert.Equal((false, true), (Pressable("ThirdChapterButton"), Pressable("SecondChapterButton")));
+			host.Enter("!press SecondChapterButton");
+			Assert.Equal((3, "SecondChapter"), (GlobalProperties.Get("Day", 0), GlobalProperties.Get<string>("Chapter", null)));
+			Assert.False(overlay.activeSelf);
+		}
+
+		static bool Pressable(string button) => GameObject.Find(button).GetComponent<UnityEngine.UI.Button>().IsInteractable();
 	}
 }

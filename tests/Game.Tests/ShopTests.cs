@@ -56,7 +56,9 @@ namespace Game.Tests
 		{
 			var forSale = GameObject.Find("ShopSlot0").GetComponent<ItemDisplay>().GameItem;
 			int cash = GlobalProperties.Get("Cash", 0);
+			Assert.Equal(cash.ToString(), GameObject.Find("ShopCash").GetComponent<TMPro.TextMeshProUGUI>().text);
 			Enter("!press AddToCart0");
+			Assert.Equal((cash - forSale.Price).ToString(), GameObject.Find("ShopCash").GetComponent<TMPro.TextMeshProUGUI>().text);
 			Assert.Equal(forSale.Name, GameObject.Find("CartSlot0").GetComponent<ItemDisplay>().GameItem.Name);
 			Assert.Equal("1", GameObject.Find("CartSlot0Count").GetComponent<TMPro.TextMeshProUGUI>().text);
 			Assert.Equal((cash - forSale.Price, forSale.Price), (GlobalProperties.Get("Cash", 0), GlobalProperties.Get("ShoppingCart", 0)));

@@ -1,0 +1,41 @@
+using Lantaro.MyChild;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+	/// <summary>
+	/// The displays in "Main" that follow the game's properties and inventories: the cash on the
+	/// shop's panel, the count of the documents on the workroom's pile (hidden while there are
+	/// none), and the garden seen through the window, its picture and its backdrop (loaded from
+	/// the resources) swapped for the season's.
+	/// </summary>
+	public partial class GameHost
+	{
+		/// <summary>Called by BuildMain, after the activity screens.</summary>
+		void BuildDisplays()
+		{
+			var cash = Child<DisplayProperty>(GameObject.Find("ShopPanel"), "ShopCash");
+			Set(cash, "_buttonStatePropertyName", "Cash");
+			cash.textField = cash.gameObject.AddComponent<TextMeshProUGUI>();
+
+			var pile = new GameObject("DocumentPile").AddComponent<CanvasGroup>();
+			var documents = Child<DisplayInventoryCount>(pile.gameObject, "DocumentCount");
+			Set(documents, "_disableGUIWhenEmpty", true);
+			documents.InventoryName = "DocumentsInventory";
+			documents.textCount = documents.gameObject.AddComponent<TextMeshProUGUI>();
+
+			var window = new GameObject("GardenWindow");
+			var garden = Child<SeasonImageSwapper>(window, "GardenView");
+			garden.image = garden.gameObject.AddComponent<Image>();
+			var backdrop = Child<SeasonResourceLoader>(window, "GardenBackdrop");
+			backdrop.image = backdrop.gameObject.AddComponent<Image>();
+			foreach (var season in new[] { "Autumn", "Spring", "Summer", "Winter" })
+			{
+				Set(garden, "_" + season.ToLowerInvariant() + "Sprite", new Sprite { name = season + "Garden" });
+				Set(backdrop, "_" + season.ToLowerInvariant() + "Resource", "Assets/Art/Resources/Garden/" + season + ".png");
+			}
+		}
+	}
+}
