@@ -1,12 +1,16 @@
 using Lantaro.MyChild;
+using Lantaro.MyChild.Inventory;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Host
 {
 	/// <summary>
-	/// The displays in "Main" that follow the game's properties and inventories: the cash on the
+	/// The displays in "Main" that follow the game's properties and inventories: the food tray's
+	/// pad driver (the shoulders page, the stick drags the middle food; "FoodPadButton" hands it
+	/// the pad while a pad is in use), the cash on the
 	/// shop's panel, the count of the documents on the workroom's pile (hidden while there are
 	/// none), and the garden seen through the window, its picture and its backdrop (loaded from
 	/// the resources) swapped for the season's.
@@ -19,6 +23,23 @@ namespace Host
 			var cash = Child<DisplayProperty>(GameObject.Find("ShopPanel"), "ShopCash");
 			Set(cash, "_buttonStatePropertyName", "Cash");
 			cash.textField = cash.gameObject.AddComponent<TextMeshProUGUI>();
+
+			var tray = GameObject.Find("FoodTray").GetComponent<ItemTripleInventoryDisplay>();
+			var pad = tray.gameObject.AddComponent<SelectFood>();
+			Set(pad, "_onEnabled", new UnityEvent());
+			Set(pad, "_onDisabled", new UnityEvent());
+			Set(pad, "_leftArrow", tray.transform.Find("FoodTrayPreviousButton").GetComponent<Button>());
+			Set(pad, "_rightArrow", tray.transform.Find("FoodTrayNextButton").GetComponent<Button>());
+			Set(pad, "_draggableObject", tray.MiddleItem.RectTransform);
+			Set(pad, "_speed", 400f);
+			Set(pad, "_normalImage", tray.MiddleItem.Image);
+			var dragged = Child<Image>(tray.MiddleItem.gameObject, "DraggedFood");
+			dragged.enabled = false;
+			Set(pad, "_dragImage", dragged);
+			MenuButton(tray.gameObject, "FoodPadButton", () =>
+			{
+				if (ControllerSelector.instance.useController) pad.ActivateActivity();
+			});
 
 			var pile = new GameObject("DocumentPile").AddComponent<CanvasGroup>();
 			var documents = Child<DisplayInventoryCount>(pile.gameObject, "DocumentCount");

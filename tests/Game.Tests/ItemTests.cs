@@ -110,6 +110,20 @@ namespace Game.Tests
 
 			Enter("!press FoodTrayPreviousButton");
 			Assert.Equal(before, Shown());
+
+			ControllerSelector.instance.useController = true;
+			Enter("!press FoodPadButton");
+			var stick = Rewired.ReInput.players.GetPlayer(0);
+			float start = tray.MiddleItem.RectTransform.anchoredPosition.x;
+			stick.SetAxis("UIHorizontal", 1f);
+			EngineLoop.Step();
+			stick.SetAxis("UIHorizontal", 0f);
+			Assert.True(tray.MiddleItem.RectTransform.anchoredPosition.x > start);
+			Assert.Equal((false, true), (tray.MiddleItem.Image.enabled, GameObject.Find("DraggedFood").GetComponent<UnityEngine.UI.Image>().enabled));
+			ControllerInputTests.Press("RightButton");
+			Host.Settle();
+			Assert.Equal(new[] { before[1], before[2], before[0] }, Shown());
+			Assert.True(tray.MiddleItem.Image.enabled);
 		}
 	}
 }
