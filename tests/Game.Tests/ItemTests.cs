@@ -90,6 +90,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheCraftingItemShownCountsItsStepsDoneAndGoesWhenThePlayerHasNone()
+		{
+			Enter("add item NewspaperCraftingItem");
+			var item = (CraftingItem)Inventory("PlayerInventory").GetItem("NewspaperCraftingItem");
+			var steps = Object.FindObjectOfType<TimeUnitIndicator>(true).gameObject;
+			Assert.Equal((true, "0/" + item.GetTotalSteps()), (steps.activeSelf, steps.GetComponent<TMPro.TextMeshProUGUI>().text));
+
+			Enter("remove item NewspaperCraftingItem");
+			Assert.False(steps.activeSelf);
+		}
+
+		[Fact]
 		public void TheFoodTraySlidesTheNextFoodToTheMiddleAndShowsItsPortions()
 		{
 			Enter("add item Sandwich");
