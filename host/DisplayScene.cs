@@ -13,10 +13,9 @@ namespace Host
 	/// The displays in "Main" that follow the game's properties and inventories: the food tray's
 	/// pad driver (the shoulders page, the stick drags the middle food; "FoodPadButton" hands it
 	/// the pad while a pad is in use), the player's crafting items one at a time with the steps
-	/// done of the one shown, the cash on the
-	/// shop's panel, the count of the documents on the workroom's pile (hidden while there are
-	/// none), and the garden seen through the window, its picture and its backdrop (loaded from
-	/// the resources) swapped for the season's.
+	/// done of the one shown, the cash on the shop's panel, the count of the documents on the
+	/// workroom's pile (hidden while there are none), and the garden seen through the window, its
+	/// picture and its backdrop (loaded from the resources) swapped for the season's.
 	/// </summary>
 	public partial class GameHost
 	{
@@ -46,11 +45,11 @@ namespace Host
 
 			var crafts = Child<ItemSingleInventoryDisplay>(tray.transform.parent.gameObject, "CraftingItems");
 			var craft = ItemSlot(crafts.gameObject, "CraftingItem");
-			Fill(crafts, "PlayerInventory", ItemType.Crafting, false, new List<ItemDisplay> { craft });
 			var steps = Child<TimeUnitIndicator>(craft.gameObject, "CraftingSteps");
-			steps.textContainer = steps.gameObject.AddComponent<TextMeshProUGUI>();
 			craft.OnItemUpdated.AddListener(steps.UpdateGameItem);
 			craft.OnItemRemoved.AddListener(steps.OnGameitemRemoved);
+			steps.textContainer = steps.gameObject.AddComponent<TextMeshProUGUI>();
+			Fill(crafts, "PlayerInventory", ItemType.Crafting, false, new List<ItemDisplay> { craft });
 
 			var pile = new GameObject("DocumentPile").AddComponent<CanvasGroup>();
 			var documents = Child<DisplayInventoryCount>(pile.gameObject, "DocumentCount");
