@@ -14,8 +14,9 @@ namespace Host
 	/// pad driver (the shoulders page, the stick drags the middle food; "FoodPadButton" hands it
 	/// the pad while a pad is in use), the player's crafting items one at a time with the steps
 	/// done of the one shown, the cash on the shop's panel, the count of the documents on the
-	/// workroom's pile (hidden while there are none), and the garden seen through the window, its
-	/// picture and its backdrop (loaded from the resources) swapped for the season's.
+	/// workroom's pile (hidden while there are none), the screen's middle and the upper panel's
+	/// inventory button that picked-up and fished things fly to, and the garden seen through the
+	/// window, its picture and its backdrop (loaded from the resources) swapped for the season's.
 	/// </summary>
 	public partial class GameHost
 	{
@@ -56,6 +57,13 @@ namespace Host
 			Set(documents, "_disableGUIWhenEmpty", true);
 			documents.InventoryName = "DocumentsInventory";
 			documents.textCount = documents.gameObject.AddComponent<TextMeshProUGUI>();
+
+			foreach (var (name, position) in new[] { ("AnimationTargetMiddle", Vector3.zero), ("AnimationTargetButton", new Vector3(800, 450, 0)) })
+			{
+				var target = Child<TweenTarget>(GameObject.Find("UpperPanel"), name);
+				Set(target, "_name", name);
+				target.transform.position = position;
+			}
 
 			var window = new GameObject("GardenWindow");
 			var garden = Child<SeasonImageSwapper>(window, "GardenView");

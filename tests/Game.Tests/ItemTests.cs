@@ -102,6 +102,34 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void APickedUpThingAndAFishedBootFlyByTheScreensMiddleOutOfSightThenAreBackInPlaceForTheirCommands()
+		{
+			var mushroom = Add<Transform>("Mushroom");
+			var pickUp = Create<TweenPickUpItem>("PickUpTween", tween => tween.bakeTarget = mushroom);
+			var boot = Add<Transform>("Boot");
+			var bin = Add<Transform>("Bin");
+			bin.position = new Vector3(-400, 0, 0);
+			var garbage = Create<TweenGetGarbage>("GarbageTween", tween =>
+			{
+				tween.garbageTarget = boot;
+				Set(tween, "_animationTarget", bin);
+			});
+			boot.position = mushroom.position = new Vector3(200, 200, 0);
+			int done = 0;
+			pickUp.RunTween(() => done++);
+			garbage.RunTween(() => done++);
+
+			EngineLoop.RunFrames(10);
+			Assert.Equal(0, done);
+			Assert.InRange(mushroom.position.x, 1, 199);
+			Assert.InRange(boot.position.x, 1, 199);
+			EngineLoop.RunUntilIdle(5f);
+			Assert.Equal(2, done);
+			Assert.Equal((new Vector3(200, 200, 0), Vector3.one), (mushroom.position, mushroom.localScale));
+			Assert.Equal((new Vector3(200, 200, 0), Vector3.one), (boot.position, boot.localScale));
+		}
+
+		[Fact]
 		public void TheFoodTraySlidesTheNextFoodToTheMiddleAndShowsItsPortions()
 		{
 			Enter("add item Sandwich");
