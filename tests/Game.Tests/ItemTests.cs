@@ -47,7 +47,12 @@ namespace Game.Tests
 		public void ADocumentIsDueOnItsDueDayAndBlocksWhatWaitsForNoDueDocuments()
 		{
 			var documents = GameRules<MyChildRules>.GetAs<GameInventory, DocumentInventory>("DocumentsInventory", true);
+			var pile = GameObject.Find("DocumentPile").GetComponent<CanvasGroup>();
+			Assert.Equal((1f, "1"), (pile.alpha, pile.GetComponentInChildren<TMPro.TextMeshProUGUI>().text));
+			documents.RemoveItem(documents.Items[0].Name);
+			Assert.Equal((0f, "0"), (pile.alpha, pile.GetComponentInChildren<TMPro.TextMeshProUGUI>().text));
 			documents.AddItem("LetterFromSchool");
+			Assert.Equal((1f, "1"), (pile.alpha, pile.GetComponentInChildren<TMPro.TextMeshProUGUI>().text));
 			Assert.False(documents.HaveDueDateDocuments());
 			Assert.True(ActivityService.Instance.DoesRestrictionPass("ActivityNoDueDocuments"));
 
@@ -85,6 +90,46 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheCraftingItemShownCountsItsStepsDoneAndGoesWhenThePlayerHasNone()
+		{
+			Enter("add item NewspaperCraftingItem");
+			var item = (CraftingItem)Inventory("PlayerInventory").GetItem("NewspaperCraftingItem");
+			var steps = Object.FindObjectOfType<TimeUnitIndicator>(true).gameObject;
+			Assert.Equal((true, "0/" + item.GetTotalSteps()), (steps.activeSelf, steps.GetComponent<TMPro.TextMeshProUGUI>().text));
+
+			Enter("remove item NewspaperCraftingItem");
+			Assert.False(steps.activeSelf);
+		}
+
+		[Fact]
+		public void APickedUpThingAndAFishedBootFlyByTheScreensMiddleOutOfSightThenAreBackInPlaceForTheirCommands()
+		{
+			var mushroom = Add<Transform>("Mushroom");
+			var pickUp = Create<TweenPickUpItem>("PickUpTween", tween => tween.bakeTarget = mushroom);
+			var boot = Add<Transform>("Boot");
+			var bin = Add<Transform>("Bin");
+			bin.position = new Vector3(-400, 0, 0);
+			var garbage = Create<TweenGetGarbage>("GarbageTween", tween =>
+			{
+				tween.garbageTarget = boot;
+				Set(tween, "_animationTarget", bin);
+			});
+			boot.position = mushroom.position = new Vector3(200, 200, 0);
+			int done = 0;
+			pickUp.RunTween(() => done++);
+			garbage.RunTween(() => done++);
+
+			EngineLoop.RunFrames(10);
+			Assert.Equal(0, done);
+			Assert.InRange(mushroom.position.x, 1, 199);
+			Assert.InRange(boot.position.x, 1, 199);
+			EngineLoop.RunUntilIdle(5f);
+			Assert.Equal(2, done);
+			Assert.Equal((new Vector3(200, 200, 0), Vector3.one), (mushroom.position, mushroom.localScale));
+			Assert.Equal((new Vector3(200, 200, 0), Vector3.one), (boot.position, boot.localScale));
+		}
+
+		[Fact]
 		public void TheFoodTraySlidesTheNextFoodToTheMiddleAndShowsItsPortions()
 		{
 			Enter("add item Sandwich");
@@ -105,6 +150,20 @@ namespace Game.Tests
 
 			Enter("!press FoodTrayPreviousButton");
 			Assert.Equal(before, Shown());
+
+			ControllerSelector.instance.useController = true;
+			Enter("!press FoodPadButton");
+			var stick = Rewired.ReInput.players.GetPlayer(0);
+			float start = tray.MiddleItem.RectTransform.anchoredPosition.x;
+			stick.SetAxis("UIHorizontal", 1f);
+			EngineLoop.Step();
+			stick.SetAxis("UIHorizontal", 0f);
+			Assert.True(tray.MiddleItem.RectTransform.anchoredPosition.x > start);
+			Assert.Equal((false, true), (tray.MiddleItem.Image.enabled, GameObject.Find("DraggedFood").GetComponent<UnityEngine.UI.Image>().enabled));
+			ControllerInputTests.Press("RightButton");
+			Host.Settle();
+			Assert.Equal(new[] { before[1], before[2], before[0] }, Shown());
+			Assert.True(tray.MiddleItem.Image.enabled);
 		}
 	}
 }
