@@ -225,7 +225,7 @@ namespace Game.Tests
         {
             Boot();
             var label = GameObject.Find("MenuCanvas/MenuManager/MainMenu/NewGameButton/Label").GetComponent<TextMeshProUGUI>();
-            var title = UnityEngine.Object.FindObjectOfType<TextMeshProGameData>().GetComponent<TextMeshProUGUI>();
+            var title = UnityEngine.Object.FindObjectOfType<TextMeshProGameData>(true).GetComponent<TextMeshProUGUI>();
             var version = GameObject.Find("Version").GetComponent<TextMeshProUGUI>();
             Assert.Equal("New game", label.text);
             version.fontStyle = FontStyles.Bold;
