@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Lantaro.MyChild;
+using Lantaro.MyChild.Model;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
@@ -13,7 +14,8 @@ namespace Host
 	/// The rooms and the books in "Main": the screens that follow "Place" (each room scene is one
 	/// screen of the canvas), a room button for each room's activity with its glow for the path
 	/// hint, the pad's spots for a room's sub-rooms, the pad screens of the forest and the shop
-	/// that take the pad as they show, the way out of a sub-room,
+	/// that take the pad as they show, the forest's spots for the pickups the game spawns there
+	/// with the pickup it spawns, the way out of a sub-room,
 	/// the activity manager that hands the pad to an activity's screen, the page spawner with the
 	/// page prefabs, the two books, the pad's controls in the rooms and the end credits. Every
 	/// button is named so "!press NAME" presses it. Also the contents of the chapter summary that
@@ -52,7 +54,7 @@ namespace Host
 					screen.transform.SetParent(canvas.transform);
 					var room = screen.AddComponent<MultiScenePanel>();
 					if (scene == "Lake") BuildJoystick(room);
-					if (scene == "Forest") TakesThePad(room, BuildForestItems(room));
+					if (scene == "Forest") TakesThePadOnceChanged(room, BuildForestItems(room));
 					if (scene == "OutsideStore") TakesThePad(room, Object.FindObjectOfType<ShopItems>(true));
 				});
 			}
@@ -114,6 +116,7 @@ namespace Host
 			BuildPadControls(canvas, panel, leaveButton);
 
 			BuildPages();
+			BuildPickUp();
 			BuildBook<DiaryPageLoader, PhotoDrawingAlbum>("PhotoAlbum");
 			BuildBook<HistoricalPageLoader, ReadDiary>("Diary");
 			BuildChapterEnd();
@@ -211,8 +214,24 @@ namespace Host
 		}
 
 		/// <summary>
-		/// The forest's pad screen: a spot for each of the forest's activities, whose prompt the
-		/// shoulder buttons move and whose top button clicks the button the spot holds.
+		/// The forest's pad screen takes the pad once the change to the forest is done (the
+		/// canvas's "Utility/PostChangeScene", after SpawnService has put the day's pickups on their
+		/// spots), for as long as the forest is loaded.
+		/// </summary>
+		static void TakesThePadOnceChanged(MultiScenePanel place, ActivityController screen)
+		{
+			System.Action take = () =>
+			{
+				if (place.TargetState) screen.ActivateActivity();
+			};
+			PRIBEVAN.GameEventService.AddListener("Utility/PostChangeScene", take);
+			Set(screen, "_onDisabled", Event(() => PRIBEVAN.GameEventService.RemoveListener("Utility/PostChangeScene", take)));
+		}
+
+		/// <summary>
+		/// The forest's pad screen: a spot for each of the forest's activities (the PickUp
+		/// activity's are the spots the pickups spawn on, the screen being their SpawnItemContainer),
+		/// whose prompt the shoulder buttons move and whose top button clicks the button the spot holds.
 		/// </summary>
 		static ForestItems BuildForestItems(MultiScenePanel forest)
 		{
@@ -222,18 +241,70 @@ namespace Host
 			var screen = go.AddComponent<ForestItems>();
 			Set(screen, "_onEnabled", new UnityEvent());
 			Set(screen, "_onDisabled", new UnityEvent());
-			Set(screen, "_forestItems", ShippedRules("Activity").Where(rule => (string)rule.Value["$type"] == "Activity" && (string)rule.Value["Navigation"] == "Forest").Select(rule =>
+			Set(go.AddComponent<SpawnItemContainer>(), "_navigation", "Forest");
+			Set(screen, "_forestItems", ShippedRules("Activity").Where(rule => (string)rule.Value["$type"] == "Activity" && (string)rule.Value["Navigation"] == "Forest")
+				.SelectMany(rule => rule.Name == "PickUp" ? PickUpSpots : new[] { rule.Name }).Select(name =>
 			{
-				var item = Child<ForestItem>(go, rule.Name + "Spot");
-				var prompt = Marker(item.gameObject, rule.Name + "Prompt");
-				var pick = PadButton(rule.Name + "Pick", ActivityButtonSelection.UpButton, Event(item.GetItem), null);
+				var item = Child<ForestItem>(go, name + "Spot");
+				var prompt = Marker(item.gameObject, name + "Prompt");
+				var pick = PadButton(name + "Pick", ActivityButtonSelection.UpButton, Event(item.GetItem), null);
 				pick.transform.SetParent(prompt.transform);
 				Set(item, "_activityButton", prompt);
 				Set(item, "_basicStartActivity", pick);
+				if (PickUpSpots.Contains(name))
+				{
+					var spot = new GameObject(name, typeof(RectTransform));
+					spot.transform.SetParent(item.transform);
+					var placement = spot.AddComponent<SpawnablePlacement>();
+					Set(placement, "_name", name);
+					Set(placement, "spawnableTypes", new List<ItemType> { ItemType.PickUpItem });
+					Set(placement, "_spawnablePickUpItems", new List<string>());
+				}
 				return item;
 			}).ToList());
 			go.SetActive(true);
 			return screen;
+		}
+
+		/// <summary>The forest's spots for the pickups the stocker spawns there, named as SpawnService knows them.</summary>
+		static readonly string[] PickUpSpots = { "PickUpSpawner_01", "PickUpSpawner_02", "PickUpSpawner_03" };
+
+		/// <summary>
+		/// The pickup the game spawns on a spot ("Prefabs/SpawnableItems/PickUpContainer"): its
+		/// button "PickUp" runs the PickUp activity, flies the pickup by the screen's middle to the
+		/// inventory button and then gives its item to the player's inventory. It is printed as it
+		/// shows.
+		/// </summary>
+		static void BuildPickUp()
+		{
+			var template = new GameObject("PickUpTemplate");
+			template.SetActive(false);
+			var container = new GameObject("PickUpContainer", typeof(RectTransform));
+			container.transform.SetParent(template.transform);
+			var go = new GameObject("PickUp", typeof(RectTransform), typeof(Image));
+			go.transform.SetParent(container.transform);
+			var button = go.AddComponent<Button>();
+			var activity = go.AddComponent<ActivityButton>();
+			Set(activity, "_button", button);
+			Set(activity, "activities", new List<string> { "PickUp" });
+			activity.OnInvalidPress = new UnityEvent();
+			var pickUp = go.AddComponent<ActivityPickUp>();
+			Set(pickUp, "_inventoryName", "PlayerInventory");
+			var fly = go.AddComponent<TweenEventHandler>();
+			var tween = go.AddComponent<TweenPickUpItem>();
+			tween.bakeTarget = go.transform;
+			fly.TweensToFire = new List<AbstractTween> { tween };
+			fly.PostTweenEvents = Event(pickUp.FinalizePickup);
+			activity.OnValidPress = Event(fly.Run);
+			button.onClick.AddListener(activity.Run);
+			go.AddComponent<PickUpShown>();
+			Resources.Register("Prefabs/SpawnableItems/PickUpContainer", container);
+		}
+
+		/// <summary>Prints a spawned pickup as it shows, after its spot's name: "[PickUpSpawner_01] Flowers".</summary>
+		sealed class PickUpShown : MonoBehaviour
+		{
+			void Start() => _printer($"[{transform.parent.parent.name}] {GetComponent<Image>().sprite?.name}");
 		}
 
 		/// <summary>A pad button's listener that runs the action and clicks the button, set up before it wakes.</summary>

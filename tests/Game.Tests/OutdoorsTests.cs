@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
 using PRIBEVAN;
@@ -26,20 +27,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void APickedUpForageableIsRecordedAndItsPickupLeavesTheForest()
+		public void ANewGamesForestShowsTheDaysPickupsAndAPressedOneGoesToTheInventory()
 		{
-			var spot = new GameObject("FlowerSpot");
-			var go = new GameObject("PickUp");
-			go.transform.SetParent(spot.transform);
-			go.AddComponent<Image>();
-			var pickUp = go.AddComponent<ActivityPickUp>();
-			Set(pickUp, "_inventoryName", "PlayerInventory");
-			pickUp.UpdatePickUp(GameRules<MyChildRules>.Get<GameItem>("FlowerBouquet1"));
+			Assert.Contains("[PickUpSpawner_0", Enter("goto Forest"));
+			var pickUps = Object.FindObjectsOfType<ActivityPickUp>();
+			Assert.Equal(new[] { "Flowers", "Flowers" }, pickUps.Select(p => p.GetComponent<Image>().sprite.name));
+			Assert.False(Player.HaveItem("PressedFlower1"));
 
-			pickUp.FinalizePickup();
-			EngineLoop.Step();
-			Assert.Equal("FlowerBouquet1", GlobalProperties.Get<string>("LastPickUpIngredient", null));
-			Assert.True(spot == null);
+			Enter("!press PickUp");
+			Assert.True(Player.HaveItem("PressedFlower1"));
+			Assert.Equal("Flowers", GlobalProperties.Get<string>("LastPickUpIngredient", null));
+			Assert.Single(Object.FindObjectsOfType<ActivityPickUp>());
 		}
 
 		[Fact]

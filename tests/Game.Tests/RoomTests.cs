@@ -169,6 +169,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ThePadsPromptInTheForestMovesBetweenTheSpotsHoldingPickupsAndItsTopButtonPicksThatOne()
+		{
+			var host = NewGame();
+			ControllerSelector.instance.useController = true;
+			host.Enter("!press GoToOutside");
+			host.Enter("!press GoToForest");
+			static ForestItem Prompted() => UnityEngine.Object.FindObjectsOfType<ForestItem>().Single(item => item.transform.GetChild(0).gameObject.activeSelf);
+			var first = Prompted();
+			Assert.NotNull(first.GetComponentInChildren<ActivityPickUp>());
+			ControllerInputTests.Press("RightNavigation");
+			var second = Prompted();
+			Assert.NotSame(first, second);
+
+			ControllerInputTests.Press("ActionTopButton");
+			host.Settle();
+			Assert.Null(second.GetComponentInChildren<ActivityPickUp>());
+			Assert.NotNull(first.GetComponentInChildren<ActivityPickUp>());
+			Assert.True(GameRules<MyChildRules>.Get<Lantaro.MyChild.Model.GameInventory>("PlayerInventory").HaveItem("PressedFlower1"));
+		}
+
+		[Fact]
 		public void TheLakesJoystickAppearsWhereTheTouchGoesDownAndReportsTheDragWithinItsRadius()
 		{
 			var host = NewGame();
