@@ -13,9 +13,9 @@ namespace Host
 	/// <summary>
 	/// The rooms and the books in "Main": the screens that follow "Place" (each room scene is one
 	/// screen of the canvas), a room button for each room's activity with its glow for the path
-	/// hint, the pad's spots for a room's sub-rooms, the pad screens of the forest and the shop
-	/// that take the pad as they show, the forest's spots for the pickups the game spawns there
-	/// with the pickup it spawns, the way out of a sub-room,
+	/// hint, the pad's spots for a room's sub-rooms, the lake's fishing screen, the pad screens of
+	/// the forest, the shop and the lake that take the pad as they show, the forest's spots for
+	/// the pickups the game spawns there with the pickup it spawns, the way out of a sub-room,
 	/// the activity manager that hands the pad to an activity's screen, the page spawner with the
 	/// page prefabs, the two books, the pad's controls in the rooms and the end credits. Every
 	/// button is named so "!press NAME" presses it. Also the contents of the chapter summary that
@@ -53,7 +53,7 @@ namespace Host
 					var screen = new GameObject(scene, typeof(RectTransform), typeof(CanvasGroup));
 					screen.transform.SetParent(canvas.transform);
 					var room = screen.AddComponent<MultiScenePanel>();
-					if (scene == "Lake") BuildJoystick(room);
+					if (scene == "Lake") TakesThePad(room, BuildFishing(room, BuildJoystick(room)));
 					if (scene == "Forest") TakesThePadOnceChanged(room, BuildForestItems(room));
 					if (scene == "OutsideStore") TakesThePad(room, Object.FindObjectOfType<ShopItems>(true));
 				});
@@ -183,8 +183,8 @@ namespace Host
 			MenuButton(shelf, "BookshelfButton", books.SpawnNewStuff);
 		}
 
-		/// <summary>The lake's touch joystick, live while the lake shows.</summary>
-		static void BuildJoystick(MultiScenePanel lake)
+		/// <summary>The lake's touch joystick, which the fishing turns on and leaving the lake turns off.</summary>
+		static VirtualJoystick BuildJoystick(MultiScenePanel lake)
 		{
 			lake.gameObject.AddComponent<Canvas>();
 			var joystick = new GameObject("Joystick", typeof(RectTransform), typeof(CanvasGroup));
@@ -198,9 +198,75 @@ namespace Host
 			handle.SetParent(background);
 			Set(stick, "background", background);
 			Set(stick, "handle", handle);
+			stick.JoystickInputEvent = new JoystickInputEvent();
 			joystick.SetActive(true);
-			lake.OnEnabled = Event(stick.ActivateJoystick);
 			lake.OnDisabled = Event(stick.DeactivateJoystick);
+			return stick;
+		}
+
+		/// <summary>
+		/// The lake's fishing screen: its button "StartFishing" (on the panel of the lake's
+		/// activities, which the fishing hides) starts the fishing, "CancelFishing" ends it; the
+		/// rod, the floater and the fish that swims in the play area around the floater (starting
+		/// outside it) and is caught after three seconds over the floater, the catch's picture and
+		/// the points it flies by, the splash, and the loot: a fish, trash and the treasure, as the
+		/// data's items allow. Returns its pad driver, which moves the rod on the pad's stick.
+		/// </summary>
+		static FishingActivity BuildFishing(MultiScenePanel lake, VirtualJoystick stick)
+		{
+			var go = new GameObject("Fishing", typeof(RectTransform));
+			go.SetActive(false);
+			go.transform.SetParent(lake.transform);
+			var fishing = go.AddComponent<FishingActivityController>();
+			fishing.TIME_REQUIRED_CATCH = 3;
+			RectTransform Part(string name, bool shown = true)
+			{
+				var part = new GameObject(name, typeof(RectTransform));
+				part.transform.SetParent(go.transform);
+				part.SetActive(shown);
+				return part.GetComponent<RectTransform>();
+			}
+			Set(fishing, "_joystick", stick);
+			foreach (var name in new[] { "_floater", "_fishingRod", "_fish", "_fishingLine", "_fishCaughtImage" })
+				Set(fishing, name, Part(char.ToUpper(name[1]) + name.Substring(2), false).gameObject);
+			foreach (var name in new[] { "_tweenTransformMiddle", "_tweenTransformCorner", "_tweenTransformGarbageEnd" })
+				Set(fishing, name, Part(name.Substring("_tweenTransform".Length)).transform);
+			fishing.PlayArea = Part("PlayArea");
+			fishing.PlayArea.sizeDelta = new Vector2(600, 400);
+			(fishing.MaxPositionX = Part("MaxX")).localPosition = new Vector3(300, 0, 0);
+			(fishing.MaxPositionY = Part("MaxY")).localPosition = new Vector3(0, 200, 0);
+			(fishing.MinPositionY = Part("MinY")).localPosition = new Vector3(0, -200, 0);
+			var fish = go.transform.Find("Fish");
+			fish.localPosition = new Vector3(250, 150, 0);
+			var fishAI = fish.gameObject.AddComponent<FishAI>();
+			fishAI.moveSpeed = 150;
+			fishAI.movementArea = fishing.PlayArea;
+			Set(fishing, "_fishAI", fishAI);
+			go.transform.Find("FishCaughtImage").gameObject.AddComponent<Image>();
+			Set(go.transform.Find("Floater").gameObject.AddComponent<FloaterRippleAnimation>(), "_fishingActivityController", fishing);
+			Set(fishing, "_floaterAnimator", Part("FloaterAnimator").gameObject.AddComponent<Animator>());
+			var activities = Part("AllActivities").gameObject;
+			activities.AddComponent<CanvasGroup>();
+			Set(fishing, "_allActivitiesPanel", activities.AddComponent<BasicPanel>());
+			MenuButton(activities, "StartFishing", fishing.StartActivity);
+			var cancel = MenuButton(go, "CancelFishing", fishing.CancelActivity).gameObject;
+			cancel.SetActive(false);
+			Set(fishing, "_cancelActivityButton", cancel);
+			Set(fishing, "_onFinishFishing", new UnityEvent());
+			Set(fishing, "_lootList", new List<FishingActivityController.FishingReward>
+			{
+				new() { ItemName = "Oats", RewardType = FishingActivityController.FishingRewardType.Fish, LootProbability = 1 },
+				new() { ItemName = "Newspaper", RewardType = FishingActivityController.FishingRewardType.Trash, LootProbability = 1 },
+				new() { ItemName = "Glasses", RewardType = FishingActivityController.FishingRewardType.Treasure, LootProbability = 1 }
+			});
+			fishing.waterEffect = new GameObject("WaterSplash");
+			foreach (var ring in new[] { "Ring", "Splash" }) Child<CanvasGroup>(fishing.waterEffect, ring);
+			var pad = go.AddComponent<FishingActivity>();
+			Set(pad, "_fishingActivityController", fishing);
+			Set(pad, "_onEnabled", new UnityEvent());
+			Set(pad, "_onDisabled", new UnityEvent());
+			go.SetActive(true);
+			return pad;
 		}
 
 		/// <summary>

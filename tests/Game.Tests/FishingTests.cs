@@ -76,28 +76,27 @@ namespace Game.Tests
 		[Fact]
 		public void HoldingTheFloaterOverTheFishCatchesItIntoTheInventoryAndSpendsTime()
 		{
-			var lake = Lake(new List<Reward> { Loot("Doll", RewardType.Fish, 1), Loot("Flowers", RewardType.Trash, 1), Loot("Glasses", RewardType.Treasure, 1) });
-			lake.TIME_REQUIRED_CATCH = 0.5f;
+			ControllerSelector.instance.useController = true;
+			Enter("goto Lake");
+			var lake = UnityEngine.Object.FindObjectOfType<FishingActivityController>();
 			var minor = GameTimeService.Instance.MinorPeriod;
 			var caught = TAFileUtils.Instance.GetInt("TAFishingAchievement", 0);
-			ControllerSelector.instance.useController = true;
 			UnityEngine.Random.InitState(1);
-			lake.StartActivity();
+			Enter("!press StartFishing");
 
-			EngineLoop.Step();
-			Assert.True(lake.CatchingProgress > 0);
+			var children = lake.transform.childCount;
 			var floater = ((GameObject)Get(lake, "_floater")).transform;
 			floater.GetComponent<FloaterRippleAnimation>().PlayRippleAnimation();
-			Assert.Equal(floater.position, lake.transform.GetChild(0).position);
+			Assert.Equal(floater.position, lake.transform.GetChild(children).position);
 			EngineLoop.RunFrames(120);
 			EngineLoop.RunUntilIdle(10f);
 
 			var player = GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory", false);
 			var fished = GlobalProperties.Get<string>("LastItemFished", null);
-			Assert.Contains(fished, new[] { "Doll", "Flowers", "Glasses" });
-			Assert.Equal(fished != "Flowers", player.HaveItem(fished));
+			Assert.Contains(fished, new[] { "Oats", "Newspaper", "Glasses" });
+			Assert.Equal(fished != "Newspaper", player.HaveItem(fished));
 			Assert.Equal(0, lake.CatchingProgress);
-			Assert.Equal(0, lake.transform.childCount);
+			Assert.Equal(children, lake.transform.childCount);
 			Assert.Equal(caught + 1, TAFileUtils.Instance.GetInt("TAFishingAchievement", 0));
 			Assert.Equal(minor + 1, GameTimeService.Instance.MinorPeriod);
 		}

@@ -148,10 +148,10 @@ namespace Game.Tests
 			ControllerSelector.instance.useController = true;
 			Assert.NotNull(GameObject.Find("RoomMovementHint"));
 			host.Enter("!press GoToOutside");
-			host.Enter("!press GoToForest");
-			Assert.Equal("Forest", Place);
+			host.Enter("!press GoToLake");
+			Assert.Equal("Lake", Place);
 			Assert.Null(GameObject.Find("RoomMovementHint"));
-			Assert.IsType<ForestItems>(ActivityManager.instance.currentActivity);
+			Assert.True(ActivityManager.instance.currentActivity is FishingActivity { active: true });
 
 			void Escape(string to)
 			{
@@ -159,6 +159,9 @@ namespace Game.Tests
 				host.Settle();
 				Assert.Equal(to, Place);
 			}
+			Escape("Outside");
+			host.Enter("!press GoToForest");
+			Assert.IsType<ForestItems>(ActivityManager.instance.currentActivity);
 			Escape("Outside");
 			Assert.False(ActivityManager.instance.currentActivity.active);
 			host.Enter("!press GoToShop");
@@ -193,8 +196,10 @@ namespace Game.Tests
 		public void TheLakesJoystickAppearsWhereTheTouchGoesDownAndReportsTheDragWithinItsRadius()
 		{
 			var host = NewGame();
+			ControllerSelector.instance.useController = false;
 			host.Enter("!press GoToOutside");
 			host.Enter("!press GoToLake");
+			host.Enter("!press StartFishing");
 			var joystick = GameObject.Find("Joystick");
 			var reported = new System.Collections.Generic.List<Vector3>();
 			joystick.GetComponent<VirtualJoystick>().JoystickInputEvent.AddListener(reported.Add);
