@@ -255,7 +255,7 @@ namespace Host
 			Set(fishing, "_onFinishFishing", new UnityEvent());
 			Set(fishing, "_lootList", new List<FishingActivityController.FishingReward>
 			{
-				new() { ItemName = "Oats", RewardType = FishingActivityController.FishingRewardType.Fish, LootProbability = 1 },
+				new() { ItemName = "Fish", RewardType = FishingActivityController.FishingRewardType.Fish, LootProbability = 1 },
 				new() { ItemName = "Newspaper", RewardType = FishingActivityController.FishingRewardType.Trash, LootProbability = 1 },
 				new() { ItemName = "Glasses", RewardType = FishingActivityController.FishingRewardType.Treasure, LootProbability = 1 }
 			});

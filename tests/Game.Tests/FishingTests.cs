@@ -93,7 +93,7 @@ namespace Game.Tests
 
 			var player = GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory", false);
 			var fished = GlobalProperties.Get<string>("LastItemFished", null);
-			Assert.Contains(fished, new[] { "Oats", "Newspaper", "Glasses" });
+			Assert.Contains(fished, new[] { "Fish", "Newspaper", "Glasses" });
 			Assert.Equal(fished != "Newspaper", player.HaveItem(fished));
 			Assert.Equal(0, lake.CatchingProgress);
 			Assert.Equal(children, lake.transform.childCount);
