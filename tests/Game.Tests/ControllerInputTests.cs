@@ -25,11 +25,7 @@ namespace Game.Tests
             host.Enter("!press MenuControllerButton");
             static bool Glows(string button) => GameObject.Find(button + "Glow") != null;
             static bool Shown(string menu) => GameObject.Find(menu).GetComponent<CanvasGroup>().alpha == 1;
-            void Choose(string action)
-            {
-                Press(action);
-                host.Settle();
-            }
+            void Choose(string action) => host.Enter("!pad " + action);
 
             Choose("DownButton");
             Assert.Equal((true, false), (Glows("ContinueButton"), Glows("NewGameButton")));
