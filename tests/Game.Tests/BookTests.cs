@@ -115,13 +115,13 @@ namespace Game.Tests
 			var album = GameObject.Find("PhotoAlbum").GetComponent<Book>();
 
 			host.Enter("!press OpenPhotoAlbumButton");
-			ControllerInputTests.Press("RightButton");
+			Press("RightButton");
 			Assert.Equal(1, album.Index);
-			ControllerInputTests.Press("LeftButton");
+			Press("LeftButton");
 			Assert.Equal(0, album.Index);
 
-			ControllerInputTests.Press("Escape");
-			ControllerInputTests.Press("RightButton");
+			Press("Escape");
+			Press("RightButton");
 			Assert.Equal(0, album.Index);
 		}
 

@@ -50,9 +50,7 @@ namespace Game.Tests
 			Assert.True(((RectTransform)select.GetType().GetField("_draggableObject", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(select)).anchoredPosition.x > 0);
 			Assert.Equal(before, GlobalProperties.Get<string>("LastClothingEquipped", null));
 
-			pad.SetButton("Enter", true);
-			EngineLoop.Step();
-			pad.SetButton("Enter", false);
+			Press("Enter");
 			Assert.True(standard.enabled);
 			Assert.Equal("RedClothes", GlobalProperties.Get<string>("LastClothingEquipped", null));
 

@@ -1,4 +1,3 @@
-using Rewired;
 using UnityEngine;
 using Xunit;
 
@@ -8,14 +7,6 @@ namespace Game.Tests
     [Collection("Engine")]
     public class ControllerInputTests : Gameplay
     {
-        internal static void Press(string action)
-        {
-            var player = ReInput.players.GetPlayer(0);
-            player.SetButton(action, true);
-            player.SetButton(action, false);
-            EngineLoop.Step();
-        }
-
         [Fact]
         public void APadUserMovesThroughTheMainMenuAndTheNewGamePromptAndStartsAGame()
         {

@@ -78,10 +78,7 @@ namespace Game.Tests
 			Assert.False(bakeFood.GetActionCrafting());
 			for (var press = 0; press < 2; press++)
 			{
-				var pad = Rewired.ReInput.players.GetPlayer(0);
-				pad.SetButton("Enter", true);
-				EngineLoop.Step();
-				pad.SetButton("Enter", false);
+				Press("Enter");
 			}
 			Assert.Equal(1, chosen);
 			Assert.True(bakeFood.GetActionCrafting());
@@ -138,14 +135,9 @@ namespace Game.Tests
 			tap.Run();
 			var minor = GameTimeService.Instance.MinorPeriod;
 
-			var pad = Rewired.ReInput.players.GetPlayer(0);
-			pad.SetButton("Enter", true);
-			EngineLoop.Step();
-			pad.SetButton("Enter", false);
+			Press("Enter");
 			Assert.True(Player.HaveItem("NewspaperCraftingItem"));
-			pad.SetButton("Enter", true);
-			EngineLoop.Step();
-			pad.SetButton("Enter", false);
+			Press("Enter");
 			EngineLoop.Step();
 			Assert.Equal(minor + 1, GameTimeService.Instance.MinorPeriod);
 			Assert.False(Player.HaveItem("NewspaperCraftingItem"));

@@ -42,6 +42,15 @@ namespace Game.Tests
 		/// <summary>A new game with Klaus, past the first day's opening dialogue.</summary>
 		protected GameHost NewGame() => Boot(new[] { "!press NewGameButton", "!press KlausButton" }.Concat(Intro).ToArray());
 
+		/// <summary>Presses a pad action's button on Rewired's player 0 for one frame.</summary>
+		internal static void Press(string action)
+		{
+			var pad = Rewired.ReInput.players.GetPlayer(0);
+			pad.SetButton(action, true);
+			EngineLoop.Step();
+			pad.SetButton(action, false);
+		}
+
 		/// <summary>What the game printed and logged (above plain messages) for the line.</summary>
 		protected string Enter(string line)
 		{

@@ -16,14 +16,6 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class HomeActivityTests : MiniGameFixture
 	{
-		internal static void Press(string button)
-		{
-			var pad = ReInput.players.GetPlayer(0);
-			pad.SetButton(button, true);
-			EngineLoop.Step();
-			pad.SetButton(button, false);
-		}
-
 		/// <summary>Holds the stick on an axis for one frame.</summary>
 		internal static void Stick(string axis, float value)
 		{

@@ -160,7 +160,7 @@ namespace Game.Tests
 			stick.SetAxis("UIHorizontal", 0f);
 			Assert.True(tray.MiddleItem.RectTransform.anchoredPosition.x > start);
 			Assert.Equal((false, true), (tray.MiddleItem.Image.enabled, GameObject.Find("DraggedFood").GetComponent<UnityEngine.UI.Image>().enabled));
-			ControllerInputTests.Press("RightButton");
+			Press("RightButton");
 			Host.Settle();
 			Assert.Equal(new[] { before[1], before[2], before[0] }, Shown());
 			Assert.True(tray.MiddleItem.Image.enabled);

@@ -151,7 +151,7 @@ namespace Game.Tests
 			HomeActivityTests.Stick("UIHorizontal", 1f);
 			Assert.Equal(0.1f, glass.anchoredPosition.x, 3);
 			Assert.Equal(0, GlobalProperties.Get("NewspaperCraftingPieces", 0));
-			HomeActivityTests.Press("Enter");
+			Press("Enter");
 			Assert.Equal("Newspaper", spawner.GetComponentInChildren<WorkroomCloseupInfo>().TitleText.text);
 			Assert.Equal(1, GlobalProperties.Get("NewspaperCraftingPieces", 0));
 		}
@@ -165,10 +165,10 @@ namespace Game.Tests
 			button.onClick.AddListener(spawner.SpawnDocument);
 			var newspaper = HomeActivityTests.PadDriver<NewspaperController>("Workroom", n => Set(n, "_newspaperButton", button));
 
-			HomeActivityTests.Press("Enter");
+			Press("Enter");
 			Assert.Null(spawner.GetComponentInChildren<WorkroomCloseupInfo>());
 			newspaper.ActivateActivity();
-			HomeActivityTests.Press("Enter");
+			Press("Enter");
 			Assert.Equal("Newspaper", spawner.GetComponentInChildren<WorkroomCloseupInfo>().TitleText.text);
 		}
 
@@ -223,12 +223,12 @@ namespace Game.Tests
 			reveal.StopRevealing();
 			reveal.StartWritting();
 
-			HomeActivityTests.Press("Enter");
+			Press("Enter");
 			Assert.Equal(1, clicks);
 			Assert.Equal(1, lines.TextField.maxVisibleLines);
 			Assert.True(send.gameObject.activeSelf);
 			Assert.Equal(0f, GlobalProperties.Get("Hopeful", 0f));
-			HomeActivityTests.Press("Enter");
+			Press("Enter");
 			Assert.Equal(0.1f, GlobalProperties.Get("Hopeful", 0f), 3);
 			Assert.Equal(1, lines.TextField.maxVisibleLines);
 			Assert.Equal(1, clicks);

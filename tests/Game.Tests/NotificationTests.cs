@@ -108,7 +108,7 @@ namespace Game.Tests
 
             Assert.Contains("[MailPanel] Work | You got the job.", Enter("queue queue Mail GotJob"));
             Assert.True(GlobalProperties.Get<bool>("HasMothersPackage"));
-            HomeActivityTests.Press("Enter");
+            Press("Enter");
             Enter("");
             Assert.False(mail.HasActivateNotification);
         }

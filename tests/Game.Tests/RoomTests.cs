@@ -85,17 +85,17 @@ namespace Game.Tests
 
 			host.Enter("!press GoToOutside");
 			Assert.True(Selected("GoToShop"));
-			ControllerInputTests.Press("RightButton");
+			Press("RightButton");
 			Assert.True(Selected("GoToSchoolRoad"));
 			Assert.False(Selected("GoToShop"));
 
 			ActivityService.Instance.FoundAndRunMacro("lock SchoolYard");
-			ControllerInputTests.Press("RightButton");
+			Press("RightButton");
 			Assert.True(Selected("GoToForest"));
-			ControllerInputTests.Press("LeftButton");
+			Press("LeftButton");
 			Assert.True(Selected("GoToSchoolRoad"));
 
-			ControllerInputTests.Press("Enter");
+			Press("Enter");
 			host.Settle();
 			Assert.Equal("SchoolRoad", Place);
 		}
@@ -112,7 +112,7 @@ namespace Game.Tests
 
 			void Shoulder(string button)
 			{
-				ControllerInputTests.Press(button);
+				Press(button);
 				host.Settle();
 			}
 			Shoulder("RightNavigation");
@@ -136,7 +136,7 @@ namespace Game.Tests
 			Assert.Equal("Bedroom", Place);
 
 			ControllerSelector.instance.useController = true;
-			ControllerInputTests.Press("RightNavigation");
+			Press("RightNavigation");
 			host.Settle();
 			Assert.Equal("LivingRoom", Place);
 		}
@@ -155,7 +155,7 @@ namespace Game.Tests
 
 			void Escape(string to)
 			{
-				ControllerInputTests.Press("Escape");
+				Press("Escape");
 				host.Settle();
 				Assert.Equal(to, Place);
 			}
@@ -181,11 +181,11 @@ namespace Game.Tests
 			static ForestItem Prompted() => UnityEngine.Object.FindObjectsOfType<ForestItem>().Single(item => item.transform.GetChild(0).gameObject.activeSelf);
 			var first = Prompted();
 			Assert.NotNull(first.GetComponentInChildren<ActivityPickUp>());
-			ControllerInputTests.Press("RightNavigation");
+			Press("RightNavigation");
 			var second = Prompted();
 			Assert.NotSame(first, second);
 
-			ControllerInputTests.Press("ActionTopButton");
+			Press("ActionTopButton");
 			host.Settle();
 			Assert.Null(second.GetComponentInChildren<ActivityPickUp>());
 			Assert.NotNull(first.GetComponentInChildren<ActivityPickUp>());

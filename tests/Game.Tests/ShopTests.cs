@@ -5,7 +5,6 @@ using PRIBEVAN;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static Game.Tests.ControllerInputTests;
 
 namespace Game.Tests
 {

@@ -58,19 +58,19 @@ namespace Game.Tests
 			NavigationManager.instance.ActivateController(MenuControllerKey.Settings);
 			EngineLoop.Step();
 
-			ControllerInputTests.Press("LeftButton");
-			ControllerInputTests.Press("LeftButton");
+			Press("LeftButton");
+			Press("LeftButton");
 			Assert.Equal(0.98f, music.Volume, 3);
-			ControllerInputTests.Press("Enter");
+			Press("Enter");
 
 			var language = LocalisationService.Instance.Language;
 			NavigationManager.instance.ActivateController(MenuControllerKey.Settings);
 			EngineLoop.Step();
-			ControllerInputTests.Press("DownButton");
-			ControllerInputTests.Press("DownButton");
-			ControllerInputTests.Press("RightButton");
+			Press("DownButton");
+			Press("DownButton");
+			Press("RightButton");
 			Assert.NotEqual(language, LocalisationService.Instance.Language);
-			ControllerInputTests.Press("Escape");
+			Press("Escape");
 			Assert.Equal(language, LocalisationService.Instance.Language);
 
 			CloseSession();
