@@ -190,8 +190,7 @@ namespace Host
 			Set(pay, "_button", payButton);
 			Set(pay, "activities", new List<string> { "BuyFromShop" });
 			pay.OnInvalidPress = new UnityEvent();
-			pay.OnValidPress = new UnityEvent();
-			pay.OnValidPress.AddListener(() =>
+			pay.OnValidPress = Event(() =>
 			{
 				var cartInventory = GameRules<MyChildRules>.Get<GameInventory>("ShoppingCartInventory");
 				foreach (var bought in cartInventory.GetInventoryItemCount())
@@ -239,8 +238,7 @@ namespace Host
 		/// <summary>An object shown to mark a selection, hidden until then.</summary>
 		static GameObject Marker(GameObject parent, string name)
 		{
-			var marker = new GameObject(name);
-			marker.transform.SetParent(parent.transform);
+			var marker = Part(parent.transform, name);
 			marker.SetActive(false);
 			return marker;
 		}

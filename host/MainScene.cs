@@ -105,10 +105,8 @@ namespace Host
 				Set(info, "_canvasGroup", saved);
 				var hasSave = fromChapter.gameObject.AddComponent<HasChapterSaveEvent>();
 				Set(hasSave, "ChapterName", name);
-				hasSave.OnHasChapter = new UnityEvent();
-				hasSave.OnHasChapter.AddListener(() => saved.interactable = true);
-				hasSave.OnDontHaveChapter = new UnityEvent();
-				hasSave.OnDontHaveChapter.AddListener(() => saved.interactable = false);
+				hasSave.OnHasChapter = Event(() => saved.interactable = true);
+				hasSave.OnDontHaveChapter = Event(() => saved.interactable = false);
 				return MenuButton(fromChapter.gameObject, name + "Button", fromChapter.Run, backToMain).GetComponent<MainMenuButtonController>();
 			}).ToList());
 			MenuButton(chapters.gameObject, "ChapterBackButton", backToMain);
@@ -116,10 +114,8 @@ namespace Host
 			Hide(main.gameObject.AddComponent<CanvasGroup>());
 			var autosave = main.gameObject.AddComponent<HasAutoSaveEvent>();
 			autosave.AutoExecute = false;
-			autosave.OnHasAutosave = new UnityEvent();
-			autosave.OnHasAutosave.AddListener(() => manager.OpenMenu(erase.name));
-			autosave.OnDontHaveAutosave = new UnityEvent();
-			autosave.OnDontHaveAutosave.AddListener(() => manager.OpenMenu(child.name));
+			autosave.OnHasAutosave = Event(() => manager.OpenMenu(erase.name));
+			autosave.OnDontHaveAutosave = Event(() => manager.OpenMenu(child.name));
 			MenuButton(main.gameObject, "NewGameButton", autosave.Run);
 			var continueButton = MenuButton(main.gameObject, "ContinueButton", main.gameObject.AddComponent<ContinueGame>().Run);
 			continueButton.gameObject.AddComponent<HideIfNoGames>();

@@ -386,10 +386,11 @@ namespace Host
 			return pad;
 		}
 
-		static UnityEvent Event(UnityAction action)
+		/// <summary>An event whose invocation runs the actions in turn.</summary>
+		static UnityEvent Event(params UnityAction[] actions)
 		{
 			var e = new UnityEvent();
-			e.AddListener(action);
+			foreach (var action in actions) e.AddListener(action);
 			return e;
 		}
 

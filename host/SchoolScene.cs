@@ -146,11 +146,8 @@ namespace Host
 			MenuButton(chat.gameObject, "ChatBackButton", toLoggedIn);
 			MenuButton(comments.gameObject, "CommentsBackButton", comments.FinishedWithComment, toLoggedIn);
 			Set(register, "_continueButton", MenuButton(register.gameObject, "RegisterContinueButton", register.StoreUserOptions, toLoggedIn));
-			login.OnLogin = new UnityEngine.Events.UnityEvent();
-			login.OnLogin.AddListener(toRegister);
-			login.OnLogin.AddListener(register.LoadAllGroups);
-			login.OnLogout = new UnityEngine.Events.UnityEvent();
-			login.OnLogout.AddListener(() => menus.OpenMenu(login.name));
+			login.OnLogin = Event(toRegister, register.LoadAllGroups);
+			login.OnLogout = Event(() => menus.OpenMenu(login.name));
 
 			menus._notLoggedInMenu = login.GetComponent<Menu>();
 			menus._loggedInNotInitializedMenu = register.GetComponent<Menu>();

@@ -80,8 +80,7 @@ namespace Host
 		/// <summary>A dial's pointer, overlay and period icon.</summary>
 		static void FillDial(TempClock dial)
 		{
-			dial.pointer = new GameObject("Pointer", typeof(RectTransform)).GetComponent<RectTransform>();
-			dial.pointer.SetParent(dial.transform);
+			dial.pointer = Child<RectTransform>(dial.gameObject, "Pointer");
 			dial.overlay = Child<Image>(dial.gameObject, "Overlay");
 			dial.Icon = Child<Image>(dial.gameObject, "Icon");
 			dial.Icons = Sprites("DialIcon");
