@@ -8,8 +8,9 @@ namespace PRIBEVAN
     /// <summary>
     /// MonoBehaviour base whose hooks follow the game session: OnRegister then OnAwake when the
     /// object wakes, OnStart, OnGameLoaded when a game has loaded (for behaviours active then, or
-    /// after OnStart for those that start later, as a room's scene loaded later), OnResumed when re-enabled after start, and PreGameReset / PostGameReset
-    /// around the close of a session. OnReset is the engine's Reset.
+    /// after OnStart for those that start later, as a room's scene loaded later), OnResumed when
+    /// re-enabled after start, and PreGameReset / PostGameReset around the close of a session.
+    /// OnReset is the engine's Reset.
     /// </summary>
     public abstract class ManagedBehaviour : MonoBehaviour
     {
