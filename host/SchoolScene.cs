@@ -16,8 +16,8 @@ namespace Host
 		/// The school edition's services, kept across scenes: the school server client (its address
 		/// is the SCHOOL_SERVER_URL setting), its error handler and the service they report through,
 		/// which the chapter end sends its statistics to; and the modal service the errors show in,
-		/// when the boot has none; the fake school, the developer's buttons that send its commands;
-		/// and the school menus over the start, the first one chosen by the stored licence.
+		/// when the boot has none; and the school menus over the start, the first one chosen by the
+		/// stored licence, with the fake school on them (the developer's buttons that send its commands).
 		/// </summary>
 		public void BuildSchool()
 		{
@@ -29,12 +29,12 @@ namespace Host
 			var service = root.AddComponent<SchoolNetworkService>();
 			Set(service, "_networkHandler", root.AddComponent<SchoolNetworkHandler>());
 			service.errorHandler = root.AddComponent<SchoolErrorHandler>();
-			var fake = Child<SchoolTestFunctions>(root, "FakeSchool");
+			var menus = BuildSchoolMenus(root);
+			var fake = Child<SchoolTestFunctions>(menus.gameObject, "FakeSchool");
 			fake.MessageText = "Test message";
 			MenuButton(fake.gameObject, "FakeSchoolSubmitMessageButton", fake.SubmitMessage);
 			MenuButton(fake.gameObject, "FakeSchoolGetChatButton", fake.GetChat);
 			MenuButton(fake.gameObject, "FakeSchoolSubmitStatisticsButton", fake.SubmitStatistics);
-			var menus = BuildSchoolMenus(root);
 			root.SetActive(true);
 			menus.OpenPrimaryMenu();
 			SceneManager.sceneLoaded += (scene, mode) => BuildSchoolParts(scene);
@@ -196,7 +196,7 @@ namespace Host
 		void Type(string line)
 		{
 			var words = line.Split(' ', 2);
-			var field = Object.FindObjectsOfType<Selectable>(true).FirstOrDefault(s => s.name == words[0] && s.gameObject.activeInHierarchy && s.IsInteractable() && (s is InputField || s is TMP_InputField));
+			var field = Object.FindObjectsOfType<Selectable>(true).FirstOrDefault(s => s.name == words[0] && s.gameObject.activeInHierarchy && s.IsInteractable() && Uncovered(s) && (s is InputField || s is TMP_InputField));
 			string text = words.Length > 1 ? words[1] : "";
 			if (field is InputField input) input.text = text;
 			else if (field is TMP_InputField tmpInput) tmpInput.text = text;
@@ -211,7 +211,7 @@ namespace Host
 		{
 			var words = line.Split(' ', 2);
 			string text = words.Length > 1 ? words[1] : "";
-			var dropdown = Object.FindObjectsOfType<Selectable>(true).FirstOrDefault(s => s.name == words[0] && s.gameObject.activeInHierarchy && s.IsInteractable() && (s is Dropdown || s is TMP_Dropdown));
+			var dropdown = Object.FindObjectsOfType<Selectable>(true).FirstOrDefault(s => s.name == words[0] && s.gameObject.activeInHierarchy && s.IsInteractable() && Uncovered(s) && (s is Dropdown || s is TMP_Dropdown));
 			var options = dropdown is Dropdown uiDropdown ? uiDropdown.options.Select(o => o.text) : (dropdown as TMP_Dropdown)?.options.Select(o => o.text);
 			int index = options?.ToList().IndexOf(text) ?? -1;
 			if (dropdown == null) _out.WriteLine($"no dropdown called {words[0]} to choose in");

@@ -28,12 +28,16 @@ namespace Game.Tests
 			if (type != LogType.Log) Output.WriteLine($"[{type}] {text}");
 		}
 
-		/// <summary>Boots after any game before it closed, and enters the lines.</summary>
+		/// <summary>The way past the school menus to the game: skipping the login.</summary>
+		protected string WayIn = "!press SchoolSkipLoginButton";
+
+		/// <summary>Boots after any game before it closed, goes in past the school menus and the first-boot panel, and enters the lines.</summary>
 		protected GameHost Boot(params string[] lines)
 		{
 			CloseSession();
 			Host = new GameHost(Output);
 			Host.Boot();
+			Host.Enter(WayIn);
 			Host.Enter("!press FirstBootCloseButton");
 			foreach (var line in lines) Host.Enter(line);
 			return Host;

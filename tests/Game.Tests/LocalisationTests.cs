@@ -139,10 +139,11 @@ namespace Game.Tests
             var output = new StringWriter();
             var host = new Host.GameHost(output);
             host.Boot();
+            host.Enter("!press SchoolSkipLoginButton");
             host.Enter("!press FirstBootCloseButton");
             Assert.DoesNotContain("main menu", output.ToString());
             host.Enter("!press UpdateSkipButton");
-            Assert.Contains("no active button called UpdateSkipButton", output.ToString());
+            Assert.Contains("no button called UpdateSkipButton can be pressed", output.ToString());
 
             host.Enter("!press UpdateDownloadButton");
             Assert.Contains("main menu", output.ToString());

@@ -69,7 +69,7 @@ namespace Game.Tests
 
 			Boot("!press ContinueButton");
 
-			Assert.Contains("no active button called ContinueButton", Output.ToString());
+			Assert.Contains("no button called ContinueButton can be pressed", Output.ToString());
 			Assert.False(SaveManifest.HasSave("AutoSave", SaveEntryType.Autosave));
 			Assert.True(SaveManifest.HasSave(LebensbornSaveFile.InvalidSaveLocation, SaveEntryType.Autosave));
 		}

@@ -195,6 +195,20 @@ namespace Game.Tests
         {
             _url = server.Url;
             Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", _url);
+            WayIn = "!press SchoolPlayButton";
+        }
+
+        /// <summary>
+        /// A user who logged in today starts a new game while the server can't be reached, so the
+        /// offline rule opens the school menu, whose play button goes in; then the server answers.
+        /// </summary>
+        GameHost NewGameLoggedInOffline()
+        {
+            SchoolTests.StoreLoggedInUser(DateTime.UtcNow);
+            Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", "http://127.0.0.1:" + SchoolServerFixture.FreePort() + "/app/v1/");
+            var host = NewGame();
+            Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", _url);
+            return host;
         }
 
         public override void Dispose()
@@ -214,13 +228,10 @@ namespace Game.Tests
         [Fact]
         public void TheSchoolMenusRouteAUserByTheStoredLicence()
         {
-            SchoolTests.StoreLoggedInUser(DateTime.UtcNow);
-            Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", "http://127.0.0.1:" + SchoolServerFixture.FreePort() + "/app/v1/");
-            Boot(new[] { "!press SchoolPlayButton", "!press NewGameButton", "!press KlausButton" }.Concat(Intro).ToArray());
+            NewGameLoggedInOffline();
             Assert.Matches("(?s)school: SchoolMenu\\s.*scene loaded: Loading.*scene loaded: Main", Output.ToString());
             var schoolMenus = UnityEngine.Object.FindObjectOfType<OverlaySchoolCanvas>(true).gameObject;
             Assert.False(schoolMenus.activeSelf);
-            Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", _url);
 
             Assert.Contains("school: SchoolMenu", Enter("!press SchoolMenuButton"));
             Assert.Matches("school: SchoolChatMenu\\s+Teacher \\| Has everyone finished chapter 1\\? \\| .+\\s+Ingrid \\| Yes, yesterday\\.", Enter("!press SchoolChatButton"));
@@ -278,8 +289,7 @@ namespace Game.Tests
         [Fact]
         public void TheChapterEndsStatisticsAreAcceptedForTheClass()
         {
-            SchoolTests.StoreLoggedInUser(DateTime.UtcNow);
-            var host = NewGame();
+            var host = NewGameLoggedInOffline();
             GlobalProperties.Set("Ch1BackPackBought", true);
             host.Enter("!press EndDayButton");
             host.Enter("!press EndDayButton");

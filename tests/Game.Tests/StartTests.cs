@@ -21,19 +21,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AFirstBootWaitsForItsPanelAndASecondBootGoesStraightToTheMainMenu()
+		public void AFirstBootWaitsForItsPanelAndASecondBootGoesStraightToTheMainMenuUnderTheSchoolMenus()
 		{
 			string first = Start();
 			Assert.Contains("scene loaded: Bootup", first);
 			Assert.DoesNotContain("main menu", first);
 			Assert.False(PlayerPrefs.HasKey(GameHost.FirstBootEntry));
 
-			first = Start("!press FirstBootCloseButton");
+			first = Start("!press SchoolSkipLoginButton", "!press FirstBootCloseButton");
 			Assert.Contains("main menu", first);
 			Assert.Equal(1, PlayerPrefs.GetInt(GameHost.FirstBootEntry));
 
-			string second = Start();
+			string second = Start("!press NewGameButton");
 			Assert.Contains("main menu", second);
+			Assert.Contains("school: SchoolLoginMenu\nno button called NewGameButton can be pressed", second.ReplaceLineEndings("\n"));
 			Assert.Equal("v1.0.0 ", GameObject.Find("BuildVersion").GetComponent<TMPro.TextMeshProUGUI>().text);
 			Assert.Equal(Application.version, GameObject.Find("Version").GetComponent<TMPro.TextMeshProUGUI>().text);
 			Assert.Contains("\"Windowed\": true", File.ReadAllText(Path.Combine(_dataDir, "GameSettings.json")));
@@ -43,7 +44,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheLanguagePickedAtTheFirstBootIsLoadedAtTheNextForTheMenuAndTheGame()
 		{
-			Assert.Contains("main menu", Start("!press FirstBootLanguageRightButton", "!press FirstBootCloseButton"));
+			Assert.Contains("main menu", Start("!press SchoolSkipLoginButton", "!press FirstBootLanguageRightButton", "!press FirstBootCloseButton"));
 			NewGame();
 
 			string boot = Output.ToString();
