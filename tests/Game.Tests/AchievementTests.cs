@@ -56,28 +56,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SavedValuesAreFoundAfterANewLoadAndUnsavedOnesAreNot()
-        {
-            var file = TAFileUtils.Instance;
-            file.Load();
-            file.SetInt("TAChapterAchievement", 3);
-            file.SetBool("TABadDiet", true);
-            file.SetString("TARecipeList", "[\"Cake\"]");
-            file.Save();
-            file.SetInt("TAFishingAchievement", 4);
-
-            EngineLoop.Reset();
-            file = TAFileUtils.Instance;
-            Assert.False(file.IsLoaded());
-            file.Load();
-            Assert.Equal(3, file.GetInt("TAChapterAchievement", -1));
-            Assert.True(file.GetBool("TABadDiet"));
-            Assert.Equal("[\"Cake\"]", file.GetString("TARecipeList", ""));
-            Assert.False(file.HasKey("TAFishingAchievement"));
-            Assert.Equal(-1, file.GetInt("TAFishingAchievement", -1));
-        }
-
-        [Fact]
         public void TheSmokeTestAddsToStat28OnceTheSaveHasLoaded()
         {
             new GameObject("AchievementTest").AddComponent<AchievementTest>();

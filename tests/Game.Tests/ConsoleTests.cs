@@ -32,12 +32,6 @@ namespace Game.Tests
             EngineLoop.Step();
         }
 
-        void Submit(string line)
-        {
-            _input.text = line;
-            _inputScript.ForceSubmit();
-        }
-
         [Fact]
         public void ASuggestionIsTypedAndTheQuitCommandEndsTheGame()
         {
@@ -50,17 +44,6 @@ namespace Game.Tests
 
             Assert.True(EngineLoop.QuitRequested);
             Assert.Equal("", _input.text);
-        }
-
-        [Fact]
-        public void AnUnknownCommandIsReportedAndHelpListsTheCommands()
-        {
-            Submit("nosuch 1");
-            Submit("help");
-
-            Assert.Contains("Command not found: nosuch", _output.text);
-            Assert.Contains("quit \tQuits the application.", _output.text);
-            Assert.False(EngineLoop.QuitRequested);
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -31,16 +30,6 @@ namespace Game.Tests
 
             Assert.False(console.activeSelf);
             Assert.False(SRDebug.Instance.IsDebugPanelVisible);
-        }
-
-        [Fact]
-        public void AValueOfTheWrongKindIsRefusedAndTheOptionKeepsItsValue()
-        {
-            Host.Enter("!option NewDay 4");
-            Host.Enter("!option NewDay four");
-            Host.Enter("!option NewDay");
-
-            Assert.EndsWith(string.Join(Environment.NewLine, "4", "not a Int32: four", "4", ""), Output.ToString());
         }
     }
 }

@@ -62,6 +62,7 @@ namespace Game.Tests
 			Assert.False(ActivityService.Instance.DoesRestrictionPass("ActivityNoDueDocuments"));
 		}
 
+		/// <summary>The game starts with the undated adoption papers: with a cap of one, each new undated document pushes out the oldest, and the dated letter stays.</summary>
 		[Fact]
 		public void UndatedDocumentsBeyondTheCapMakeWayFirstInFirstOut()
 		{
@@ -69,8 +70,9 @@ namespace Game.Tests
 			typeof(DocumentInventory).GetField("_maxNonImportant", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(documents, 1);
 			documents.AddItem("LetterFromSchool");
 			documents.AddItem("LebensbornPapers");
+			documents.AddItem("Newspaper");
 
-			Assert.Equal(new[] { "LetterFromSchool", "LebensbornPapers" }, documents.Items.Select(item => item.Name));
+			Assert.Equal(new[] { "LetterFromSchool", "Newspaper" }, documents.Items.Select(item => item.Name));
 		}
 
 		[Fact]
