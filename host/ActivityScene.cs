@@ -141,29 +141,30 @@ namespace Host
 		}
 
 		/// <summary>
-		/// The shop, hidden while another activity runs. Buying puts an item in the cart for its
-		/// price in cash (at most four kinds); returning puts it back for the cash. Paying is the
-		/// shop's activity: it takes its time, then the cart's items go to the player.
+		/// The shop, shown in the shop only and hidden while another activity runs; its pages reach
+		/// every kind of item, and a slot's buttons show only while it shows an item. Buying puts an
+		/// item in the cart for its price in cash (at most four kinds); returning puts it back for
+		/// the cash. Paying, with something in the cart, is the shop's activity: it takes its time,
+		/// then the cart's items go to the player.
 		/// </summary>
 		static void BuildShop(GameObject root)
 		{
 			var shop = ActivityPanel(root, "ShopPanel", "BuyFromShop", false);
+			Set(shop.gameObject.AddComponent<PlaceEnabler>(), "_activeRoomLocation", RoomLocation.OutsideStore);
 			var list = Child<ItemGroupInventoryDisplay>(shop.gameObject, "ShopList");
 			var slots = Enumerable.Range(0, 4).Select(i => ItemSlot(list.gameObject, "ShopSlot" + i)).ToList();
 			Fill(list, "ShopInventory", ItemType.Unspecified, true, slots);
-			Set(list, "_maxPages", 3);
+			Set(list, "_maxPages", (ShippedRules("GameItem").Count() + 3) / 4);
 			var shopItems = slots.Select(slot =>
 			{
 				var item = slot.gameObject.AddComponent<ShopItem>();
 				var price = Purchase(slot, "Cash", "ShoppingCart", "ShopInventory", "ShoppingCartInventory");
 				Set(price, "_checkIfCanAddUniqueItem", true);
 				var priceTag = Child<TextMeshProUGUI>(slot.gameObject, slot.name + "Price");
-				Set(price, "_text", priceTag);
-				slot.OnItemUpdated.AddListener(_ => priceTag.gameObject.SetActive(true));
-				slot.OnItemRemoved.AddListener(() => priceTag.gameObject.SetActive(false));
+				Set(price, "_text", ShownWithItem(slot, priceTag));
 				Set(item, "_priceTag", priceTag.gameObject);
 				Set(item, "_textMesh", priceTag);
-				Set(item, "_addToCart", MenuButton(slot.gameObject, "AddToCart" + slot.name.Substring(8), price.OnClick));
+				Set(item, "_addToCart", MenuButton(priceTag.gameObject, "AddToCart" + slot.name.Substring(8), price.OnClick));
 				Set(item, "_actionButtonPosition", Marker(slot.gameObject, slot.name + "Selected"));
 				return item;
 			}).ToList();
@@ -180,7 +181,7 @@ namespace Host
 				slot.OnItemRemoved.AddListener(count.RemoveItem);
 				var back = Purchase(slot, "ShoppingCart", "Cash", "ShoppingCartInventory", "ShopInventory");
 				Set(back, "_text", Child<TextMeshProUGUI>(slot.gameObject, slot.name + "Price"));
-				Set(item, "_shopToBuyButton", MenuButton(slot.gameObject, "ReturnItem" + slot.name.Substring(8), back.OnClick));
+				Set(item, "_shopToBuyButton", ShownWithItem(slot, MenuButton(slot.gameObject, "ReturnItem" + slot.name.Substring(8), back.OnClick)));
 				Set(item, "_actionButton", Marker(slot.gameObject, slot.name + "Selected"));
 				return item;
 			}).ToList();
@@ -200,7 +201,10 @@ namespace Host
 				cartInventory.RemoveAllItems();
 				GlobalProperties.Set("ShoppingCart", 0);
 			});
-			payButton.onClick.AddListener(pay.Run);
+			payButton.onClick.AddListener(() =>
+			{
+				if (GameRules<MyChildRules>.Get<GameInventory>("ShoppingCartInventory").Items.Count > 0) pay.Run();
+			});
 			var glow = pay.gameObject.AddComponent<CommandIndicator>();
 			Set(glow, "_indicatorSettings", ScriptableObject.CreateInstance<IndicatorSettings>());
 			glow.images = new List<Image>();
@@ -233,6 +237,14 @@ namespace Host
 			Set(purchase, "toInventoryName", toInventory);
 			slot.OnItemUpdated.AddListener(purchase.UpdateDisplay);
 			return purchase;
+		}
+
+		/// <summary>A part of a slot shown only while the slot shows an item.</summary>
+		static T ShownWithItem<T>(ItemDisplay slot, T part) where T : Component
+		{
+			slot.OnItemUpdated.AddListener(_ => part.gameObject.SetActive(true));
+			slot.OnItemRemoved.AddListener(() => part.gameObject.SetActive(false));
+			return part;
 		}
 
 		/// <summary>An object shown to mark a selection, hidden until then.</summary>

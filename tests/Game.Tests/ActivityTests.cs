@@ -69,6 +69,7 @@ namespace Game.Tests
 		[Fact]
 		public void AStartedActivityShowsItsPanelAndHidesTheShopUntilItStops()
 		{
+			Host.Enter("goto Shop");
 			Assert.Equal((0f, 1f), (Shown("HideAndSeekPanel"), Shown("ShopPanel")));
 
 			new StartActivityCommand(Activities.gameObject, "HideAndSeek").Run();

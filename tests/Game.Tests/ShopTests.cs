@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
@@ -53,6 +54,9 @@ namespace Game.Tests
 		[Fact]
 		public void AnItemInTheCartCanGoBackOrBePaidForWithTheShopsTimeAndThenIsThePlayers()
 		{
+			Assert.Contains("no active button", Enter("!press AddToCart0"));
+			Enter("!press GoToOutside");
+			Enter("!press GoToShop");
 			var forSale = GameObject.Find("ShopSlot0").GetComponent<ItemDisplay>().GameItem;
 			int cash = GlobalProperties.Get("Cash", 0);
 			Assert.Equal(cash.ToString(), GameObject.Find("ShopCash").GetComponent<TMPro.TextMeshProUGUI>().text);
@@ -65,6 +69,8 @@ namespace Game.Tests
 
 			Enter("!press ReturnItem0");
 			Assert.Equal((cash, 0, false), (GlobalProperties.Get("Cash", 0), GlobalProperties.Get("ShoppingCart", 0), Active("PayButtonGlow")));
+			Assert.Contains("no active button", Enter("!press ReturnItem0"));
+			Enter("!press PayButton");
 
 			Enter("!press AddToCart0");
 			int had = Inventory("PlayerInventory").NumItem(forSale);
@@ -75,11 +81,28 @@ namespace Game.Tests
 			Assert.Equal(2, GameTimeService.Instance.MinorPeriod);
 		}
 
+		static string ForSale(int slot) => GameObject.Find("ShopSlot" + slot).GetComponent<ItemDisplay>().GameItem.Name;
+
+		[Fact]
+		public void ThePagesReachTheWholeStockAndASlotWithoutAnItemHasNoButton()
+		{
+			Enter("goto Shop");
+			Enter("!option AddAllShopItems");
+			var shown = new List<string>();
+			for (int page = 0; page < 4; page++, Enter("!press ShopListNextButton"))
+			{
+				shown.AddRange(Enumerable.Range(0, 4).Where(slot => Active("AddToCart" + slot)).Select(ForSale));
+			}
+			Assert.Equal(Inventory("ShopInventory").GetInventoryItemCount().Keys.Order(), shown.Order());
+			Enter("!press ShopListPreviousButton");
+			Assert.Contains("no active button", Enter("!press AddToCart3"));
+		}
+
 		[Fact]
 		public void TheCartTakesFourKindsOfItemAtMostButMoreOfAKindItHolds()
 		{
 			var cart = Inventory("ShoppingCartInventory");
-			string ForSale(int slot) => GameObject.Find("ShopSlot" + slot).GetComponent<ItemDisplay>().GameItem.Name;
+			Enter("goto Shop");
 			Enter("set Cash 100");
 			for (int i = 0; i < 4; i++) Enter("!press AddToCart" + i);
 			Enter("!press ShopListNextButton");
@@ -98,6 +121,7 @@ namespace Game.Tests
 		public void ThePadFillsTheCartAndAPageChangeMovesTheCartsHighlightBackToItsFirstSlot()
 		{
 			ControllerSelector.instance.useController = true;
+			Enter("goto Shop");
 			Enter("!press ShopPadButton");
 			Press("ActionTopButton");
 			Press("RightButton");
