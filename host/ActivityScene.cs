@@ -142,10 +142,11 @@ namespace Host
 
 		/// <summary>
 		/// The shop, shown in the shop only and hidden while another activity runs; its pages reach
-		/// every kind of item, and a slot's buttons show only while it shows an item. Buying puts an
-		/// item in the cart for its price in cash (at most four kinds); returning puts it back for
-		/// the cash. Paying, with something in the cart, is the shop's activity: it takes its time,
-		/// then the cart's items go to the player.
+		/// every kind of item, and a slot's buttons show and buy only while it shows an item (the pad
+		/// clicks the button of the slot it holds, shown or not). Buying puts an item in the cart for
+		/// its price in cash (at most four kinds); returning puts it back for the cash. Paying, with
+		/// something in the cart, is the shop's activity: it takes its time, then the cart's items go
+		/// to the player.
 		/// </summary>
 		static void BuildShop(GameObject root)
 		{
@@ -164,7 +165,10 @@ namespace Host
 				Set(price, "_text", ShownWithItem(slot, priceTag));
 				Set(item, "_priceTag", priceTag.gameObject);
 				Set(item, "_textMesh", priceTag);
-				Set(item, "_addToCart", MenuButton(priceTag.gameObject, "AddToCart" + slot.name.Substring(8), price.OnClick));
+				Set(item, "_addToCart", MenuButton(priceTag.gameObject, "AddToCart" + slot.name.Substring(8), () =>
+				{
+					if (priceTag.gameObject.activeSelf) price.OnClick();
+				}));
 				Set(item, "_actionButtonPosition", Marker(slot.gameObject, slot.name + "Selected"));
 				return item;
 			}).ToList();

@@ -54,7 +54,7 @@ namespace Game.Tests
 		[Fact]
 		public void AnItemInTheCartCanGoBackOrBePaidForWithTheShopsTimeAndThenIsThePlayers()
 		{
-			Assert.Contains("no active button", Enter("!press AddToCart0"));
+			Assert.Contains("can be pressed", Enter("!press AddToCart0"));
 			Enter("!press GoToOutside");
 			Enter("!press GoToShop");
 			var forSale = GameObject.Find("ShopSlot0").GetComponent<ItemDisplay>().GameItem;
@@ -69,7 +69,7 @@ namespace Game.Tests
 
 			Enter("!press ReturnItem0");
 			Assert.Equal((cash, 0, false), (GlobalProperties.Get("Cash", 0), GlobalProperties.Get("ShoppingCart", 0), Active("PayButtonGlow")));
-			Assert.Contains("no active button", Enter("!press ReturnItem0"));
+			Assert.Contains("can be pressed", Enter("!press ReturnItem0"));
 			Enter("!press PayButton");
 
 			Enter("!press AddToCart0");
@@ -95,7 +95,7 @@ namespace Game.Tests
 			}
 			Assert.Equal(Inventory("ShopInventory").GetInventoryItemCount().Keys.Order(), shown.Order());
 			Enter("!press ShopListPreviousButton");
-			Assert.Contains("no active button", Enter("!press AddToCart3"));
+			Assert.Contains("can be pressed", Enter("!press AddToCart3"));
 		}
 
 		[Fact]
@@ -118,7 +118,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ThePadFillsTheCartAndAPageChangeMovesTheCartsHighlightBackToItsFirstSlot()
+		public void ThePadFillsTheCartAndAPageChangeMovesTheCartsHighlightBackToItsFirstSlotAndAnEmptySlotBuysNothing()
 		{
 			ControllerSelector.instance.useController = true;
 			Enter("goto Shop");
@@ -131,6 +131,9 @@ namespace Game.Tests
 
 			Press("RightNavigation");
 			Assert.Equal((true, false), (Selected(0), Selected(1)));
+			Press("RightNavigation");
+			Press("ActionTopButton");
+			Assert.Equal(2, Inventory("ShoppingCartInventory").GetInventoryItemCount().Count);
 		}
 	}
 }
