@@ -24,6 +24,7 @@ namespace Host
 			("KitchenTable", AwayState.Available, CharacterPose.Default, false),
 			("Bedroom", AwayState.Available, CharacterPose.Default, true),
 			("BathroomTub", AwayState.Available, CharacterPose.Bath, true),
+			("Lake", AwayState.Available, CharacterPose.Default, true),
 			("BedroomBed", AwayState.InBed, CharacterPose.Default, false),
 			("BedroomBed", AwayState.Ill, CharacterPose.Default, false),
 			("BedroomBed", AwayState.OnBedStudy, CharacterPose.Studying, false),

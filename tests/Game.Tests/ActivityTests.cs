@@ -19,17 +19,20 @@ namespace Game.Tests
 		static ActivityService Activities => ActivityService.Instance;
 
 		[Fact]
-		public void AnActivityWhoseRestrictionFailsIsRefusedAndCostsNoTime()
+		public void AnActivityRefusedOnItsRestrictionPlaysItsPromptAndCostsNoTime()
 		{
-			var craft = GameRules<MyChildRules>.Get<Activity>("Craft");
-			craft.Restrictions.Add("TimeIsEvening");
+			var bath = Create<ActivityRestrictionsHandler>("TubRestriction", h => Set(h, "activityRule", "WashTub"));
+			GlobalProperties.Set("TraumatizedForBath", true);
+			Assert.False(bath.CanRun());
+			Host.Settle();
+			Assert.Contains("> I don't want to take a bath!", Output.ToString());
+			Host.Enter("!press Continue");
 
-			Assert.False(Activities.CanRunActivity("Craft", false));
-			Activities.RunActivity("Craft");
+			GlobalProperties.Set("ChildAwayState", AwayState.School);
+			Activities.RunActivity("Eat");
 			Assert.Equal(1, Time.MinorPeriod);
-
-			craft.Restrictions.Remove("TimeIsEvening");
-			Activities.RunActivity("Craft");
+			GlobalProperties.Set("ChildAwayState", AwayState.Available);
+			Activities.RunActivity("Eat");
 			Assert.Equal(2, Time.MinorPeriod);
 		}
 

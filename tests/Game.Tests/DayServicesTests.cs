@@ -110,12 +110,14 @@ namespace Game.Tests
 		public void EachDayTheAnimalThatWaitedLongestVisitsAndOnlyTheDeerInWinter()
 		{
 			string[] animals = { "Fox", "Squirrel", "Ducks", "Heron" };
-			for (int day = 0; day < 4; day++) Enter("nextday");
-			Assert.Equal(new[] { 2, 3, 4, 5 }, animals.Select(animal => GlobalProperties.Get("DaySpawned" + animal, 0)).OrderBy(day => day));
-			Assert.Equal(0, GlobalProperties.Get("DaySpawnedDeer", 0));
-
-			Enter("nextday");
-			Assert.Equal(6, GlobalProperties.Get("DaySpawnedDeer", 0));
+			for (int day = 0; day < 4; day++)
+			{
+				Host.Enter("!press EndDayButton");
+				Host.Enter("!press StatisticsContinueButton");
+			}
+			Assert.Equal((5, "Winter"), (GameTimeService.Instance.Day, GlobalProperties.Get<string>("Season", null)));
+			Assert.Equal(new[] { 0, 2, 3, 4 }, animals.Select(animal => GlobalProperties.Get("DaySpawned" + animal, 0)).OrderBy(day => day));
+			Assert.Equal(5, GlobalProperties.Get("DaySpawnedDeer", 0));
 		}
 	}
 }

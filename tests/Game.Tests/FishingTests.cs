@@ -99,6 +99,8 @@ namespace Game.Tests
 			Assert.Equal(children, lake.transform.childCount);
 			Assert.Equal(caught + 1, TAFileUtils.Instance.GetInt("TAFishingAchievement", 0));
 			Assert.Equal(minor + 1, GameTimeService.Instance.MinorPeriod);
+			Assert.Contains("> Look what we caught, mother!", Output.ToString());
+			Assert.False(GlobalProperties.Get<bool>("FirstTimeFishing"));
 		}
 
 		[Fact]

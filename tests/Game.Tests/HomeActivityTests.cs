@@ -364,16 +364,17 @@ namespace Game.Tests
 		}
 
 		[Theory]
-		[InlineData(1f, 2)]
-		[InlineData(2f, 3)]
+		[InlineData(1f, 0)]
+		[InlineData(2f, 1)]
 		public void OvertimeCanBeChosenOnlyWhenItsButtonIsLitAndCostsAnHourMore(float overtimeLight, int hours)
 		{
 			if (ActivityManager.instance == null) Add<ActivityManager>("ActivityManager");
 			ControllerSelector.instance.useController = true;
 			EnterSubRoom("Workroom");
-			var minor = GameTimeService.Instance.MinorPeriod;
 			ActivityService.Instance.StartActivity("Work");
 			ActivityService.Instance.StopActivity("Work");
+			GameEventService.Fire("Time/Afternoon", null);
+			var minor = GameTimeService.Instance.MinorPeriod;
 
 			var work = Add<WorkActivity>("WorkChoices");
 			var home = Add<Button>("GoHome");

@@ -19,7 +19,7 @@ namespace Game.Tests
 		public void ADayStartsFromItsConfigSpendsItsUnitsAndEndsIntoTheNextDayWithAnAutosave()
 		{
 			var time = GameTimeService.Instance;
-			Assert.Equal((1, TimeOfDayPeriod.Morning, 1), (time.Day, time.PeriodOfDay, time.MinorPeriod));
+			Assert.Equal((1, TimeOfDayPeriod.Morning, 1, "Thursday"), (time.Day, time.PeriodOfDay, time.MinorPeriod, GlobalProperties.Get<string>("NamedDay", null)));
 			Assert.Equal(2, GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory").NumItem("Porridge"));
 			Assert.False(SaveManifest.HasSave("AutoSave", SaveEntryType.AUTOSAVE));
 
@@ -27,7 +27,7 @@ namespace Game.Tests
 			Assert.Equal(2, time.MinorPeriod);
 
 			Host.Enter("!press EndDayButton");
-			Assert.Equal((2, TimeOfDayPeriod.Morning, 1), (time.Day, time.PeriodOfDay, time.MinorPeriod));
+			Assert.Equal((2, TimeOfDayPeriod.Morning, 1, "Friday"), (time.Day, time.PeriodOfDay, time.MinorPeriod, GlobalProperties.Get<string>("NamedDay", null)));
 			Assert.Equal("Eat", ActivityService.Instance.GetNextMandatoryActivity());
 			Assert.True(SaveManifest.HasSave("AutoSave", SaveEntryType.AUTOSAVE));
 		}
@@ -74,6 +74,10 @@ namespace Game.Tests
 			ActivityService.Instance.RunActivity("Craft");
 			Host.Settle();
 			Assert.Equal((1f, 0f), (clock.TimeUnitImages_Unused[0].color.a, clock.TimeUnitImages_Unused[1].color.a));
+			ActivityService.Instance.RunActivity("Eat");
+			ActivityService.Instance.RunActivity("Craft");
+			Host.Settle();
+			Assert.Equal((3, 0f, 0f), (GameTimeService.Instance.MinorPeriod, clock.TimeUnitImages_Unused[0].color.a, clock.TimeUnitImages_Unused[1].color.a));
 
 			Enter("major Evening");
 			Assert.Equal("EveningIcon", clock.PeriodIconImage.sprite.name);
