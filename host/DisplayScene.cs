@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using _jalbeRen.TACoreUtils.Achievements;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Inventory;
 using Lantaro.MyChild.Model;
@@ -16,7 +17,8 @@ namespace Host
 	/// done of the one shown, the cash on the shop's panel, the count of the documents on the
 	/// workroom's pile (hidden while there are none), the screen's middle and the upper panel's
 	/// inventory button that picked-up and fished things fly to, and the garden seen through the
-	/// window, its picture and its backdrop (loaded from the resources) swapped for the season's.
+	/// window, its picture and its backdrop (loaded from the resources) swapped for the season's;
+	/// and the stats overlay, built once at boot.
 	/// </summary>
 	public partial class GameHost
 	{
@@ -75,6 +77,25 @@ namespace Host
 				Set(garden, "_" + season.ToLowerInvariant() + "Sprite", new Sprite { name = season + "Garden" });
 				Set(backdrop, "_" + season.ToLowerInvariant() + "Resource", "Assets/Art/Resources/Garden/" + season + ".png");
 			}
+		}
+
+		/// <summary>
+		/// The stats overlay, kept across scenes: "StatsButton" opens its panel, whose text (each
+		/// stat's progress) is printed as it opens, and closes it.
+		/// </summary>
+		void BuildStatsOverlay()
+		{
+			var go = new GameObject("AchievementTracker");
+			go.SetActive(false);
+			var tracker = go.AddComponent<AchievementTracker>();
+			tracker.statText = Child<TextMeshProUGUI>(go, "StatsPanel");
+			tracker.statView = tracker.statText.gameObject;
+			tracker.tAStatsManagerBase = TAStatsManagerBase.Instance;
+			MenuButton(go, "StatsButton", tracker.ShowStats, () =>
+			{
+				if (tracker.statView.activeSelf) _printer("[StatsPanel]\n" + tracker.statText.text);
+			});
+			go.SetActive(true);
 		}
 	}
 }

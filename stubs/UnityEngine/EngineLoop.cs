@@ -98,6 +98,7 @@ namespace UnityEngine
             Rewired.ReInput.players.Reset();
             Analytics.Analytics.Reset();
             RemoteSettings.Reset();
+            Steamworks.SteamUserStats.Reset();
             Application._quitting = false;
         }
 

@@ -8,7 +8,6 @@ using Lantaro.MyChild.Model;
 using PRIBEVAN;
 using PRIBEVAN.Events;
 using Steamworks;
-using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -44,15 +43,6 @@ namespace Game.Tests
             stats.UpdateStat(Achievements.TAACH_12, 3);
             Assert.Equal(1, Unlocks(Achievements.TAACH_12));
             Assert.Contains("TAACH_12: 2/2", stats.GetStatsProgress().Split('\n'));
-        }
-
-        [Fact]
-        public void ProgressKeptByThePlatformIsTakenOverAtInitialise()
-        {
-            SteamUserStats.SetStat("TAACH_12", 1);
-            TAStatsManagerBase.Instance.OnInitialize();
-            TAStatsManagerBase.Instance.UpdateStat(Achievements.TAACH_12);
-            Assert.Equal(1, Unlocks(Achievements.TAACH_12));
         }
 
         [Fact]
@@ -188,25 +178,24 @@ namespace Game.Tests
             Assert.Equal(1, Unlocks(Achievements.TAACH_9));
             Assert.Equal(1, Unlocks(Achievements.TAACH_13));
         }
+    }
 
+    /// <summary>Achievements in the program: the stats kept between starts and the stats overlay.</summary>
+    [Collection("Engine")]
+    public class GameAchievementTests : Gameplay
+    {
         [Fact]
-        public void TheStatsOverlayShowsTheProgressAsItOpens()
+        public void OneStepInEachStartUnlocksATwoStepAchievementAndTheOverlayPrintsTheProgress()
         {
-            var go = new GameObject("AchievementTracker");
-            go.SetActive(false);
-            var tracker = go.AddComponent<AchievementTracker>();
-            tracker.statView = new GameObject("StatView");
-            tracker.statText = tracker.statView.AddComponent<TextMeshProUGUI>();
-            tracker.tAStatsManagerBase = TAStatsManagerBase.Instance;
-            go.SetActive(true);
-            Assert.False(tracker.statView.activeSelf);
+            NewGame();
+            Enter("achievementUpdate TAACH_12 1");
+            Boot("!press ContinueButton", "achievementUpdate TAACH_12 1");
 
-            TAStatsManagerBase.Instance.UpdateStat(Achievements.TAACH_12);
-            tracker.ShowStats();
-            Assert.True(tracker.statView.activeSelf);
-            Assert.Contains("TAACH_12: 1/2", tracker.statText.text);
-            tracker.ShowStats();
-            Assert.False(tracker.statView.activeSelf);
+            Assert.True(SteamUserStats.GetAchievement("TAACH_12", out bool achieved) && achieved);
+            var shown = Enter("!press StatsButton");
+            Assert.Contains("[StatsPanel]", shown);
+            Assert.Contains("TAACH_12: 2/2", shown);
+            Assert.DoesNotContain("[StatsPanel]", Enter("!press StatsButton"));
         }
     }
 }
