@@ -207,10 +207,11 @@ namespace Host
 		/// <summary>
 		/// The lake's fishing screen: its button "StartFishing" (on the panel of the lake's
 		/// activities, which the fishing hides) starts the fishing, "CancelFishing" ends it; the
-		/// rod, the floater and the fish that swims in the play area around the floater (starting
-		/// outside it) and is caught after three seconds over the floater, the catch's picture and
-		/// the points it flies by, the splash, and the loot: a fish, trash and the treasure, as the
-		/// data's items allow. Returns its pad driver, which moves the rod on the pad's stick.
+		/// rod, the floater, the line (a rope image stretched between them) and the fish that swims
+		/// in the play area around the floater (starting outside it) and is caught after three
+		/// seconds over the floater, the catch's picture and the points it flies by, the splash, and
+		/// the loot: a fish, trash and the treasure, as the data's items allow. Returns its pad
+		/// driver, which moves the rod on the pad's stick.
 		/// </summary>
 		static FishingActivity BuildFishing(MultiScenePanel lake, VirtualJoystick stick)
 		{
@@ -243,6 +244,9 @@ namespace Host
 			fishAI.movementArea = fishing.PlayArea;
 			Set(fishing, "_fishAI", fishAI);
 			go.transform.Find("FishCaughtImage").gameObject.AddComponent<Image>();
+			var line = go.transform.Find("FishingLine").gameObject.AddComponent<FishingLine>();
+			line.ropeImage = Child<Image>(line.gameObject, "Rope").rectTransform;
+			(line.startPoint, line.endPoint) = (go.transform.Find("FishingRod"), go.transform.Find("Floater"));
 			Set(go.transform.Find("Floater").gameObject.AddComponent<FloaterRippleAnimation>(), "_fishingActivityController", fishing);
 			Set(fishing, "_floaterAnimator", Part("FloaterAnimator").gameObject.AddComponent<Animator>());
 			var activities = Part("AllActivities").gameObject;

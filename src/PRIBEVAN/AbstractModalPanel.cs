@@ -18,7 +18,7 @@ namespace PRIBEVAN
         private readonly List<ModalNotification> _queue = new List<ModalNotification>();
         private ModalNotification _active;
         private bool _completed;
-        private Coroutine _processing;
+        private bool _processing;
 
         /// <summary>
         /// When set, timed notifications stay until cancelled.
@@ -46,9 +46,12 @@ namespace PRIBEVAN
             int index = _queue.FindIndex(queued => GetConfig(queued).Priority < priority);
             _queue.Insert(index < 0 ? _queue.Count : index, notification);
 
-            if (_processing == null)
+            if (!_processing)
             {
-                _processing = StartCoroutine(ProcessQueue());
+                // Set before starting: a notification that ends at once runs the queue to its end
+                // within StartCoroutine, which clears the flag there.
+                _processing = true;
+                StartCoroutine(ProcessQueue());
             }
         }
 
@@ -111,7 +114,7 @@ namespace PRIBEVAN
                 Disappear(_active);
                 _active = null;
             }
-            _processing = null;
+            _processing = false;
         }
 
         private static INotificationConfig GetConfig(ModalNotification notification)

@@ -42,18 +42,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheDiaryShowsOnlyUnlockedPagesAndOpeningItReadsThem()
+		public void TheDiaryShowsOnlyUnlockedPagesFilledFromTheirRulesAndOpeningItReadsThem()
 		{
 			var host = NewGame();
 
 			host.Enter("!press OpenDiaryButton");
 			Assert.Empty(GameObject.Find("DiaryPage").GetComponentsInChildren<BookPagePopulater>());
 
+			ActivityService.Instance.FoundAndRunMacro("add historical Coverpage");
 			ActivityService.Instance.FoundAndRunMacro("add historical Lebensborn_Child");
 			Assert.True(GlobalProperties.Get<bool>("Game/HasUnreadDiary"));
 			host.Enter("!press OpenDiaryButton");
-			Assert.Equal("HistoricalLayout1(Clone)", Shown("Diary").name);
+			Assert.Equal("History", Shown("Diary").GetComponentInChildren<TextMeshProUGUI>().text);
 			Assert.False(GlobalProperties.Get<bool>("Game/HasUnreadDiary"));
+
+			host.Enter("!press DiaryNextButton");
+			var page = Shown("Diary").transform;
+			Assert.Equal("Lebensborn", page.Find("titleField1").GetComponent<TextMeshProUGUI>().text);
+			Assert.StartsWith("Children born in the war", page.Find("textField1").GetComponent<TextMeshProUGUI>().text);
+			Assert.All(new[] { "imageContainer1", "imageContainer2" }, image => Assert.True(page.Find(image).GetComponent<Image>().enabled));
+			Assert.True(GameObject.Find("DiaryPreviousButton").GetComponent<Button>().interactable);
 		}
 
 		[Fact]

@@ -114,8 +114,9 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AMemoryAnOutOfResourceAndAnActivityPromptQueuedFromTheConsoleAreShownOnTheUpperPanel()
+        public void AMemoryAnOutOfResourceAndAnActivityPromptQueuedFromTheConsoleAreShownOnTheUpperPanelEvenAfterOneWithoutARule()
         {
+            Assert.Contains("NoSuch can't be found", Enter("queue queue Memory NoSuch"));
             Assert.Contains("[UpperPanel] You remember something. | Memory", Enter("queue queue Memory Remember"));
             Assert.Contains("[UpperPanel] You don't have enough money. | Out of money", Enter("queue queue OutOfResource Money"));
             Assert.Contains("[UpperPanel] Let's play with the ball.", Enter("queue queue ActivityPrompt PlayWithBall"));

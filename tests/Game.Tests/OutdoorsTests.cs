@@ -41,6 +41,31 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ThePadsTopButtonPicksNothingOnceTheForestsPickupsAreGone()
+		{
+			Enter("!press ControllerButton");
+			Enter("goto Forest");
+			for (int i = 0; i < 3; i++) Enter("!pad ActionTopButton");
+			Assert.Equal(2, Player.NumItem("PressedFlower1"));
+		}
+
+		[Fact]
+		public void TheLakesLineStretchesFromTheRodToTheFloaterThePadsStickMoves()
+		{
+			Enter("!press ControllerButton");
+			Enter("goto Lake");
+			Object.FindObjectOfType<FishingActivityController>().TIME_REQUIRED_CATCH = 100;
+			Enter("!press StartFishing");
+			Enter("!pad UIHorizontal -0.5");
+			Enter("!pad UIHorizontal 0");
+			var line = Object.FindObjectOfType<FishingLine>();
+			Vector3 rod = line.startPoint.position, floater = line.endPoint.position;
+			Assert.True(Vector3.Distance(rod, floater) > 1);
+			Assert.Equal((rod + floater) / 2, line.ropeImage.position);
+			Assert.Equal(Vector3.Distance(rod, floater), line.ropeImage.sizeDelta.x, 3);
+		}
+
+		[Fact]
 		public void TheSwingShowsItsTutorialTakesAPushOnlyInItsWindowAndAddsComfortForTheFirstPushes()
 		{
 			var go = new GameObject("Swing");

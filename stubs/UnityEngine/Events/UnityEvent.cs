@@ -9,7 +9,7 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
-    /// <summary>Listeners in the order they were added; Invoke calls a copy of the list, so listeners may change it.</summary>
+    /// <summary>Listeners in the order they were added; Invoke calls a copy of the list, so listeners may change it, and skips those whose target object was destroyed, as the engine does.</summary>
     [Serializable]
     public abstract class UnityEventBase
     {
@@ -19,7 +19,7 @@ namespace UnityEngine.Events
         public int GetPersistentEventCount() => 0;
         protected void Add(Delegate d) => _listeners.Add(d);
         protected void Remove(Delegate d) => _listeners.Remove(d);
-        protected Delegate[] Snapshot() => _listeners.ToArray();
+        protected Delegate[] Snapshot() => _listeners.FindAll(d => d.Target is not Object o || o).ToArray();
 
         /// <summary>A copy for an instantiated object: its own list, with listeners on the original's objects moved to their copies.</summary>
         internal UnityEventBase CloneEvent(Dictionary<Object, Object> map)
