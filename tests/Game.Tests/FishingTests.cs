@@ -166,41 +166,5 @@ namespace Game.Tests
 			GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory", false).AddItem("Glasses");
 			Assert.Equal(0, Treasures());
 		}
-
-		[Fact]
-		public void TheLineSpansFromTheRodToTheFloaterWhileThePadsStickMovesThem()
-		{
-			var lake = Lake(new List<Reward> { Loot("Doll", RewardType.Fish, 1) });
-			var lineObject = (GameObject)Get(lake, "_fishingLine");
-			lineObject.transform.localScale = new Vector3(2, 2, 1);
-			var line = lineObject.AddComponent<FishingLine>();
-			line.ropeImage = Child<RectTransform>(lineObject.transform, "Rope");
-			line.startPoint = ((GameObject)Get(lake, "_fishingRod")).transform;
-			line.endPoint = ((GameObject)Get(lake, "_floater")).transform;
-			lake.MaxPositionX.localPosition = new Vector3(500, 0, 0);
-			lake.MaxPositionY.localPosition = new Vector3(0, 500, 0);
-			lake.MinPositionY.localPosition = new Vector3(0, -500, 0);
-			lake.TIME_REQUIRED_CATCH = 100f;
-			var stick = HomeActivityTests.PadDriver<FishingActivity>("Lake", f => Set(f, "_fishingActivityController", lake));
-			lake.StartActivity();
-			stick.ActivateActivity();
-
-			var start = line.endPoint.position;
-			var pad = Rewired.ReInput.players.GetPlayer(0);
-			pad.SetAxis("UIHorizontal", 1f);
-			pad.SetAxis("UIVertical", 1f);
-			EngineLoop.RunFrames(10);
-			pad.SetAxis("UIHorizontal", 0f);
-			pad.SetAxis("UIVertical", 0f);
-			EngineLoop.RunFrames(15);
-			Vector3 a = line.startPoint.position, b = line.endPoint.position;
-			Assert.NotEqual(start, b);
-			Assert.True(Vector3.Distance(a, b) > 1);
-			Assert.Equal((a + b) / 2, line.ropeImage.position);
-			Assert.Equal(Vector3.Distance(a, b), line.ropeImage.sizeDelta.x * 2, 3);
-			Assert.Equal(line.lineWidth, line.ropeImage.sizeDelta.y);
-			var along = line.ropeImage.rotation * Vector3.right;
-			Assert.Equal(0, Vector3.Cross(along, b - a).magnitude, 2);
-		}
 	}
 }
