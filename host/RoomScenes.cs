@@ -56,6 +56,7 @@ namespace Host
 					if (scene == "Lake") TakesThePad(room, BuildFishing(room, BuildJoystick(room)));
 					if (scene == "Forest") TakesThePadOnceChanged(room, BuildForestItems(room));
 					if (scene == "OutsideStore") TakesThePad(room, Object.FindObjectOfType<ShopItems>(true));
+					if (scene == "BathroomTub") BuildBath(room);
 				});
 			}
 
@@ -181,6 +182,17 @@ namespace Host
 				return book.gameObject;
 			}).ToList());
 			MenuButton(shelf, "BookshelfButton", books.SpawnNewStuff);
+		}
+
+		/// <summary>The tub's "BathButton": the bath runs once its restrictions allow it, and a refusal plays its prompt.</summary>
+		static void BuildBath(MultiScenePanel tub)
+		{
+			var bath = Child<ActivityRestrictionsHandler>(tub.gameObject, "BathButton");
+			Set(bath, "activityRule", "WashTub");
+			bath.gameObject.AddComponent<Button>().onClick.AddListener(() =>
+			{
+				if (bath.CanRun()) PRIBEVAN.ActivityService.Instance.RunActivity("WashTub");
+			});
 		}
 
 		/// <summary>The lake's touch joystick, which the fishing turns on and leaving the lake turns off.</summary>

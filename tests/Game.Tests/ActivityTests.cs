@@ -21,12 +21,10 @@ namespace Game.Tests
 		[Fact]
 		public void AnActivityRefusedOnItsRestrictionPlaysItsPromptAndCostsNoTime()
 		{
-			var bath = Create<ActivityRestrictionsHandler>("TubRestriction", h => Set(h, "activityRule", "WashTub"));
+			Enter("goto Tub");
 			GlobalProperties.Set("TraumatizedForBath", true);
-			Assert.False(bath.CanRun());
-			Host.Settle();
-			Assert.Contains("> I don't want to take a bath!", Output.ToString());
-			Host.Enter("!press Continue");
+			Assert.Contains("> I don't want to take a bath!", Enter("!press BathButton"));
+			Enter("!press Continue");
 
 			GlobalProperties.Set("ChildAwayState", AwayState.School);
 			Activities.RunActivity("Eat");
