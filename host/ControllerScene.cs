@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Lantaro.MyChild;
 using UnityEngine;
@@ -11,8 +10,8 @@ namespace Host
 	{
 		/// <summary>
 		/// The pad in the boot scene's menus: the navigation manager's menu controllers by key (the
-		/// main menu's buttons top to bottom, the new-game prompt over an autosave, the child
-		/// choice, the chapters, the first-boot panel and the settings), the device switch
+		/// main menu's buttons top to bottom, the erase prompt a new game shows over an autosave,
+		/// the child choice, the chapters, the first-boot panel and the settings), the device switch
 		/// ("MenuControllerButton") whose change to the pad hands it to the main menu, and the
 		/// menus a press opens taking the pad after.
 		/// </summary>
@@ -29,8 +28,7 @@ namespace Host
 			}
 			MainMenuButtonController Item(string menu, string button) => Menu(menu).Find(button).GetComponent<MainMenuButtonController>();
 
-			var prompt = Menu("EraseMenu").gameObject.AddComponent<NewGameController>();
-			Set(prompt, "_buttons", new List<MainMenuButtonController> { Item("EraseMenu", "EraseConfirmButton"), Item("EraseMenu", "EraseCancelButton") });
+			var prompt = Menu("EraseMenu").GetComponent<EraseGameController>();
 			var main = Menu("MainMenu");
 			var mainPad = main.gameObject.AddComponent<MainMenuController>();
 			Set(mainPad, "_mainMenuButtons", main.GetComponentsInChildren<MainMenuButtonController>(true).ToList());
@@ -49,6 +47,7 @@ namespace Host
 			autosave.OnHasAutosave.AddListener(Activate(MenuControllerKey.NewGame));
 			autosave.OnDontHaveAutosave.AddListener(Activate(MenuControllerKey.SelectKid));
 			Item("EraseMenu", "EraseConfirmButton").GetComponent<Button>().onClick.AddListener(Activate(MenuControllerKey.SelectKid));
+			Item("EraseMenu", "EraseCancelButton").GetComponent<Button>().onClick.AddListener(Activate(MenuControllerKey.MainMenu));
 			Item("MainMenu", "ChaptersButton").GetComponent<Button>().onClick.AddListener(Activate(MenuControllerKey.SelectChapter));
 
 			var device = new GameObject("MenuControllerManager");

@@ -31,9 +31,10 @@ namespace Host
 		/// <summary>
 		/// The menu side of a game, in the boot scene beside the main menu: the scene loader, the
 		/// session closer, the services that live outside a game, and the menus: main (new game,
-		/// continue, chapters, quit, and the debug starters on a set day), the erase prompt shown
-		/// before a new game replaces the autosave, the child choice and the chapters. Returns
-		/// every menu for the manager.
+		/// continue, chapters once one is saved, settings, quit, and the debug starters on a set
+		/// day), the erase prompt shown before a new game replaces the autosave, the child choice,
+		/// the chapters (each shown once saved) and the settings. Returns every menu for the
+		/// manager.
 		/// </summary>
 		Menu[] BuildGameMenus(MenuManager manager, Menu main)
 		{
@@ -103,11 +104,12 @@ namespace Host
 				Set(info, "_calendarDateText", Child<TMPro.TextMeshProUGUI>(info.gameObject, "Date"));
 				var saved = fromChapter.gameObject.AddComponent<CanvasGroup>();
 				Set(info, "_canvasGroup", saved);
+				var button = MenuButton(fromChapter.gameObject, name + "Button", fromChapter.Run, backToMain).gameObject;
 				var hasSave = fromChapter.gameObject.AddComponent<HasChapterSaveEvent>();
 				Set(hasSave, "ChapterName", name);
-				hasSave.OnHasChapter = Event(() => saved.interactable = true);
-				hasSave.OnDontHaveChapter = Event(() => saved.interactable = false);
-				return MenuButton(fromChapter.gameObject, name + "Button", fromChapter.Run, backToMain).GetComponent<MainMenuButtonController>();
+				hasSave.OnHasChapter = Event(() => saved.interactable = true, () => button.SetActive(true), () => main.transform.Find("ChaptersButton").gameObject.SetActive(true));
+				hasSave.OnDontHaveChapter = Event(() => saved.interactable = false, () => button.SetActive(false));
+				return button.GetComponent<MainMenuButtonController>();
 			}).ToList());
 			MenuButton(chapters.gameObject, "ChapterBackButton", backToMain);
 
@@ -119,7 +121,8 @@ namespace Host
 			MenuButton(main.gameObject, "NewGameButton", autosave.Run);
 			var continueButton = MenuButton(main.gameObject, "ContinueButton", main.gameObject.AddComponent<ContinueGame>().Run);
 			continueButton.gameObject.AddComponent<HideIfNoGames>();
-			MenuButton(main.gameObject, "ChaptersButton", () => manager.OpenMenu(chapters.name));
+			MenuButton(main.gameObject, "ChaptersButton", () => manager.OpenMenu(chapters.name)).gameObject.SetActive(false);
+			var settings = BuildSettings(manager, main);
 			MenuButton(main.gameObject, "QuitButton", main.gameObject.AddComponent<QuitApplication>().QuitGame);
 
 			var startDay = main.gameObject.AddComponent<OverrideStartDay>();
@@ -130,7 +133,7 @@ namespace Host
 			Set(testCase, "_loader", loader);
 			MenuButton(main.gameObject, "TestCaseButton", testCase.Run);
 
-			return new[] { main, child.GetComponent<Menu>(), erase.GetComponent<Menu>(), chapters.GetComponent<Menu>() };
+			return new[] { main, child.GetComponent<Menu>(), erase.GetComponent<Menu>(), chapters.GetComponent<Menu>(), settings };
 		}
 
 		/// <summary>

@@ -9,16 +9,21 @@ namespace Host
 	public partial class GameHost
 	{
 		/// <summary>
-		/// The settings menu of the boot scene, worked by the pad: the music and effect sliders
-		/// that set the volumes, the language row (browses the languages), the input device row
-		/// (left the mouse, right the pad), confirm (keeps the volumes and the language)
-		/// and exit (puts back the language kept on opening, and waits for it to load). The pad
-		/// reaches it by MenuControllerKey.Settings.
+		/// The settings menu of the boot scene, a menu of the manager's worked by press and by pad:
+		/// the music and effect sliders that set the volumes, the language row (browses the
+		/// languages), the input device row (left the mouse, right the pad), confirm (keeps the
+		/// volumes and the language) and exit (puts back the language kept on opening, and waits
+		/// for it to load), both back to the main menu. The main menu's settings button opens it
+		/// with the pad on the device row (SettingsController.ActivateControllerMenu); the pad
+		/// also reaches it by MenuControllerKey.Settings.
 		/// </summary>
-		public SettingsController BuildSettings()
+		Menu BuildSettings(MenuManager manager, Menu main)
 		{
 			var go = new GameObject("SettingsMenu");
 			go.SetActive(false);
+			var menu = go.AddComponent<Menu>();
+			Hide(go.AddComponent<CanvasGroup>());
+			UnityEngine.Events.UnityAction backToMain = () => manager.OpenMenu(main.Name);
 			var audio = go.AddComponent<OptionsAudioHookup>();
 			var language = go.AddComponent<OptionsLanguageHandler>();
 			var settings = go.AddComponent<SettingsController>();
@@ -40,6 +45,7 @@ namespace Host
 			var selection = go.AddComponent<LanguageSelection>();
 			selection._confirmButton = SettingsButton(go, "SettingsConfirmButton", audio.SaveVolume);
 			selection._confirmButton.onClick.AddListener(selection.ConfirmLanguage);
+			selection._confirmButton.onClick.AddListener(backToMain);
 			selection._downloadButton = SettingsButton(go, "SettingsDownloadLanguageButton", selection.DownloadLanguage);
 			selection._buttonGlow = new GameObject("SettingsConfirmGlow");
 			selection._buttonGlow.transform.SetParent(go.transform);
@@ -47,7 +53,9 @@ namespace Host
 			Set(settings, "_confirmButton", selection._confirmButton);
 			var reset = go.AddComponent<ResetLanguageAndWaitForCompletion>();
 			Set(reset, "_languageHandlerToReset", language);
-			Set(settings, "_exitButton", SettingsButton(go, "SettingsExitButton", reset.ResetAndWait));
+			var exit = SettingsButton(go, "SettingsExitButton", reset.ResetAndWait);
+			exit.onClick.AddListener(backToMain);
+			Set(settings, "_exitButton", exit);
 			Set(settings, "_pointer", Child<Image>(go, "SettingsPointer"));
 			var onActivate = new UnityEngine.Events.UnityEvent();
 			onActivate.AddListener(language.StoreCurrentLanguage);
@@ -58,6 +66,8 @@ namespace Host
 				languages.dropdown.SetValueWithoutNotify(languages.dropdown.options.FindIndex(o => o.text == LocalisationService.Instance.Language));
 			});
 			Set(settings, "_onActivate", onActivate);
+			// The click fills the rows itself, as _onActivate runs only in pad mode.
+			MenuButton(main.gameObject, "SettingsButton", () => manager.OpenMenu(menu.Name), onActivate.Invoke, settings.ActivateControllerMenu);
 			go.SetActive(true);
 
 			var navigation = new GameObject("NavigationManager").AddComponent<NavigationManager>();
@@ -65,7 +75,7 @@ namespace Host
 			{
 				new NavigationManager.MenuControllerList { key = MenuControllerKey.Settings, menuController = settings }
 			});
-			return settings;
+			return menu;
 		}
 
 		static Button SettingsButton(GameObject parent, string name, UnityEngine.Events.UnityAction action)

@@ -82,13 +82,18 @@ namespace PRIBEVAN
         }
 
         /// <summary>
-        /// Downloads the bundle into the cache. A cancellable download stops when CancelDownload is
-        /// called, and UserCancelledDownload then tells so. On failure the cache is left as it was.
+        /// Downloads the bundle into the cache and records its version from the manifest, read first
+        /// when it has not been. A cancellable download stops when CancelDownload is called, and
+        /// UserCancelledDownload then tells so. On failure the cache is left as it was.
         /// </summary>
         public IEnumerator DownloadBundle(string bundleName, bool cancellable = false)
         {
             UserCancelledDownload = false;
             _cancelRequested = false;
+            if (!IsReady())
+            {
+                yield return Initialize();
+            }
             var request = CreateRequest(bundleName, UnityWebRequest.kHttpVerbGET);
             if (request == null)
             {

@@ -8,7 +8,7 @@ namespace Game.Tests
     public class ControllerInputTests : Gameplay
     {
         [Fact]
-        public void APadUserMovesThroughTheMainMenuAndTheNewGamePromptAndStartsAGame()
+        public void APadUserMovesThroughTheMainMenuAndTheErasePromptAndStartsAGame()
         {
             var host = NewGame();
             host.Enter("!press EndDayButton");
@@ -23,7 +23,7 @@ namespace Game.Tests
             Choose("UpButton");
             Choose("Enter");
             Assert.True(Shown("EraseMenu"));
-            Choose("RightButton");
+            Choose("RightNavigation");
             Assert.False(Glows("EraseConfirmButton"));
             Choose("Enter");
             Assert.True(Shown("MainMenu") && Glows("NewGameButton"));

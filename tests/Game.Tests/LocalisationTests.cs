@@ -151,6 +151,21 @@ namespace Game.Tests
             Assert.Equal("Montag", LocalisationService.GetText("Time_Day_Monday"));
         }
 
+        [Fact]
+        public void AtTheFirstBootAFailedDownloadsErrorBoxClosesAndALanguageDownloadedThenIsNotOfferedAgain()
+        {
+            _server = new ContentServer(Bundle("German", "{\"Time_Day_Monday\": \"Montag\"}"));
+            var output = new StringWriter();
+            var host = new Host.GameHost(output);
+            host.Boot();
+            foreach (var line in new[] { "!press SchoolSkipLoginButton", "!press FirstBootLanguageLeftButton", "!press FirstBootDownloadLanguageButton", "!press ErrorCloseButton",
+                "!press FirstBootLanguageLeftButton", "!press FirstBootDownloadLanguageButton", "!press FirstBootCloseButton" }) host.Enter(line);
+            Assert.Contains(_log, line => line.Contains("Download of arabic failed"));
+            Assert.Contains("main menu", output.ToString());
+            Assert.Equal(1, PlayerPrefs.GetInt("AssetBundleVersion_german"));
+            Assert.Equal("Montag", LocalisationService.GetText("Time_Day_Monday"));
+        }
+
         static byte[] Bundle(string language, string texts)
         {
             var stream = new MemoryStream();
@@ -222,7 +237,7 @@ namespace Game.Tests
     public class MenuTextTests : Gameplay
     {
         [Fact]
-        public void TheMenuTextsFollowTheLanguageBrowsedInTheSettingsRightToLeftForArabicAndExitPutsItBack()
+        public void TheSettingsOpenFromTheMainMenuByPressWhereTheMenuTextsFollowTheLanguageBrowsedAndByPadOnTheDeviceRow()
         {
             Boot();
             var label = GameObject.Find("MenuCanvas/MenuManager/MainMenu/NewGameButton/Label").GetComponent<TextMeshProUGUI>();
@@ -231,8 +246,7 @@ namespace Game.Tests
             Assert.Equal("New game", label.text);
             version.fontStyle = FontStyles.Bold;
 
-            ControllerSelector.instance.useController = true;
-            NavigationManager.instance.ActivateController(MenuControllerKey.Settings);
+            Host.Enter("!press SettingsButton");
             Host.Enter("!press SettingsLanguageLeftButton");
             Assert.Equal("لعبة جديدة", label.text);
             Assert.True(label.isRightToLeftText);
@@ -240,9 +254,16 @@ namespace Game.Tests
             Assert.Equal(FontStyles.Normal, version.fontStyle);
 
             Host.Enter("!press SettingsExitButton");
+            Assert.Equal(1f, GameObject.Find("MainMenu").GetComponent<CanvasGroup>().alpha);
             Assert.Equal("New game", label.text);
             Assert.False(label.isRightToLeftText);
             Assert.False(title.isRightToLeftText);
+
+            Host.Enter("!press MenuControllerButton");
+            Host.Enter("!pad DownButton");
+            Host.Enter("!pad Enter");
+            Host.Enter("!pad LeftButton");
+            Assert.False(ControllerSelector.instance.useController);
         }
     }
 }

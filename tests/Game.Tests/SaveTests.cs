@@ -75,24 +75,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AChaptersButtonOpensOnceItIsSavedAndContinuesThatChapterWhileTheMenusOverlayWaitsForTheMenu()
+		public void TheChaptersShowOnceOneIsSavedAndThePadContinuesTheFirstSavedWhileTheMenusOverlayWaitsForTheMenu()
 		{
 			var host = NewGame();
 			var overlay = Singleton<OverlayMainMenuCanvas>.Instance.gameObject;
 			Assert.False(overlay.activeSelf);
+			Assert.Null(GameObject.Find("ChaptersButton"));
 			host.Enter("!press EndDayButton");
 			host.Enter("!press EndDayButton");
 			host.Enter("!press StatisticsContinueButton");
 			host.Enter("!press BackToMenuButton");
 			Assert.True(overlay.activeSelf);
 
-			host.Enter("!press ChaptersButton");
-			Assert.Equal((false, true), (Pressable("ThirdChapterButton"), Pressable("SecondChapterButton")));
-			host.Enter("!press SecondChapterButton");
+			foreach (var line in new[] { "!press MenuControllerButton", "!pad DownButton", "!pad DownButton", "!pad Enter", "!pad Enter" }) host.Enter(line);
 			Assert.Equal((3, "SecondChapter"), (GlobalProperties.Get("Day", 0), GlobalProperties.Get<string>("Chapter", null)));
 			Assert.False(overlay.activeSelf);
 		}
-
-		static bool Pressable(string button) => GameObject.Find(button).GetComponent<UnityEngine.UI.Button>().IsInteractable();
 	}
 }
