@@ -110,11 +110,12 @@ namespace Host
 
 		/// <summary>
 		/// The note panel's icon button with an icon for each icon name of the shipped notes; the
-		/// cog is the icon shown between notes.
+		/// cog is the icon shown between notes. A press cancels the note shown.
 		/// </summary>
 		static void BuildNoteIcons()
 		{
 			var button = new GameObject("NoteIconButton").AddComponent<NoteIconButton>();
+			button.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(button.ButtonClick);
 			var icons = ShippedRules("NoteNotification").Select(rule => (string)rule.Value["Icon"]).Append("Cog").Distinct().Select(name =>
 			{
 				var icon = Child<NoteIcon>(button.gameObject, name);

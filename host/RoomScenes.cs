@@ -118,8 +118,8 @@ namespace Host
 
 			BuildPages();
 			BuildPickUp();
-			BuildBook<DiaryPageLoader, PhotoDrawingAlbum>("PhotoAlbum");
-			BuildBook<HistoricalPageLoader, ReadDiary>("Diary");
+			BuildBook<DiaryPageLoader, PhotoDrawingAlbum>("PhotoAlbum", nameof(DiaryChapter));
+			BuildBook<HistoricalPageLoader, ReadDiary>("Diary", nameof(HistoricalChapter));
 			BuildChapterEnd();
 			BuildCredits();
 		}
@@ -506,10 +506,11 @@ namespace Host
 
 		/// <summary>
 		/// A book with its page loader and turner, the page it shows, its properties (the page last
-		/// read, unread), its buttons (open, the next and the previous page, close) and its pad
-		/// screen, which takes the pad while the book is open in pad mode.
+		/// read, unread), its buttons (open, the next and the previous page, close, a bookmark for
+		/// each shipped chapter page of the loader's type) and its pad screen, which takes the pad
+		/// while the book is open in pad mode.
 		/// </summary>
-		static void BuildBook<TLoader, TPad>(string name) where TLoader : BookPageLoader where TPad : ActivityController
+		static void BuildBook<TLoader, TPad>(string name, string chapter) where TLoader : BookPageLoader where TPad : ActivityController
 		{
 			var bookObject = new GameObject(name, typeof(RectTransform));
 			var book = bookObject.AddComponent<Book>();
@@ -530,6 +531,15 @@ namespace Host
 			var next = MenuButton(bookObject, name + "NextButton", flip.FlipForwardInstantly);
 			Set(flip, "_previousButton", previous);
 			Set(flip, "_nextButtons", next);
+			loader.BookmarkButtons = ShippedRules("PageRule").Where(rule => (string)rule.Value["$type"] == chapter).Select((rule, i) =>
+			{
+				var bookmark = MenuButton(bookObject, name + "Bookmark" + i);
+				var jump = bookmark.gameObject.AddComponent<BookAutoFlip>();
+				Set(jump, "_book", book);
+				Set(jump, "_bookPageTurner", turner);
+				bookmark.onClick.AddListener(jump.FlipToPage);
+				return bookmark;
+			}).ToList();
 			var pad = bookObject.AddComponent<TPad>();
 			Set(pad, "_onEnabled", new UnityEvent());
 			Set(pad, "_onDisabled", new UnityEvent());

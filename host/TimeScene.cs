@@ -62,6 +62,7 @@ namespace Host
 				button.onClick.AddListener(() => month.PopulateDayCloseup(cell));
 				return cell.gameObject;
 			}).ToArray();
+			Child<Button>(month.gameObject, "CloseCalendarButton").onClick.AddListener(() => month.gameObject.SetActive(false));
 			press.onClick.AddListener(() =>
 			{
 				month.gameObject.SetActive(true);

@@ -65,6 +65,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ABookmarkFlipsBackToItsChapterPageAndIsUnpressableWhileTheBookLacksIt()
+		{
+			var host = NewGame();
+			host.Enter("!press OpenDiaryButton");
+			Assert.False(GameObject.Find("DiaryBookmark0").GetComponent<Button>().interactable);
+
+			ActivityService.Instance.FoundAndRunMacro("add historical Coverpage");
+			ActivityService.Instance.FoundAndRunMacro("add historical Lebensborn_Child");
+			host.Enter("!press OpenDiaryButton");
+			host.Enter("!press DiaryNextButton");
+			host.Enter("!press DiaryBookmark0");
+			Assert.Equal(0, GameObject.Find("Diary").GetComponent<Book>().Index);
+			Assert.Equal("History", Shown("Diary").GetComponentInChildren<TextMeshProUGUI>().text);
+		}
+
+		[Fact]
 		public void AnAnimatedFlipTurnsThePageWhenReleasedPastTheSpineOnly()
 		{
 			var host = NewGame();

@@ -95,6 +95,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheNoteIconCancelsTheNoteShown()
+        {
+            Enter("!option Note JournalNote");
+            SROptions.Current.RunNoteNotification();
+            EngineLoop.RunFrames(3);
+            var note = PRIBEVAN.Game.Find<NotePanel>();
+            Assert.True(note.HasActivateNotification);
+
+            Enter("!press NoteIconButton");
+            Assert.False(note.HasActivateNotification);
+            Assert.True(note.CancellationToken.IsCancelled);
+        }
+
+        [Fact]
         public void TheMailIconReadsTheNextMailWhoseDialogueWaitsUntilItIsClosedAndAQueuedMailRunsItsMacros()
         {
             var mail = PRIBEVAN.Game.Find<MailModalPanel>();

@@ -96,6 +96,9 @@ namespace Game.Tests
 			Assert.Equal(31, days.Length);
 			Assert.Equal(19, days.Count(cell => cell.crossedImage.enabled));
 			Assert.False(days[19].crossedImage.enabled);
+			var month = GameObject.Find("MonthView");
+			Host.Enter("!press CloseCalendarButton");
+			Assert.False(month.activeSelf);
 		}
 	}
 }

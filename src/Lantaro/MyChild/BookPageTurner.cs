@@ -103,8 +103,13 @@ namespace Lantaro.MyChild
             }
         }
 
+        /// <summary>
+        /// A page still in the air is released first, so a bookmark's flips that overlap each
+        /// turn their page.
+        /// </summary>
         private void StartDrag(FlipMode mode, Vector3 point)
         {
+            if (_mode != FlipMode.None) ReleasePage();
             IsFlipping = true;
             _mode = mode;
             _dragPoint = point;

@@ -9,8 +9,8 @@ using UnityEngine.UI;
 namespace Lantaro.MyChild
 {
     /// <summary>
-    /// Note-panel counterpart of UpperPanelNotification. Once the note is shown, the cancellation
-    /// token is not checked again, so it always runs the full WaitTime.
+    /// Note-panel counterpart of UpperPanelNotification. Once the note is shown, it runs the full
+    /// WaitTime unless a cancel is requested.
     /// </summary>
     public abstract class NotePanelNotification : AbstractNotification<NotePanel>
     {
@@ -42,9 +42,18 @@ namespace Lantaro.MyChild
             var iconRule = Resources.Load<Image>(rule.Icon);
             panel.Set(iconRule, text);
 
-            // WaitForSeconds uses scaled time. With Time.timeScale at 0 this wait does not
-            // advance, unlike the real-time wait of the upper panel.
-            yield return new WaitForSeconds(WaitTime);
+            // Scaled time: with Time.timeScale at 0 this wait does not advance, unlike the
+            // real-time wait of the upper panel. A cancel requested by the note icon ends it.
+            for (var waited = 0f; waited < WaitTime; waited += Time.deltaTime)
+            {
+                if (cancellationToken.IsRequestingCancellation)
+                {
+                    cancellationToken.Cancel();
+                    yield break;
+                }
+
+                yield return null;
+            }
 
             onComplete(this);
             yield break;
