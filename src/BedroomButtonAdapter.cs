@@ -32,6 +32,12 @@ public class BedroomButtonAdapter : AbstractNamedPanel
 
     private void OnPropertyChanged(GameProperty property)
     {
+        if (!GlobalProperties.Get("Navigation/Bedroom/IsAccessible", true))
+        {
+            SetActive(false);
+            return;
+        }
+
         AwayState state = property.Get<AwayState>();
 
         switch (state)
