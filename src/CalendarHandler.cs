@@ -52,6 +52,7 @@ public class CalendarHandler : MonoBehaviour
         foreach (var t in calendarDays)
         {
             t.GetComponent<CalendarCell>().ClearAll();
+            t.GetComponent<Button>().enabled = false;
         }
     }
 
