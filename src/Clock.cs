@@ -85,10 +85,12 @@ public class Clock : ManagedBehaviour
         // change overrides a minor one.
         if (_currentDay != GameTimeService.Instance.Day)
         {
+            StopWarnUseOfTimeUnit();
             OnDaychanged();
         }
         else if (_currentMajorPeriod != GameTimeService.Instance.GetMajorTimePeriod().MajorPeriod)
         {
+            StopWarnUseOfTimeUnit();
             OnMajorPeriodChanged();
         }
         else if (_currentMinorPeriod != GameTimeService.Instance.MinorPeriod)
