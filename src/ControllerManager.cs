@@ -17,10 +17,11 @@ public class ControllerManager : MonoBehaviour
 
 
     /// <summary>
-    /// At this point _controller is still false, so the mouse state is always applied first.
+    /// Reads the shared flag first, so the stored input state is applied.
     /// </summary>
     private void Awake()
     {
+        CheckController();
         SetDevice();
     }
 

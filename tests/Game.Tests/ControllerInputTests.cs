@@ -36,6 +36,7 @@ namespace Game.Tests
             Assert.Contains("scene loaded: Main", Output.ToString());
             foreach (var line in Intro) host.Enter(line);
             Assert.Equal(1, PRIBEVAN.GameTimeService.Instance.Day);
+            Assert.Equal((true, false), (GameObject.Find("ControllerIcon") != null, GameObject.Find("MouseIcon") != null));
         }
     }
 }
