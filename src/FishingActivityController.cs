@@ -215,6 +215,13 @@ public class FishingActivityController : MonoBehaviour
         var reward = GetRewardType();
         var lootItem = GetRandomLoot(reward);
 
+        if (lootItem == null)
+        {
+            PlayCatchAnimation();
+            Log.Error("GameItem", $"No loot entry found for reward type {reward}");
+            return;
+        }
+
         var gameItem = GameRules.Get<GameItem>(lootItem.ItemName);
 
         //if gameItem is null log error and return
@@ -314,7 +321,7 @@ public class FishingActivityController : MonoBehaviour
 
     /// <summary>
     /// Weighted pick among the entries of the chosen type. It returns null when there are no
-    /// entries, and CatchSomething then dereferences that result.
+    /// entries, and CatchSomething then logs an error and ends the round.
     /// </summary>
     private FishingReward GetRandomLoot(FishingRewardType selectedRewardType)
     {
