@@ -99,13 +99,13 @@ public class ForestItems : ActivityController
                }
                _searchIndex--;
 
-               // After wrapping to the end, the last item is checked here right away, so it is the
-               // one picked before the loop tests it again.
+               // After wrapping to the end, the last item is checked here right away, but only while
+               // the search is still running.
                if(_searchIndex < 0)
                {
                 _searchIndex = _forestItems.Count - 1;
 
-                    if(_forestItems[_searchIndex].CheckAvailability())
+                    if(_searchCurrentItem && _forestItems[_searchIndex].CheckAvailability())
                    {
                        _forestItems[_searchIndex].ShowButton();
                        _itemIndex = _searchIndex;
