@@ -59,8 +59,8 @@ public class ImageScroll : ManagedBehaviour
             _material = new Material(_material);
             sourceImage.material = _material;
         }
-        // Starts as positive, the same as MoveLeft, whatever the serialized _direction holds.
-        _scrollingSpeed = scrollSpeed;
+        // Starts with the speed that matches the serialized _direction.
+        SetDirection(_direction);
     }
 
     private new void OnEnable()
