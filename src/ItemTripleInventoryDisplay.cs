@@ -109,10 +109,10 @@ public class ItemTripleInventoryDisplay : ItemInventoryDisplay
 
     private void UpdateDisplayDouble()
     {
-        // Index above 2 is reset to 0 before the range check below.
+        // Index past the last item is reset to 0 before the range check below.
         if (items.Count == 0) return;
 
-        if (Index > 2) Index = 0; //Fix - occasionally after changing pages, this is accidentally 3
+        if (Index >= items.Count) Index = 0; //Fix - occasionally after changing pages, this is accidentally 3
 
         if (Index > items.Count - 1)
         {

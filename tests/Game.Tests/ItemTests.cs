@@ -166,6 +166,11 @@ namespace Game.Tests
 			Host.Settle();
 			Assert.Equal(new[] { before[1], before[2], before[0] }, Shown());
 			Assert.True(tray.MiddleItem.Image.enabled);
+
+			// The third food in the middle eaten up, the tray goes back to the first of the two left.
+			Enter("!press FoodTrayNextButton");
+			while (Inventory("PlayerInventory").HaveItem(before[0])) Enter("remove item " + before[0]);
+			Assert.Equal(new[] { before[2], before[1], before[2] }, Shown());
 		}
 	}
 }
