@@ -42,11 +42,11 @@ namespace Lantaro.MyChild
 
 		/// <summary>
 		/// Activates this state's object and sets its property to true. The base call is
-		/// base.Exited, not base.Entered.
+		/// base.Entered.
 		/// </summary>
 		public override void Entered()
 		{
-			base.Exited();
+			base.Entered();
 			gameObject.SetActive(true);
 			GlobalProperties.Set(PropertyName, true);
 		}
