@@ -239,14 +239,18 @@ namespace Lantaro.MyChild
 		}
 
 		/// <summary>
-		/// The chosen key is not removed from the unspoken pool. With no available keys, Next(0, 0)
-		/// returns 0 and indexing the empty list throws.
+		/// The chosen key is not removed from the unspoken pool. With no available keys, the error
+		/// is logged and an empty string is returned.
 		/// </summary>
 		private string GetNextRandomDialogue()
 		{
 			RefreshUnspokenKeys();
 			var availableDialogueKeys = _unspokenText.FindAll(IsAvailable);
 			Log.ErrorIf("Dialogue", availableDialogueKeys.Count == 0, "There are no available dialogues left for '" + Name + "'");
+			if (availableDialogueKeys.Count == 0)
+			{
+				return string.Empty;
+			}
 			int choice = _rng.Next(0, availableDialogueKeys.Count);
 			return availableDialogueKeys[choice];
 		}
