@@ -257,8 +257,8 @@ namespace Lantaro.MyChild
                 }
             }
 
-            // Only reported when dialogue contributes cost to the period.
-            if (mandatoryCost > maxPeriodCost && possibleDialogueCost > 0)
+            // Reported whenever the mandatory cost exceeds the period's budget.
+            if (mandatoryCost > maxPeriodCost)
             {
                 Validate_AddError($"DayConfig {_dayConfigValidating.Name} is invalid due to period {period.MajorPeriod.ToString()} has cost of {period.NumMinorPeriods} while mandatory cost is calculated at {mandatoryCost}" +
                                   $"{(possibleDialogueCost > 0 ? $" ({possibleDialogueCost} which comes from dialogue)" : "") }");
