@@ -60,9 +60,9 @@ namespace Lantaro.MyChild
             // StartAndQuantity.
             var amountOfItems = itemStocker.StartAndQuantity[startDate];
 			
-            // A name that is valid only as a GameItem passes this check, but the inventory lookup
-            // below then uses that same name.
-            if (!GameRules<MyChildRules>.Contains<GameInventory>(itemStocker.InventoryName) && !GameRules<MyChildRules>.Contains<GameItem>(itemStocker.InventoryName))
+            // The name must be a valid GameInventory, since the inventory lookup below uses that
+            // same name.
+            if (!GameRules<MyChildRules>.Contains<GameInventory>(itemStocker.InventoryName))
             {
                 Log.Error($"{itemStocker.InventoryName} is not a valid Inventory name. Closest match is {RuleUtil.FindClosestMatch(itemStocker.InventoryName, GameRules<MyChildRules>.Instance.GetKeys<GameInventory>())}");
                 return;
@@ -84,8 +84,12 @@ namespace Lantaro.MyChild
 
         private void UnstockItems(GameItemStocker itemStocker, int endDate)
         {
-            // No validation is done here, unlike in StockItems.
+            // An unknown inventory is logged by Get and skipped.
             var inventory = GameRules<MyChildRules>.Get<GameInventory>(itemStocker.InventoryName);
+            if (inventory == null)
+            {
+                return;
+            }
             foreach (var itemName in itemStocker.ItemNames)
             {
                 inventory.RemoveItem(itemName, false);
