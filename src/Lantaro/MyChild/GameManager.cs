@@ -736,7 +736,7 @@ namespace Lantaro.MyChild
 			}
 			
 			labelled = rule as ILabelled;
-			Log.ErrorIf("Evaluator", labelled == null, $"Subject '{subjectID}' did not implement the interface '{(typeof(ILabelled)).Name}' Subject was of type: {(rule.GetType()).Name}");
+			Log.ErrorIf("Evaluator", labelled == null, $"Subject '{subjectID}' did not implement the interface '{(typeof(ILabelled)).Name}' Subject was of type: {(rule?.GetType())?.Name}");
 			return rule is ILabelled;
 		}
 
