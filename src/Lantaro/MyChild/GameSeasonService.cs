@@ -42,6 +42,7 @@ namespace Lantaro.MyChild
             base.PostGameReset();
             _initialized = false;
             _gameSeasons = null;
+            _currentSeason = null;
         }
 
         protected override void OnStart()
