@@ -50,10 +50,11 @@ namespace Lantaro.MyChild
 
         private void SetStateBasedOnSavegameStatus()
         {
-            // The active state set here is overwritten by the check below in the same call.
+            // Without an autosave the target is hidden and no further check is made.
             if (!SaveManifest.HasSave("AutoSave", SaveEntryType.AUTOSAVE))
             {
                 Target.SetActive(false);
+                return;
             }
             
             // The save is checked once; after that the target stays shown.
