@@ -47,12 +47,14 @@ namespace Lantaro.MyChild
 
 			if (Owner.activeSelf == false) Owner.SetActive(true);
 
-			// The instant path leaves alpha untouched and never calls onComplete or the completion
-			// callbacks.
+			// The instant path sets alpha directly and completes at once.
 			if (FadeTime == 0)
 			{
+				canvasGroup.alpha = 1;
 				canvasGroup.interactable = true;
 				canvasGroup.blocksRaycasts = WasBlockingRaycasts;
+				onComplete?.Invoke();
+				((AbstractUIElement)Behaviour).OnEnabledCompleted();
 				yield break;
 			}
 
@@ -82,8 +84,11 @@ namespace Lantaro.MyChild
 
 			if (FadeTime == 0)
 			{
+				canvasGroup.alpha = 0;
 				canvasGroup.interactable = false;
 				canvasGroup.blocksRaycasts = false;
+				onComplete?.Invoke();
+				((AbstractUIElement)Behaviour).OnDisabledCompleted();
 				yield break;
 			}
 
