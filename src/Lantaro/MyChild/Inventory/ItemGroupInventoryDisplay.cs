@@ -95,7 +95,7 @@ namespace Lantaro.MyChild.Inventory
    // With 4 slots, page 3 starts at Index 8.
    Index = (_currentPage - 1) * DisplayCount;
    
-   if (!_loopDisplay && _currentPage * DisplayCount > ItemCount &&  _nextButton != null)
+   if (!_loopDisplay && _currentPage * DisplayCount >= ItemCount &&  _nextButton != null)
    {
     _nextButton.enabled = false;
    }
