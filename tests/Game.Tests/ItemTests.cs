@@ -89,6 +89,13 @@ namespace Game.Tests
 
 			Enter("add item " + second);
 			Assert.Equal((second, "2"), (slot.GameItem.Name, count.text));
+
+			// On the last item, removing it takes the carousel back to the first item.
+			var player = Inventory("PlayerInventory");
+			while (slot.GameItem != player.SortedItems.Last()) Enter("!press PlayerItemsNextButton");
+			string last = slot.GameItem.Name;
+			while (player.HaveItem(last)) Enter("remove item " + last);
+			Assert.Equal((true, first), (slot.Image.enabled, slot.GameItem.Name));
 		}
 
 		[Fact]

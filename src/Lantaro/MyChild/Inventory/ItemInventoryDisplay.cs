@@ -127,7 +127,7 @@ namespace Lantaro.MyChild.Inventory
 
 		protected virtual void UpdateDisplayInternal()
 		{
-			if (Index > ItemCount || Index < 0)
+			if (Index >= ItemCount || Index < 0)
 			{
 				ResetIndex();
 			}
