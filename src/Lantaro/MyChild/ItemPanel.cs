@@ -42,9 +42,10 @@ namespace Lantaro.MyChild
 			// leak.
 			SimpleResourceHandler.MarkSpriteForImageToUnload(_image);
 		
-			// An unknown _item here would give a null item; OnGameLoaded checks this first, but
-			// Item's setter does not.
+			// An unknown or null _item here gives a null item, and then no new sprite is
+			// loaded.
 			GameItem item = GameRules<MyChildRules>.Get<GameItem>(_item, false);
+			if (item == null) return;
 			SimpleResourceHandler.LoadSpriteForImage(_image, item.GetResource());
 		}
 
