@@ -50,6 +50,14 @@ namespace Game.Tests
 			Assert.Null(SpawnService.Instance.GetReservedItemForSpawnablePlacement("DisplayLivingRoom"));
 		}
 
+		/// <summary>Dirt on the one body part left clean enough dirties it to the floor, never cleaner.</summary>
+		[Fact]
+		public void DirtOnAPartBelowTheStepLeavesItDirty()
+		{
+			foreach (var line in new[] { "set CleanlinessBody 0.02", "set CleanlinessFace 0", "set CleanlinessClothes 0", "add dirt 0.005" }) Enter(line);
+			Assert.Equal(0f, GlobalProperties.Get<float>("CleanlinessBody"));
+		}
+
 		[Fact]
 		public void AnUnknownMacroIsRefusedAndReported()
 		{

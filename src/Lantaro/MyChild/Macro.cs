@@ -483,10 +483,10 @@ namespace Lantaro.MyChild
 							}
 							else
 							{
-								// Else branch: the part is reduced by cleanStep minus its current
-								// level. For example, a level of 0.05 with a step of 0.1 removes
-								// 0.05, leaving 0.
-								float tempDirt = cleanStep - cleanLevel[ bodyPartToClean ];
+								// Else branch: the part is reduced by the smaller of cleanStep and
+								// its current level. For example, a level of 0.05 with a step of 0.1
+								// removes 0.05, leaving 0.
+								float tempDirt = UnityEngine.Mathf.Min( cleanStep, cleanLevel[ bodyPartToClean ] );
 								cleanLevel[ bodyPartToClean ] -= tempDirt;
 								maxDirtFactor -= tempDirt;
 							}
