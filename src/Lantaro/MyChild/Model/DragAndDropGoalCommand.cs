@@ -76,6 +76,7 @@ namespace Lantaro.MyChild.Model
 							// The handle is cleared before ending, so a later Toggle starts a
 							// fresh run instead of cancelling.
 							_startedActivity = null;
+							_onActivityEnded?.Invoke();
 							yield break;
 						}
 						
@@ -85,6 +86,7 @@ namespace Lantaro.MyChild.Model
 						if (AreSuccessRestrictionsPassed())
 						{
 							_startedActivity = null;
+							_onActivityEnded?.Invoke();
 							yield return null;
 							yield break;
 						}
@@ -110,6 +112,7 @@ namespace Lantaro.MyChild.Model
 					MessageManager.GetDispatcherStatic<GoalFailed>()
 						.Dispatch(_behaviour.GameObject.GetSelfAndChildren(false), GetType().Name);
 					_startedActivity = null;
+					_onActivityEnded?.Invoke();
 					yield break;
 				}
 				
@@ -126,10 +129,12 @@ namespace Lantaro.MyChild.Model
 				MessageManager.GetDispatcherStatic<GoalFailed>()
 					.Dispatch(_behaviour.GameObject.GetSelfAndChildren(false),GetType().Name);
 				_startedActivity = null;
+				_onActivityEnded?.Invoke();
 				yield break;
 			} //Mouse Version 
 
 			_startedActivity = null;
+			_onActivityEnded?.Invoke();
 			yield return null;
 		}
 	}

@@ -72,7 +72,10 @@ namespace Lantaro.MyChild.Model
 							ExecuteProcCommands();
 
 							if (AreFailureRestrictionsPassed())
+							{
+								_onActivityEnded?.Invoke();
 								yield break;
+							}
 
 							if (AreSuccessRestrictionsPassed())
 							{
@@ -106,7 +109,10 @@ namespace Lantaro.MyChild.Model
 							ExecuteProcCommands();
 							
 							if (AreFailureRestrictionsPassed())
+							{
+								_onActivityEnded?.Invoke();
 								yield break;
+							}
 
 							if (AreSuccessRestrictionsPassed())
 							{
@@ -134,6 +140,7 @@ namespace Lantaro.MyChild.Model
 				yield return _endOfFrame;
 			}
 
+			_onActivityEnded?.Invoke();
 			yield return null;
 		}
 		
