@@ -65,11 +65,11 @@ namespace Lantaro.MyChild.Model
                     // 2..5 burst yields 2 to 4.
                     int burstCount = Random.Range(bursts[0].minCount, bursts[0].maxCount);
                     _targetSystem.Emit(emitParams, burstCount);
+                    return;
                 }
             }
 
-            // Reached both when the flag is off and after a burst emit, so the burst case emits
-            // the burst amount plus _emitNumber.
+            // Reached only when the flag is off, so this emits exactly _emitNumber.
             _targetSystem.Emit(emitParams, _emitNumber);
         }
     }
