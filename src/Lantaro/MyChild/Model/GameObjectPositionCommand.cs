@@ -26,9 +26,8 @@ namespace Lantaro.MyChild.Model
 
             if (_runCommand == "GameObject/ResetToStartPosition")
             {
-                // This uses _gameObject directly and skips the fallback used below, so an unset
-                // field throws here.
-                _position = _gameObject.transform.position;
+                // This uses the same fallback to the current GameObject as the command list below.
+                _position = (_gameObject != null ? _gameObject : gameObject).transform.position;
             }
         }
 
