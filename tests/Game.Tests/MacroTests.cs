@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
 using Lantaro.MyChild.Utils;
@@ -21,7 +22,8 @@ namespace Game.Tests
 		public void HideAndSeekStartsAndStopsWithTheChildsLines()
 		{
 			Assert.Contains("> Count to ten, mother! No peeking!", Enter("fire HideAndSeekStart"));
-			Assert.Equal("LivingRoom", GlobalProperties.Get<string>("HideAndSeekNavigation"));
+			var hidingPlaces = GameRules<MyChildRules>.GetAs<INavigation, GroupedNavigation>("HideAndSeek").Navigations.Select(t => t.SceneName);
+			Assert.Contains(GlobalProperties.Get<string>("HideAndSeekNavigation"), hidingPlaces);
 			Enter("!press Continue");
 
 			Assert.Contains("> You found me!", Enter("fire HideAndSeekStop"));

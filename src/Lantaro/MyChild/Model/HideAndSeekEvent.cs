@@ -26,8 +26,6 @@ namespace Lantaro.MyChild.Model
 				int randomNavigationNumber = Random.Range(0, nav.Count);
 				string randomNavigation = nav[randomNavigationNumber];
 
-				// Overrides the random pick, so the chosen scene is always "LivingRoom".
-				randomNavigation = "LivingRoom";
                 Log.Error("Firing hide and seek");
 				GameProperties.Set<string>("HideAndSeekNavigation", randomNavigation);
 				GameEventService.FireASAP("ActivityDialogue@HideAndSeekStart", Singleton<GameEventService>.Instance);
