@@ -33,11 +33,11 @@ namespace Lantaro.MyChild.Model
 				// Bring up items that are required first
 				items.Sort((item, gameItem) => gameItem.Priority.CompareTo(item.Priority));
 				// Each required item is moved to the front in list order, so the last entry in
-				// _requiredItems ends up first. A required name with no matching item makes Find
-				// return null, and that null is inserted at the front.
+				// _requiredItems ends up first. A required name with no matching item is skipped.
 				foreach (var requiredItem in _requiredItems)
 				{
 					var toMove = items.Find(t => t.Name == requiredItem);
+					if (toMove == null) continue;
 					items.Remove(toMove);
 					items.Insert(0, toMove);
 				}
@@ -50,12 +50,11 @@ namespace Lantaro.MyChild.Model
 		public List<GameItem> ItemsByType(ItemType type)
 		{
 			var requiredItems = new List<GameItem>();
-			// Every required name must be present in _items; otherwise Find returns null and
-			// reading ItemType throws.
+			// Required names that are not present in _items are skipped.
 			foreach (var item in _requiredItems)
 			{
 				var itemObject = _items.Find(t => t.Name == item);
-				if (itemObject.ItemType == type)
+				if (itemObject != null && itemObject.ItemType == type)
 				{
 					requiredItems.Add(itemObject);
 				}
