@@ -106,6 +106,17 @@ namespace Game.Tests
 				Pointer(x, 100f, false, 2);
 			}
 			Assert.Equal(new[] { "Bowl", "Served", "Plate", "Served" }, runs);
+
+			// With a pad the spoon is carried over the targets; the last one ends the round, so the next run starts afresh.
+			runs.Clear();
+			ControllerSelector.instance.useController = true;
+			void Carry(float x) { spoon.position = new Vector3(x, 100f, 0f); EngineLoop.RunFrames(2); }
+			serve.Run();
+			Carry(300f);
+			Carry(500f);
+			serve.Run();
+			Carry(300f);
+			Assert.Equal(new[] { "Bowl", "Served", "Plate", "Served", "Bowl", "Served" }, runs);
 		}
 
 		[Fact]

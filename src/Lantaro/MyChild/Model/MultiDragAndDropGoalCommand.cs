@@ -74,6 +74,11 @@ namespace Lantaro.MyChild.Model
 						}
 					}
 
+					if (_targetsHit.Count == _targetsAndCommands.Count)
+					{
+						break;
+					}
+
 					// Failed proc commands run on every controller frame, even on a frame where a
 					// target was hit.
 					ExecuteFailedProcCommands();
