@@ -66,7 +66,7 @@ namespace Lantaro.MyChild.Model
 				// The listener is removed before OnComplete runs, so completion fires at most once
 				// per tracker.
 				Singleton<GameTimeService>.Instance.OnGameTimeChanged.RemoveListener(OnTimeChanged);
-				OnComplete.Invoke();
+				OnComplete?.Invoke();
 			}
 		}
 
