@@ -70,6 +70,16 @@ namespace Game.Tests
 			Assert.Equal(1f, Live2DManager.Instance.Live2DController.GetModel().Params["PARAM_SCARF"]);
 		}
 
+		/// <summary>The flag moves no part of the child's model, yet is put on and taken off.</summary>
+		[Fact]
+		public void TheFlagIsPutOnAndTakenOffFromTheConsole()
+		{
+			Enter("equip Flag");
+			Assert.True(ActivityService.Instance.DoesRestrictionPass("ChildWearingFlag"));
+			Enter("unequip Flag");
+			Assert.True(ActivityService.Instance.DoesRestrictionPass("ChildNotWearingFlag"));
+		}
+
 		[Fact]
 		public void CombingSkipsTheGlassesAndHatStylesTheInventoryLacks()
 		{

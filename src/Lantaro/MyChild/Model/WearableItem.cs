@@ -46,7 +46,7 @@ namespace Lantaro.MyChild.Model
                 return;
             }
 
-            foreach (var paramName in Live2DParamNames)
+            foreach (var paramName in Live2DParamNames ?? Enumerable.Empty<string>())
             {
                 // Unknown parameter names are skipped here; OnPreProcess reports them.
                 if (Live2DDictionaryMapping.Live2DParameterDictionary.ContainsKey(paramName))
@@ -76,7 +76,7 @@ namespace Lantaro.MyChild.Model
                 return;
             }
             
-            foreach (var paramName in Live2DParamNames)
+            foreach (var paramName in Live2DParamNames ?? Enumerable.Empty<string>())
             {
                 if (Live2DDictionaryMapping.Live2DParameterDictionary.ContainsKey(paramName))
                 {
