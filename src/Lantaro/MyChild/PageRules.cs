@@ -203,8 +203,8 @@ namespace Lantaro.MyChild
 		}
 
 		/// <summary>
-		/// This name differs from GetTextsForLocalising, so it does not override it; calls through
-		/// PageRule get the empty base list.
+		/// This name differs from GetTextsForLocalising; the override below returns this list for
+		/// calls through PageRule.
 		/// </summary>
 		public List<LocaliseableText> GeTextsForLocalising()
 		{
@@ -212,6 +212,11 @@ namespace Lantaro.MyChild
 
 			localiseableTexts.Add(LocaliseableText.Create("SummaryText", Name, SummaryText, 120));
 			return localiseableTexts;
+		}
+
+		public override List<LocaliseableText> GetTextsForLocalising()
+		{
+			return GeTextsForLocalising();
 		}
 
 		[JsonProperty] public string SummaryText { get; private set; }
