@@ -65,7 +65,7 @@ namespace Lantaro.MyChild
         {
             // Items are added only once more than StockRefresh days have passed. With StockRefresh
             // 2 and a last update on day 10, the next spawn is on day 13.
-            if (_initialized && Singleton<GameTimeService>.Instance.Day - _previousUpdateDay <= _currentStocker.StockRefresh)
+            if (_initialized && _currentStocker != null && Singleton<GameTimeService>.Instance.Day - _previousUpdateDay <= _currentStocker.StockRefresh)
             {
                 return;
             }
