@@ -74,6 +74,23 @@ namespace Game.Tests
 			Assert.True(SaveManifest.HasSave(LebensbornSaveFile.InvalidSaveLocation, SaveEntryType.Autosave));
 		}
 
+		[Theory]
+		[InlineData(2, "!press ContinueButton")]
+		[InlineData(1, "!press NewGameButton", "!press EraseConfirmButton", "!press KlausButton")]
+		public void AChapterSaveThatCannotBeReadLeavesTheMenuToLoadAnotherGame(int day, params string[] lines)
+		{
+			Boot("!press NewGameButton", "!press KlausButton", "!press EndDayButton");
+			CloseSession();
+			SaveManifest.AddSave("FirstChapter", SaveEntryType.Chapter, "not a save", true);
+
+			var host = Boot("!press ChaptersButton", "!press FirstChapterButton", "!press ChapterBackButton");
+			Assert.False(ServiceManager.Instance.FinishedPulse);
+			foreach (var line in lines) host.Enter(line);
+
+			Assert.True(ServiceManager.Instance.FinishedPulse);
+			Assert.Equal(day, GlobalProperties.Get("Day", 0));
+		}
+
 		[Fact]
 		public void TheChaptersShowOnceOneIsSavedAndThePadContinuesTheFirstSavedWhileTheMenusOverlayWaitsForTheMenu()
 		{

@@ -308,8 +308,24 @@ namespace Lantaro.MyChild
                 }
                 else
                 {
-                   // A failed save load stops here, leaving the loading panels up and _startedLoad
-                   // set.
+                   // A failed save load stops here; the loading panels are hidden and _startedLoad
+                   // cleared so a later load can run.
+                   _startedLoad = false;
+                   nameOfSaveToLoad = string.Empty;
+                   typeOfSaveToLoad = SaveEntryType.NotSet;
+                   _loadingPanel = Game.Find<LoadingPanel>();
+                   if (_loadingPanel != null)
+                   {
+                       _loadingPanel.Disable();
+                   }
+                   if (_startedLoadingPanel != null)
+                   {
+                       _startedLoadingPanel.Disable();
+                   }
+                   if (_loadingSceneUIGameobject != null)
+                   {
+                       _loadingSceneUIGameobject.SetActive(true);
+                   }
                    yield break;
                 }
                 
