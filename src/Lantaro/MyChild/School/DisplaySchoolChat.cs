@@ -237,6 +237,7 @@ namespace Lantaro.MyChild.School
             // After this the message count is 0, so the next refresh loads everything again
             // through InitializeChat.
             _messagesDict = new Dictionary<int, ChatMessage>();
+            _pageAfter = -1;
             _scrollViewPopulater.ClearScrollList();
         }
 
