@@ -216,10 +216,9 @@ namespace Lantaro.MyChild.School
         public bool HasCachedUserDetails()
         {
             bool hasCredentials = !String.IsNullOrEmpty(_cachedNetworkData.Credentials);
-            // This checks against 0, but unset IDs are -1 after OnSetup, so an unchosen group
-            // still counts as chosen here.
-            bool hasChosenSuperGroupID = _cachedNetworkData.ChosenSuperGroupID != 0;
-            bool hasChosenGroupID = _cachedNetworkData.ChosenGroupID != 0;
+            // Unset IDs are -1 after OnSetup, or 0 after a reset or from older saves.
+            bool hasChosenSuperGroupID = _cachedNetworkData.ChosenSuperGroupID != 0 && _cachedNetworkData.ChosenSuperGroupID != -1;
+            bool hasChosenGroupID = _cachedNetworkData.ChosenGroupID != 0 && _cachedNetworkData.ChosenGroupID != -1;
             bool hasChosenUserName = !String.IsNullOrEmpty(_cachedNetworkData.UserName);
 
             return hasCredentials && hasChosenSuperGroupID && hasChosenGroupID && hasChosenUserName;
