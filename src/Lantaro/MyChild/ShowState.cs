@@ -46,9 +46,9 @@ namespace Lantaro.MyChild
         {
             base.OnGameLoaded();
 
-            // GetComponent is reached only when a serialized canvas group is already set, so an
-            // unset field stays null.
-            if (_canvasGroup != null)
+            // GetComponent is reached only when no serialized canvas group is set, so an
+            // unset field falls back to the component on this object.
+            if (_canvasGroup == null)
             {
                 _canvasGroup = this.GetComponent<CanvasGroup>();
             }
