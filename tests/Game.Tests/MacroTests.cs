@@ -60,6 +60,18 @@ namespace Game.Tests
 			Assert.Equal(0f, GlobalProperties.Get<float>("CleanlinessBody"));
 		}
 
+		/// <summary>An item kept for a group navigation and despawned, by its name or by the navigation, is not spawned again on the next scene change.</summary>
+		[Fact]
+		public void AGroupSpawnDespawnedByNameOrNavigationIsNotTriedAgain()
+		{
+			foreach (var (despawn, room) in new[] { ("despawn Pinecone", "goto Forest"), ("despawn All", "goto Lake") })
+			{
+				Enter("spawn Pinecone All");
+				Enter(despawn);
+				Assert.DoesNotContain("Pinecone", Enter(room));
+			}
+		}
+
 		[Fact]
 		public void AnUnknownMacroIsRefusedAndReported()
 		{

@@ -220,11 +220,24 @@ namespace Lantaro.MyChild
                     _reservedNavigationItems[kvp.Key].Remove(gameItemName);
                 }
             }
+
+            foreach (var kvp in _reservedGroupNavigationItems.Where(kvp => kvp.Value.Contains(gameItemName)).ToList())
+            {
+                if (_reservedGroupNavigationItems[kvp.Key].Count == 1)
+                {
+                    _reservedGroupNavigationItems.Remove(kvp.Key);
+                }
+                else
+                {
+                    _reservedGroupNavigationItems[kvp.Key].Remove(gameItemName);
+                }
+            }
         }
 
         public void DespawnItemByNavigation(string destination)
         {
             _reservedNavigationItems.Remove(destination);
+            _reservedGroupNavigationItems.Remove(destination);
         }
 
         #endregion
