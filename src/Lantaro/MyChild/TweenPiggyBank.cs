@@ -55,7 +55,12 @@ namespace Lantaro.MyChild
         [ContextMenu("Run tween")]
         public override void RunTween(Action tweenFinishedCallback)
         {
-            // PrepareTween is not called here, so the cached position comes only from OnStart.
+            // Without _storeCachedStartPosOnStart, the cached position is taken from the current
+            // position on each run.
+            if (!_storeCachedStartPosOnStart)
+            {
+                StoreTweenObjectValues();
+            }
             _punchTween = target.DOPunchPosition(direction, duration, vibrato, elasticity, snapping).OnKill(() =>
             {
                 ResetTweenObjectValues();
