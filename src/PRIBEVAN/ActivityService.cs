@@ -280,7 +280,7 @@ namespace PRIBEVAN
             _macroSettings.AddMacroExecutor(new MacroExecutor("play", Lantaro.MyChild.Macro.MultiPurpose.Play, 2, 4));
             _macroSettings.AddMacroExecutor(new MacroExecutor("fade", Lantaro.MyChild.Macro.MultiPurpose.Fade, 3));
             _macroSettings.AddMacroExecutor(new MacroExecutor("stop", Lantaro.MyChild.Macro.MultiPurpose.Stop, 2, 3));
-            _macroSettings.AddMacroExecutor(new MacroExecutor("remove", Lantaro.MyChild.Macro.MultiPurpose.Remove, 2, 3));
+            _macroSettings.AddMacroExecutor(new MacroExecutor("remove", Lantaro.MyChild.Macro.MultiPurpose.Remove, 3, 4));
             _macroSettings.AddMacroExecutor(new MacroExecutor("set", Lantaro.MyChild.Macro.MultiPurpose.Set, 3));
             _macroSettings.AddMacroExecutor(new MacroExecutor("show", Lantaro.MyChild.Macro.Panel.Show, 2));
             _macroSettings.AddMacroExecutor(new MacroExecutor("spawn", Lantaro.MyChild.Macro.Spawn.SpawnItem, 3));

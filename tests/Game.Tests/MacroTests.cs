@@ -79,6 +79,9 @@ namespace Game.Tests
 			string message = "";
 			Assert.False(MacroValidator.IsValidMacro("bogus Kitchen", ref message));
 			Assert.Contains("bogus Kitchen", message);
+			Assert.False(MacroValidator.IsValidMacro("spawn Doll", ref message));
+			Assert.Contains("spawn Doll", message);
+			Assert.True(MacroValidator.IsValidMacro("remove item Doll PlayerInventory", ref message), message);
 
 			var day = GameRules<MyChildRules>.Get<IDayConfig>("DayConfig_2") as DayConfig;
 			day.MandatoryActivites[TimeOfDayPeriod.Noon].Add(new KeyValuePair<string, int>("Wrok", 1));

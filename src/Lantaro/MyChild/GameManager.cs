@@ -426,7 +426,7 @@ namespace Lantaro.MyChild
 				settings.MacroSettings.AddMacroExecutor(new WaitForExecutor("set", Macro.Dialogue.Set, args =>
 					args[1].EqualsInvariantLower("Motion") && Live2DController.AreMotionsQueued, 4, 5, true));
 				settings.MacroSettings.AddMacroExecutor(new MacroExecutor("ignore", (args) => { }, 1));
-				settings.MacroSettings.AddMacroExecutor(new MacroExecutor("remove", Macro.MultiPurpose.Remove, 2, 3));
+				settings.MacroSettings.AddMacroExecutor(new MacroExecutor("remove", Macro.MultiPurpose.Remove, 3, 4));
 				settings.MacroSettings.AddMacroExecutor(new MacroExecutor("lock", Macro.Navigation.Lock, 2));
 				settings.MacroSettings.AddMacroExecutor(new MacroExecutor("goto", Macro.Navigation.GoTo, 2));
 				settings.MacroSettings.AddMacroExecutor(new MacroExecutor("unlock", Macro.Navigation.Unlock, 2));

@@ -49,7 +49,7 @@ namespace Lantaro.MyChild.Utils
             macroValidators.Add("stop",
                 new MacroExecutorValidator(MultiPurpose.Stop, 2, 3));
             macroValidators.Add("remove",
-                new MacroExecutorValidator(MultiPurpose.Remove, 2, 3));
+                new MacroExecutorValidator(MultiPurpose.Remove, 3, 4));
             macroValidators.Add("set",
                 new MacroExecutorValidator(MultiPurpose.Set, 3));
             // This is reached only through the dialogue path, where a typed "set" is rewritten to
@@ -57,7 +57,7 @@ namespace Lantaro.MyChild.Utils
             macroValidators.Add("set2",
                 new MacroExecutorValidator(Dialogue.Set, 4, 5));
             macroValidators.Add("spawn",
-                new MacroExecutorValidator(Spawn.SpawnItem, 2, 3));
+                new MacroExecutorValidator(Spawn.SpawnItem, 3));
             macroValidators.Add("unequip",
                 new MacroExecutorValidator(GameItemMacro.Unequip, 2));
             macroValidators.Add("unlock",
@@ -267,7 +267,7 @@ namespace Lantaro.MyChild.Utils
         {
             public static bool Set(string[] tokens, ref string errorMessage)
             {
-                if (tokens[0].EqualsInvariantLower("set"))
+                if (tokens[0].EqualsInvariantLower("set") || tokens[0].EqualsInvariantLower("set2"))
                 {
                     tokens = tokens.TakeFrom(1);
                 }
