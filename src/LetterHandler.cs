@@ -2,6 +2,7 @@ using PRIBEVAN;
 using PRIBEVAN.Commands;
 using Lantaro.MyChild;
 using Lantaro.MyChild.Model;
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -43,7 +44,7 @@ public class LetterHandler : WorkRoomHandler
     public override void UpdateShowing()
     {
         // Any item that is not a DocumentItem blanks both texts and disables the action button.
-        DocumentItem documentItem = currentGameInventory.Items[currentIndex] as DocumentItem;
+        DocumentItem documentItem = currentGameInventory.Items.ElementAtOrDefault(currentIndex) as DocumentItem;
         if (documentItem != null)
         {
             title.text = GameRules<MyChildRules>.GetLocalisedGameText<GameItem>(documentItem.Title, documentItem.Name, "Title");
