@@ -30,6 +30,8 @@ public class LockBoxHandler : WorkRoomHandler
     {
         // Unlike LetterHandler, a non-document item leaves the previous title and body text in
         // place.
+        if (currentIndex < 0 || currentIndex >= currentGameInventory.Items.Count)
+            return;
         DocumentItem documentItem = currentGameInventory.Items[currentIndex] as DocumentItem;
         if (documentItem != null)
         {
