@@ -63,7 +63,15 @@ public class MenuManager : ManagedBehaviour
             return false;
         }
 
-        return OpenMenu(_current.name);
+        if (_isInTransition)
+        {
+            Log.Error("UI", "Already changing menu, ignoring click", this);
+            return false;
+        }
+
+        Game.Instance.StartCoroutine(TransitionBetweenMenus(null, _current));
+
+        return true;
     }
     
     /// <summary>
@@ -170,6 +178,12 @@ public class MenuManager : ManagedBehaviour
             return false;
         }
         
+        if (_current == null)
+        {
+            Log.Error("There is no current menu", this);
+            return false;
+        }
+
         if (_current.Name != name)
         {
             Log.Error("Menu " + name + " is not currently open. Current menu is: " + _current.name, this);
