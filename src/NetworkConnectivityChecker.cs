@@ -56,6 +56,10 @@ public class NetworkConnectivityChecker : MonoBehaviour {
                 {
                     success = false;
                 }
+                if (resp != null)
+                {
+                    resp.Close();
+                }
             }
             catch (Exception)
             {
