@@ -1525,7 +1525,7 @@ namespace PRIBEVAN
 
             string[] split = fullName.Split(' ');
             // A single word is matched as an activity before it is tried as a label. An unknown
-            // single word is still returned with type Undefined and is not dropped.
+            // single word is logged and dropped.
             if (split.Length == 1)
             {
                 if (GameRules<MyChildRules>.Contains<Activity>(split[0]))
@@ -1541,6 +1541,7 @@ namespace PRIBEVAN
                 else
                 {
                     Log.Error("Activity", "Problem with parsing mandatory activity, unseen setup with parsing \"" + fullName + "\"");
+                    return null;
                 }
             }
             else

@@ -37,6 +37,8 @@ namespace Game.Tests
 		[Fact]
 		public void TheMandatoryQueueLoadsFromTheDayConfigAndEmptiesAsItsActivitiesRun()
 		{
+			var day = (DayConfig)GameRules<MyChildRules>.Get<IDayConfig>("DayConfig_2");
+			day.MandatoryActivites[PRIBEVAN.GameTime.TimeOfDayPeriod.Morning].Insert(0, new KeyValuePair<string, int>("Wrok", 1));
 			Host.Enter("!press EndDayButton");
 			Assert.Equal(new[] { "Eat" }, Activities.CurrentMandatoryActivities.Select(m => m.fullName));
 
