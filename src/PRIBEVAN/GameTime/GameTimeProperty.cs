@@ -191,12 +191,14 @@ namespace PRIBEVAN.GameTime
 
         public bool Equals(GameTimeProperty other)
         {
-            return Equals(this, other);
+            return other != null && Day == other.Day && Place == other.Place &&
+                MinorPeriod == other.MinorPeriod;
         }
 
         public bool Equals(IGameTimeProperty other)
         {
-            return Equals(this, other);
+            return other != null && Day == other.Day && Place == other.Place &&
+                MinorPeriod == other.MinorPeriod;
         }
         #endregion IEquatable<GameTimeService>
         #region IEquatable<IGameTimeProperty>
