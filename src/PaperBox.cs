@@ -16,7 +16,7 @@ public class PaperBox : ManagedBehaviour
     {
         base.OnGameLoaded();
 
-        if (!GlobalProperties.Contains("Season"))
+        if (!GlobalProperties.Contains("NewspaperCraftingPieces"))
         {
             Log.Error("Panel", "ConditionalPanel " + gameObject.name + " has invalid property NewspaperCraftingPieces");
             return;
