@@ -98,11 +98,13 @@ public class SchoolNetworkHandler : AbstractNetworkHandler
     {
         var groups = ApiGroupResponse.ParseData(responseText);
 
-        // Takes the supergroup id from the first group; an empty response makes First throw before
-        // the event fires or the cache is updated.
-        var superGroupID = groups.First().supergroupId;
-
         Singleton<SchoolNetworkService>.Instance.OnGroupSuccess.Invoke(groups);
+
+        // Takes the supergroup id from the first group; an empty response leaves the cache as it is.
+        if (!groups.Any())
+            return;
+
+        var superGroupID = groups.First().supergroupId;
 
         if (_cachedGroups == null)
             _cachedGroups = new Dictionary<int, List<ApiGroupResponse>>();
