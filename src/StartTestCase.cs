@@ -39,8 +39,9 @@ public class StartTestCase : ManagedBehaviour, IRun
 
         if (_waitingForGameReset)
         {
-            // Waits one frame after the reset before loading.
-            StartCoroutine(WaitToLoadTestDay());
+            // Waits one frame after the reset before loading, on the game, as this object is
+            // inactive.
+            Game.Instance.StartCoroutine(WaitToLoadTestDay());
             _waitingForGameReset = false;
         }
     }

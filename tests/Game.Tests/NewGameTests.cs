@@ -59,6 +59,12 @@ namespace Game.Tests
 			Assert.Equal(day, GlobalProperties.Get("Day", 0));
 			Assert.Equal(chapter, GlobalProperties.Get<string>("Chapter", null));
 			Assert.Equal("Eat", ActivityService.Instance.GetNextMandatoryActivity());
+
+			// Over the running game, from the pause menu, the test case closes it and starts its day.
+			Host.Enter("!press PauseToMenuButton");
+			Host.Enter("!press TestCaseButton");
+			Assert.True(ServiceManager.Instance.FinishedPulse);
+			Assert.Equal(443, GlobalProperties.Get("Day", 0));
 		}
 
 		[Fact]
