@@ -17,7 +17,7 @@ public class SwitchClocks : MonoBehaviour
             clock.SetActive(false);
         }
 
-        var tempClock = Clocks[num].GetComponentInChildren<TempClock>();
+        var tempClock = Clocks[num].GetComponentInChildren<TempClock>(true);
 
         if (tempClock != null)
         {
