@@ -110,32 +110,32 @@ public class TempWiredClock : TempClock
         {
             case TimeOfDayPeriod.Morning:
             {
-                TimePeriodImage.sprite = TimePeriods[0];                
+                if (TimePeriods.Length > 0 && TimePeriodImage != null) TimePeriodImage.sprite = TimePeriods[0];
                 overlay.color = new Color(_overlayColors[0].r / 256, _overlayColors[0].g / 256, _overlayColors[0].b / 256,overlay.color.a);
                 return 1;
             }
             case TimeOfDayPeriod.Noon:
             {
-                TimePeriodImage.sprite = TimePeriods[1];                
+                if (TimePeriods.Length > 0 && TimePeriodImage != null) TimePeriodImage.sprite = TimePeriods[1];
                 overlay.color = new Color(_overlayColors[1].r / 256, _overlayColors[1].g / 256, _overlayColors[1].b / 256,overlay.color.a);
                 return 2;
             }
             case TimeOfDayPeriod.Afternoon:
             {
-                TimePeriodImage.sprite = TimePeriods[2];                
+                if (TimePeriods.Length > 0 && TimePeriodImage != null) TimePeriodImage.sprite = TimePeriods[2];
                 overlay.color = new Color(_overlayColors[2].r / 256, _overlayColors[2].g / 256, _overlayColors[2].b / 256,overlay.color.a);
                 return 3;
             }
             case TimeOfDayPeriod.Evening:
             case TimeOfDayPeriod.EveningOvertime:
             {
-                TimePeriodImage.sprite = TimePeriods[3];                
+                if (TimePeriods.Length > 0 && TimePeriodImage != null) TimePeriodImage.sprite = TimePeriods[3];
                 overlay.color = new Color(_overlayColors[3].r / 256, _overlayColors[3].g / 256, _overlayColors[3].b / 256,overlay.color.a);
                 return 4;
             }
             case TimeOfDayPeriod.Night:
             {
-                TimePeriodImage.sprite = TimePeriods[3];                
+                if (TimePeriods.Length > 0 && TimePeriodImage != null) TimePeriodImage.sprite = TimePeriods[3];
                 overlay.color = new Color(_overlayColors[3].r / 256, _overlayColors[3].g / 256, _overlayColors[3].b / 256,overlay.color.a);
                 return 4;
             }
