@@ -83,10 +83,10 @@ public class TextMeshProLocalisationListener : ManagedBehaviour, ILocalised, ILo
 			}
 			// Captured once, before any language tweak, so CheckHindiLanguage can restore the
 			// authored kerning later.
-			OriginalFontAsset = _textMesh.font;
+			OriginalFontAsset = _tmpText.font;
 			// Only the Bold flag is kept; other style bits are dropped from this value.
-			OriginalBoldValue = _textMesh.fontStyle & FontStyles.Bold;
-			OriginalEnableKerning = _textMesh.enableKerning;
+			OriginalBoldValue = _tmpText.fontStyle & FontStyles.Bold;
+			OriginalEnableKerning = _tmpText.enableKerning;
 		}
 	}
 
@@ -156,11 +156,11 @@ public class TextMeshProLocalisationListener : ManagedBehaviour, ILocalised, ILo
 	{
 		if (LocalisationService.GetLanguage().Equals("Hindi", StringComparison.OrdinalIgnoreCase))
 		{
-			_textMesh.enableKerning = true;
+			_tmpText.enableKerning = true;
 		}
 		else
 		{
-			_textMesh.enableKerning = OriginalEnableKerning;
+			_tmpText.enableKerning = OriginalEnableKerning;
 		}
 	}
 
@@ -182,9 +182,9 @@ public class TextMeshProLocalisationListener : ManagedBehaviour, ILocalised, ILo
 			LocalisationService.UpdateUI(this);
 
 			// If UpdateUI left no font, fall back to the one captured at start.
-			if ( TextMeshGUI.font == null )
+			if ( _tmpText.font == null )
 			{
-				TextMeshGUI.font = OriginalFontAsset;
+				_tmpText.font = OriginalFontAsset;
 			}
 
 			if ( _announceTextUpdated && OnTextUpdated != null )
