@@ -58,7 +58,8 @@ public class VirtualJoystick : MonoBehaviour
     public void DeactivateJoystick()
     {
         _isActive = false;
-        // The joystick is hidden on deactivation, but IsMovingJoystick is left as it is.
+        // The joystick is hidden on deactivation and stops moving.
+        IsMovingJoystick = false;
         _canvasGroup.alpha = 0;
     }
 
@@ -121,7 +122,10 @@ public class VirtualJoystick : MonoBehaviour
             _canvasGroup.alpha = 1;
             IsMovingJoystick = true;
             // The joystick is re-centred at the press point so each touch starts from zero input.
-            transform.position = RectTransformUtility.WorldToScreenPoint(cam, Input.mousePosition);
+            cam = canvas.renderMode == RenderMode.ScreenSpaceCamera ? canvas.worldCamera : null;
+            Vector3 pressPoint;
+            RectTransformUtility.ScreenPointToWorldPointInRectangle((RectTransform)canvas.transform, Input.mousePosition, cam, out pressPoint);
+            transform.position = pressPoint;
             transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, 0);
         }
 
