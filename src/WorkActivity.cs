@@ -80,6 +80,7 @@ public class WorkActivity : ActivityController
             _goToHomeGlow.SetActive(true);
         }
 
+        _workOvertimeGlow.SetActive(false);
         _goToHomeActive = true;
         _firstTime = true;
     }

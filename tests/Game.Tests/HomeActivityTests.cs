@@ -384,9 +384,11 @@ namespace Game.Tests
 			overtime.colors = colors;
 			overtime.onClick.AddListener(() => ActivityService.Instance.RunActivity("OvertimeWork"));
 			Set(work, "_goToHome", home);
-			Set(work, "_goToHomeGlow", new GameObject("GoHomeGlow"));
+			var homeGlow = new GameObject("GoHomeGlow");
+			var overtimeGlow = new GameObject("OvertimeGlow");
+			Set(work, "_goToHomeGlow", homeGlow);
 			Set(work, "_workOvertime", overtime);
-			Set(work, "_workOvertimeGlow", new GameObject("OvertimeGlow"));
+			Set(work, "_workOvertimeGlow", overtimeGlow);
 			work.ActivateActivity();
 			EngineLoop.Step();
 
@@ -394,6 +396,10 @@ namespace Game.Tests
 			Press("Enter");
 			Assert.False(work.active);
 			Assert.Equal(minor + hours, GameTimeService.Instance.MinorPeriod);
+
+			// Opened again, the prompt glows on go home alone.
+			work.ActivateActivity();
+			Assert.Equal((true, false), (homeGlow.activeSelf, overtimeGlow.activeSelf));
 		}
 	}
 }
