@@ -1131,7 +1131,7 @@ namespace PRIBEVAN
         /// Any Wait in the group then answers for every condition in the list. An empty list always
         /// returns false.
         /// </summary>
-        public bool CheckIfActivityIsHighestPriority(string inMmndatoryType)
+        public bool CheckIfActivityIsHighestPriority(string activityLabelOrName)
         {
             if (!AnyMandatoryActivities)
             {
@@ -1160,13 +1160,13 @@ namespace PRIBEVAN
                         for (int i = 0; i < _waitForConditions.Count; i++)
                         {
                             var waitForCondition = _waitForConditions[i];
-                            if (inMmndatoryType == waitForCondition.RelatedActivityName)
+                            if (activityLabelOrName == waitForCondition.RelatedActivityName)
 							{
                                 return true;
                             }
                         }
                     }
-                    else if (tActivty.noParamName == inMmndatoryType)
+                    else if (tActivty.noParamName == activityLabelOrName)
                     {
                         return true;
                     }
