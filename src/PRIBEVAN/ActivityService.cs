@@ -663,7 +663,7 @@ namespace PRIBEVAN
                     }
                     else
                     {
-                        Log.Error("Macro", " Macro '" + executor.Keyword + "' of type (" + ((object) executor).GetType() + ") expected '" +
+                        Log.Error("Macro", " Macro '" + executor.Keyword + "' of type (" + executor.GetType() + ") expected '" +
                                   executor.MinNumOfParams +
                                   " ' to '" + executor.MaxNumOfParams + "' words but the macro had: '"
                                   + input.Length + "' words instead, these were:\n" + string.Join(" ", input));
