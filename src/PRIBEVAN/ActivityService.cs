@@ -742,12 +742,12 @@ namespace PRIBEVAN
         /// </summary>
         private IEnumerator WaitForCondition(IWaitForCondition waitForCondition, string activity)
         {
-            WaitForSeconds waitSecond = new WaitForSeconds(0.1f);
+            WaitForSeconds pollInterval = new WaitForSeconds(0.1f);
             AbstractGameProperties<GlobalProperties>.Set("Navigation/NavigateTo", waitForCondition.RelatedSceneName);
 
             while (!AbstractGameProperties<GlobalProperties>.Evaluate(waitForCondition.Condition.Name, waitForCondition.Condition))
             {
-                yield return waitSecond;
+                yield return pollInterval;
             }
 
             _activitiesExecutedInMajorPeriod.Add(activity);
@@ -878,7 +878,7 @@ namespace PRIBEVAN
                 }
             }
 
-            if (CheckCanRunActivity(activityLabelOrName, activity, currentMajorPeriod))
+            if (LeavesTooLittleTimeForMandatories(activityLabelOrName, activity, currentMajorPeriod))
             {
                 if (log)
                     Log.InfoRelease(Log.LogVerbosity.Low, "DayConfig", "Unable to run activtiy \"" + activity.Name + "\", need to run next mandatory \"" + GetNextMandatoryActivity() + "\"");
@@ -996,7 +996,7 @@ namespace PRIBEVAN
             return result;
         }
 
-        private bool CheckCanRunActivity(string mandatoryName, Activity activity, MajorTimePeriod currentMajorPeriod)
+        private bool LeavesTooLittleTimeForMandatories(string mandatoryName, Activity activity, MajorTimePeriod currentMajorPeriod)
         {
             // This returns true when the activity must be refused. That happens when a costed
             // activity that is not mandatory would leave too little time for the remaining
@@ -1023,9 +1023,9 @@ namespace PRIBEVAN
 
         private bool CheckCanAddActivity(string mandatoryName, Activity activity, MajorTimePeriod currentMajorPeriod)
         {
-            // This is the inverse of the CheckCanRunActivity time test. It allows adding only when
-            // the new activity still fits after all current mandatory costs. The name must be
-            // empty, and callers pass null.
+            // This is the inverse of the LeavesTooLittleTimeForMandatories time test. It allows
+            // adding only when the new activity still fits after all current mandatory costs. The
+            // name must be empty, and callers pass null.
             return string.IsNullOrEmpty(mandatoryName)
                    && !((CostOfAllMandatoryActivities() + GameTimeService.Instance.MinorPeriod) - 1 + activity.Cost > currentMajorPeriod.NumMinorPeriods);
         }
