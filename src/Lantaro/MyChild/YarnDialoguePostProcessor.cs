@@ -122,10 +122,10 @@ namespace Lantaro.MyChild
             var dict = LoadDictionary();
             foreach (var item in dict)
             {
-                var item2 = item.Value as DialogueGameEvent;
-                if (item2.File == "Dialogue/" + fromFile)
+                var dialogueEvent = item.Value as DialogueGameEvent;
+                if (dialogueEvent.File == "Dialogue/" + fromFile)
                 {
-                    item2.File = "Dialogue/" + toFile;
+                    dialogueEvent.File = "Dialogue/" + toFile;
                 }
             }
             // All renamed entries are rewritten in memory and saved in a single write.
