@@ -70,9 +70,7 @@ namespace Lantaro.MyChild
             }
 
             // Unique titles
-            var unique = titles.FindAll(x => !bodiesList.Any(body => body.Contains("|" + x + "]")));
-
-            return unique;
+            return titles.FindAll(x => !bodiesList.Any(body => body.Contains("|" + x + "]")));
         }
         
         public override int Priority
