@@ -142,7 +142,7 @@ using PRIBEVAN.Commands;
                     break;
             }
 
-            ((IRunWithObject)command).Run(gameObject);
+            command.Run(gameObject);
         }
     }
 }
