@@ -80,7 +80,7 @@ namespace Lantaro.MyChild.School
             // the path.
             request.url = url + paramsObject.ToParamURLString();
             UnityEngine.Debug.Log($"Request url is set to {request.url}");
-            request.downloadHandler = (DownloadHandler)new DownloadHandlerBuffer();
+            request.downloadHandler = new DownloadHandlerBuffer();
             request.timeout = TIMEOUT;
             return request;
         }
@@ -108,7 +108,7 @@ namespace Lantaro.MyChild.School
             };
 
             // An empty body becomes a null payload, so nothing is uploaded.
-            request.uploadHandler = (UploadHandler)new UploadHandlerRaw(string.IsNullOrEmpty(bodyJson) ? (byte[])null : Encoding.UTF8.GetBytes(bodyJson));
+            request.uploadHandler = new UploadHandlerRaw(string.IsNullOrEmpty(bodyJson) ? (byte[])null : Encoding.UTF8.GetBytes(bodyJson));
             request.timeout = TIMEOUT;
             return request;
         }
