@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>J7: activities that cost time, their restrictions, and the mandatory queue.</summary>
+	/// <summary>Activities that cost time, their restrictions, and the mandatory queue.</summary>
 	public class ActivityTests : Gameplay
 	{
 		public ActivityTests() => NewGame();

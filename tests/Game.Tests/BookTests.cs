@@ -166,7 +166,7 @@ namespace Game.Tests
 		}
 	}
 
-	/// <summary>J20: a grouped navigation locks and unlocks its rooms together.</summary>
+	/// <summary>A grouped navigation locks and unlocks its rooms together.</summary>
 	[Collection("Engine")]
 	public class GroupedNavigationTests : Gameplay
 	{

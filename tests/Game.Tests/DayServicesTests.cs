@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>J6: the services that act on a day change.</summary>
+	/// <summary>The services that act on a day change.</summary>
 	public class DayServicesTests : Gameplay
 	{
 		public DayServicesTests() => NewGame();

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>J9: items added to and removed from inventories, and documents with due dates.</summary>
+	/// <summary>Items added to and removed from inventories, and documents with due dates.</summary>
 	public class ItemTests : Gameplay
 	{
 		public ItemTests() => NewGame();

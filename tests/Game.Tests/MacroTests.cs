@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>J8: the macro lines of day configs, dialogue and console, and their validators.</summary>
+	/// <summary>The macro lines of day configs, dialogue and console, and their validators.</summary>
 	public class MacroTests : Gameplay
 	{
 		public MacroTests() => NewGame();

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J29: the connectivity check, the version check and the links.</summary>
+    /// <summary>The connectivity check, the version check and the links.</summary>
     [Collection("Engine")]
     public class NetworkTests : SceneTest
     {

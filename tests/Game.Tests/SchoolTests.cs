@@ -56,7 +56,7 @@ namespace Game.Tests
         }
     }
 
-    /// <summary>J28: the school edition's screens against the school server stand-in.</summary>
+    /// <summary>The school edition's screens against the school server stand-in.</summary>
     [Collection("Engine")]
     public class SchoolTests : SceneTest, IClassFixture<SchoolServerFixture>
     {
@@ -184,7 +184,7 @@ namespace Game.Tests
         }
     }
 
-    /// <summary>J28 through the start: the school menus and the chapter end's statistics.</summary>
+    /// <summary>Through the start, the school menus and the chapter end's statistics.</summary>
     [Collection("Engine")]
     public class SchoolStartTests : Gameplay, IClassFixture<SchoolServerFixture>
     {

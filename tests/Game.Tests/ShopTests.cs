@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>J10: the shop's purchase button, from the shop's stock into the cart, paid in cash.</summary>
+	/// <summary>The shop's purchase button, from the shop's stock into the cart, paid in cash.</summary>
 	public class ShopTests : Gameplay
 	{
 		public ShopTests() => NewGame();

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>J5: the day's time, from the day config's start to the next day's autosave.</summary>
+	/// <summary>The day's time, from the day config's start to the next day's autosave.</summary>
 	public class TimeTests : Gameplay
 	{
 		public TimeTests() => NewGame();
