@@ -52,9 +52,9 @@ public class TAStatsActivitiesAchievementManager : MonoBehaviour
 
     private void CheckAchievement()
     {
-        var hairStyleJson = JsonConvert.SerializeObject(_activitiesDone);
+        var activitiesJson = JsonConvert.SerializeObject(_activitiesDone);
         // The whole list is saved on every new name, before the threshold check.
-        TAFileUtils.Instance.SetString("TAActivityList", hairStyleJson);
+        TAFileUtils.Instance.SetString("TAActivityList", activitiesJson);
 
         // Each new name at or past the threshold updates stat 16 again, e.g. with a threshold of
         // 2, the 2nd and the 3rd names each update it.

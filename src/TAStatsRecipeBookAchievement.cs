@@ -50,9 +50,9 @@ public class TAStatsRecipeBookAchievement : MonoBehaviour
 
     private void CheckAchievement()
     {
-        var hairStyleJson = JsonConvert.SerializeObject(_recipesCooked);
+        var recipesJson = JsonConvert.SerializeObject(_recipesCooked);
         // Saved on every new recipe, before the threshold check.
-        TAFileUtils.Instance.SetString("TARecipeList", hairStyleJson);
+        TAFileUtils.Instance.SetString("TARecipeList", recipesJson);
 
         if (_recipesCooked.Count >= _recipeNumber)
         {

@@ -54,9 +54,9 @@ public class TAStatsTopOfTheClassAchievement : MonoBehaviour
 
     private void CheckAchievement()
     {
-        var hairStyleJson = JsonConvert.SerializeObject(_questionsList);
+        var questionsJson = JsonConvert.SerializeObject(_questionsList);
         // Saved on every new entry, before the threshold check.
-        TAFileUtils.Instance.SetString("TAQuestionList", hairStyleJson);
+        TAFileUtils.Instance.SetString("TAQuestionList", questionsJson);
 
         if (_questionsList.Count >= _questionsNumber)
         {
