@@ -64,25 +64,25 @@ public class TAStatsHairStylistAchievement : MonoBehaviour
             return;
         }
 
-        int huitJoursCounter = 0;
+        int stylesWornTenDays = 0;
         _hairStyleSerializeList.Clear();
-        foreach (var i in _hairStyleDays) {
+        foreach (var styleDays in _hairStyleDays) {
             var serializeObject = new HairStyleSerialize();
-            serializeObject.name = i.Key;
-            serializeObject.value = i.Value;
+            serializeObject.name = styleDays.Key;
+            serializeObject.value = styleDays.Value;
             _hairStyleSerializeList.Add(serializeObject);
         
             // Example: counts {A:10, B:12, C:9} give 2 qualifying styles, and C needs one more
             // day.
-            if (i.Value >= 10) {
-                huitJoursCounter += 1;
+            if (styleDays.Value >= 10) {
+                stylesWornTenDays += 1;
             }
         }
 
         // The dictionary is flattened into name/value pairs for the save string.
         var hairStyleJson = JsonConvert.SerializeObject(_hairStyleSerializeList);
         TAFileUtils.Instance.SetString("TAHairStyleList", hairStyleJson);
-        if (huitJoursCounter >= 3) {
+        if (stylesWornTenDays >= 3) {
             TAStatsManagerBase.Instance.UpdateStat(Achievements.TAACH_11, 1);
             TAFileUtils.Instance.SetBool("TAHairStylistAchievement",true);
         }
@@ -94,13 +94,13 @@ public class TAStatsHairStylistAchievement : MonoBehaviour
         if(deserializeString != ""){
             _hairStyleSerializeList = JsonConvert.DeserializeObject<List<HairStyleSerialize>>(deserializeString);
 
-            for (int docs = 0; docs < _hairStyleSerializeList.Count; docs++)
+            for (int i = 0; i < _hairStyleSerializeList.Count; i++)
             {
                 // Styles already present in memory keep their count, and saved values do not
                 // overwrite them.
-                if (!_hairStyleDays.ContainsKey(_hairStyleSerializeList[docs].name))
+                if (!_hairStyleDays.ContainsKey(_hairStyleSerializeList[i].name))
                 {
-                    _hairStyleDays.Add(_hairStyleSerializeList[docs].name, _hairStyleSerializeList[docs].value);
+                    _hairStyleDays.Add(_hairStyleSerializeList[i].name, _hairStyleSerializeList[i].value);
                 }
             }
 
