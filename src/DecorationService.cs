@@ -74,8 +74,8 @@ public class DecorationService : Service<DecorationService>
                 // placed on day 0. Example: placed on day 146 with the default of 1 day, it is
                 // removed on day 147.
                 var dayPlaced = Game.Properties.Get<int>(decorationSpawner.DayPlacedPropertyName, 0);
-                var removeemoveDecorationWhenDue = Singleton<GameTimeService>.Instance.Day - dayPlaced >= _removeDecorationAfterDays;
-                if(removeemoveDecorationWhenDue || decorationSpawner.SpawnDays.Contains(Singleton<GameTimeService>.Instance.Day))
+                var isRemovalDue = Singleton<GameTimeService>.Instance.Day - dayPlaced >= _removeDecorationAfterDays;
+                if(isRemovalDue || decorationSpawner.SpawnDays.Contains(Singleton<GameTimeService>.Instance.Day))
                     gameInventory.RemoveItem(decorationItem, false);
             }
 

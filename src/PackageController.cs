@@ -33,9 +33,9 @@ public class PackageController : ManagedBehaviour
 
     private void OnMothersPackageChanged(GameProperty property)
     {
-        var bool1 = property.Get<bool>();
+        var hasPackage = property.Get<bool>();
             
-        if (bool1 == true)
+        if (hasPackage == true)
         {
             _unopenedPackageImage.enabled = true;
             
@@ -47,11 +47,11 @@ public class PackageController : ManagedBehaviour
     
     private void OnMothersPackageOpenedChanged(GameProperty property)
     {
-        var bool1 = property.Get<bool>();
+        var isOpened = property.Get<bool>();
             
         // When opened, the opened group is shown fully and made clickable, and the unopened image
         // is enabled as well.
-        if (bool1 == true)
+        if (isOpened == true)
         {
             _openedPackageCanvasGroup.interactable = true;
             _openedPackageCanvasGroup.blocksRaycasts = true;
