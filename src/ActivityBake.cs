@@ -144,10 +144,10 @@ public class ActivityBake : ManagedBehaviour
             _gameObject.transform.localPosition = _particlesLocalPosition;
 
 
-            ParticleSystem componentInChildren = _gameObject.GetComponent<ParticleSystem>();
+            ParticleSystem spawnedParticles = _gameObject.GetComponent<ParticleSystem>();
             if (_particleSystem != null)
             {
-                _particlesCommand.ForceReplaceCurrentParticleSystem(componentInChildren);
+                _particlesCommand.ForceReplaceCurrentParticleSystem(spawnedParticles);
             }
 
             if (particleColors != null)

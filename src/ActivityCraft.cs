@@ -160,10 +160,10 @@ public class ActivityCraft : ManagedBehaviour
             _gameObject.transform.localPosition = _particlesLocalPosition;
 
 
-            ParticleSystem componentInChildren = _gameObject.GetComponent<ParticleSystem>();
+            ParticleSystem spawnedParticles = _gameObject.GetComponent<ParticleSystem>();
             if (_particleSystem != null)
             {
-                _particlesCommand.ForceReplaceCurrentParticleSystem(componentInChildren);
+                _particlesCommand.ForceReplaceCurrentParticleSystem(spawnedParticles);
             }
 
             if (particleColors != null)

@@ -53,12 +53,12 @@ public class ActivityDrawing : AbstractCommandHandler
         // first from anywhere else.
         if (AbstractGameProperties<GlobalProperties>.Get<string>("Place") != "BedroomBed")
         {
-            Lantaro.MyChild.Navigation @as = GameRules<MyChildRules>.GetAs<INavigation, Lantaro.MyChild.Navigation>
+            Lantaro.MyChild.Navigation bedNavigation = GameRules<MyChildRules>.GetAs<INavigation, Lantaro.MyChild.Navigation>
                 ("Bed");
-            if (@as != null)
+            if (bedNavigation != null)
             {
-                @as.Unlock();
-                @as.ChangeToNavigation();
+                bedNavigation.Unlock();
+                bedNavigation.ChangeToNavigation();
             }
             else
             {
@@ -202,8 +202,8 @@ public class ActivityDrawing : AbstractCommandHandler
     /// </summary>
     public void UpdateDrawingSprites(GameItem item)
     {
-        string text = null;
-        string text2 = null;
+        string surfaceResource = null;
+        string colorResource = null;
         if (item.ItemType == ItemType.Drawing)
         {
             DrawingItem drawingItem = item as DrawingItem;
@@ -213,8 +213,8 @@ public class ActivityDrawing : AbstractCommandHandler
                     "Item " + item.Name + " is set as type Drawing, but not castable to it");
                 return;
             }
-            text2 = drawingItem.GetColorImageResource();
-            text = drawingItem.GetResource();
+            colorResource = drawingItem.GetColorImageResource();
+            surfaceResource = drawingItem.GetResource();
         }
         else if (item.ItemType == ItemType.Document)
         {
@@ -225,18 +225,18 @@ public class ActivityDrawing : AbstractCommandHandler
                     "Item " + item.Name + " is set as type Drawing, but not castable to it");
                 return;
             }
-            text2 = documentItem.ResourceNotBlurred;
-            text = documentItem.GetResource();
+            colorResource = documentItem.ResourceNotBlurred;
+            surfaceResource = documentItem.GetResource();
         }
-        if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(text2))
+        if (string.IsNullOrEmpty(surfaceResource) || string.IsNullOrEmpty(colorResource))
         {
             Log.Error("GameItem",
                 "Was unable to parse item " + item.Name + " of type " + item.ItemType.ToString() +
                 " to valid scratchable source");
             return;
         }
-        colorImage.sprite = SimpleResourceHandler.LoadAsset<Sprite>(text2, this.gameObject);
-        paintCard.SetScratchSurfaceTexture(Resources.Load<Texture>(text));
+        colorImage.sprite = SimpleResourceHandler.LoadAsset<Sprite>(colorResource, this.gameObject);
+        paintCard.SetScratchSurfaceTexture(Resources.Load<Texture>(surfaceResource));
         paintCard.ResetProgress();
     }
 
