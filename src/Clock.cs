@@ -177,7 +177,7 @@ public class Clock : ManagedBehaviour
     [ContextMenu("MinorPeriodChange")]
     public void OnMinorPeriodChanged()
     {
-        int preDifference = _currentMinorPeriod;
+        int previousMinorPeriod = _currentMinorPeriod;
         int difference = GameTimeService.Instance.MinorPeriod - _currentMinorPeriod;
         int minorPeriodNumbers = GameTimeService.Instance.GetMajorTimePeriod().NumMinorPeriods;
         _currentMinorPeriod = GameTimeService.Instance.MinorPeriod;
@@ -210,7 +210,7 @@ public class Clock : ManagedBehaviour
                     {
                         // A jump from period 1 straight to 3 spends both units at once: unit 1
                         // runs from time zero alongside unit 0.
-                        if (preDifference == 1)
+                        if (previousMinorPeriod == 1)
                         {
                             _tweenSequence.Append(CreateTweenConsumeMinorPeriodAtIndex(0));
                             _tweenSequence.Insert(0, CreateTweenConsumeMinorPeriodAtIndex(1));

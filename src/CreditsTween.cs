@@ -52,7 +52,7 @@ public class CreditsTween : AbstractTween {
         var holdAndFadeOut = PreCreditsCanvasGroup.DOFade(0f, PreCreditsFadeTime).SetDelay(PreCreditsDuration);
 
         // This should occur a second or two after the pre-credits slide has begun
-        var duration = ScrollContainer.DOMove(ScrollTarget.position, ScrollingDuration).SetEase(Ease.Linear)
+        var scroll = ScrollContainer.DOMove(ScrollTarget.position, ScrollingDuration).SetEase(Ease.Linear)
             .SetDelay(DelayBeforeCredits);
 
         // This happens at the end - stage should already be black if we reach this point
@@ -63,7 +63,7 @@ public class CreditsTween : AbstractTween {
         tween
             .Append(fadeIn)
             .Append(holdAndFadeOut)
-            .Append(duration)
+            .Append(scroll)
             .Append(fadeOut)
             .OnKill(() => tweenFinishedCallback())
             .InsertCallback(PreCreditsFadeTime + PreCreditsDelay + PreCreditsFadeTime + PreCreditsDuration + DelayBeforeCredits + CreditsMusicDelay, () => {

@@ -211,8 +211,8 @@ public class TweenDay2Day : AbstractTween
     private void CreateMonthSequence()
     {
         // Year difference in months, so December to January counts as 1 month (12 - 11).
-        var monthsWithoutYear = (_newDateTime.Year - _oldDateTime.Year) * 12;
-        var monthsToLoop = (_newDateTime.Month - _oldDateTime.Month) + monthsWithoutYear;
+        var monthsFromYears = (_newDateTime.Year - _oldDateTime.Year) * 12;
+        var monthsToLoop = (_newDateTime.Month - _oldDateTime.Month) + monthsFromYears;
 
         var monthHolder = MonthContainer.DOMove(MonthContainerTarget.position, 2).SetEase(Ease.Linear).SetLoops(monthsToLoop)
             .OnStepComplete(() => { UpdateMonthDateValues(_tweenDate); });

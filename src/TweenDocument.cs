@@ -37,12 +37,12 @@ public class TweenDocument : AbstractTween
     public override void RunTween(Action tweenFinishedCallback)
     {
         // Over 2 seconds the letter shrinks to zero while moving to the target.
-        Tweener move = letter.DOScale(Vector3.zero, 2f);
-        Tweener rotate = letter.DOMove(target.position, 2f);
+        Tweener shrink = letter.DOScale(Vector3.zero, 2f);
+        Tweener move = letter.DOMove(target.position, 2f);
         _fullSequence = DOTween.Sequence();
         // Position and scale are restored on kill so the letter can be animated again. The
         // sequence reference is cleared afterwards.
-        _fullSequence.Append(move).Join(rotate).OnKill(() => 
+        _fullSequence.Append(shrink).Join(move).OnKill(() => 
         {
             ResetTweenObjectValues();
             tweenFinishedCallback();
