@@ -73,34 +73,34 @@ public class TweenTripleDisplayNext : AbstractTween
         PrepareTween();
         // The left item leaves past the left slot by one slot spacing. For example, left at x=100
         // and middle at x=200 send it to x=0.
-        var middleToLeft = leftItem.DOMove(new Vector3((placeholderLeft.position.x +
+        var leftOut = leftItem.DOMove(new Vector3((placeholderLeft.position.x +
                                                         (placeholderLeft.position.x -
                                                          placeholderMiddle.position.x)),
                         placeholderLeft.position.y, placeholderLeft.position.z), duration)
                     .SetEase(Ease.Linear);
 
-        var rightToMiddle = middleItem.DOMove(placeholderLeft.position, duration).SetEase(Ease.Linear);
+        var middleToLeft = middleItem.DOMove(placeholderLeft.position, duration).SetEase(Ease.Linear);
         // The middle item takes the left item's size as it moves into the left slot.
-        var rightToMiddleSize = DOTween.To(() => middleItem.sizeDelta, (value) => middleItem.sizeDelta = value, leftItem.sizeDelta, duration)
+        var middleToLeftSize = DOTween.To(() => middleItem.sizeDelta, (value) => middleItem.sizeDelta = value, leftItem.sizeDelta, duration)
                                        .SetEase(Ease.Linear);
 
         if (middleImage != null)
             middleImage.enabled = false;
 
-        var rightToRight = rightItem.DOMove(placeholderMiddle.position, duration).SetEase(Ease.Linear);
+        var rightToMiddle = rightItem.DOMove(placeholderMiddle.position, duration).SetEase(Ease.Linear);
         // Reads middleItem.sizeDelta before the sequence plays, so the right item takes the middle
         // item's original size.
-        var rightToRightSize = DOTween.To(() => rightItem.sizeDelta, (value) => rightItem.sizeDelta = value, middleItem.sizeDelta, duration)
+        var rightToMiddleSize = DOTween.To(() => rightItem.sizeDelta, (value) => rightItem.sizeDelta = value, middleItem.sizeDelta, duration)
                                        .SetEase(Ease.Linear);
 
         // The utility item is placed one spacing beyond the right slot. It then slides in by the
         // middle-to-right distance, a negative X offset when the middle lies left of right, and
         // ends on the right slot.
-        Vector3 newItemTargetPos = new Vector3((placeholderRight.position.x -
+        Vector3 utilityStartPos = new Vector3((placeholderRight.position.x -
                                                 (placeholderMiddle.position.x - placeholderRight.position.x)),
                         placeholderRight.position.y, placeholderRight.position.z);
 
-        utilityItem.position = newItemTargetPos;
+        utilityItem.position = utilityStartPos;
 
         var itemDisplay = utilityItem.GetComponentInChildren<ItemDisplay>();
         if (itemDisplay == null)
@@ -117,7 +117,7 @@ public class TweenTripleDisplayNext : AbstractTween
         var utilityToRight = utilityItem.DOMoveX(placeholderMiddle.position.x - placeholderRight.position.x, duration).SetEase(Ease.Linear).SetRelative(true);
 
         _fullSequence = DOTween.Sequence();
-        _fullSequence.Append(rightToRight).Join(rightToRightSize).Join(rightToMiddle).Join(rightToMiddleSize).Join(middleToLeft).Join(utilityToRight).OnKill(() =>
+        _fullSequence.Append(rightToMiddle).Join(rightToMiddleSize).Join(middleToLeft).Join(middleToLeftSize).Join(leftOut).Join(utilityToRight).OnKill(() =>
         {
             ResetTweenObjectValues();
             if (middleImage != null)
