@@ -50,20 +50,20 @@ public class PicturesHandler : WorkRoomHandler
     {
         ClearPictures();
         
-        int showingCount;
-        // showingCount is the last index shown. With 10 items, index 4 shows 4 to 7 and index 8
-        // shows 8 to 9. An empty inventory shows nothing.
+        int lastShownIndex;
+        // A page covers up to 4 entries. With 10 items, index 4 shows 4 to 7 and index 8 shows 8
+        // to 9. An empty inventory shows nothing.
         if ((currentIndex + 4) <= (currentGameInventory.Items.Count - 1))
         {
-            showingCount = (currentIndex + 3);
+            lastShownIndex = (currentIndex + 3);
         }
         else
         {
-            showingCount = (currentGameInventory.Items.Count - 1);
+            lastShownIndex = (currentGameInventory.Items.Count - 1);
         }
 
         int picCounter = 0;
-        for (int i = currentIndex; i <= showingCount; i++)
+        for (int i = currentIndex; i <= lastShownIndex; i++)
         {
             var photoItem = currentGameInventory.Items[i] as PhotoItem;
             // Skipped entries use no slot, so a page can show fewer than 4 pictures. The pictures

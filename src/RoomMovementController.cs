@@ -40,17 +40,17 @@ public class RoomMovementController : MonoBehaviour
         {
             // Search starts one past the current room, wrapping at the end; the loop ends after
             // reaching the current room again, so it stops even if none qualify.
-            bool finishLoop = true;
+            bool searching = true;
             int tempRoomIndex = 0;
             if (_currentRoom != _navigationButtons.Count - 1)
                 tempRoomIndex = _currentRoom + 1;
 
-            while (finishLoop)
+            while (searching)
             {
                 
                 if (tempRoomIndex == _currentRoom)
                 {
-                    finishLoop = false;
+                    searching = false;
                 }
 
                 if (_navigationButtons[tempRoomIndex].CurrentState())
@@ -59,7 +59,7 @@ public class RoomMovementController : MonoBehaviour
       
                     _currentRoom = tempRoomIndex;
 
-                    finishLoop = false;
+                    searching = false;
                 }
                
                 
@@ -71,16 +71,16 @@ public class RoomMovementController : MonoBehaviour
 
         if (_player.GetButtonDown("LeftNavigation"))
         {
-            bool finishLoop = true;
+            bool searching = true;
             int tempRoomIndex = _navigationButtons.Count - 1;
             if (_currentRoom != 0)
                 tempRoomIndex = _currentRoom - 1;
 
-            while (finishLoop)
+            while (searching)
             {
                 if (tempRoomIndex == _currentRoom)
                 {
-                    finishLoop = false;
+                    searching = false;
                 }
 
                 if (_navigationButtons[tempRoomIndex].CurrentState())
@@ -89,7 +89,7 @@ public class RoomMovementController : MonoBehaviour
 
                     _currentRoom = tempRoomIndex;
 
-                    finishLoop = false;
+                    searching = false;
                 }
 
 
@@ -99,13 +99,13 @@ public class RoomMovementController : MonoBehaviour
                 if (tempRoomIndex < 0)
                 {
                     tempRoomIndex = _navigationButtons.Count - 1;
-                    if (finishLoop && _navigationButtons[tempRoomIndex].CurrentState())
+                    if (searching && _navigationButtons[tempRoomIndex].CurrentState())
                     {
                         _navigationButtons[tempRoomIndex].Run();
 
                         _currentRoom = tempRoomIndex;
 
-                        finishLoop = false;
+                        searching = false;
                     }
                 }
             }
