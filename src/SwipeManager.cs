@@ -12,9 +12,9 @@ public class SwipeManager : MonoBehaviour {
     public UnityEvent OnSwipeLeft, OnSwipeRight, OnSwipeDown;
     public SwipeEvent OnSwipeUp;
 
-    private Vector2 fingerDown;
+    private Vector2 releasePosition;
     private DateTime fingerDownTime;
-    private Vector2 fingerUp;
+    private Vector2 pressPosition;
     private DateTime fingerUpTime;
 
     [SerializeField]
@@ -46,15 +46,15 @@ public class SwipeManager : MonoBehaviour {
 
         if (Input.GetMouseButtonDown(0))
         {
-            fingerDown = Input.mousePosition;
-            fingerUp = Input.mousePosition;
+            releasePosition = Input.mousePosition;
+            pressPosition = Input.mousePosition;
             fingerDownTime = DateTime.Now;
         }
-        // At release fingerDown is overwritten with the release point while fingerUp still holds
-        // the press point. Distances are therefore release minus press.
+        // A press sets both positions; a release then sets only releasePosition, so pressPosition
+        // still holds the press point. Distances are therefore release minus press.
         if (Input.GetMouseButtonUp(0))
         {
-            fingerDown = Input.mousePosition;
+            releasePosition = Input.mousePosition;
             fingerUpTime = DateTime.Now;
             CheckSwipe();
         }
@@ -65,13 +65,13 @@ public class SwipeManager : MonoBehaviour {
         {
             if (touch.phase == TouchPhase.Began)
             {
-                fingerDown = touch.position;
-                fingerUp = touch.position;
+                releasePosition = touch.position;
+                pressPosition = touch.position;
                 fingerDownTime = DateTime.Now;
             }
             if (touch.phase == TouchPhase.Ended)
             {
-                fingerDown = touch.position;
+                releasePosition = touch.position;
                 fingerUpTime = DateTime.Now;
                 CheckSwipe();
             }
@@ -92,7 +92,7 @@ public class SwipeManager : MonoBehaviour {
 
         // Example: press at x 100 and release at x 180 gives 80. That is above the default 50, so
         // it counts as a right swipe.
-        float horizontalDistance = fingerDown.x - fingerUp.x;
+        float horizontalDistance = releasePosition.x - pressPosition.x;
         if (Mathf.Abs(horizontalDistance) > _swipeThreshold)
         {
             if (horizontalDistance > 0)
@@ -104,7 +104,7 @@ public class SwipeManager : MonoBehaviour {
             }
         }
 
-        float verticalDistance = fingerDown.y - fingerUp.y;
+        float verticalDistance = releasePosition.y - pressPosition.y;
         if (Mathf.Abs(verticalDistance) > _swipeThreshold)
         {
             if (verticalDistance > 0)
@@ -118,7 +118,7 @@ public class SwipeManager : MonoBehaviour {
 
         // After a swipe the start point becomes the release point, so a release without a new
         // press measures from here.
-        fingerUp = fingerDown;
+        pressPosition = releasePosition;
     }
 
     public void StartSwipeListener()
