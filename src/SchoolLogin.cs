@@ -53,9 +53,9 @@ public class SchoolLogin : ManagedBehaviour
         _button.interactable = !string.IsNullOrEmpty(_inputField.text);
     }
 
-    private void OnAuthenticationFailure(string arg0)
+    private void OnAuthenticationFailure(string errorMessage)
     {
-        _errorMessageText.text = arg0;
+        _errorMessageText.text = errorMessage;
         _errorMessageContainer.gameObject.SetActive(true);
     }
 

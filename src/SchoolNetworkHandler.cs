@@ -132,9 +132,9 @@ public class SchoolNetworkHandler : AbstractNetworkHandler
 
     private void OnSubmitChatSuccessful(string responseText)
     {
-        var commentResponce = ChatMessage.ParseData(responseText);
+        var chatMessage = ChatMessage.ParseData(responseText);
 
-        Singleton<SchoolNetworkService>.Instance.OnChatMessageSubmitted.Invoke(commentResponce);
+        Singleton<SchoolNetworkService>.Instance.OnChatMessageSubmitted.Invoke(chatMessage);
     }
 
     public override void RequestAuthentication(string userLicense)

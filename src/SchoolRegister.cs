@@ -74,9 +74,9 @@ public class SchoolRegister : ManagedBehaviour
         SchoolNetworkService.Instance.OnGroupSuccess.AddListener(OnGroupSuccess);
     }
 
-    private void OnSuperGroupDropdownAssigned(int arg0)
+    private void OnSuperGroupDropdownAssigned(int optionIndex)
     {
-        var targetSuperGroupOption = _superGroupDropdown.options[arg0];
+        var targetSuperGroupOption = _superGroupDropdown.options[optionIndex];
 
         // Supergroups are matched by display name, so names must be unique; First throws if the
         // option text has no matching cached entry.
@@ -104,7 +104,7 @@ public class SchoolRegister : ManagedBehaviour
     }
 
     /// <summary>
-    /// Stores the option fields as ids and words via SchoolNetworkService.
+    /// Stores the option fields as ids and names via SchoolNetworkService.
     /// </summary>
     public void StoreUserOptions()
     {
@@ -112,19 +112,19 @@ public class SchoolRegister : ManagedBehaviour
         // that name wins.
         var superGroupOption = _superGroupDropdown.options[_superGroupDropdown.value];
 
-        int superGroupIndex = _cachedSuperGroupResponces.FirstOrDefault(t => superGroupOption.text == t.name).id;
+        int superGroupId = _cachedSuperGroupResponces.FirstOrDefault(t => superGroupOption.text == t.name).id;
 
-        string superGroupWord = superGroupOption.text;
+        string superGroupName = superGroupOption.text;
 
         var groupOption = _groupDropdown.options[_groupDropdown.value];
 
-        int groupIndex = _cachedGroupResponces.FirstOrDefault(t => groupOption.text == t.name).id;
+        int groupId = _cachedGroupResponces.FirstOrDefault(t => groupOption.text == t.name).id;
         
-        string groupWord = groupOption.text;
+        string groupName = groupOption.text;
 
         string userName = _usernameInput.text;
 
-        SchoolNetworkService.Instance.StoreUserOptions(superGroupIndex, superGroupWord, groupIndex, groupWord, userName);
+        SchoolNetworkService.Instance.StoreUserOptions(superGroupId, superGroupName, groupId, groupName, userName);
     }
 
     /// <summary>
