@@ -356,12 +356,12 @@ public class SRDebuggerExtension : ManagedBehaviour
     }
 
     /// <summary>
-    /// documentName is the inventory key looked up in the rules; each item count is added as a
+    /// inventoryName is the inventory key looked up in the rules; each item count is added as a
     /// fixed value.
     /// </summary>
-    public void AddEntriesFromInventory(string documentName, string category)
+    public void AddEntriesFromInventory(string inventoryName, string category)
     {
-        GameInventory gameInventory = GameRules<MyChildRules>.Get<GameInventory>(documentName);
+        GameInventory gameInventory = GameRules<MyChildRules>.Get<GameInventory>(inventoryName);
         foreach (var inventoryEntry in gameInventory._itemCount)
         {
             AddEntry(inventoryEntry.Key, inventoryEntry.Value, category);

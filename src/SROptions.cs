@@ -498,9 +498,9 @@ public class SROptions : INotifyPropertyChanged
         var day = GameTimeService.Instance.GetPreviousDay();
         // This is true when no DayConfig exists for the previous day. That blocks stepping back
         // before the first configured day.
-        var is_any_days_missing = GameRules<MyChildRules>.Get<DayConfig>().All(t => t.Day != day);
+        var isDayMissing = GameRules<MyChildRules>.Get<DayConfig>().All(t => t.Day != day);
         //Don't allow previous day skipping before first day
-        if (is_any_days_missing)
+        if (isDayMissing)
         {
             return;
         }
@@ -838,7 +838,7 @@ public class SROptions : INotifyPropertyChanged
     public void AddCraftingAndBakingItems()
     {
         var crafting = GameRules<MyChildRules>.GetAs<GameItem, CraftingItem>();
-        var backing = GameRules<MyChildRules>.GetAs<GameItem, FoodIngredientItem>();
+        var bakingItems = GameRules<MyChildRules>.GetAs<GameItem, FoodIngredientItem>();
         var gameInventory = GameRules<MyChildRules>.Get<GameInventory>("PlayerInventory");
         foreach (var item in crafting)
         {
@@ -846,7 +846,7 @@ public class SROptions : INotifyPropertyChanged
             // passed on to AddItem unchanged.
             gameInventory.AddItem(item, true, 100);
         }
-        foreach (var item in backing)
+        foreach (var item in bakingItems)
         {
             gameInventory.AddItem(item, true, 100);
         }
