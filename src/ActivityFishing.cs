@@ -153,9 +153,9 @@ public class ActivityFishing : ManagedBehaviour
                 _catchFishPercentage += AbstractGameProperties<GlobalProperties>.Get<float>("IncrementalCatchFishPercentage", 0.2f);
                 //boot catch
                 _garbageObject.SetActive(value: true);
-                foreach (AbstractTween item2 in _garbageTweenCommand.TweensToFire)
+                foreach (AbstractTween item in _garbageTweenCommand.TweensToFire)
                 {
-                    item2.PrepareTween();
+                    item.PrepareTween();
                 }
                 _garbageTweenCommand.Run();
                 _disableSelfCommand.Run();

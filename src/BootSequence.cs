@@ -11,17 +11,17 @@ public class BootSequence : MonoBehaviour
 
     public UnityEvent OnFinishedBootSequence = new UnityEvent();
 
-    bool _hasStartedBoolSequence;
+    bool _hasStartedBootSequence;
 
     [ContextMenu("Start Sequence")]
     public void StartBootSequence()
     {
-        _hasStartedBoolSequence = true;
+        _hasStartedBootSequence = true;
     }
 
     void Update()
     {
-        if(_hasStartedBoolSequence == false)
+        if(_hasStartedBootSequence == false)
         {
             return;
         }

@@ -13,13 +13,12 @@ public class Live2DController : MonoBehaviour
 	{
 		get
 		{
-			var proxy = Singleton<LAppModelProxy>.Instance;
-			var tmpModel = proxy.GetModel();
+			var model = Singleton<LAppModelProxy>.Instance.GetModel();
 
-			if( tmpModel == null )
+			if( model == null )
 				return false;
 			
-			return tmpModel.motionQueue.Count > 0;
+			return model.motionQueue.Count > 0;
 		}
 	}
 
