@@ -19,9 +19,9 @@
 			AbstractGameProperties<GlobalProperties>.Register("Hardened", OnHardenedUpdated);
 		}
 
-		private void OnHardenedUpdated(PRIBEVAN.GameProperty arg0)
+		private void OnHardenedUpdated(PRIBEVAN.GameProperty property)
 		{
-			int newValue = arg0.Get<int>();
+			int newValue = property.Get<int>();
 			if (newValue == _previousHardenedValue)
 			{
 				return;

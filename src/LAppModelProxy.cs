@@ -90,7 +90,7 @@ public class LAppModelProxy : PRIBEVAN.Service<LAppModelProxy>
 
         // Listeners are registered only after the character check passes, so a failed start leaves
         // nothing to react to property changes or scene changes.
-        PRIBEVAN.GlobalProperties.Register("ChosenCharacter", delegate (PRIBEVAN.GameProperty arg0) { ChangeCharacter(arg0.Get<string>()); });
+        PRIBEVAN.GlobalProperties.Register("ChosenCharacter", delegate (PRIBEVAN.GameProperty property) { ChangeCharacter(property.Get<string>()); });
         PRIBEVAN.GameEventService.AddListener("Utility/PostChangeScene", delegate { CheckOutfitToWear(forced: true); });
 
         LoadClothingFromProperties();

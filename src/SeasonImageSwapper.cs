@@ -28,11 +28,11 @@ public class SeasonImageSwapper : ManagedBehaviour
         PropertyChanged(GlobalProperties.Instance["Season"]);
     }
 
-    private void PropertyChanged(GameProperty arg0)
+    private void PropertyChanged(GameProperty property)
     {
-        var val = arg0.Get<Lantaro.MyChild.Season>();
+        var season = property.Get<Lantaro.MyChild.Season>();
 
-        switch (val)
+        switch (season)
         {
             case Lantaro.MyChild.Season.Summer:
                 ChangeImage(_summerSprite);
@@ -47,7 +47,7 @@ public class SeasonImageSwapper : ManagedBehaviour
                 ChangeImage(_springSprite);
                 break;
             default:
-                Log.Error("Season has for some reason an unknown value of " + val);
+                Log.Error("Season has for some reason an unknown value of " + season);
                 break;
         }
     }

@@ -40,11 +40,11 @@ public class SeasonResourceLoader : ManagedBehaviour
         _springResource = AssetPath.ConvertToResourcesPath(_springResource, false); 
     }
 
-    private void PropertyChanged(GameProperty arg0)
+    private void PropertyChanged(GameProperty property)
     {
-        var val = arg0.Get<Lantaro.MyChild.Season>();
+        var season = property.Get<Lantaro.MyChild.Season>();
 
-        switch (val)
+        switch (season)
         {
             case Lantaro.MyChild.Season.Summer:
                 ChangeImage(_summerResource);
@@ -59,7 +59,7 @@ public class SeasonResourceLoader : ManagedBehaviour
                 ChangeImage(_springResource);
                 break;
             default:
-                Log.Error("Season has for some reason an unknown value of " + val);
+                Log.Error("Season has for some reason an unknown value of " + season);
                 break;
         }
     }
