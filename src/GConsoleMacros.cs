@@ -145,7 +145,7 @@ public class GConsoleMacros : ManagedBehaviour
             else if(navigation is Lantaro.MyChild.Navigation)
             {
                 Lantaro.MyChild.Navigation nav = (navigation as Lantaro.MyChild.Navigation);
-                (navigation as Lantaro.MyChild.Navigation).RegisterOnLock(n => { Debug.Log($"#Subscription# Navigation {n.Name} has been locked"); });
+                nav.RegisterOnLock(n => { Debug.Log($"#Subscription# Navigation {n.Name} has been locked"); });
                 nav.RegisterOnUnlock(n => { Debug.Log($"#Subscription# Navigation {n.Name} has been unlocked"); });
                 nav.NavigationProperty.Register(prop => { Debug.Log($"#Subscription# Navigation property{prop.Name} has been set to {prop.Get<bool>().ToString().ToUpper()}"); });
                 return $"Registered to navigation {navigation.Name}";
@@ -311,10 +311,10 @@ public class GConsoleMacros : ManagedBehaviour
 
         // Matches the name case-insensitively, so "childawaystate" finds "ChildAwayState"; the
         // stored spelling is then used for the lookup.
-        string castedParam = GlobalProperties.GetKeys().FirstOrDefault(t => string.Equals(t, param, System.StringComparison.OrdinalIgnoreCase));
-        if (castedParam != null && GlobalProperties.Contains(castedParam))
+        string propertyName = GlobalProperties.GetKeys().FirstOrDefault(t => string.Equals(t, param, System.StringComparison.OrdinalIgnoreCase));
+        if (propertyName != null && GlobalProperties.Contains(propertyName))
         {
-            return ((AbstractGameProperties<GlobalProperties>)GlobalProperties.Instance)[castedParam].Value.ToString();
+            return GlobalProperties.Instance[propertyName].Value.ToString();
         }
         return $"Unable to parse property {param} to name";
     }

@@ -20,7 +20,7 @@ public class LetterHandler : WorkRoomHandler
     private GameInventory _archive;
     public void OnEnable()
     {
-        if ((Object)gameObjectCommand != (Object)null)
+        if (gameObjectCommand != null)
         {
             gameObjectCommand.Run();
         }

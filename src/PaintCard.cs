@@ -392,7 +392,7 @@ public class PaintCard : ManagedBehaviour
         // Stamp count scales with distance and resolution. A distance of 0.1 at Medium gives 20 /
         // 2 = 10 stamps. Stamps run from previousPosition up to, but not including, newPosition.
         int steps = (((int)(Vector2.Distance(newPosition, previousPosition) * 200)) / (int)RenderTextureQuality);
-        Vector2 stepVector = (newPosition - previousPosition) / (float)steps;
+        Vector2 stepVector = (newPosition - previousPosition) / steps;
 
 
         for (int i = 0; i < steps; i++)
