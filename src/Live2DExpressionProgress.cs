@@ -72,11 +72,10 @@ public class Live2DExpressionProgress : AbstractPanel, IProgressController
     
     private void Initialize()
     {
-        var target = expression;
         var matches = new List<string>();
         // Lines split on '\n' keep any trailing '\r'. float.Parse allows trailing whitespace, so
         // such values still parse.
-        foreach (var line in target.text.Split('\n'))
+        foreach (var line in expression.text.Split('\n'))
         {
             if (line.StartsWith("PARAM_"))
             {

@@ -45,8 +45,7 @@ public class ShadowEffect : ManagedBehaviour
         
         if (_nextImage == _currentImage)
         {
-            var newRandom = BreakSameRandom(Random.Range(0, 2));
-            _nextImage = newRandom;
+            _nextImage = BreakSameRandom(Random.Range(0, 2));
         }
         _image.sprite = ImageList[_nextImage];
         _currentImage = _nextImage;

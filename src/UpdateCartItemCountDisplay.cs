@@ -18,15 +18,13 @@ public class UpdateCartItemCountDisplay : MonoBehaviour
 
     public void UpdateGameItem(GameItem item)
     {
-        GameItem gameItem = item as GameItem;
-
-        if (gameItem == null)
+        if (item == null)
         {
             PRIBEVAN.Log.Error("Inventory", "ActivityEat received item " + item.Name + " to consume, but it's not FoodItem");
             return;
         }
 
-        _gameItem = gameItem;
+        _gameItem = item;
 
         UpdateDisplay();
     }

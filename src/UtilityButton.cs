@@ -64,8 +64,7 @@ public class UtilityButton : Button
 
     private bool IsSameCoroutineRunning(SelectionState wantedState)
     {
-        bool result = _settingActiveStateCoroutine != null && _coroutineSettingState == wantedState;
-        return result;
+        return _settingActiveStateCoroutine != null && _coroutineSettingState == wantedState;
     }
     
     private void StopCurrentCoroutineIfRunning()

@@ -40,8 +40,6 @@ public class VisualDebugger : MonoBehaviour {
 
         _text.text = string.Empty;
 
-        string[] logs = Log.VisualLogs.Values.ToArray();
-        string lines = string.Join("\n", logs);
-        _text.text = lines;
+        _text.text = string.Join("\n", Log.VisualLogs.Values.ToArray());
     }
 }
