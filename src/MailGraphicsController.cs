@@ -33,7 +33,7 @@ public class MailGraphicsController : ManagedBehaviour
     {
         GameInventory gameInventory = GameRules<MyChildRules>.Get<GameInventory>("DocumentsInventory");
         // At least two underpapers are needed because the middle tiers index [0] and [1] directly.
-        if (_underpapers.IsNullOrEmpty() || _underpapers.Length < 2)
+        if (_underpapers.IsNullOrEmpty() || _underpapers.Length < MinUnderpapersCount)
         {
             Log.Error("Mail", "Require more than 2 mail items to dynamically increase the amount of shown mail", this);
         }
