@@ -408,9 +408,9 @@ namespace Lantaro.MyChild
 							inventoryName = "PlayerInventory";
 						}
 
-						GameInventory loadInventory = GameRules<MyChildRules>.Get<GameInventory>( inventoryName );
+						GameInventory targetInventory = GameRules<MyChildRules>.Get<GameInventory>( inventoryName );
 
-						if( loadInventory == null )
+						if( targetInventory == null )
 						{
 							Log.Error( "Macro", "Misspelling or non existing Inventory - " + inventoryName );
 							return;
@@ -426,7 +426,7 @@ namespace Lantaro.MyChild
 						}
 
 						GameItem addItem = GameRules<MyChildRules>.Get<GameItem>( itemName );
-						loadInventory.AddItem( addItem, _addSilently );
+						targetInventory.AddItem( addItem, _addSilently );
 						break;
 
 					case "dirt":
@@ -455,39 +455,39 @@ namespace Lantaro.MyChild
 						cleanLevel[ "CleanlinessClothes" ] = GlobalProperties.Get<float>( "CleanlinessClothes" );
 
 						// We don't want it to call this too many times on the small reduction off, might freeze the game.
-						int RIP = 0;
+						int passes = 0;
 						// Spread the dirt over different (dirty) body parts.
 						while( maxDirtFactor > 0f ) 
 						{
-							RIP++;
+							passes++;
 							// Caps the loop at 10 passes, so at most about 1.0 of the budget is
 							// spent. With a budget of 1.5, roughly 0.5 stays unapplied.
-							if( RIP > 10 ) break;
+							if( passes > 10 ) break;
 
 							// Get keys corresponding to body parts dirty enough.
 							var bodyPartsToDirty = cleanLevel.Where( kv => kv.Value > 0 ).Select( kv => kv.Key );
 							if( bodyPartsToDirty.Count() <= 0 ) break;
 
 							// Pick body part to dirty by random
-							string bodyPartToClean = bodyPartsToDirty.ToArray()
+							string bodyPartToDirty = bodyPartsToDirty.ToArray()
 								[ UnityEngine.Random.Range( 0, bodyPartsToDirty.Count() ) ];
 
 							// Apply the dirt but not below 0
-							float cleanStep = maxDirtFactor >= 0.1f ? 0.1f : maxDirtFactor;
-							// The test uses a fixed 0.1 rather than cleanStep. A part below 0.1
+							float dirtStep = maxDirtFactor >= 0.1f ? 0.1f : maxDirtFactor;
+							// The test uses a fixed 0.1 rather than dirtStep. A part below 0.1
 							// takes the else branch instead.
-							if( cleanLevel[ bodyPartToClean ] - ( 0.1f ) >= 0 )
+							if( cleanLevel[ bodyPartToDirty ] - ( 0.1f ) >= 0 )
 							{
-								cleanLevel[ bodyPartToClean ] -= cleanStep;
-								maxDirtFactor -= cleanStep;
+								cleanLevel[ bodyPartToDirty ] -= dirtStep;
+								maxDirtFactor -= dirtStep;
 							}
 							else
 							{
-								// Else branch: the part is reduced by the smaller of cleanStep and
+								// Else branch: the part is reduced by the smaller of dirtStep and
 								// its current level. For example, a level of 0.05 with a step of 0.1
 								// removes 0.05, leaving 0.
-								float tempDirt = UnityEngine.Mathf.Min( cleanStep, cleanLevel[ bodyPartToClean ] );
-								cleanLevel[ bodyPartToClean ] -= tempDirt;
+								float tempDirt = UnityEngine.Mathf.Min( dirtStep, cleanLevel[ bodyPartToDirty ] );
+								cleanLevel[ bodyPartToDirty ] -= tempDirt;
 								maxDirtFactor -= tempDirt;
 							}
 						}
