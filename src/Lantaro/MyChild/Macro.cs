@@ -26,7 +26,7 @@ namespace Lantaro.MyChild
 		{
 			if( !GlobalProperties.Contains( propertyName ) ) return null;
 
-			GameProperty property = ( ( GlobalProperties )GlobalProperties.Instance ) [ propertyName ];
+			GameProperty property = GlobalProperties.Instance[ propertyName ];
 			if( property.Type != typeof( string ) ) return null;
 
 			return property.Get<string>();
@@ -996,7 +996,7 @@ namespace Lantaro.MyChild
 						return;
 					}
 					
-					( (AbstractPanel)abstractPanel ).SetEnabled( true );
+					abstractPanel.SetEnabled( true );
 				}
 				// Show {Panel.Text}_{Panel.Id} when we provide three arguments
 				else if( args.Length == 3 )
@@ -1011,7 +1011,7 @@ namespace Lantaro.MyChild
 					AbstractNamedPanel abstractPanel = Game.Find<AbstractNamedPanel>( fullPanelName );
 					if( abstractPanel != null )
 					{
-						( (AbstractPanel)abstractPanel ).SetEnabled( true );
+						abstractPanel.SetEnabled( true );
 					}
 					else
 					{
@@ -1041,7 +1041,7 @@ namespace Lantaro.MyChild
 						return;
 					}
 
-					( (AbstractPanel)abstractPanel ).SetEnabled( false );
+					abstractPanel.SetEnabled( false );
 				}
 				else if( args.Length == 3 )
 				{
@@ -1054,7 +1054,7 @@ namespace Lantaro.MyChild
 					AbstractNamedPanel abstractPanel = Game.Find<AbstractNamedPanel>( fullPanelName );
 					if( abstractPanel != null )
 					{
-						( (AbstractPanel)abstractPanel ).SetEnabled( false );
+						abstractPanel.SetEnabled( false );
 					}
 					else
 					{
@@ -1069,11 +1069,11 @@ namespace Lantaro.MyChild
 			{
 				string panelname = args [ 1 ];
 				
-				// There is no null check, so an unknown panel name throws on the cast's
+				// There is no null check, so an unknown panel name throws on the call's
 				// dereference.
 				AbstractNamedPanel abstractPanel = Game.Find<AbstractNamedPanel>( panelname );
 				
-				( (AbstractPanel)abstractPanel ).ToggleEnabled();
+				abstractPanel.ToggleEnabled();
 			}
 		}
 
