@@ -389,35 +389,35 @@ namespace Lantaro.MyChild
             // reused for every chapter.
             if (_questions.IsEnumerableNullOrEmpty())
             {
-                FeedbackQuestion[] question = _feedbackPanel.GridObject.GetComponentsInChildren<FeedbackQuestion>(true);
+                FeedbackQuestion[] questions = _feedbackPanel.GridObject.GetComponentsInChildren<FeedbackQuestion>(true);
 
-                foreach (var q in question)
+                foreach (var q in questions)
                 {
                     q.gameObject.SetActive(true);
                 }
 
-                _questions.AddRange(question);
+                _questions.AddRange(questions);
             }
 
 
-            int userChoicesCount = chapter.UserQuestions.Count;
+            int userQuestionsCount = chapter.UserQuestions.Count;
             int maxAnwserRangeCount = chapter.UserQuestionsMaxAnswerRange.Count;
 
             // The min range list is not checked here, but SetupFeedbackPanel indexes into it too,
             // so it must be at least as long as the questions shown.
-            Log.ErrorIf("Chapter", userChoicesCount != maxAnwserRangeCount, "Number of choices and text were out of synch. Expected: " + userChoicesCount, this);
+            Log.ErrorIf("Chapter", userQuestionsCount != maxAnwserRangeCount, "Number of choices and text were out of synch. Expected: " + userQuestionsCount, this);
 
             // Any questions past MaxQuestions are dropped after the error is logged.
-            if (userChoicesCount > MaxQuestions)
+            if (userQuestionsCount > MaxQuestions)
             {
-                Log.Error("Chapter", "Too many questions to display: " + userChoicesCount, this);
-                userChoicesCount = MaxQuestions;
+                Log.Error("Chapter", "Too many questions to display: " + userQuestionsCount, this);
+                userQuestionsCount = MaxQuestions;
 
             }
 
             _feedbackPanel.Enable();
 
-            for (int i = 0; i < userChoicesCount; i++)
+            for (int i = 0; i < userQuestionsCount; i++)
             {
                 // Only the first three questions are filled into the panel. The submit listener is
                 // replaced on each pass, so one handler remains, and it always reads questions 0

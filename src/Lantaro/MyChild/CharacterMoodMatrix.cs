@@ -597,11 +597,11 @@ namespace Lantaro.MyChild
 		/// With Neutral involved, 0 to 1 is Mild, 2 to 3 is Moderate, and 4 or more is Strong.
 		/// Otherwise the floor is Moderate, so a gap of 0.4 still reads as Moderate.
 		/// </summary>
-		private void CalcuateEmotionalStrengths(float dominantDominance, float controllingDominance, CharacterMode dominantState, CharacterMode controllingState)
+		private void CalcuateEmotionalStrengths(float dominantDominance, float chasingDominance, CharacterMode dominantState, CharacterMode chasingState)
 		{
-			if (dominantState == CharacterMode.Neutral || controllingState == CharacterMode.Neutral)
+			if (dominantState == CharacterMode.Neutral || chasingState == CharacterMode.Neutral)
 			{
-				float value = dominantDominance - controllingDominance;
+				float value = dominantDominance - chasingDominance;
 				value = Mathf.Clamp(value, 0, 10);
 				_currentEmotionStrength = Mathf.RoundToInt(value);
 				if (_currentEmotionStrength <= 1)
@@ -619,7 +619,7 @@ namespace Lantaro.MyChild
 				return;
 			}
 
-			float dominanceDifference = (dominantDominance) - (controllingDominance);
+			float dominanceDifference = (dominantDominance) - (chasingDominance);
 			
 			// Technically, we only have 0-10 possible strengths,
 			// but 10 isn't really a "strong" emotional expression,

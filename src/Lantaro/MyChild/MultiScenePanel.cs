@@ -64,15 +64,15 @@ namespace Lantaro.MyChild
 			
 			if (value)
 			{
-				TestEnable();
+				ApplyEnabled();
 			}
 			else
 			{
-				TestDisable();
+				ApplyDisabled();
 			}
 		}
 
-		private void TestEnable()
+		private void ApplyEnabled()
 		{
 			CanvasGroup.alpha = 1;
 			CanvasGroup.interactable = true;
@@ -84,7 +84,7 @@ namespace Lantaro.MyChild
 			}
 		}
 
-		private void TestDisable()
+		private void ApplyDisabled()
 		{
 			CanvasGroup.alpha = 0;
 			CanvasGroup.interactable = false;
