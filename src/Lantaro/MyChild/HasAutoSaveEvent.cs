@@ -38,9 +38,9 @@ namespace Lantaro.MyChild
             InvokeEvent(_previousResult);
         }
 
-        void InvokeEvent(bool hasChapter)
+        void InvokeEvent(bool hasAutosave)
         {
-            if (hasChapter)
+            if (hasAutosave)
             {
                 OnHasAutosave.Invoke();
             }

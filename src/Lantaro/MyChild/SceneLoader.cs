@@ -186,7 +186,7 @@ namespace Lantaro.MyChild
             private set;
         }
 
-        private bool LoadAutosave(out LebensbornSaveFile saveFile)
+        private bool LoadSave(out LebensbornSaveFile saveFile)
         {
             // HasLoadedSaveFile is set by the callback, which Load waits for before using the
             // file.
@@ -219,7 +219,7 @@ namespace Lantaro.MyChild
 
             bool loadedFrameworkRules = false;
             bool loadedGameProperties = false;
-            bool loadMyChildRules = false;
+            bool loadedMyChildRules = false;
 
             if (saveFile == null)
             {
@@ -230,8 +230,8 @@ namespace Lantaro.MyChild
                 // which may depend on them.
                 yield return null;
 
-                loadMyChildRules = MyChildRules.Instance.LoadAllRules();
-                if (!loadMyChildRules || !loadedGameProperties || !loadedFrameworkRules)
+                loadedMyChildRules = MyChildRules.Instance.LoadAllRules();
+                if (!loadedMyChildRules || !loadedGameProperties || !loadedFrameworkRules)
                 {
                     Log.Error("Failed to load rules");
                 }
@@ -243,11 +243,11 @@ namespace Lantaro.MyChild
                
                 yield return null;
                 
-                loadMyChildRules = MyChildRules.Instance.LoadAllRules(saveFile.Rules[nameof(MyChildRules)]);
+                loadedMyChildRules = MyChildRules.Instance.LoadAllRules(saveFile.Rules[nameof(MyChildRules)]);
             }
-            if (!loadMyChildRules || !loadedGameProperties || !loadedFrameworkRules)
+            if (!loadedMyChildRules || !loadedGameProperties || !loadedFrameworkRules)
             {
-                Log.Error("Save", $"Failed to load rules, status is : {nameof(MyChildRules)} = {loadMyChildRules}, {nameof(GlobalProperties)} = {loadedGameProperties}, {nameof(FrameworkRules)} = {loadedFrameworkRules}");
+                Log.Error("Save", $"Failed to load rules, status is : {nameof(MyChildRules)} = {loadedMyChildRules}, {nameof(GlobalProperties)} = {loadedGameProperties}, {nameof(FrameworkRules)} = {loadedFrameworkRules}");
             }
             
             CharacterMoodMatrix moodMatrix = Game.Find<CharacterMoodMatrix>();
@@ -294,7 +294,7 @@ namespace Lantaro.MyChild
             if (loadFromSave && SaveManifest.HasSave(nameOfSaveToLoad,typeOfSaveToLoad))
             {
                 LebensbornSaveFile saveFile;
-                if (LoadAutosave(out saveFile))
+                if (LoadSave(out saveFile))
                 {
                     while (!HasLoadedSaveFile)
                     {

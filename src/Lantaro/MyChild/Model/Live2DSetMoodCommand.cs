@@ -9,9 +9,9 @@ namespace Lantaro.MyChild.Model
     {
         private string _moodToPlay;
 
-        public Live2DSetMoodCommand(GameObject target, string motionToPlay) : base(target)
+        public Live2DSetMoodCommand(GameObject target, string moodToPlay) : base(target)
         {
-            _moodToPlay = motionToPlay;
+            _moodToPlay = moodToPlay;
         }
 
         protected override void RunInternal()
