@@ -205,14 +205,14 @@ namespace Lantaro.MyChild.Utils
         {
             // Activity names and labels share one key space here, so the first entry for a name
             // fixes its starting cost.
-            Dictionary<string, int> _cachedLabelCostPairing = new Dictionary<string, int>();
+            Dictionary<string, int> labelCosts = new Dictionary<string, int>();
             List<Activity> activities = GameRules<MyChildRules>.Get<Activity>();
             _cachedLabelActivityPairing = new Dictionary<string, List<Activity>>();
             foreach (Activity activity in activities)
             {
-                if (!_cachedLabelCostPairing.ContainsKey(activity.Name))
+                if (!labelCosts.ContainsKey(activity.Name))
                 {
-                    _cachedLabelCostPairing.Add(activity.Name, activity.Cost);
+                    labelCosts.Add(activity.Name, activity.Cost);
                 }
 
                 // One activity may carry several labels, and one label may gather several
@@ -220,13 +220,13 @@ namespace Lantaro.MyChild.Utils
                 // the same label.
                 foreach (string label in activity.Labels)
                 {
-                    if (!_cachedLabelCostPairing.ContainsKey(label))
+                    if (!labelCosts.ContainsKey(label))
                     {
-                        _cachedLabelCostPairing.Add(label, activity.Cost);
+                        labelCosts.Add(label, activity.Cost);
                     }
                     // Keeps the lowest cost seen for a label. For example, two activities labelled
                     // "x" with costs 5 and 3 leave 3.
-                    _cachedLabelCostPairing[label] = Mathf.Min(activity.Cost, _cachedLabelCostPairing[label]);
+                    labelCosts[label] = Mathf.Min(activity.Cost, labelCosts[label]);
 
                     if (!_cachedLabelActivityPairing.ContainsKey(label))
                     {
@@ -352,24 +352,24 @@ namespace Lantaro.MyChild.Utils
                 switch (sub)
                 {
                     case "buff":
-                        string inventoryString = args[2];
-                        if (!GameRules<MyChildRules>.Contains<Model.Trait>(inventoryString))
+                        string buffName = args[2];
+                        if (!GameRules<MyChildRules>.Contains<Model.Trait>(buffName))
                         {
                             errorMessage =
-                                $"Buff {inventoryString} is invalid{GetClosestMatchMessage(inventoryString, GameRules<MyChildRules>.Instance.GetKeys<Model.Trait>())}";
+                                $"Buff {buffName} is invalid{GetClosestMatchMessage(buffName, GameRules<MyChildRules>.Instance.GetKeys<Model.Trait>())}";
                             return false;
                         }
                         break;
                     case "activity":
                         string activity = args[2];
-                        bool isLabel = GameRules<MyChildRules>.Contains<Model.Activity>(activity);
+                        bool isActivity = GameRules<MyChildRules>.Contains<Model.Activity>(activity);
                         // A label is accepted before the activity-name check, so a string that is
                         // only a label is valid.
                         if (IsLabel(activity))
                         {
                             return true;
                         }
-                        else if (!isLabel)
+                        else if (!isActivity)
                         {
                             errorMessage =
                                 $"Activity {activity} is invalid{GetClosestMatchMessage(activity, GameRules<MyChildRules>.Instance.GetKeys<Model.Activity>())}";
@@ -377,11 +377,11 @@ namespace Lantaro.MyChild.Utils
                         }
                         break;
                     case "dialogue":
-                        string at_dialogue = args[2];
-                        if (!GameEventService.Exists(at_dialogue))
+                        string dialogue = args[2];
+                        if (!GameEventService.Exists(dialogue))
                         {
                             errorMessage =
-                                $"Dialoge {at_dialogue} is invalid{GetClosestMatchMessage(at_dialogue, GameRules<FrameworkRules>.Instance.GetKeys<IGameEvent>())}";
+                                $"Dialoge {dialogue} is invalid{GetClosestMatchMessage(dialogue, GameRules<FrameworkRules>.Instance.GetKeys<IGameEvent>())}";
                             return false;
                         }
                         break;
@@ -405,11 +405,11 @@ namespace Lantaro.MyChild.Utils
                         // An optional fourth token names the inventory the item goes into.
                         if (args.Length > 3)
                         {
-                            gameItem = args[3];
-                            if (!GameRules<MyChildRules>.Contains<GameInventory>(gameItem))
+                            string inventoryName = args[3];
+                            if (!GameRules<MyChildRules>.Contains<GameInventory>(inventoryName))
                             {
                                 errorMessage =
-                                    $"Inventory {gameItem} is invalid{GetClosestMatchMessage(gameItem, GameRules<MyChildRules>.Instance.GetKeys<Model.GameInventory>())}";
+                                    $"Inventory {inventoryName} is invalid{GetClosestMatchMessage(inventoryName, GameRules<MyChildRules>.Instance.GetKeys<Model.GameInventory>())}";
                                 return false;
                             }
                         }
@@ -518,10 +518,10 @@ namespace Lantaro.MyChild.Utils
                 switch (sub)
                 {
                     case "buff":
-                        string inventoryString = args[2];
-                        if (!GameRules<MyChildRules>.Contains<Model.Trait>(inventoryString))
+                        string buffName = args[2];
+                        if (!GameRules<MyChildRules>.Contains<Model.Trait>(buffName))
                         {
-                            errorMessage = $"Buff {inventoryString} is invalid";
+                            errorMessage = $"Buff {buffName} is invalid";
                             return false;
                         }
                         break;
@@ -535,10 +535,10 @@ namespace Lantaro.MyChild.Utils
                         // An optional fourth token must name a time-of-day period.
                         if (args.Length > 3)
                         {
-                            string atDate = args[3];
-                            if(!Enum.GetNames(typeof(PRIBEVAN.GameTime.TimeOfDayPeriod)).Contains(atDate, StringComparer.OrdinalIgnoreCase))
+                            string period = args[3];
+                            if(!Enum.GetNames(typeof(PRIBEVAN.GameTime.TimeOfDayPeriod)).Contains(period, StringComparer.OrdinalIgnoreCase))
                             {
-                                errorMessage = $"Period name {atDate} is invalid{GetClosestMatchMessage(atDate, Enum.GetNames(typeof(PRIBEVAN.GameTime.TimeOfDayPeriod)))}";
+                                errorMessage = $"Period name {period} is invalid{GetClosestMatchMessage(period, Enum.GetNames(typeof(PRIBEVAN.GameTime.TimeOfDayPeriod)))}";
                                 return false;
                             }
                         }
@@ -552,10 +552,10 @@ namespace Lantaro.MyChild.Utils
                         }
                         if (args.Length > 3)
                         {
-                            gameItemRem = args[3];
-                            if (!GameRules<MyChildRules>.Contains<GameInventory>(gameItemRem))
+                            string inventoryName = args[3];
+                            if (!GameRules<MyChildRules>.Contains<GameInventory>(inventoryName))
                             {
-                                errorMessage = $"Inventory {gameItemRem} is invalid";
+                                errorMessage = $"Inventory {inventoryName} is invalid";
                                 return false;
                             }
                         }
