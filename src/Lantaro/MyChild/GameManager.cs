@@ -205,28 +205,28 @@ namespace Lantaro.MyChild
 		/// </summary>
 		private void PatchV1ToV2(GameState obj)
 		{
-			var debugMissingProperties = new List<GameProperty>();
-			debugMissingProperties.Add(new GameProperty("SnowmanDayPlaced", 0));
-			debugMissingProperties.Add(new GameProperty("DaySpawnedSquirrel", 0));
-			debugMissingProperties.Add(new GameProperty("DaySpawnedDeer", 0));
-			debugMissingProperties.Add(new GameProperty("DaySpawnedHeron", 0));
-			debugMissingProperties.Add(new GameProperty("DaySpawnedDucks", 0));
-			debugMissingProperties.Add(new GameProperty("DaySpawnedFox", 0));
-			debugMissingProperties.Add(new GameProperty("LastPineconeCollectedSeason", string.Empty));
-			debugMissingProperties.Add(new GameProperty("CanPickupSwingCraftingItem", false));
-			debugMissingProperties.Add(new GameProperty("NewspaperCraftingPieces", 0));
-			debugMissingProperties.Add(new GameProperty("IsBoatInForest", false));
-			debugMissingProperties.Add(new GameProperty("HasTutorialRemasterSkippingStonesRan", false));
-			debugMissingProperties.Add(new GameProperty("HasTutorialRemasterFishingRan", false));
-			debugMissingProperties.Add(new GameProperty("HasTutorialRemasterInTheForestRan", false));
-			debugMissingProperties.Add(new GameProperty("HasTutorialRemasterSwingRan", false));
-			debugMissingProperties.Add(new GameProperty("HasTutorialRemasterWastePaperBasketRan", false));
-			debugMissingProperties.Add(new GameProperty("HasTutorialRemasterAdoptionFileTranslationsRan", false));
-			debugMissingProperties.Add(new GameProperty("HasTutorialRemasterPictureFramesRan", false));
-			debugMissingProperties.Add(new GameProperty("ShowAuntOutside", false));
-			Log.InfoRelease(Log.LogVerbosity.Verbose, "Load", $"Prepared {debugMissingProperties.Count} new properties to patch into savefile");
+			var missingProperties = new List<GameProperty>();
+			missingProperties.Add(new GameProperty("SnowmanDayPlaced", 0));
+			missingProperties.Add(new GameProperty("DaySpawnedSquirrel", 0));
+			missingProperties.Add(new GameProperty("DaySpawnedDeer", 0));
+			missingProperties.Add(new GameProperty("DaySpawnedHeron", 0));
+			missingProperties.Add(new GameProperty("DaySpawnedDucks", 0));
+			missingProperties.Add(new GameProperty("DaySpawnedFox", 0));
+			missingProperties.Add(new GameProperty("LastPineconeCollectedSeason", string.Empty));
+			missingProperties.Add(new GameProperty("CanPickupSwingCraftingItem", false));
+			missingProperties.Add(new GameProperty("NewspaperCraftingPieces", 0));
+			missingProperties.Add(new GameProperty("IsBoatInForest", false));
+			missingProperties.Add(new GameProperty("HasTutorialRemasterSkippingStonesRan", false));
+			missingProperties.Add(new GameProperty("HasTutorialRemasterFishingRan", false));
+			missingProperties.Add(new GameProperty("HasTutorialRemasterInTheForestRan", false));
+			missingProperties.Add(new GameProperty("HasTutorialRemasterSwingRan", false));
+			missingProperties.Add(new GameProperty("HasTutorialRemasterWastePaperBasketRan", false));
+			missingProperties.Add(new GameProperty("HasTutorialRemasterAdoptionFileTranslationsRan", false));
+			missingProperties.Add(new GameProperty("HasTutorialRemasterPictureFramesRan", false));
+			missingProperties.Add(new GameProperty("ShowAuntOutside", false));
+			Log.InfoRelease(Log.LogVerbosity.Verbose, "Load", $"Prepared {missingProperties.Count} new properties to patch into savefile");
 			var debugCountOfInjectedProperties = 0;
-			foreach (var missingProperty in debugMissingProperties)
+			foreach (var missingProperty in missingProperties)
 			{
 				if (GlobalProperties.Contains(missingProperty.Name))
 				{
@@ -312,7 +312,7 @@ namespace Lantaro.MyChild
 			foreach (var keyToItemsPair in obj.InventoryItems)
 			{
 				var inventoryName = keyToItemsPair.Key;
-				var items2 = keyToItemsPair.Value;
+				var itemCounts = keyToItemsPair.Value;
 
 				if (!GameRules<MyChildRules>.Contains<GameInventory>(inventoryName))
 				{
@@ -320,7 +320,7 @@ namespace Lantaro.MyChild
 					continue;
 				}
 				
-				GameRules<MyChildRules>.Get<GameInventory>(inventoryName).OverrideInventory(items2);
+				GameRules<MyChildRules>.Get<GameInventory>(inventoryName).OverrideInventory(itemCounts);
 			}
 		}
 		

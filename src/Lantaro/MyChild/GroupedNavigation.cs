@@ -40,9 +40,9 @@ namespace Lantaro.MyChild
 		/// </summary>
 		public bool IsUnlocked()
 		{
-			foreach (Navigation navigationName in Navigations)
+			foreach (Navigation navigation in Navigations)
 			{
-				if (!navigationName.NavigationProperty.Get<bool>())
+				if (!navigation.NavigationProperty.Get<bool>())
 				{
 					return false;	
 				}	

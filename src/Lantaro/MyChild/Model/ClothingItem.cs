@@ -139,14 +139,14 @@ namespace Lantaro.MyChild.Model
                 return;
             }
             
-            var isClothing = itemFromInventory as ClothingItem;
-            if(isClothing == null)
+            var previousClothing = itemFromInventory as ClothingItem;
+            if(previousClothing == null)
             {
                 PRIBEVAN.Log.Error("GameItem " + lastEquippedClothingItem + " is not ClothingItem. Unable to unequip");
                 return;
             }
             
-            isClothing.Unequip();
+            previousClothing.Unequip();
         }
         public void Unequip()
         {

@@ -109,11 +109,11 @@ namespace Lantaro.MyChild.Model
 				return;
 			}
 
-			var inventory = itemCount.Keys.ToArray();
-			var items = GameRules<MyChildRules>.GetMany<GameItem>(inventory);
+			var itemNames = itemCount.Keys.ToArray();
+			var items = GameRules<MyChildRules>.GetMany<GameItem>(itemNames);
 			// Names that the rules cannot resolve stay in this list and are later removed from the
 			// counts, keeping _itemCount and _items in step.
-			var unfinished = inventory.ToList(); // Copy to allow us to remove entries without changing collection type at the same time
+			var unfinished = itemNames.ToList(); // Copy to allow us to remove entries without changing collection type at the same time
 			foreach (var item in items)
 			{
 				unfinished.Remove(item.Name);

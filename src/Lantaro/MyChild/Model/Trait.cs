@@ -296,11 +296,11 @@ namespace Lantaro.MyChild.Model
 		void RunMacros(IEnumerable<string> macros)
 		{
 			var macroSettings = Singleton<DialogueService>.Instance.Settings.MacroSettings;
-			foreach (var hmacro in macros)
+			foreach (var macro in macros)
 			{
 				// The first word names the executor, and the whole word array is passed on.
 				// "SetMood calm 3" runs executor "SetMood" with ["SetMood", "calm", "3"].
-				var words = hmacro.Split(separator:' ');
+				var words = macro.Split(separator:' ');
 				var executor = macroSettings.GetMacroExecutor<MacroExecutor>(words[0]);
 				if (executor == null)
 				{
@@ -323,11 +323,11 @@ namespace Lantaro.MyChild.Model
 		/// </summary>
 		public bool FindInfluence(CharacterMode mode, out TraitInfluencer influence)
 		{
-			foreach (var i in Influences)
+			foreach (var influencer in Influences)
 			{
-				if (i.State == mode)
+				if (influencer.State == mode)
 				{
-					influence = i;
+					influence = influencer;
 					return true;
 				}
 			}
