@@ -57,7 +57,7 @@ namespace Lantaro.MyChild.Model
 				Name = name,
 				IsApplied = isApplied,
 				IsPersistent = true,
-				Duration = 1000,
+				Duration = MaxDuration,
 				EndsAfter = endsAfter,
 				_labels = labels,
 				Influences = influences,
