@@ -39,8 +39,8 @@ namespace Lantaro.MyChild
 
             var locKey = MyChildRules.GetLocalisationRuleKey<NoteNotification>(ruleName, nameof(rule.Text));
             var text = DialogueService.Instance.GetGameData(rule.Text, locKey);
-            var iconRule = Resources.Load<Image>(rule.Icon);
-            panel.Set(iconRule, text);
+            var iconImage = Resources.Load<Image>(rule.Icon);
+            panel.Set(iconImage, text);
 
             // Scaled time: with Time.timeScale at 0 this wait does not advance, unlike the
             // real-time wait of the upper panel. A cancel requested by the note icon ends it.

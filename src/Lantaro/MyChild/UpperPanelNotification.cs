@@ -52,26 +52,26 @@ namespace Lantaro.MyChild
                 yield break;
             }
 
-            var iconRule = Resources.Load<Sprite>(rule.Icon);
+            var iconSprite = Resources.Load<Sprite>(rule.Icon);
             var headerLocKey = MyChildRules.GetLocalisationRuleKey<TutorialNotification>(ruleName, nameof(rule.Header));
             var textLocKey = MyChildRules.GetLocalisationRuleKey<TutorialNotification>(ruleName, nameof(rule.Text));
 
             if (rule is TutorialNotification)
             {
-                Sprite imageRule = null;
-                var r = ((TutorialNotification)rule);
+                Sprite imageSprite = null;
+                var tutorial = ((TutorialNotification)rule);
                 // Only the first entry of Images is shown. A null or empty array leaves the second
                 // image hidden.
-                if (r.Images != null && r.Images.Length >= 1)
+                if (tutorial.Images != null && tutorial.Images.Length >= 1)
                 {
-                    imageRule = Resources.Load<Sprite>(r.Images[0]);
+                    imageSprite = Resources.Load<Sprite>(tutorial.Images[0]);
                 }
 
-                panel.Set(iconRule, imageRule, rule.Header, headerLocKey, rule.Text, textLocKey);
+                panel.Set(iconSprite, imageSprite, rule.Header, headerLocKey, rule.Text, textLocKey);
             }
             else
             {
-                panel.Set(iconRule, null, rule.Header, headerLocKey, rule.Text, textLocKey);
+                panel.Set(iconSprite, null, rule.Header, headerLocKey, rule.Text, textLocKey);
             }
 
             // Real time ignores Time.timeScale. With the default 3.0, a notice started at 10.0 s

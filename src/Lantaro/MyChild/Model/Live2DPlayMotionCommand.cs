@@ -36,11 +36,11 @@ namespace Lantaro.MyChild.Model
 
             // Turns a camel-case name into the upper-case, underscore-separated group name that
             // the controller expects.
-            string _name = _motionToPlay.AddCharacterBeforeCamel('_').ToUpperInvariant();
+            string motionName = _motionToPlay.AddCharacterBeforeCamel('_').ToUpperInvariant();
 
             if (controller != null)
             {
-                controller.StartRandomMotion(_name, _priority);
+                controller.StartRandomMotion(motionName, _priority);
             }
         }
     }

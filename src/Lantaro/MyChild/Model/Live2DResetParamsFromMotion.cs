@@ -32,12 +32,12 @@ namespace Lantaro.MyChild.Model
             // Only lines of the form PARAM_name=value are used. Lines with zero or several '=' are
             // skipped. A trailing '\r' from CRLF files stays on the value half and does not affect
             // the name.
-            string[] arrs = _motionFile.text.Split('\n');
-            foreach (string arr in arrs)
+            string[] lines = _motionFile.text.Split('\n');
+            foreach (string line in lines)
             {
-                if (arr.StartsWith("PARAM_"))
+                if (line.StartsWith("PARAM_"))
                 {
-                    var paramRow = arr.Split('=');
+                    var paramRow = line.Split('=');
                     if (paramRow.Length == 2)
                     {
                         headModel.RemoveParam(paramRow[0]);

@@ -163,22 +163,22 @@ namespace Lantaro.MyChild.Model
             }
 
             _panel = panel;
-            var Data = GameRules<MyChildRules>.Get<MailNotification>(mailName, true);
-            var Key = GameRules<MyChildRules>.GetLocalisationRuleKey<MailNotification>(mailName, "Title");
-            panel.ContentTitle.text = Singleton<DialogueService>.Instance.GetGameData(Data.Title, Key);
-            var Key2 = GameRules<MyChildRules>.GetLocalisationRuleKey<MailNotification>(mailName, "Text");
-            panel.ContextualText.text = Singleton<DialogueService>.Instance.GetGameData(Data.Text, Key2);
+            var mail = GameRules<MyChildRules>.Get<MailNotification>(mailName, true);
+            var titleKey = GameRules<MyChildRules>.GetLocalisationRuleKey<MailNotification>(mailName, "Title");
+            panel.ContentTitle.text = Singleton<DialogueService>.Instance.GetGameData(mail.Title, titleKey);
+            var textKey = GameRules<MyChildRules>.GetLocalisationRuleKey<MailNotification>(mailName, "Text");
+            panel.ContextualText.text = Singleton<DialogueService>.Instance.GetGameData(mail.Text, textKey);
 
             // Without an image path the previous sprite remains on the panel.
-            if (!string.IsNullOrEmpty(Data.Image))
+            if (!string.IsNullOrEmpty(mail.Image))
             {
-                panel.ContextualImage.sprite = Resources.Load<Sprite>(Data.Image);
+                panel.ContextualImage.sprite = Resources.Load<Sprite>(mail.Image);
             }
 
-            if (Data.Macros != null)
+            if (mail.Macros != null)
             {
                 // Macros run as soon as the mail is shown, not when it is closed.
-                Singleton<ActivityService>.Instance.FoundAndRunMacros(Data.Macros);
+                Singleton<ActivityService>.Instance.FoundAndRunMacros(mail.Macros);
             }
 
             // Completion is reported straight away; the panel's Complete override keeps the mail
