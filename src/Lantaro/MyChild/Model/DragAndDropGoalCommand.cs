@@ -62,11 +62,11 @@ namespace Lantaro.MyChild.Model
 				//Controller Version
 				if (ControllerSelector.instance != null && ControllerSelector.instance.useController)
 				{
-					var x = new Vector2(_dragObject.transform.position.x, _dragObject.transform.position.y);
+					var dragPoint = new Vector2(_dragObject.transform.position.x, _dragObject.transform.position.y);
 					// In controller mode the goal succeeds while the object is still being held
 					// over the target, without a release, and GoalCompleted is sent on every frame
 					// until the success rules pass.
-					if (RectTransformUtility.RectangleContainsScreenPoint(hoverRect, x))
+					if (RectTransformUtility.RectangleContainsScreenPoint(hoverRect, dragPoint))
 					{
 						//Fail
 						if (AreFailureRestrictionsPassed())

@@ -36,9 +36,9 @@ namespace Lantaro.MyChild.Model
 
 		protected override IEnumerator ActivityCoroutine()
 		{
-			var _endOfFrame = new WaitForEndOfFrame();
+			var endOfFrame = new WaitForEndOfFrame();
 			var hoverRect = _hoverObject.GetComponent<RectTransform>();
-			var _time = 0.1f;
+			var time = 0.1f;
 			// The success state is sampled once at start, so IgnoreSuccessOnStart can suppress a
 			// success that was already true before any dragging.
 			_succeededOnStart = AreSuccessRestrictionsPassed();
@@ -57,17 +57,17 @@ namespace Lantaro.MyChild.Model
 						);
 				}
 
-				_time -= Time.deltaTime;
+				time -= Time.deltaTime;
 				// Hover checks run about every 0.1 seconds, so proc commands and failed proc
 				// commands fire about ten times a second while the object is held over or away
 				// from the target.
-				if (_time <= 0)
+				if (time <= 0)
 				{
 					//Controller Version
 					if (ControllerSelector.instance != null && ControllerSelector.instance.useController)
 					{
-						var x = new Vector2(_dragObject.transform.position.x, _dragObject.transform.position.y);
-						if (RectTransformUtility.RectangleContainsScreenPoint(hoverRect, x))
+						var dragPoint = new Vector2(_dragObject.transform.position.x, _dragObject.transform.position.y);
+						if (RectTransformUtility.RectangleContainsScreenPoint(hoverRect, dragPoint))
 						{
 							ExecuteProcCommands();
 
@@ -134,10 +134,10 @@ namespace Lantaro.MyChild.Model
 						}
 					}
 
-					_time = 0.1f;
+					time = 0.1f;
 				}
 
-				yield return _endOfFrame;
+				yield return endOfFrame;
 			}
 
 			_onActivityEnded?.Invoke();

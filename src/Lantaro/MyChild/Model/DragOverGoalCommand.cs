@@ -28,9 +28,9 @@ namespace Lantaro.MyChild.Model
 			// Success is counted when the object leaves the target after having entered it, not
 			// when it enters.
 			bool hasEntered = false;
-			var _endOfFrame = new WaitForEndOfFrame();
+			var endOfFrame = new WaitForEndOfFrame();
 			var hoverRect = _hoverObject.GetComponent<RectTransform>();
-			var _time = 0.1f;
+			var time = 0.1f;
 			while (true)
 			{
 				if (ControllerSelector.instance != null && !ControllerSelector.instance.useController)
@@ -43,14 +43,14 @@ namespace Lantaro.MyChild.Model
 						);
 				}
 
-				_time -= Time.deltaTime;
-				if (_time <= 0)
+				time -= Time.deltaTime;
+				if (time <= 0)
 				{
 					//Controller version
 					if (ControllerSelector.instance != null && ControllerSelector.instance.useController)
 					{
-						var x = new Vector2(_dragObject.transform.position.x,_dragObject.transform.position.y);
-						if (RectTransformUtility.RectangleContainsScreenPoint(hoverRect, x))
+						var dragPoint = new Vector2(_dragObject.transform.position.x,_dragObject.transform.position.y);
+						if (RectTransformUtility.RectangleContainsScreenPoint(hoverRect, dragPoint))
 						{
 							hasEntered = true;
 						}
@@ -95,10 +95,10 @@ namespace Lantaro.MyChild.Model
 
 					// After the first 0.1 second delay, later checks run every 0.025 seconds,
 					// which is about 40 times a second.
-					_time = 0.025f;
+					time = 0.025f;
 				}
 
-				yield return _endOfFrame;
+				yield return endOfFrame;
 			}
 		}
 
