@@ -69,7 +69,7 @@ namespace Lantaro.MyChild
 			ConditionsUpdated();
 		}
 
-		private void OnConditionalPropertyUpdated(GameProperty arg0)
+		private void OnConditionalPropertyUpdated(GameProperty property)
 		{
 			ConditionsUpdated();
 		}

@@ -44,7 +44,7 @@ namespace Lantaro.MyChild
 			PropertyChanged(GlobalProperties.Instance[_propertyName]);
 		}
 
-		private void PropertyChanged(GameProperty arg0)
+		private void PropertyChanged(GameProperty property)
 		{
 			ConditionsUpdated();
 		}

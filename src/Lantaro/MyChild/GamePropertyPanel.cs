@@ -19,9 +19,9 @@ namespace Lantaro.MyChild
 			GlobalProperties.Register(_gameProperty, OnPropertyUpdated);
 		}
 
-		private void OnPropertyUpdated(GameProperty arg0)
+		private void OnPropertyUpdated(GameProperty property)
 		{
-			if (arg0.Get<bool>())
+			if (property.Get<bool>())
 			{
 				Enable();
 			}

@@ -159,14 +159,14 @@ namespace Lantaro.MyChild
             return true;
         }
 
-        private void OnNavigationLock(INavigation arg0)
+        private void OnNavigationLock(INavigation navigation)
         {
             // These handlers and SetState write the same CanvasGroup flag, so whichever runs last
             // decides.
             _panel.CanvasGroup.interactable = false;
         }
 
-        private void OnNavigationUnlock(INavigation arg0)
+        private void OnNavigationUnlock(INavigation navigation)
         {
             _panel.CanvasGroup.interactable = true;
         }

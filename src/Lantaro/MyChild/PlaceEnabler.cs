@@ -22,7 +22,7 @@ namespace Lantaro.MyChild
 			GlobalProperties.Register("Place", OnChangedObserver);
 		}
 
-        private void OnChangedObserver(GameProperty arg0)
+        private void OnChangedObserver(GameProperty property)
         {
 			ChangedTimeInternal();
 		}

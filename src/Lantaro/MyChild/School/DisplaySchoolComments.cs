@@ -195,14 +195,14 @@ namespace Lantaro.MyChild.School
         /// if the chapter at id + 1 has a completion save. For example, id 2 with orders 2 and 3
         /// present needs a save for chapter 3.
         /// </summary>
-        bool IsNotChapterOrHasChapterSave(ApiCommentResponse arg)
+        bool IsNotChapterOrHasChapterSave(ApiCommentResponse comment)
         {
-            if (_chapterIndexNameDictionary.ContainsKey(arg.id) == false || _chapterIndexNameDictionary.ContainsKey(arg.id + 1) == false)
+            if (_chapterIndexNameDictionary.ContainsKey(comment.id) == false || _chapterIndexNameDictionary.ContainsKey(comment.id + 1) == false)
             {
                 return true;
             }
 
-            return Partner.SaveManifest.HasSave(_chapterIndexNameDictionary[arg.id + 1], Partner.SaveEntryType.Completion);
+            return Partner.SaveManifest.HasSave(_chapterIndexNameDictionary[comment.id + 1], Partner.SaveEntryType.Completion);
         }
 
         #endregion
