@@ -254,11 +254,11 @@ namespace Lantaro.MyChild
         {
             public static bool NoDueDocuments()
             {
-                Model.DocumentInventory dueDocuments =
+                Model.DocumentInventory documentsInventory =
                     PRIBEVAN.GameRules<MyChildRules>.GetAs<Lantaro.MyChild.Model.GameInventory, Model.DocumentInventory>("DocumentsInventory", true);
 
                 // Any document with a due date blocks, whatever the activity state.
-                if (dueDocuments.HaveDueDateDocuments())
+                if (documentsInventory.HaveDueDateDocuments())
                 {
                     return false;
                 }

@@ -54,8 +54,8 @@ namespace Lantaro.MyChild.Model
 		/// </summary>
 		public virtual void Cancel()
 		{
-			if (CommandList[_runCommand] is ICancelable canCommand)
-				canCommand.Cancel();
+			if (CommandList[_runCommand] is ICancelable cancelable)
+				cancelable.Cancel();
 		}
 
 		/// <summary>

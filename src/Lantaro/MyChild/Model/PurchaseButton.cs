@@ -127,11 +127,11 @@ namespace Lantaro.MyChild.Model
         private bool CanAddItem()
         {
             // Counts keys, so each distinct item name counts once whatever its quantity.
-            var tcopy = GameRules<MyChildRules>.Get<GameInventory>(toInventoryName).GetInventoryItemCount();
+            var targetItemCounts = GameRules<MyChildRules>.Get<GameInventory>(toInventoryName).GetInventoryItemCount();
             
             // An item already held always passes, because adding it creates no new key; with a cap
             // of 4 and four names held, only those four can be bought.
-            return tcopy.Keys.Count < _maxUniqueItemsAllowedAtTargetInventory || tcopy.ContainsKey(_gameItem.Name);
+            return targetItemCounts.Keys.Count < _maxUniqueItemsAllowedAtTargetInventory || targetItemCounts.ContainsKey(_gameItem.Name);
         }
 
         #endregion

@@ -55,9 +55,9 @@ namespace Lantaro.MyChild.Model
 		protected override bool InvokeInternal()
 		{
             string mailToRead = GameProperties.Get<string>("NextMailToRead", "NoMail");
-            string[] strings = mailToRead.Split('@');
+            string[] parts = mailToRead.Split('@');
             // For example, "Intro@Mail01" loads "Dialogue/Mail01" and runs sequence "Intro".
-            File = "Dialogue/" + strings[1].Trim();
+            File = "Dialogue/" + parts[1].Trim();
             
             this.Text = Resources.Load<TextAsset>(File);
 			if(this.Text == null)
@@ -70,7 +70,7 @@ namespace Lantaro.MyChild.Model
             // untouched.
             GameEventService.Fire("UIPanel/HideBottomPanel", null);
 		    GameEventService.Fire("UIPanel/EnableWindowBlocker", null);
-            Sequence = strings[0].Trim();
+            Sequence = parts[0].Trim();
             Singleton<DialogueService>.Instance.Run(this);
 			return true;
 		}

@@ -18,8 +18,8 @@ namespace Lantaro.MyChild.Model {
 
             // Each tween invokes the callback on completion, so with N tweens the post events fire
             // N times.
-            foreach(AbstractTween at in TweensToFire) {
-                at.RunTween(TweenCompletedCallback);
+            foreach(AbstractTween tween in TweensToFire) {
+                tween.RunTween(TweenCompletedCallback);
             }
         }
 
