@@ -16,7 +16,7 @@ namespace Lantaro.MyChild {
         private readonly int _numOfMajorPeriods;
         private readonly int _startDayPromisse;
         private PRIBEVAN.GameTime.TimeOfDayPeriod _promiseEndTimeOfDayPeriod;
-        private int _promiseEndDayPeriod;
+        private int _promiseEndDay;
 
         public GameDuration(int inDays, int inNumOfMajorPeriods) {
             _days = inDays;
@@ -38,7 +38,7 @@ namespace Lantaro.MyChild {
                 //shifting and clamping the current time of day to avoid conflict values
                 _promiseEndTimeOfDayPeriod = (PRIBEVAN.GameTime.TimeOfDayPeriod)Mathf.Clamp((int)GameTimeService.Instance.PeriodOfDay << _numOfMajorPeriods, 0, maxPeriodOfTheDay);
             } else if (_days > 0) {
-                    _promiseEndDayPeriod = _startDayPromisse + _days;
+                    _promiseEndDay = _startDayPromisse + _days;
             }
         }
 
@@ -51,7 +51,7 @@ namespace Lantaro.MyChild {
                 }
             } else if (_days > 0) {
                 // With days = 2 starting on day 5, this expires once day 7 is reached.
-                if (GameTimeService.Instance.Day >= _promiseEndDayPeriod) {
+                if (GameTimeService.Instance.Day >= _promiseEndDay) {
                     expiredCallback.Invoke();
                 }
             }

@@ -45,14 +45,14 @@ namespace Lantaro.MyChild.School
 
         void RefreshItems()
         {
-            StartCoroutine(FetchDataDemo());
+            StartCoroutine(RefreshCommentsCoroutine());
         }
 
         /// <summary>
         /// Holds the pull-to-refresh spinner for at least 1.5 seconds, then waits for the download
         /// or submit callback to clear the flag before it ends the refresh.
         /// </summary>
-        IEnumerator FetchDataDemo()
+        IEnumerator RefreshCommentsCoroutine()
         {
             // Set before the request so a callback that fires quickly can still clear it.
             _waitingForCommentsDownload = true;
