@@ -109,7 +109,7 @@ namespace Lantaro.MyChild
             foreach (KeyValuePair<Model.Activity, INavigation> pair in _cachedActivityNavigationPairs)
             {
                 INavigation navigation = pair.Value;
-                if (navigation != null && ((ILockable)navigation).IsUnlocked())
+                if (navigation != null && navigation.IsUnlocked())
                 {
                     _button.interactable = true;
                     return;
@@ -135,7 +135,7 @@ namespace Lantaro.MyChild
             {
                 INavigation navigation = pair.Value;
                 // Only one activity runs per press: the first that passes both checks.
-                if (navigation != null && ((ILockable)navigation).IsUnlocked() &&
+                if (navigation != null && navigation.IsUnlocked() &&
                     ActivityService.Instance.CanRunActivity(pair.Key, false, true))
                 {
                     ActivityService.Instance.RunActivity(pair.Key.Name);

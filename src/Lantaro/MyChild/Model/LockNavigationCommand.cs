@@ -10,7 +10,7 @@ namespace Lantaro.MyChild.Model
     public class LockNavigationCommand : AbstractCommand
     {
         /// <summary>
-        /// Locks a named navigation entry. The entry must implement ILockable, or the cast throws.
+        /// Locks a named navigation entry. The entry must exist, or the call throws.
         /// </summary>
         private GameObject _targetObject;
         private readonly string _navigation;
@@ -23,7 +23,7 @@ namespace Lantaro.MyChild.Model
 
         protected override void RunInternal()
         {
-            ((ILockable)GameRules<MyChildRules>.Get<INavigation>(_navigation)).Lock();
+            GameRules<MyChildRules>.Get<INavigation>(_navigation).Lock();
         }
     }
 }

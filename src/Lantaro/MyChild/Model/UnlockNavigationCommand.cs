@@ -10,8 +10,7 @@ namespace Lantaro.MyChild.Model
     public class UnlockNavigationCommand : AbstractCommand
     {
         /// <summary>
-        /// Unlocks a named navigation entry. The entry must implement ILockable, or the cast
-        /// throws.
+        /// Unlocks a named navigation entry. The entry must exist, or the call throws.
         /// </summary>
         private GameObject _targetObject;
         private readonly string _navigation;
@@ -24,7 +23,7 @@ namespace Lantaro.MyChild.Model
 
         protected override void RunInternal()
         {
-            ((ILockable)GameRules<MyChildRules>.Get<INavigation>(_navigation)).Unlock();
+            GameRules<MyChildRules>.Get<INavigation>(_navigation).Unlock();
         }
     }
 }
