@@ -32,7 +32,7 @@ namespace Lantaro.MyChild
 			GlobalProperties.Register(_buttonStatePropertyName, UpdateValue);
 			// Shows the current value immediately, since the registered callback only fires on
 			// later changes.
-			UpdateValue(((AbstractGameProperties<GlobalProperties>)GlobalProperties.Instance)[_buttonStatePropertyName]);
+			UpdateValue(GlobalProperties.Instance[_buttonStatePropertyName]);
 		}
 
 		protected override void OnGameLoaded()

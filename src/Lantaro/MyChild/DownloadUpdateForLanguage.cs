@@ -39,7 +39,7 @@ namespace Lantaro.MyChild
             
             // Bundle content has to be loaded before the language change so its text is available.
             chosenLanguageRule.LoadBundleContent(bundle);
-            Singleton<LocalisationService>.Instance.ChangeLanguageFull(((INamed) chosenLanguageRule).Name);
+            Singleton<LocalisationService>.Instance.ChangeLanguageFull(chosenLanguageRule.Name);
 
             Singleton<ModalService>.Instance.HideDownloadingScreen();
             Singleton<ModalService>.Instance.HideUpdateScreen();

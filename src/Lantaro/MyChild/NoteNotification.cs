@@ -37,8 +37,8 @@ namespace Lantaro.MyChild
             {
                 Name = name
             };
-            ((NotificationConfig)notification).Panel = panel;
-            ((NotificationConfig)notification).Priority = priority;
+            notification.Panel = panel;
+            notification.Priority = priority;
             notification.Text = text;
             notification.Icon = icon;
             return notification;

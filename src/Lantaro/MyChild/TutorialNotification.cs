@@ -41,8 +41,8 @@ namespace Lantaro.MyChild
             {
                 Name = name
             };
-            ((NotificationConfig)notification).Panel = panel;
-            ((NotificationConfig)notification).Priority = priority;
+            notification.Panel = panel;
+            notification.Priority = priority;
             notification.Header = header;
             notification.Text = text;
             notification.Icon = icon;
