@@ -89,7 +89,7 @@ namespace Lantaro.MyChild
         {
             // Without a property name the book always opens on the first page.
             if (string.IsNullOrEmpty(_saveIndexToProperty)) return 0;
-            return (int) GlobalProperties.Get(_saveIndexToProperty, 0);
+            return GlobalProperties.Get(_saveIndexToProperty, 0);
         }
 
         private void SaveIndexToProperty()

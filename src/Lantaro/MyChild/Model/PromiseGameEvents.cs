@@ -22,7 +22,7 @@ namespace Lantaro.MyChild.Model
 			int totalCount = this.InvocationCount + 1;
 			if(totalCount > 0)
 			{
-				float kRatio = (float)keptPromises / (float)totalCount;
+				float kRatio = (float)keptPromises / totalCount;
 				GameProperties.Instance["PromiseRatio"].Set<float>(kRatio);
 			}
 			return true;

@@ -155,7 +155,7 @@ namespace Lantaro.MyChild.School
                     if (!_messagesDict.ContainsKey(newPageAfter) && _pageAfter != newPageAfter) {// if the next page contains new entries, fetch all
                         // Returns early and keeps the reason and the waiting flag, so the next
                         // response goes through this branch again.
-                        Singleton<SchoolNetworkService>.Instance.RequestChat(pageAfter: (int)newPageAfter); // everything will be handled like a newEntry in on success
+                        Singleton<SchoolNetworkService>.Instance.RequestChat(pageAfter: newPageAfter); // everything will be handled like a newEntry in on success
                         return;
                     }
                 }
