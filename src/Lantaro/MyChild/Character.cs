@@ -168,8 +168,7 @@ namespace Lantaro.MyChild
 
         public CharacterState GetCurrentState()
         {
-            var currentState = GetState<CharacterState>(base.CurrentStateID);
-            return currentState;
+            return GetState<CharacterState>(base.CurrentStateID);
         }
 
         public bool AreCharacterExpressionsAvailable()

@@ -87,8 +87,7 @@ namespace Lantaro.MyChild
 				for (int i = 1; i < conditions.Count; ++i)
 				{
 					builder.Append(" && ");
-					GamePropertyCondition condition = conditions[i];
-					builder.Append(condition);
+					builder.Append(conditions[i]);
 				}
 			}
 
@@ -103,12 +102,10 @@ namespace Lantaro.MyChild
 				}
 				builder.Append("(");
 				string[] evalString = evaluators.ToArray();
-				string eval = evalString[0];
-				builder.Append(eval);
+				builder.Append(evalString[0]);
 				for (int j = 1; j < evalString.Length; j++)
 				{
-					string componentToken = evalString[j];
-					builder.Append(componentToken);
+					builder.Append(evalString[j]);
 				}
 
 				builder.Append(")");
