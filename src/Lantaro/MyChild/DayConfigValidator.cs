@@ -60,12 +60,11 @@ namespace Lantaro.MyChild
             _validateFoundWarnings = false;
             _validateMacroNames = MacroValidator.GetMacroKeywords();
 
-            Dictionary<string, ValidateMethod> validateActivityMethods = new Dictionary<string, ValidateMethod>()
+            _activitySpecificValidations = new Dictionary<string, ValidateMethod>()
             {
                 { "HideAndSeek", Validate_HideAndSeek },
                 { "FindDrawing", Validate_FindDrawing },
             };
-            _activitySpecificValidations = validateActivityMethods;
             // Keyed by activity name, so ToDictionary throws if two activities share a name.
             _validateActivities = PRIBEVAN.GameRules<MyChildRules>.Get<Lantaro.MyChild.Model.Activity>().ToDictionary(k => k.Name, v => v);
             // Every label used by any activity, once each; a mandatory entry may name a label

@@ -29,13 +29,11 @@ namespace Lantaro.MyChild.Model
 
         public ClothesEvent()
         {
-            var tempDict = new Dictionary<string, int>();
-            tempDict.Add("Normal", 0);
+            _clothesDictionary = new Dictionary<string, int>();
+            _clothesDictionary.Add("Normal", 0);
             // Texture numbers are not contiguous, for example "Birthday" uses texture 2.
-            tempDict.Add("Birthday", 2);
-            tempDict.Add("Misc", 3);
-
-            _clothesDictionary = tempDict;
+            _clothesDictionary.Add("Birthday", 2);
+            _clothesDictionary.Add("Misc", 3);
         }
 
         public override bool CanInvoke()
