@@ -16,9 +16,8 @@ namespace Lantaro.MyChild.Model
         {
             // The inventory is looked up by name on every run, so renaming it through
             // UpdateInventory takes effect on the next run.
-            var tabInventory = GameRules<MyChildRules>.Get<GameInventory>(_inventory);
             // Adds a single unit per run.
-            tabInventory.AddItem(_gameItem, 1);
+            GameRules<MyChildRules>.Get<GameInventory>(_inventory).AddItem(_gameItem, 1);
         }
     }
 }

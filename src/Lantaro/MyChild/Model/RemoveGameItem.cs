@@ -15,9 +15,8 @@ namespace Lantaro.MyChild.Model
         protected override void RunInternal()
         {
             // Looked up on each run, like AddGameItem.
-            var tabInventory = GameRules<MyChildRules>.Get<GameInventory>(_inventory);
             // Removes the item with no quantity given.
-            tabInventory.RemoveItem(_gameItem);
+            GameRules<MyChildRules>.Get<GameInventory>(_inventory).RemoveItem(_gameItem);
         }
     }
 }
