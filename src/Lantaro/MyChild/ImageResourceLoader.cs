@@ -16,8 +16,7 @@ namespace Lantaro.MyChild
         [ContextMenu("Load")]
         public void LoadImage()
         {
-            var sprite = SimpleResourceHandler.LoadAsset<Sprite>(resource, gameObject);
-            image.sprite = sprite;
+            image.sprite = SimpleResourceHandler.LoadAsset<Sprite>(resource, gameObject);
 
             image.enabled = true;
         }

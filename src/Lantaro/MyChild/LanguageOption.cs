@@ -35,8 +35,7 @@ namespace Lantaro.MyChild
 
         public void LoadFlag(string resourcePath)
         {
-            var sprite = Resources.Load<Sprite>(resourcePath);
-            _flagImage.sprite = sprite;
+            _flagImage.sprite = Resources.Load<Sprite>(resourcePath);
         } 
 
         public void SetLanguageDisplayName(string displayName)

@@ -114,8 +114,7 @@ namespace Lantaro.MyChild
 				return;
 			}
 		
-			Sprite flagSprite = Resources.Load<Sprite>(flagSpritePath);
-			_flagImage.sprite = flagSprite;
+			_flagImage.sprite = Resources.Load<Sprite>(flagSpritePath);
 		}
 	}
 }
