@@ -75,8 +75,6 @@ namespace Lantaro.MyChild
 
         public void RemoveImageFromFavorites()
         {
-            var maxFrames = GetNumberOfAllowedFrames();
-
             FavoriteImagesInventory.RemoveItem(_currentImage, false, false);
             UpdateUIForCurrentImage(false);
         }

@@ -72,8 +72,6 @@ namespace Lantaro.MyChild
         {
             try
             {
-                var entryId = SaveEntry.CreateID("AutoSave", SaveEntryType.AUTOSAVE);
-                
                 if (SaveManifest.LoadSave("AutoSave", SaveEntryType.AUTOSAVE, out string saveData))
                 {
                     var save = SaveUtil.Deserialize<LebensbornSaveFile>(saveData);

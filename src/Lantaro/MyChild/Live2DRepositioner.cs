@@ -71,7 +71,6 @@ namespace Lantaro.MyChild
 
         public void OnChildAwayStateChange(GameProperty property)
         {
-			AwayState awayState = property.Get<AwayState>();
 			FindPanel(RepositionFrom.AwayState);
         }
 

@@ -84,12 +84,9 @@ namespace Lantaro.MyChild.Model
         {
             _pressCount++;
 
-            // On the sixth click the counter resets; the lookup result is not used.
+            // On the sixth click the counter resets.
             if (_pressCount > 5)
             {
-                var dayLogic = Game.Find<PreDayLogic>();
-                var canRun = dayLogic != null;
-
                 _pressCount = 0;
             }
         }
