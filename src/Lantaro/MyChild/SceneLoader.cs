@@ -313,15 +313,7 @@ namespace Lantaro.MyChild
                    _startedLoad = false;
                    nameOfSaveToLoad = string.Empty;
                    typeOfSaveToLoad = SaveEntryType.NotSet;
-                   _loadingPanel = Game.Find<LoadingPanel>();
-                   if (_loadingPanel != null)
-                   {
-                       _loadingPanel.Disable();
-                   }
-                   if (_startedLoadingPanel != null)
-                   {
-                       _startedLoadingPanel.Disable();
-                   }
+                   DisableLoadingPanels();
                    if (_loadingSceneUIGameobject != null)
                    {
                        _loadingSceneUIGameobject.SetActive(true);
@@ -346,6 +338,17 @@ namespace Lantaro.MyChild
             }
             
 
+            DisableLoadingPanels();
+
+            // The pre-autosave event also fires once after any load finishes.
+            if (PreAutoSaveEvent != null)
+            {
+                PreAutoSaveEvent.Invoke();
+            }
+        }
+
+        private void DisableLoadingPanels()
+        {
             _loadingPanel = Game.Find<LoadingPanel>();
 
             if (_loadingPanel != null)
@@ -356,12 +359,6 @@ namespace Lantaro.MyChild
             if (_startedLoadingPanel != null)
             {
                 _startedLoadingPanel.Disable();
-            }
-
-            // The pre-autosave event also fires once after any load finishes.
-            if (PreAutoSaveEvent != null)
-            {
-                PreAutoSaveEvent.Invoke();
             }
         }
 
