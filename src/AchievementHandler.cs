@@ -38,10 +38,8 @@ public class AchievementHandler : ManagedBehaviour {
             GameRules<MyChildRules>.Get<GameInventory>(inventory, false).RegisterItemAdded(OnWantedInventoriesUpdated);
         }
 
-        foreach (var dialogueEvent in HomeworkDialogueEvents)
-        {
-            DialogueService.Instance.RegisterForVisited(OnDialogueNodeVisited);
-        }
+        // One listener serves every homework node; OnDialogueNodeVisited filters by name.
+        DialogueService.Instance.RegisterForVisited(OnDialogueNodeVisited);
     }
 
     private static List<string> HomeworkDialogueEvents = new List<string>

@@ -133,7 +133,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ItemsFoundInPlayReachTheirStatsTheFoxBoatAndDollTogetherOnce()
+        public void ItemsFoundAndHomeworkDoneInPlayReachTheirStatsTheFoxBoatAndDollTogetherOnce()
         {
             Assert.True(FrameworkRules.Instance.LoadAllRules());
             Assert.True(GlobalProperties.Instance.LoadAllRules());
@@ -155,6 +155,12 @@ namespace Game.Tests
             inventory.AddItem("Scarf");
             Assert.Equal(1, Unlocks(Achievements.TAACH_9));
             Assert.Equal(1, Unlocks(Achievements.TAACH_13));
+
+            // The last homework node adds one to its stat, once.
+            typeof(DialogueService).GetMethod("NodeVisited", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(DialogueService.Instance, new object[] { "Story_Day_336@end" });
+            Assert.True(SteamUserStats.GetStat("TAACH_28", out int homework));
+            Assert.Equal(1, homework);
         }
     }
 
