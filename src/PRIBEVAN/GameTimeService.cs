@@ -144,11 +144,13 @@ namespace PRIBEVAN
                 // after 12.0.
                 if (UnityEngine.Time.time > end)
                 {
-                    // The callback runs before its entry is removed; a callback that starts or
-                    // removes timers changes the lists during this loop.
-                    _callbacks[i].Invoke();
-
+                    // The entry is removed before its callback runs, so a callback that starts,
+                    // removes or clears timers changes only the entries still listed; the index is
+                    // then kept within the lists it left.
+                    Action callback = _callbacks[i];
                     RemoveTimerAt(i);
+                    callback.Invoke();
+                    i = Math.Min(i, _callbacks.Count);
                 }
             }
         }

@@ -33,6 +33,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ATimerRestartedFromItsOwnCallbackFiresAgainAndTheOtherTimersKeepTheirTurn()
+		{
+			var time = GameTimeService.Instance;
+			var fired = new System.Collections.Generic.List<string>();
+			void Later() => fired.Add("Later");
+			void Again()
+			{
+				fired.Add("Again");
+				if (fired.Count == 1) time.StartTimer(1f, Again);
+			}
+			time.StartTimer(3f, Later);
+			time.StartTimer(1f, Again);
+			EngineLoop.RunFrames(120);
+			Assert.Equal(new[] { "Again", "Again", "Later" }, fired);
+		}
+
+		[Fact]
 		public void TheDayAfterAChaptersLastDayBeginsTheNextChapterOnceItsSummaryIsClosed()
 		{
 			var time = GameTimeService.Instance;
