@@ -86,14 +86,14 @@ public class ShopItems : ActivityController
                 }
             }
         }
-        // Removal invokes the highlighted slot's return button but decrements the key that sorts
-        // last by string order, which need not be the same item.
+        // Removal invokes the highlighted slot's return button and decrements the entry that took
+        // that slot, the keys standing in the order their slots were taken.
         if (_player.GetButtonDown("ActionButton"))
         {
             if (_itemsToBuySlots > 0)
             {
                 _shopToBuyItems[_itemToBuyIndex].ReturnItem();
-                var key = System.Linq.Enumerable.Max(_itemsToBuy.Keys);
+                var key = System.Linq.Enumerable.ElementAt(_itemsToBuy.Keys, _itemToBuyIndex);
                 _itemsToBuy[key]--;
                 // When a count reaches zero the slot is freed and the highlight steps back one
                 // slot, staying at 0 at the start.

@@ -135,5 +135,20 @@ namespace Game.Tests
 			Press("ActionTopButton");
 			Assert.Equal(2, Inventory("ShoppingCartInventory").GetInventoryItemCount().Count);
 		}
+
+		[Fact]
+		public void ThePadReturnsTheItemsOfTheHighlightedCartSlotUntilTheCartIsEmpty()
+		{
+			ControllerSelector.instance.useController = true;
+			Enter("goto Shop");
+			Enter("set Cash 100");
+			Enter("!press ShopPadButton");
+			Press("ActionTopButton");
+			Press("ActionTopButton");
+			Press("RightButton");
+			Press("ActionTopButton");
+			for (int i = 0; i < 3; i++) Press("ActionButton");
+			Assert.Empty(Inventory("ShoppingCartInventory").Items);
+		}
 	}
 }
