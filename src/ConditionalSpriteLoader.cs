@@ -72,6 +72,13 @@ public class ConditionalSpriteLoader : CommandBehaviour
         EvaluateConditions();
     }
 
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        // Property listeners are plain delegates, so a destroyed loader is taken off its property.
+        GlobalProperties.Deregister(_propertyName, OnPropertyUpdated);
+    }
+
     public bool IsValid()
     {
         // Checks the paths as written in the inspector, so it is meant for use before Initialize

@@ -73,6 +73,13 @@ public class ConditionalSpriteReferenceSwapper : CommandBehaviour
         EvaluateConditions();
     }
 
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        // Property listeners are plain delegates, so a destroyed swapper is taken off its property.
+        GlobalProperties.Deregister(_propertyName, OnPropertyUpdated);
+    }
+
     public bool IsValid()
     {
         // An entry with an empty resource path makes the whole setup invalid, as a missing list

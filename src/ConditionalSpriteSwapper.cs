@@ -70,6 +70,13 @@ public class ConditionalSpriteSwapper : CommandBehaviour
         EvaluateConditions();
     }
 
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        // Property listeners are plain delegates, so a destroyed swapper is taken off its property.
+        GlobalProperties.Deregister(_propertyName, OnPropertyUpdated);
+    }
+
     public bool IsValid()
     {
         if (_conditionalSprites.IsNullOrEmpty())

@@ -341,6 +341,13 @@ namespace Game.Tests
 			GlobalProperties.Set("ChosenCharacter", "Karin");
 			Assert.Equal(new[] { "KarinPortrait", "Karin", "Karin" }, new[] { loader.image.sprite.name, swapper.image.sprite.name, sheetSwapper.image.sprite.name });
 			Assert.Equal(new[] { "Klaus", "Karin" }, active);
+
+			// Destroyed, they no longer follow the property.
+			var images = new[] { loader.image, swapper.image, sheetSwapper.image };
+			foreach (var gone in new Component[] { loader, swapper, sheetSwapper }) Object.DestroyImmediate(gone.gameObject);
+			GlobalProperties.Set("ChosenCharacter", "Klaus");
+			Assert.Equal(new[] { "KarinPortrait", "Karin", "Karin" }, new[] { images[0].sprite.name, images[1].sprite.name, images[2].sprite.name });
+			Assert.Equal(new[] { "Klaus", "Karin" }, active);
 		}
 
 		[Fact]
