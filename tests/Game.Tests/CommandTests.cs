@@ -351,6 +351,33 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ConditionalPanelsShowWhileTheirPropertyAndItemHoldAndDestroyedStopFollowing()
+		{
+			var panel = Create<ConditionalPanel>("SleepPanel", p =>
+			{
+				Set(p, "_propertyName", "IsSleeping");
+				Set(p, "_condition", ConditionalOperator.Equal);
+				Set(p, "_is", Is("True"));
+			});
+			var itemPanel = Create<ConditionalItemPanel>("DollPanel", p =>
+			{
+				Set(p, "_inventoryName", "PlayerInventory");
+				Set(p, "_item", "Doll");
+				Set(p, "_conditionBools", new List<string> { "IsSleeping" });
+			});
+			EngineLoop.RunFrames(2);
+			GlobalProperties.Set("IsSleeping", true);
+			Assert.Equal((true, false), (panel.TargetState, itemPanel.TargetState));
+			Player.AddItem("Doll");
+			Assert.True(itemPanel.TargetState);
+
+			Object.DestroyImmediate(panel.gameObject);
+			Object.DestroyImmediate(itemPanel.gameObject);
+			GlobalProperties.Set("IsSleeping", false);
+			Assert.Equal((true, true), (panel.TargetState, itemPanel.TargetState));
+		}
+
+		[Fact]
 		public void RestrictionAndLogicHandlersRunTheirCommandsOrTheirFalseCommands()
 		{
 			var runs = new List<string>();

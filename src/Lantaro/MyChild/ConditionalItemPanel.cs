@@ -69,6 +69,17 @@ namespace Lantaro.MyChild
 			ConditionsUpdated();
 		}
 
+		protected override void OnDestroy()
+		{
+			base.OnDestroy();
+			// Property listeners are plain delegates, so a destroyed panel is taken off its properties;
+			// the inventory's event skips a destroyed listener by itself.
+			foreach (string conditionName in _conditionBools)
+			{
+				GlobalProperties.Deregister(conditionName, OnConditionalPropertyUpdated);
+			}
+		}
+
 		private void OnConditionalPropertyUpdated(GameProperty property)
 		{
 			ConditionsUpdated();

@@ -44,6 +44,13 @@ namespace Lantaro.MyChild
 			PropertyChanged(GlobalProperties.Instance[_propertyName]);
 		}
 
+		protected override void OnDestroy()
+		{
+			base.OnDestroy();
+			// Property listeners are plain delegates, so a destroyed panel is taken off its property.
+			GlobalProperties.Deregister(_propertyName, PropertyChanged);
+		}
+
 		private void PropertyChanged(GameProperty property)
 		{
 			ConditionsUpdated();
