@@ -117,6 +117,13 @@ namespace Game.Tests
 			serve.Run();
 			Carry(300f);
 			Assert.Equal(new[] { "Bowl", "Served", "Plate", "Served", "Bowl", "Served" }, runs);
+
+			// With a pad, the spoon carried onto the mouth is one drop: its commands run once and the run ends.
+			runs.Clear();
+			eat.Run();
+			spoon.position = new Vector3(100f, 100f, 0f);
+			EngineLoop.RunFrames(5);
+			Assert.Equal(new[] { "Bite" }, runs);
 		}
 
 		[Fact]

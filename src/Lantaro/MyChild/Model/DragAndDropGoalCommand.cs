@@ -63,9 +63,8 @@ namespace Lantaro.MyChild.Model
 				if (ControllerSelector.instance != null && ControllerSelector.instance.useController)
 				{
 					var dragPoint = new Vector2(_dragObject.transform.position.x, _dragObject.transform.position.y);
-					// In controller mode the goal succeeds while the object is still being held
-					// over the target, without a release, and GoalCompleted is sent on every frame
-					// until the success rules pass.
+					// In controller mode the object reaching the target counts as the drop: it is
+					// taken as one action, as a release over the target is, and ends the run.
 					if (RectTransformUtility.RectangleContainsScreenPoint(hoverRect, dragPoint))
 					{
 						//Fail
@@ -83,13 +82,10 @@ namespace Lantaro.MyChild.Model
 						ExecuteProcCommands();
 						MessageManager.GetDispatcherStatic<GoalCompleted>()
 							.Dispatch(_behaviour.GameObject.GetSelfAndChildren(false), GetType().Name);
-						if (AreSuccessRestrictionsPassed())
-						{
-							_startedActivity = null;
-							_onActivityEnded?.Invoke();
-							yield return null;
-							yield break;
-						}
+						_startedActivity = null;
+						_onActivityEnded?.Invoke();
+						yield return null;
+						yield break;
 					}
 				}
 				//Mouse
